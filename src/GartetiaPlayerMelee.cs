@@ -1,0 +1,271 @@
+using UnityEngine;
+
+/// <summary>
+/// Drives one player's punch: charging while the button is held, the swing, the delayed hit test
+/// and the reset. The int mode used by the public methods is 0 for the local player, 1 for a remote
+/// client and 2 for a bot.
+/// </summary>
+public class GartetiaPlayerMelee : MonoBehaviour {
+    public float punchPower;
+    public bool isMelee;
+    private bool hasHit;
+    public bool isPunchCockedBack;
+    public playerPlugInScript PIPScript;
+    public bool canPunchAgain = true;
+
+    /// <summary>
+    /// While cocked back, the recoil transform is pulled toward the left hand hitbox each frame;
+    /// SetIsMeleeFalse snaps it back to local zero.
+    /// </summary>
+    private void Update() {
+        if (this.isPunchCockedBack) 
+        {
+            PIPScript.gartetiaWeaponRecoilScript.RecoilLerpRecoverTrans.position = Vector3.Lerp(PIPScript.gartetiaWeaponRecoilScript.RecoilLerpRecoverTrans.position, PIPScript.gartetiaPlayerHealthScript.gartetiaHitboxHandL.transform.position, 11f * Time.deltaTime);
+            PIPScript.gartetiaWeaponRecoilScript.RecoilLerpRecoverTrans.rotation = Quaternion.Lerp(PIPScript.gartetiaWeaponRecoilScript.RecoilLerpRecoverTrans.rotation, PIPScript.gartetiaPlayerHealthScript.gartetiaHitboxHandL.transform.rotation, 5f * Time.deltaTime);
+        }
+    }
+
+    /// <summary>
+    /// Called repeatedly while the punch button is held. Only the local player and bots build
+    /// power, so a remote client's copy keeps whatever value it last had.
+    /// </summary>
+    public void CockbackPunch(int _0local_1client_2bot) {
+        if (_0local_1client_2bot == 0 || _0local_1client_2bot == 2) {
+            // Power grows 5.5 per second and is clamped to 0.2..2, so a full charge takes about
+            // 0.35 seconds from the 0.2 floor. The clamp also lifts the 0 left by SetIsMeleeFalse
+            // to 0.2 on the first call.
+            this.punchPower += 5.5f * Time.deltaTime;
+            this.punchPower = Mathf.Clamp(this.punchPower, 0.2f, 2f);
+        }
+        // Everything below runs once per charge: the network command, animation and IK changes
+        // would otherwise repeat every frame the button is held.
+        if (this.isPunchCockedBack) {
+            return;
+        }
+        if (_0local_1client_2bot == 0) {
+            PIPScript.playerWhoIsControllingMeMasterScript.npAttackScript.CallCmdMeleePunchCockBack();
+        }
+        PIPScript.gartetiaPlayerAnimScript.PlayFaceExpression(2, 3);
+        PIPScript.gartetiaPlayerAnimScript.PlayAnim("PunchCockBack", true);
+        // The left hand keeps its IK weight while grabbing a ledge so the hold is not dropped
+        // during the wind-up.
+        if (!PIPScript.gartetiaPlayerMoveScript.isGrabbingLedge) {
+            PIPScript.gartetiaPlayerAnimScript.ikWeightLeftHand = 0f;
+        }
+        PIPScript.gartetiaPlayerAnimScript.ikWeightRightHand = 0f;
+        this.isPunchCockedBack = true;
+    }
+
+    /// <summary>
+    /// Releases the punch. The hit test is delayed 0.07 seconds so it lines up with the swing
+    /// animation; remote clients (mode 1) only play the animation and never test for hits.
+    /// </summary>
+    public void PunchRight(int _0local_1client_2bot) {
+        if (_0local_1client_2bot == 2) {
+            base.Invoke("CallBotPunchRaycast", 0.07f);
+        }
+        if (_0local_1client_2bot == 0) {
+            base.Invoke("CallLocalPlayerPunchRaycast", 0.07f);
+            PIPScript.playerWhoIsControllingMeMasterScript.npAttackScript.CallCmdMeleePunchRight();
+            if (NetPlayerMaster.instance != null) {
+                // Volume and pitch scale with charge. For example power 1.6 gives volume 0.8 and
+                // pitch 0.8; any power under 1.4 gives the minimum pitch 0.7.
+                float num = Mathf.Clamp(this.punchPower / 2f, 0.2f, 1f);
+                float num2 = Mathf.Clamp(this.punchPower / 2f, 0.7f, 0.9f);
+                PIPScript.gartetiaPlayerAudioScript.AudioSourceAttack(PreLoadedObjects.instance.audioClips_playerPunchWoosh, true, num, num2, 15f, false);
+                NetPlayerMaster.instance.npAttackScript.CallCmdPunchWoosh(num, num2);
+            }
+            // Weak punches show a charge hint about one time in ten, since Random.Range with ints
+            // excludes the upper bound 10.
+            if (this.punchPower < 1.2f) {
+                int num3 = Random.Range(0, 10);
+                if (num3 == 5) {
+                    CanvasToolTip.instance.Use("Hold Down The Punch Button Before Releasing To Charge Punch And Do More Damage", 3, 5f);
+                }
+            }
+        }
+        // The timing chain is: animation stops after 0.15 seconds, then SetIsMeleeFalse runs 0.3
+        // seconds later, so isMelee stays true for about 0.45 seconds in total.
+        this.canPunchAgain = false;
+        this.isMelee = true;
+        PIPScript.gartetiaPlayerAnimScript.PlayAnim("PunchRight", true);
+        base.Invoke("StopPunchAnim", 0.15f);
+    }
+
+    /// <summary>
+    /// Parameterless wrappers exist because Invoke can only call methods by name with no arguments.
+    /// </summary>
+    private void CallLocalPlayerPunchRaycast() {
+        this.PunchRaycast(1);
+    }
+
+    private void CallBotPunchRaycast() {
+        this.PunchRaycast(2);
+    }
+
+    public void StopPunchAnim() {
+        PIPScript.gartetiaPlayerAnimScript.PlayAnim("PunchCockBack", false);
+        PIPScript.gartetiaPlayerAnimScript.PlayAnim("PunchRight", false);
+        base.Invoke("SetIsMeleeFalse", 0.3f);
+    }
+
+    /// <summary>
+    /// Restores the IK and look weights to their idle values and clears the charge, so the next
+    /// punch starts again from the 0.2 floor.
+    /// </summary>
+    public void SetIsMeleeFalse() {
+        this.isMelee = false;
+        this.isPunchCockedBack = false;
+        PIPScript.gartetiaPlayerAnimScript.ikWeightLeftHand = 1f;
+        PIPScript.gartetiaPlayerAnimScript.ikWeightRightHand = 1f;
+        PIPScript.gartetiaPlayerAnimScript.LookIKWeight = 1f;
+        PIPScript.gartetiaPlayerAnimScript.BodyWeight = 0.3f;
+        PIPScript.gartetiaPlayerAnimScript.HeadWeight = 1f;
+        PIPScript.gartetiaPlayerAnimScript.ClampWeight = 1f;
+        this.punchPower = 0f;
+        PIPScript.gartetiaWeaponRecoilScript.RecoilLerpRecoverTrans.localPosition = Vector3.zero;
+        PIPScript.gartetiaWeaponRecoilScript.RecoilLerpRecoverTrans.localEulerAngles = Vector3.zero;
+    }
+
+    /// <summary>
+    /// Sweeps a 0.2 unit box from the right hand along the facing direction, 0.7 units times the
+    /// player scale, and handles every collider hit: player hitboxes, balls and held weapons. Mode
+    /// 1 sends commands through the controlling player's net master and mode 2 through the server
+    /// bot net master.
+    /// </summary>
+    private void PunchRaycast(int _1localPlayer_2bot) {
+        // A player who died during the 0.07 second delay deals no hit.
+        if (PIPScript.gartetiaPlayerHealthScript.isDead) {
+            return;
+        }
+        RaycastHit[] array = Physics.BoxCastAll(PIPScript.gartetiaPlayerHealthScript.gartetiaHitboxHandR.transform.position, new Vector3(0.1f, 0.1f, 0.1f), PIPScript.gartetiaPlayerMoveScript.RotateX_Trans.forward, base.transform.rotation, 0.7f * this.PIPScript.scale, (int)PreLoadedObjects.instance.meleeMask);
+        bool flag = false;
+        for (int i = 0; i < array.Length; i++) {
+            RaycastHit raycastHit = array[i];
+            if (raycastHit.collider.tag == "PlayerHitboxes") {
+                GartetiaPlayerHitbox component = raycastHit.collider.GetComponent<GartetiaPlayerHitbox>();
+                // Self hits are skipped, and the target decides through CanAcceptDamageFrom
+                // whether this attacker may damage it.
+                if (component.pipScript.playerArrayID != this.PIPScript.playerArrayID && component.pipScript.CanAcceptDamageFrom(this.PIPScript.playerArrayID.ToString())) {
+                    // Damage is 20 times power. For example power 2 gives 40 damage and a force of
+                    // 40 times 12, or 480 along the weapon holder's forward.
+                    int damage = Mathf.RoundToInt(20f * PIPScript.gartetiaPlayerMeleeScript.punchPower);
+                    Vector3 force = PIPScript.gartetiaPlayerAttackScript.WeaponHolder.forward * (float)damage * 12f;
+                    // This offset points from the hit point to the target's origin and is sent as
+                    // the position at which the force is applied.
+                    Vector3 forceAtPos = component.pipScript.trans.position - raycastHit.point;
+                    if (_1localPlayer_2bot == 1) {
+                        this.PIPScript.playerWhoIsControllingMeMasterScript.npAttackScript.CallCmdDamagePlayerKnockOverAddForceAtPos(component.pipScript.playerArrayID, this.PIPScript.playerArrayID, damage, 1, component.hitBoxArrayID, force, forceAtPos);
+                    }
+                    if (_1localPlayer_2bot == 2) {
+                        BotsNetMast.instance.ServerBotUseNetMasterScript().npAttackScript.CallCmdDamagePlayerKnockOverAddForceAtPos(component.pipScript.playerArrayID, this.PIPScript.playerArrayID, damage, 1, component.hitBoxArrayID, force, forceAtPos);
+                    }
+                    if (_1localPlayer_2bot == 1 && NetPlayerMaster.instance != null) {
+                        float num2 = Mathf.Clamp(this.PIPScript.gartetiaPlayerMeleeScript.punchPower / 2f, 0.2f, 1f);
+                        float num3 = Mathf.Clamp(this.PIPScript.gartetiaPlayerMeleeScript.punchPower / 1.5f, 0.7f, 1.5f);
+                        PIPScript.gartetiaPlayerAudioScript.AudioSourceAttack(PreLoadedObjects.instance.audioClips_playerPunchHit, true, num2, num3, 15f, false);
+                        NetPlayerMaster.instance.npAttackScript.CallCmdPunchHit(num2, num3);
+                    }
+                    if (_1localPlayer_2bot == 2) {
+                        float num4 = Mathf.Clamp(this.PIPScript.gartetiaPlayerMeleeScript.punchPower / 2f, 0.2f, 1f);
+                        float num5 = Mathf.Clamp(this.PIPScript.gartetiaPlayerMeleeScript.punchPower / 1.5f, 0.7f, 1.5f);
+                        PIPScript.gartetiaPlayerAudioScript.AudioSourceAttack(PreLoadedObjects.instance.audioClips_playerPunchHit, true, num4, num5, 15f, false);
+                        BotsNetMast.instance.ServerBotUseNetMasterScript().npAttackScript.CallCmdPunchHit(num4, num5);
+                    }
+                }
+                // The flag is set for any player hitbox, even one that was skipped or refused
+                // damage, and is never reset inside the loop. The miss sound below therefore plays
+                // for each earlier non-player hit and stops once a player hitbox has been seen.
+                flag = true;
+            }
+            if (!flag) {
+                if (_1localPlayer_2bot == 1 && NetPlayerMaster.instance != null) {
+                    float num6 = Mathf.Clamp(this.PIPScript.gartetiaPlayerMeleeScript.punchPower / 2f, 0.2f, 1f);
+                    float num7 = Mathf.Clamp(this.PIPScript.gartetiaPlayerMeleeScript.punchPower / 1.5f, 0.7f, 1.5f);
+                    PIPScript.gartetiaPlayerAudioScript.AudioSourceAttack(PreLoadedObjects.instance.audioClips_playerPunchHit, true, num6, num7, 15f, false);
+                    NetPlayerMaster.instance.npAttackScript.CallCmdPunchHit(num6, num7);
+                }
+                if (_1localPlayer_2bot == 2) {
+                    float num8 = Mathf.Clamp(this.PIPScript.gartetiaPlayerMeleeScript.punchPower / 2f, 0.2f, 1f);
+                    float num9 = Mathf.Clamp(this.PIPScript.gartetiaPlayerMeleeScript.punchPower / 1.5f, 0.7f, 1.5f);
+                    PIPScript.gartetiaPlayerAudioScript.AudioSourceAttack(PreLoadedObjects.instance.audioClips_playerPunchHit, true, num8, num9, 15f, false);
+                    BotsNetMast.instance.ServerBotUseNetMasterScript().npAttackScript.CallCmdPunchHit(num8, num9);
+                }
+            }
+            // Ball kick force is 5 times power along the weapon holder, so at most 10 at full
+            // charge.
+            if (raycastHit.collider.CompareTag("Ball")) {
+                if (_1localPlayer_2bot == 1) {
+                    this.PIPScript.playerWhoIsControllingMeMasterScript.npToPIL.CallCmdKickBall(PIPScript.gartetiaPlayerAttackScript.WeaponHolder.forward * (PIPScript.gartetiaPlayerMeleeScript.punchPower * 5f));
+                }
+                if (_1localPlayer_2bot == 2) {
+                    BotsNetMast.instance.ServerBotUseNetMasterScript().npToPIL.CallCmdKickBall(PIPScript.gartetiaPlayerAttackScript.WeaponHolder.forward * (PIPScript.gartetiaPlayerMeleeScript.punchPower * 5f));
+                }
+            }
+            // A weapon collider carries a GartetiaPlayerHitbox; its flags pick the weapon code sent to
+            // the server. Later checks win if several flags are set, and 0 is sent if none is.
+            if (raycastHit.collider.CompareTag("ShootPlayerItem")) {
+                GartetiaPlayerHitbox component2 = raycastHit.collider.GetComponent<GartetiaPlayerHitbox>();
+                if (component2.pipScript.CanAcceptDamageFrom(this.PIPScript.playerArrayID.ToString())) {
+                    int num10 = 0;
+                    if (component2.isM4) {
+                        num10 = 1;
+                    }
+                    if (component2.isAK) {
+                        num10 = 2;
+                    }
+                    if (component2.isSniper) {
+                        num10 = 3;
+                    }
+                    if (component2.isBazooka) {
+                        num10 = 4;
+                    }
+                    if (component2.isM42Left) {
+                        num10 = 7;
+                    }
+                    if (component2.isAK2Left) {
+                        num10 = 8;
+                    }
+                    // The knockback vector is rounded to whole units before it is sent. For
+                    // example power 0.2 gives 0.6, which rounds to 1 on the forward axis, and
+                    // anything below 0.5 rounds to 0.
+                    Vector3 vector = base.transform.forward * (3f * PIPScript.gartetiaPlayerMeleeScript.punchPower);
+                    // Codes 7 and 8 are left-hand weapons. Hitting one also knocks out the
+                    // target's M4 (code 1) and AK (code 2) if the target has them.
+                    if (num10 == 7 || num10 == 8) {
+                        if (_1localPlayer_2bot == 1) {
+                            NetPlayerMaster.instance.npInventoryScript.CallCmdKnockWeaponOutOfHands(component2.pipScript.playerArrayID, num10, Mathf.RoundToInt(vector.x), Mathf.RoundToInt(vector.y), Mathf.RoundToInt(vector.z), Random.Range(0, 10), NetPlayerMaster.instance.PIPScript.playerArrayID, Vector3.zero, Vector3.zero);
+                        }
+                        if (_1localPlayer_2bot == 2) {
+                            BotsNetMast.instance.ServerBotUseNetMasterScript().npInventoryScript.CallCmdKnockWeaponOutOfHands(component2.pipScript.playerArrayID, num10, Mathf.RoundToInt(vector.x), Mathf.RoundToInt(vector.y), Mathf.RoundToInt(vector.z), Random.Range(0, 10), NetPlayerMaster.instance.PIPScript.playerArrayID, Vector3.zero, Vector3.zero);
+                        }
+                        if (component2.pipScript.gartetiaPlayerInventoryScript.hasM4) {
+                            if (_1localPlayer_2bot == 1) {
+                                NetPlayerMaster.instance.npInventoryScript.CallCmdKnockWeaponOutOfHands(component2.pipScript.playerArrayID, 1, Mathf.RoundToInt(vector.x), Mathf.RoundToInt(vector.y), Mathf.RoundToInt(vector.z), Random.Range(0, 10), NetPlayerMaster.instance.PIPScript.playerArrayID, Vector3.zero, Vector3.zero);
+                            }
+                            if (_1localPlayer_2bot == 2) {
+                                BotsNetMast.instance.ServerBotUseNetMasterScript().npInventoryScript.CallCmdKnockWeaponOutOfHands(component2.pipScript.playerArrayID, 1, Mathf.RoundToInt(vector.x), Mathf.RoundToInt(vector.y), Mathf.RoundToInt(vector.z), Random.Range(0, 10), NetPlayerMaster.instance.PIPScript.playerArrayID, Vector3.zero, Vector3.zero);
+                            }
+                        }
+                        if (component2.pipScript.gartetiaPlayerInventoryScript.hasAK) {
+                            if (_1localPlayer_2bot == 1) {
+                                NetPlayerMaster.instance.npInventoryScript.CallCmdKnockWeaponOutOfHands(component2.pipScript.playerArrayID, 2, Mathf.RoundToInt(vector.x), Mathf.RoundToInt(vector.y), Mathf.RoundToInt(vector.z), Random.Range(0, 10), NetPlayerMaster.instance.PIPScript.playerArrayID, Vector3.zero, Vector3.zero);
+                            }
+                            if (_1localPlayer_2bot == 2) {
+                                BotsNetMast.instance.ServerBotUseNetMasterScript().npInventoryScript.CallCmdKnockWeaponOutOfHands(component2.pipScript.playerArrayID, 2, Mathf.RoundToInt(vector.x), Mathf.RoundToInt(vector.y), Mathf.RoundToInt(vector.z), Random.Range(0, 10), NetPlayerMaster.instance.PIPScript.playerArrayID, Vector3.zero, Vector3.zero);
+                            }
+                        }
+                    }
+                    else {
+                        if (_1localPlayer_2bot == 1) {
+                            NetPlayerMaster.instance.npInventoryScript.CallCmdKnockWeaponOutOfHands(component2.pipScript.playerArrayID, num10, Mathf.RoundToInt(vector.x), Mathf.RoundToInt(vector.y), Mathf.RoundToInt(vector.z), Random.Range(0, 10), NetPlayerMaster.instance.PIPScript.playerArrayID, Vector3.zero, Vector3.zero);
+                        }
+                        if (_1localPlayer_2bot == 2) {
+                            BotsNetMast.instance.ServerBotUseNetMasterScript().npInventoryScript.CallCmdKnockWeaponOutOfHands(component2.pipScript.playerArrayID, num10, Mathf.RoundToInt(vector.x), Mathf.RoundToInt(vector.y), Mathf.RoundToInt(vector.z), Random.Range(0, 10), NetPlayerMaster.instance.PIPScript.playerArrayID, Vector3.zero, Vector3.zero);
+                        }
+                    }
+                }
+            }
+        }
+    }
+}

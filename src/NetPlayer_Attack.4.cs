@@ -1,0 +1,904 @@
+using UnityEngine;
+using UnityEngine.Networking;
+using UnityEngine.UI;
+
+public partial class NetPlayer_Attack : NetworkBehaviour
+{
+    /// <summary>
+    /// Client-side entry point for CmdAttackBiplaneL. On a host the command runs in-process. On a
+    /// remote client the arguments are serialized into a command message for the server. Every
+    /// CallCmd method in this file follows the same shape, so a change to the framing must be made
+    /// in all of them.
+    /// </summary>
+    public void CallCmdAttackBiplaneL(Vector3 _bulletPos, Vector3 _bulletEularNonLocal)
+    {
+        // With no active client there is no connection to send on, so the call is logged and
+        // dropped rather than sent.
+        if (!NetworkClient.active)
+        {
+            UnityEngine.Debug.LogError("Command function CmdAttackBiplaneL called on server.");
+            return;
+        }
+
+        // A host is both client and server, so the command body runs directly and nothing is
+        // serialized.
+        if (base.isServer)
+        {
+            this.CmdAttackBiplaneL(_bulletPos, _bulletEularNonLocal);
+            return;
+        }
+        NetworkWriter networkWriter = new NetworkWriter();
+        // This is a two-byte placeholder for the message length. It is written as 0 and filled in
+        // when the message is finished on send, so it must stay first and stay a short.
+        networkWriter.Write((short)0);
+        // Message type 5 is the type UNet hands to its command handler. A different value would
+        // route the message elsewhere.
+        networkWriter.Write((short)((ushort)5));
+        // The command hash tells the server which command on this class to invoke. It must equal
+        // the hash registered for CmdAttackBiplaneL, or the server will not find the handler.
+        networkWriter.WritePackedUInt32((uint)NetPlayer_Attack.kCmdCmdAttackBiplaneL);
+        // The netId picks the networked object the server runs the command on, so the command acts
+        // on this player's instance and not on another's.
+        networkWriter.Write(base.GetComponent<NetworkIdentity>().netId);
+        // Arguments are written in parameter order, and the server reads them back in the same
+        // order. Reordering, or changing a type on one side only, shifts every later field. Each
+        // Vector3 is three floats, 12 bytes.
+        networkWriter.Write(_bulletPos);
+        networkWriter.Write(_bulletEularNonLocal);
+        // The message goes on channel 0. Its delivery guarantees are whatever the connection
+        // configures for that channel index.
+        base.SendCommandInternal(networkWriter, 0, "CmdAttackBiplaneL");
+    }
+
+    /// <summary>
+    /// Same framing as the left-side command, with its own hash. Only the hash tells the two apart
+    /// on the server.
+    /// </summary>
+    public void CallCmdAttackBiplaneR(Vector3 _bulletPos, Vector3 _bulletEularNonLocal)
+    {
+        if (!NetworkClient.active)
+        {
+            UnityEngine.Debug.LogError("Command function CmdAttackBiplaneR called on server.");
+            return;
+        }
+
+        if (base.isServer)
+        {
+            this.CmdAttackBiplaneR(_bulletPos, _bulletEularNonLocal);
+            return;
+        }
+        NetworkWriter networkWriter = new NetworkWriter();
+        networkWriter.Write((short)0);
+        networkWriter.Write((short)((ushort)5));
+        networkWriter.WritePackedUInt32((uint)NetPlayer_Attack.kCmdCmdAttackBiplaneR);
+        networkWriter.Write(base.GetComponent<NetworkIdentity>().netId);
+        networkWriter.Write(_bulletPos);
+        networkWriter.Write(_bulletEularNonLocal);
+        base.SendCommandInternal(networkWriter, 0, "CmdAttackBiplaneR");
+    }
+
+    /// <summary>
+    /// Same framing and argument layout as the other bullet commands: position, then rotation.
+    /// </summary>
+    public void CallCmdAttackAK2Left(Vector3 _bulletPos, Vector3 _bulletEularNonLocal)
+    {
+        if (!NetworkClient.active)
+        {
+            UnityEngine.Debug.LogError("Command function CmdAttackAK2Left called on server.");
+            return;
+        }
+
+        if (base.isServer)
+        {
+            this.CmdAttackAK2Left(_bulletPos, _bulletEularNonLocal);
+            return;
+        }
+        NetworkWriter networkWriter = new NetworkWriter();
+        networkWriter.Write((short)0);
+        networkWriter.Write((short)((ushort)5));
+        networkWriter.WritePackedUInt32((uint)NetPlayer_Attack.kCmdCmdAttackAK2Left);
+        networkWriter.Write(base.GetComponent<NetworkIdentity>().netId);
+        networkWriter.Write(_bulletPos);
+        networkWriter.Write(_bulletEularNonLocal);
+        base.SendCommandInternal(networkWriter, 0, "CmdAttackAK2Left");
+    }
+
+    /// <summary>
+    /// Same two-Vector3 layout as the other weapon commands. The server handler must read the
+    /// position before the rotation.
+    /// </summary>
+    public void CallCmdAttackM4(Vector3 _bulletPos, Vector3 _bulletEularNonLocal)
+    {
+        if (!NetworkClient.active)
+        {
+            UnityEngine.Debug.LogError("Command function CmdAttackM4 called on server.");
+            return;
+        }
+
+        if (base.isServer)
+        {
+            this.CmdAttackM4(_bulletPos, _bulletEularNonLocal);
+            return;
+        }
+        NetworkWriter networkWriter = new NetworkWriter();
+        networkWriter.Write((short)0);
+        networkWriter.Write((short)((ushort)5));
+        networkWriter.WritePackedUInt32((uint)NetPlayer_Attack.kCmdCmdAttackM4);
+        networkWriter.Write(base.GetComponent<NetworkIdentity>().netId);
+        networkWriter.Write(_bulletPos);
+        networkWriter.Write(_bulletEularNonLocal);
+        base.SendCommandInternal(networkWriter, 0, "CmdAttackM4");
+    }
+
+    public void CallCmdAttackM42Left(Vector3 _bulletPos, Vector3 _bulletEularNonLocal)
+    {
+        if (!NetworkClient.active)
+        {
+            UnityEngine.Debug.LogError("Command function CmdAttackM42Left called on server.");
+            return;
+        }
+
+        if (base.isServer)
+        {
+            this.CmdAttackM42Left(_bulletPos, _bulletEularNonLocal);
+            return;
+        }
+        NetworkWriter networkWriter = new NetworkWriter();
+        networkWriter.Write((short)0);
+        networkWriter.Write((short)((ushort)5));
+        networkWriter.WritePackedUInt32((uint)NetPlayer_Attack.kCmdCmdAttackM42Left);
+        networkWriter.Write(base.GetComponent<NetworkIdentity>().netId);
+        networkWriter.Write(_bulletPos);
+        networkWriter.Write(_bulletEularNonLocal);
+        base.SendCommandInternal(networkWriter, 0, "CmdAttackM42Left");
+    }
+
+    /// <summary>
+    /// The payload layout matches the bullet commands. Only the command hash makes the server run
+    /// the bazooka handler.
+    /// </summary>
+    public void CallCmdAttackBazooka(Vector3 _bulletPos, Vector3 _bulletEularNonLocal)
+    {
+        if (!NetworkClient.active)
+        {
+            UnityEngine.Debug.LogError("Command function CmdAttackBazooka called on server.");
+            return;
+        }
+
+        if (base.isServer)
+        {
+            this.CmdAttackBazooka(_bulletPos, _bulletEularNonLocal);
+            return;
+        }
+        NetworkWriter networkWriter = new NetworkWriter();
+        networkWriter.Write((short)0);
+        networkWriter.Write((short)((ushort)5));
+        networkWriter.WritePackedUInt32((uint)NetPlayer_Attack.kCmdCmdAttackBazooka);
+        networkWriter.Write(base.GetComponent<NetworkIdentity>().netId);
+        networkWriter.Write(_bulletPos);
+        networkWriter.Write(_bulletEularNonLocal);
+        base.SendCommandInternal(networkWriter, 0, "CmdAttackBazooka");
+    }
+
+    /// <summary>
+    /// This command has no arguments, so the message carries only the header, the hash and the
+    /// netId.
+    /// </summary>
+    public void CallCmdMeleePunchCockBack()
+    {
+        if (!NetworkClient.active)
+        {
+            UnityEngine.Debug.LogError("Command function CmdMeleePunchCockBack called on server.");
+            return;
+        }
+
+        if (base.isServer)
+        {
+            this.CmdMeleePunchCockBack();
+            return;
+        }
+        NetworkWriter networkWriter = new NetworkWriter();
+        networkWriter.Write((short)0);
+        networkWriter.Write((short)((ushort)5));
+        networkWriter.WritePackedUInt32((uint)NetPlayer_Attack.kCmdCmdMeleePunchCockBack);
+        networkWriter.Write(base.GetComponent<NetworkIdentity>().netId);
+        base.SendCommandInternal(networkWriter, 0, "CmdMeleePunchCockBack");
+    }
+
+    public void CallCmdMeleePunchRight()
+    {
+        if (!NetworkClient.active)
+        {
+            UnityEngine.Debug.LogError("Command function CmdMeleePunchRight called on server.");
+            return;
+        }
+
+        if (base.isServer)
+        {
+            this.CmdMeleePunchRight();
+            return;
+        }
+        NetworkWriter networkWriter = new NetworkWriter();
+        networkWriter.Write((short)0);
+        networkWriter.Write((short)((ushort)5));
+        networkWriter.WritePackedUInt32((uint)NetPlayer_Attack.kCmdCmdMeleePunchRight);
+        networkWriter.Write(base.GetComponent<NetworkIdentity>().netId);
+        base.SendCommandInternal(networkWriter, 0, "CmdMeleePunchRight");
+    }
+
+    /// <summary>
+    /// The position is the only payload. An explosion position the client computed is applied at
+    /// that point on the server.
+    /// </summary>
+    public void CallCmdExplosionRocket(Vector3 _pos)
+    {
+        if (!NetworkClient.active)
+        {
+            UnityEngine.Debug.LogError("Command function CmdExplosionRocket called on server.");
+            return;
+        }
+
+        if (base.isServer)
+        {
+            this.CmdExplosionRocket(_pos);
+            return;
+        }
+        NetworkWriter networkWriter = new NetworkWriter();
+        networkWriter.Write((short)0);
+        networkWriter.Write((short)((ushort)5));
+        networkWriter.WritePackedUInt32((uint)NetPlayer_Attack.kCmdCmdExplosionRocket);
+        networkWriter.Write(base.GetComponent<NetworkIdentity>().netId);
+        networkWriter.Write(_pos);
+        base.SendCommandInternal(networkWriter, 0, "CmdExplosionRocket");
+    }
+
+    public void CallCmdExplosionGrenade(Vector3 _pos)
+    {
+        if (!NetworkClient.active)
+        {
+            UnityEngine.Debug.LogError("Command function CmdExplosionGrenade called on server.");
+            return;
+        }
+
+        if (base.isServer)
+        {
+            this.CmdExplosionGrenade(_pos);
+            return;
+        }
+        NetworkWriter networkWriter = new NetworkWriter();
+        networkWriter.Write((short)0);
+        networkWriter.Write((short)((ushort)5));
+        networkWriter.WritePackedUInt32((uint)NetPlayer_Attack.kCmdCmdExplosionGrenade);
+        networkWriter.Write(base.GetComponent<NetworkIdentity>().netId);
+        networkWriter.Write(_pos);
+        base.SendCommandInternal(networkWriter, 0, "CmdExplosionGrenade");
+    }
+
+    /// <summary>
+    /// The grenade id travels as a packed uint32.
+    /// </summary>
+    public void CallCmdThrowGrenade(int _nadeID)
+    {
+        if (!NetworkClient.active)
+        {
+            UnityEngine.Debug.LogError("Command function CmdThrowGrenade called on server.");
+            return;
+        }
+
+        if (base.isServer)
+        {
+            this.CmdThrowGrenade(_nadeID);
+            return;
+        }
+        NetworkWriter networkWriter = new NetworkWriter();
+        networkWriter.Write((short)0);
+        networkWriter.Write((short)((ushort)5));
+        networkWriter.WritePackedUInt32((uint)NetPlayer_Attack.kCmdCmdThrowGrenade);
+        networkWriter.Write(base.GetComponent<NetworkIdentity>().netId);
+        // Small non-negative ids pack into one byte. A negative id wraps to a large uint, for
+        // example -1 becomes 4294967295, which takes five bytes. It comes back as -1 only through
+        // the matching int cast on the reading side.
+        networkWriter.WritePackedUInt32((uint)_nadeID);
+        base.SendCommandInternal(networkWriter, 0, "CmdThrowGrenade");
+    }
+
+    /// <summary>
+    /// There are six arguments in a fixed order: hit player index, hitbox, local position, local
+    /// rotation, sphere count and scale. The server must read them in this exact order.
+    /// </summary>
+    public void CallCmdBloodEffect(int hitPlayerArrayID, int hitboxID, Vector3 localPos, Vector3 localEular, int numOfBloodSpheres, float scale)
+    {
+        if (!NetworkClient.active)
+        {
+            UnityEngine.Debug.LogError("Command function CmdBloodEffect called on server.");
+            return;
+        }
+
+        if (base.isServer)
+        {
+            this.CmdBloodEffect(hitPlayerArrayID, hitboxID, localPos, localEular, numOfBloodSpheres, scale);
+            return;
+        }
+        NetworkWriter networkWriter = new NetworkWriter();
+        networkWriter.Write((short)0);
+        networkWriter.Write((short)((ushort)5));
+        networkWriter.WritePackedUInt32((uint)NetPlayer_Attack.kCmdCmdBloodEffect);
+        networkWriter.Write(base.GetComponent<NetworkIdentity>().netId);
+        // The index and the hitbox id are packed. Negative values still round-trip through the int
+        // casts but cost five bytes each.
+        networkWriter.WritePackedUInt32((uint)hitPlayerArrayID);
+        networkWriter.WritePackedUInt32((uint)hitboxID);
+        networkWriter.Write(localPos);
+        networkWriter.Write(localEular);
+        networkWriter.WritePackedUInt32((uint)numOfBloodSpheres);
+        // The float is written raw in four bytes, not packed, so the reader must use the float
+        // read here.
+        networkWriter.Write(scale);
+        base.SendCommandInternal(networkWriter, 0, "CmdBloodEffect");
+    }
+
+    /// <summary>
+    /// The three grenade position commands differ only in their hash. Sending on the wrong one
+    /// updates a different grenade slot on the server.
+    /// </summary>
+    public void CallCmdSendGrenade1Pos(Vector3 _pos)
+    {
+        if (!NetworkClient.active)
+        {
+            UnityEngine.Debug.LogError("Command function CmdSendGrenade1Pos called on server.");
+            return;
+        }
+
+        if (base.isServer)
+        {
+            this.CmdSendGrenade1Pos(_pos);
+            return;
+        }
+        NetworkWriter networkWriter = new NetworkWriter();
+        networkWriter.Write((short)0);
+        networkWriter.Write((short)((ushort)5));
+        networkWriter.WritePackedUInt32((uint)NetPlayer_Attack.kCmdCmdSendGrenade1Pos);
+        networkWriter.Write(base.GetComponent<NetworkIdentity>().netId);
+        networkWriter.Write(_pos);
+        base.SendCommandInternal(networkWriter, 0, "CmdSendGrenade1Pos");
+    }
+
+    public void CallCmdSendGrenade2Pos(Vector3 _pos)
+    {
+        if (!NetworkClient.active)
+        {
+            UnityEngine.Debug.LogError("Command function CmdSendGrenade2Pos called on server.");
+            return;
+        }
+
+        if (base.isServer)
+        {
+            this.CmdSendGrenade2Pos(_pos);
+            return;
+        }
+        NetworkWriter networkWriter = new NetworkWriter();
+        networkWriter.Write((short)0);
+        networkWriter.Write((short)((ushort)5));
+        networkWriter.WritePackedUInt32((uint)NetPlayer_Attack.kCmdCmdSendGrenade2Pos);
+        networkWriter.Write(base.GetComponent<NetworkIdentity>().netId);
+        networkWriter.Write(_pos);
+        base.SendCommandInternal(networkWriter, 0, "CmdSendGrenade2Pos");
+    }
+
+    public void CallCmdSendGrenade3Pos(Vector3 _pos)
+    {
+        if (!NetworkClient.active)
+        {
+            UnityEngine.Debug.LogError("Command function CmdSendGrenade3Pos called on server.");
+            return;
+        }
+
+        if (base.isServer)
+        {
+            this.CmdSendGrenade3Pos(_pos);
+            return;
+        }
+        NetworkWriter networkWriter = new NetworkWriter();
+        networkWriter.Write((short)0);
+        networkWriter.Write((short)((ushort)5));
+        networkWriter.WritePackedUInt32((uint)NetPlayer_Attack.kCmdCmdSendGrenade3Pos);
+        networkWriter.Write(base.GetComponent<NetworkIdentity>().netId);
+        networkWriter.Write(_pos);
+        base.SendCommandInternal(networkWriter, 0, "CmdSendGrenade3Pos");
+    }
+
+    /// <summary>
+    /// The three reload commands and the dry-fire command each carry just the weapon id. The
+    /// command hash alone says which reload step happened.
+    /// </summary>
+    public void CallCmdReloadStart(int weaponID)
+    {
+        if (!NetworkClient.active)
+        {
+            UnityEngine.Debug.LogError("Command function CmdReloadStart called on server.");
+            return;
+        }
+
+        if (base.isServer)
+        {
+            this.CmdReloadStart(weaponID);
+            return;
+        }
+        NetworkWriter networkWriter = new NetworkWriter();
+        networkWriter.Write((short)0);
+        networkWriter.Write((short)((ushort)5));
+        networkWriter.WritePackedUInt32((uint)NetPlayer_Attack.kCmdCmdReloadStart);
+        networkWriter.Write(base.GetComponent<NetworkIdentity>().netId);
+        networkWriter.WritePackedUInt32((uint)weaponID);
+        base.SendCommandInternal(networkWriter, 0, "CmdReloadStart");
+    }
+
+    public void CallCmdReloadFinished(int weaponID)
+    {
+        if (!NetworkClient.active)
+        {
+            UnityEngine.Debug.LogError("Command function CmdReloadFinished called on server.");
+            return;
+        }
+
+        if (base.isServer)
+        {
+            this.CmdReloadFinished(weaponID);
+            return;
+        }
+        NetworkWriter networkWriter = new NetworkWriter();
+        networkWriter.Write((short)0);
+        networkWriter.Write((short)((ushort)5));
+        networkWriter.WritePackedUInt32((uint)NetPlayer_Attack.kCmdCmdReloadFinished);
+        networkWriter.Write(base.GetComponent<NetworkIdentity>().netId);
+        networkWriter.WritePackedUInt32((uint)weaponID);
+        base.SendCommandInternal(networkWriter, 0, "CmdReloadFinished");
+    }
+
+    public void CallCmdReloadCancel(int weaponID)
+    {
+        if (!NetworkClient.active)
+        {
+            UnityEngine.Debug.LogError("Command function CmdReloadCancel called on server.");
+            return;
+        }
+
+        if (base.isServer)
+        {
+            this.CmdReloadCancel(weaponID);
+            return;
+        }
+        NetworkWriter networkWriter = new NetworkWriter();
+        networkWriter.Write((short)0);
+        networkWriter.Write((short)((ushort)5));
+        networkWriter.WritePackedUInt32((uint)NetPlayer_Attack.kCmdCmdReloadCancel);
+        networkWriter.Write(base.GetComponent<NetworkIdentity>().netId);
+        networkWriter.WritePackedUInt32((uint)weaponID);
+        base.SendCommandInternal(networkWriter, 0, "CmdReloadCancel");
+    }
+
+    public void CallCmdDryFire(int weaponID)
+    {
+        if (!NetworkClient.active)
+        {
+            UnityEngine.Debug.LogError("Command function CmdDryFire called on server.");
+            return;
+        }
+
+        if (base.isServer)
+        {
+            this.CmdDryFire(weaponID);
+            return;
+        }
+        NetworkWriter networkWriter = new NetworkWriter();
+        networkWriter.Write((short)0);
+        networkWriter.Write((short)((ushort)5));
+        networkWriter.WritePackedUInt32((uint)NetPlayer_Attack.kCmdCmdDryFire);
+        networkWriter.Write(base.GetComponent<NetworkIdentity>().netId);
+        networkWriter.WritePackedUInt32((uint)weaponID);
+        base.SendCommandInternal(networkWriter, 0, "CmdDryFire");
+    }
+
+    /// <summary>
+    /// The bool is written as a single byte.
+    /// </summary>
+    public void CallCmdLaserSightM4(bool _on)
+    {
+        if (!NetworkClient.active)
+        {
+            UnityEngine.Debug.LogError("Command function CmdLaserSightM4 called on server.");
+            return;
+        }
+
+        if (base.isServer)
+        {
+            this.CmdLaserSightM4(_on);
+            return;
+        }
+        NetworkWriter networkWriter = new NetworkWriter();
+        networkWriter.Write((short)0);
+        networkWriter.Write((short)((ushort)5));
+        networkWriter.WritePackedUInt32((uint)NetPlayer_Attack.kCmdCmdLaserSightM4);
+        networkWriter.Write(base.GetComponent<NetworkIdentity>().netId);
+        networkWriter.Write(_on);
+        base.SendCommandInternal(networkWriter, 0, "CmdLaserSightM4");
+    }
+
+    /// <summary>
+    /// Same layout as the M4 laser command. Only the hash tells the server which weapon's sight to
+    /// toggle.
+    /// </summary>
+    public void CallCmdLaserSightAK(bool _on)
+    {
+        if (!NetworkClient.active)
+        {
+            UnityEngine.Debug.LogError("Command function CmdLaserSightAK called on server.");
+            return;
+        }
+
+        if (base.isServer)
+        {
+            this.CmdLaserSightAK(_on);
+            return;
+        }
+        NetworkWriter networkWriter = new NetworkWriter();
+        networkWriter.Write((short)0);
+        networkWriter.Write((short)((ushort)5));
+        networkWriter.WritePackedUInt32((uint)NetPlayer_Attack.kCmdCmdLaserSightAK);
+        networkWriter.Write(base.GetComponent<NetworkIdentity>().netId);
+        networkWriter.Write(_on);
+        base.SendCommandInternal(networkWriter, 0, "CmdLaserSightAK");
+    }
+
+    /// <summary>
+    /// The text is written length-prefixed, so the server reads exactly this string back. A chat
+    /// bubble and its final form are separate commands with the same layout.
+    /// </summary>
+    public void CallCmdChatBubble(string _text)
+    {
+        if (!NetworkClient.active)
+        {
+            UnityEngine.Debug.LogError("Command function CmdChatBubble called on server.");
+            return;
+        }
+
+        if (base.isServer)
+        {
+            this.CmdChatBubble(_text);
+            return;
+        }
+        NetworkWriter networkWriter = new NetworkWriter();
+        networkWriter.Write((short)0);
+        networkWriter.Write((short)((ushort)5));
+        networkWriter.WritePackedUInt32((uint)NetPlayer_Attack.kCmdCmdChatBubble);
+        networkWriter.Write(base.GetComponent<NetworkIdentity>().netId);
+        networkWriter.Write(_text);
+        base.SendCommandInternal(networkWriter, 0, "CmdChatBubble");
+    }
+
+    public void CallCmdChatBubbleFinal(string _text)
+    {
+        if (!NetworkClient.active)
+        {
+            UnityEngine.Debug.LogError("Command function CmdChatBubbleFinal called on server.");
+            return;
+        }
+
+        if (base.isServer)
+        {
+            this.CmdChatBubbleFinal(_text);
+            return;
+        }
+        NetworkWriter networkWriter = new NetworkWriter();
+        networkWriter.Write((short)0);
+        networkWriter.Write((short)((ushort)5));
+        networkWriter.WritePackedUInt32((uint)NetPlayer_Attack.kCmdCmdChatBubbleFinal);
+        networkWriter.Write(base.GetComponent<NetworkIdentity>().netId);
+        networkWriter.Write(_text);
+        base.SendCommandInternal(networkWriter, 0, "CmdChatBubbleFinal");
+    }
+
+    /// <summary>
+    /// The direction comes first, then the attacker id, then the attacked player id. Swapping the
+    /// two ids on either side changes who is pushed and who is credited.
+    /// </summary>
+    public void CallCmdPushPlayerWithRocket(Vector3 _pushDirection, int attackerID, int attackedPlayerID)
+    {
+        if (!NetworkClient.active)
+        {
+            UnityEngine.Debug.LogError("Command function CmdPushPlayerWithRocket called on server.");
+            return;
+        }
+
+        if (base.isServer)
+        {
+            this.CmdPushPlayerWithRocket(_pushDirection, attackerID, attackedPlayerID);
+            return;
+        }
+        NetworkWriter networkWriter = new NetworkWriter();
+        networkWriter.Write((short)0);
+        networkWriter.Write((short)((ushort)5));
+        networkWriter.WritePackedUInt32((uint)NetPlayer_Attack.kCmdCmdPushPlayerWithRocket);
+        networkWriter.Write(base.GetComponent<NetworkIdentity>().netId);
+        networkWriter.Write(_pushDirection);
+        networkWriter.WritePackedUInt32((uint)attackerID);
+        networkWriter.WritePackedUInt32((uint)attackedPlayerID);
+        base.SendCommandInternal(networkWriter, 0, "CmdPushPlayerWithRocket");
+    }
+
+    /// <summary>
+    /// The struct, cluster and piece ids locate one piece. The force point follows, and then three
+    /// integer force components.
+    /// </summary>
+    public void CallCmdBreakDe_StructPiece(int structID, int structClusterID, int structPieceID, Vector3 forcePos, int forceX, int forceY, int forceZ)
+    {
+        if (!NetworkClient.active)
+        {
+            UnityEngine.Debug.LogError("Command function CmdBreakDe_StructPiece called on server.");
+            return;
+        }
+
+        if (base.isServer)
+        {
+            this.CmdBreakDe_StructPiece(structID, structClusterID, structPieceID, forcePos, forceX, forceY, forceZ);
+            return;
+        }
+        NetworkWriter networkWriter = new NetworkWriter();
+        networkWriter.Write((short)0);
+        networkWriter.Write((short)((ushort)5));
+        networkWriter.WritePackedUInt32((uint)NetPlayer_Attack.kCmdCmdBreakDe_StructPiece);
+        networkWriter.Write(base.GetComponent<NetworkIdentity>().netId);
+        networkWriter.WritePackedUInt32((uint)structID);
+        networkWriter.WritePackedUInt32((uint)structClusterID);
+        networkWriter.WritePackedUInt32((uint)structPieceID);
+        networkWriter.Write(forcePos);
+        // Force components are ints sent packed. A negative component such as -10 wraps to
+        // 4294967286 and takes five bytes, then becomes -10 again on the reading side's int cast.
+        networkWriter.WritePackedUInt32((uint)forceX);
+        networkWriter.WritePackedUInt32((uint)forceY);
+        networkWriter.WritePackedUInt32((uint)forceZ);
+        base.SendCommandInternal(networkWriter, 0, "CmdBreakDe_StructPiece");
+    }
+
+    /// <summary>
+    /// Damage is the last field after the three ids. A negative damage value wraps the same way the
+    /// force components do.
+    /// </summary>
+    public void CallCmdDamageDe_StructPiece(int structID, int structClusterID, int structPieceID, int _damage)
+    {
+        if (!NetworkClient.active)
+        {
+            UnityEngine.Debug.LogError("Command function CmdDamageDe_StructPiece called on server.");
+            return;
+        }
+
+        if (base.isServer)
+        {
+            this.CmdDamageDe_StructPiece(structID, structClusterID, structPieceID, _damage);
+            return;
+        }
+        NetworkWriter networkWriter = new NetworkWriter();
+        networkWriter.Write((short)0);
+        networkWriter.Write((short)((ushort)5));
+        networkWriter.WritePackedUInt32((uint)NetPlayer_Attack.kCmdCmdDamageDe_StructPiece);
+        networkWriter.Write(base.GetComponent<NetworkIdentity>().netId);
+        networkWriter.WritePackedUInt32((uint)structID);
+        networkWriter.WritePackedUInt32((uint)structClusterID);
+        networkWriter.WritePackedUInt32((uint)structPieceID);
+        networkWriter.WritePackedUInt32((uint)_damage);
+        base.SendCommandInternal(networkWriter, 0, "CmdDamageDe_StructPiece");
+    }
+
+    /// <summary>
+    /// Volume and pitch are two raw floats, volume first. The punch-hit command below uses the
+    /// identical layout.
+    /// </summary>
+    public void CallCmdPunchWoosh(float vol, float pitch)
+    {
+        if (!NetworkClient.active)
+        {
+            UnityEngine.Debug.LogError("Command function CmdPunchWoosh called on server.");
+            return;
+        }
+
+        if (base.isServer)
+        {
+            this.CmdPunchWoosh(vol, pitch);
+            return;
+        }
+        NetworkWriter networkWriter = new NetworkWriter();
+        networkWriter.Write((short)0);
+        networkWriter.Write((short)((ushort)5));
+        networkWriter.WritePackedUInt32((uint)NetPlayer_Attack.kCmdCmdPunchWoosh);
+        networkWriter.Write(base.GetComponent<NetworkIdentity>().netId);
+        networkWriter.Write(vol);
+        networkWriter.Write(pitch);
+        base.SendCommandInternal(networkWriter, 0, "CmdPunchWoosh");
+    }
+
+    public void CallCmdPunchHit(float vol, float pitch)
+    {
+        if (!NetworkClient.active)
+        {
+            UnityEngine.Debug.LogError("Command function CmdPunchHit called on server.");
+            return;
+        }
+
+        if (base.isServer)
+        {
+            this.CmdPunchHit(vol, pitch);
+            return;
+        }
+        NetworkWriter networkWriter = new NetworkWriter();
+        networkWriter.Write((short)0);
+        networkWriter.Write((short)((ushort)5));
+        networkWriter.WritePackedUInt32((uint)NetPlayer_Attack.kCmdCmdPunchHit);
+        networkWriter.Write(base.GetComponent<NetworkIdentity>().netId);
+        networkWriter.Write(vol);
+        networkWriter.Write(pitch);
+        base.SendCommandInternal(networkWriter, 0, "CmdPunchHit");
+    }
+
+    /// <summary>
+    /// This runs on a client when the server sends RpcAddHitForceToBot and unpacks four packed
+    /// ints. C# evaluates arguments left to right, so the reads happen in parameter order and must
+    /// mirror the order the server wrote them.
+    /// </summary>
+    protected static void InvokeRpcRpcAddHitForceToBot(NetworkBehaviour obj, NetworkReader reader)
+    {
+        // With no client active, the force is not applied. The call is only logged, so a server
+        // without a local client never runs these effects.
+        if (!NetworkClient.active)
+        {
+            UnityEngine.Debug.LogError("RPC RpcAddHitForceToBot called on server.");
+            return;
+        }
+        ((NetPlayer_Attack)obj).RpcAddHitForceToBot((int)reader.ReadPackedUInt32(), (int)reader.ReadPackedUInt32(), (int)reader.ReadPackedUInt32(), (int)reader.ReadPackedUInt32());
+    }
+
+    /// <summary>
+    /// This reads three ints, then a Vector3, then an int. The Vector3 sits fourth, so any change
+    /// to the write order on the server misreads both it and the final int.
+    /// </summary>
+    protected static void InvokeRpcRpcAddHitForceToBotAtPos(NetworkBehaviour obj, NetworkReader reader)
+    {
+        if (!NetworkClient.active)
+        {
+            UnityEngine.Debug.LogError("RPC RpcAddHitForceToBotAtPos called on server.");
+            return;
+        }
+        ((NetPlayer_Attack)obj).RpcAddHitForceToBotAtPos((int)reader.ReadPackedUInt32(), (int)reader.ReadPackedUInt32(), (int)reader.ReadPackedUInt32(), reader.ReadVector3(), (int)reader.ReadPackedUInt32());
+    }
+
+    /// <summary>
+    /// Three packed ints, read in order. The cast to NetPlayer_Attack throws if the object passed
+    /// in is of another type.
+    /// </summary>
+    protected static void InvokeRpcRpcAddHitForce(NetworkBehaviour obj, NetworkReader reader)
+    {
+        if (!NetworkClient.active)
+        {
+            UnityEngine.Debug.LogError("RPC RpcAddHitForce called on server.");
+            return;
+        }
+        ((NetPlayer_Attack)obj).RpcAddHitForce((int)reader.ReadPackedUInt32(), (int)reader.ReadPackedUInt32(), (int)reader.ReadPackedUInt32());
+    }
+
+    /// <summary>
+    /// Three ints followed by the application point as a Vector3.
+    /// </summary>
+    protected static void InvokeRpcRpcAddHitForceAtPoint(NetworkBehaviour obj, NetworkReader reader)
+    {
+        if (!NetworkClient.active)
+        {
+            UnityEngine.Debug.LogError("RPC RpcAddHitForceAtPoint called on server.");
+            return;
+        }
+        ((NetPlayer_Attack)obj).RpcAddHitForceAtPoint((int)reader.ReadPackedUInt32(), (int)reader.ReadPackedUInt32(), (int)reader.ReadPackedUInt32(), reader.ReadVector3());
+    }
+
+    /// <summary>
+    /// Same three-int layout as RpcAddHitForce. Only the RPC hash decides whether the player is
+    /// also knocked over.
+    /// </summary>
+    protected static void InvokeRpcRpcKnockPlayerOverAndAddForce(NetworkBehaviour obj, NetworkReader reader)
+    {
+        if (!NetworkClient.active)
+        {
+            UnityEngine.Debug.LogError("RPC RpcKnockPlayerOverAndAddForce called on server.");
+            return;
+        }
+        ((NetPlayer_Attack)obj).RpcKnockPlayerOverAndAddForce((int)reader.ReadPackedUInt32(), (int)reader.ReadPackedUInt32(), (int)reader.ReadPackedUInt32());
+    }
+
+    protected static void InvokeRpcRpcKnockPlayerOverAndAddForceAtPoint(NetworkBehaviour obj, NetworkReader reader)
+    {
+        if (!NetworkClient.active)
+        {
+            UnityEngine.Debug.LogError("RPC RpcKnockPlayerOverAndAddForceAtPoint called on server.");
+            return;
+        }
+        ((NetPlayer_Attack)obj).RpcKnockPlayerOverAndAddForceAtPoint((int)reader.ReadPackedUInt32(), (int)reader.ReadPackedUInt32(), (int)reader.ReadPackedUInt32(), reader.ReadVector3());
+    }
+
+    /// <summary>
+    /// Four ints then a point. This is one more int than the player variant, so bot and player
+    /// knockdown payloads are not interchangeable.
+    /// </summary>
+    protected static void InvokeRpcRpcKnockBotOverAndAddForceAtPoint(NetworkBehaviour obj, NetworkReader reader)
+    {
+        if (!NetworkClient.active)
+        {
+            UnityEngine.Debug.LogError("RPC RpcKnockBotOverAndAddForceAtPoint called on server.");
+            return;
+        }
+        ((NetPlayer_Attack)obj).RpcKnockBotOverAndAddForceAtPoint((int)reader.ReadPackedUInt32(), (int)reader.ReadPackedUInt32(), (int)reader.ReadPackedUInt32(), (int)reader.ReadPackedUInt32(), reader.ReadVector3());
+    }
+
+    protected static void InvokeRpcRpcKnockBotOverAndAddForce(NetworkBehaviour obj, NetworkReader reader)
+    {
+        if (!NetworkClient.active)
+        {
+            UnityEngine.Debug.LogError("RPC RpcKnockBotOverAndAddForce called on server.");
+            return;
+        }
+        ((NetPlayer_Attack)obj).RpcKnockBotOverAndAddForce((int)reader.ReadPackedUInt32(), (int)reader.ReadPackedUInt32(), (int)reader.ReadPackedUInt32(), (int)reader.ReadPackedUInt32());
+    }
+
+    /// <summary>
+    /// Two packed ints, read in parameter order.
+    /// </summary>
+    protected static void InvokeRpcRpcKillBot(NetworkBehaviour obj, NetworkReader reader)
+    {
+        if (!NetworkClient.active)
+        {
+            UnityEngine.Debug.LogError("RPC RpcKillBot called on server.");
+            return;
+        }
+        ((NetPlayer_Attack)obj).RpcKillBot((int)reader.ReadPackedUInt32(), (int)reader.ReadPackedUInt32());
+    }
+
+    /// <summary>
+    /// The _Opt RPCs carry no payload. The reader is never read, and the client call runs from the
+    /// hash alone.
+    /// </summary>
+    protected static void InvokeRpcRpcAttackAK_Opt(NetworkBehaviour obj, NetworkReader reader)
+    {
+        if (!NetworkClient.active)
+        {
+            UnityEngine.Debug.LogError("RPC RpcAttackAK_Opt called on server.");
+            return;
+        }
+        ((NetPlayer_Attack)obj).RpcAttackAK_Opt();
+    }
+
+    protected static void InvokeRpcRpcAttackBiplaneL_Opt(NetworkBehaviour obj, NetworkReader reader)
+    {
+        if (!NetworkClient.active)
+        {
+            UnityEngine.Debug.LogError("RPC RpcAttackBiplaneL_Opt called on server.");
+            return;
+        }
+        ((NetPlayer_Attack)obj).RpcAttackBiplaneL_Opt();
+    }
+
+    protected static void InvokeRpcRpcAttackBiplaneR_Opt(NetworkBehaviour obj, NetworkReader reader)
+    {
+        if (!NetworkClient.active)
+        {
+            UnityEngine.Debug.LogError("RPC RpcAttackBiplaneR_Opt called on server.");
+            return;
+        }
+        ((NetPlayer_Attack)obj).RpcAttackBiplaneR_Opt();
+    }
+
+    protected static void InvokeRpcRpcAttackAK2Left_Opt(NetworkBehaviour obj, NetworkReader reader)
+    {
+        if (!NetworkClient.active)
+        {
+            UnityEngine.Debug.LogError("RPC RpcAttackAK2Left_Opt called on server.");
+            return;
+        }
+        ((NetPlayer_Attack)obj).RpcAttackAK2Left_Opt();
+    }
+}

@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class ShootPlayerItem : MonoBehaviour {
+
+
+    void Start () {
+
+    }
+
+
+}
