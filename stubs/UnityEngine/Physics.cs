@@ -1,0 +1,727 @@
+// A plain stand-in for the Unity engine: box physics. Colliders are their world-space boxes (spheres and capsules by their
+// extents); queries test those boxes, and each fixed step moves the rigidbodies, pushes them out of static colliders and
+// sends the trigger and collision messages.
+using System;
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+    public struct LayerMask
+    {
+        int mask;
+
+        public int value { get { return mask; } set { mask = value; } }
+
+        public static implicit operator int(LayerMask m) => m.mask;
+        public static implicit operator LayerMask(int i) => new LayerMask { mask = i };
+    }
+
+    public enum QueryTriggerInteraction { UseGlobal = 0, Ignore = 1, Collide = 2 }
+
+    public enum ForceMode { Force = 0, Impulse = 1, VelocityChange = 2, Acceleration = 5 }
+
+    [Flags]
+    public enum RigidbodyConstraints
+    {
+        None = 0,
+        FreezePositionX = 2,
+        FreezePositionY = 4,
+        FreezePositionZ = 8,
+        FreezeRotationX = 16,
+        FreezeRotationY = 32,
+        FreezeRotationZ = 64,
+        FreezePosition = 14,
+        FreezeRotation = 112,
+        FreezeAll = 126
+    }
+
+    /// <summary>A body sliding on a static collider is slowed by the average dynamicFriction of the two (0.6 without a material).</summary>
+    public class PhysicMaterial : Object
+    {
+        public float dynamicFriction { get; set; } = 0.6f;
+    }
+
+    public struct RaycastHit
+    {
+        public Collider collider { get; internal set; }
+        public Vector3 point { get; internal set; }
+        public Vector3 normal { get; internal set; }
+        public float distance { get; internal set; }
+    }
+
+    public class Collision
+    {
+        public Collider collider { get; internal set; }
+        public Transform transform { get; internal set; }
+        public Vector3 relativeVelocity { get; internal set; }
+        public Vector3 impulse { get; internal set; }
+    }
+
+    public class Collider : Component
+    {
+        [NonSerialized] internal Vector3 lo, hi;
+        [NonSerialized] internal Rigidbody body;
+        [NonSerialized] internal int seen;
+
+        public Collider() { Physics.Register(this); }
+
+        public bool enabled { get; set; } = true;
+        public bool isTrigger { get; set; }
+        public PhysicMaterial material { get; set; }
+        public Rigidbody attachedRigidbody => Physics.BodyOf(go.transform);
+
+        public Bounds bounds
+        {
+            get
+            {
+                World(out Vector3 center, out Vector3 extents);
+                return new Bounds(center, extents * 2f);
+            }
+        }
+
+        internal virtual void LocalBox(out Vector3 center, out Vector3 size)
+        {
+            center = Vector3.zero;
+            size = Vector3.zero;
+        }
+
+        internal void World(out Vector3 center, out Vector3 extents)
+        {
+            LocalBox(out Vector3 c, out Vector3 size);
+            Physics.Pose(go.transform, c, out center, out Quaternion rotation, out Vector3 scale);
+            if (this is SphereCollider)
+            {
+                float r = Math.Max(Math.Abs(scale.x), Math.Max(Math.Abs(scale.y), Math.Abs(scale.z))) * Math.Abs(size.x) * 0.5f;
+                extents = new Vector3(r, r, r);
+            }
+            else extents = Physics.Extents(rotation, Vector3.Scale(size, scale) * 0.5f);
+        }
+
+        internal void UpdateBox()
+        {
+            World(out Vector3 center, out Vector3 extents);
+            lo = center - extents;
+            hi = center + extents;
+        }
+    }
+
+    public class BoxCollider : Collider
+    {
+        public Vector3 center { get; set; }
+        public Vector3 size { get; set; } = Vector3.one;
+
+        internal override void LocalBox(out Vector3 c, out Vector3 s)
+        {
+            c = center;
+            s = size;
+        }
+    }
+
+    public class SphereCollider : Collider
+    {
+        public Vector3 center { get; set; }
+        public float radius { get; set; } = 0.5f;
+
+        internal override void LocalBox(out Vector3 c, out Vector3 s)
+        {
+            float d = 2f * Math.Abs(radius);
+            c = center;
+            s = new Vector3(d, d, d);
+        }
+    }
+
+    /// <summary>direction: 0 = X, 1 = Y, 2 = Z, as in Unity.</summary>
+    public class CapsuleCollider : Collider
+    {
+        public Vector3 center { get; set; }
+        public float radius { get; set; } = 0.5f;
+        public float height { get; set; } = 2f;
+        public int direction { get; set; } = 1;
+
+        internal override void LocalBox(out Vector3 c, out Vector3 s)
+        {
+            float d = 2f * Math.Abs(radius);
+            c = center;
+            s = new Vector3(d, d, d);
+            s[Mathf.Clamp(direction, 0, 2)] = Math.Max(d, Math.Abs(height));
+        }
+    }
+
+    /// <summary>Holds its values; as a box it is the point at its transform.</summary>
+    public class WheelCollider : Collider
+    {
+        public float motorTorque { get; set; }
+    }
+
+    public class Rigidbody : Component
+    {
+        [NonSerialized] internal Vector3 acceleration, velocityChange, angularAcceleration, angularVelocityChange, preVelocity;
+        internal readonly List<Collider> carried = new List<Collider>();
+
+        public Rigidbody() { Physics.Register(this); }
+
+        [field: NonSerialized] public Vector3 velocity { get; set; }
+        [field: NonSerialized] public Vector3 angularVelocity { get; set; }
+        public float mass { get; set; } = 1f;
+        public float drag { get; set; }
+        public float angularDrag { get; set; } = 0.05f;
+        public bool useGravity { get; set; } = true;
+        public bool isKinematic { get; set; }
+        public RigidbodyConstraints constraints { get; set; }
+
+        internal float Mass => Math.Max(mass, 1E-07f);
+
+        public void AddForce(Vector3 force, ForceMode mode = ForceMode.Force) => Add(force, mode, ref acceleration, ref velocityChange);
+        public void AddForce(float x, float y, float z, ForceMode mode = ForceMode.Force) => AddForce(new Vector3(x, y, z), mode);
+        public void AddRelativeForce(Vector3 force, ForceMode mode = ForceMode.Force) => AddForce(go.transform.rotation * force, mode);
+        public void AddRelativeForce(float x, float y, float z, ForceMode mode = ForceMode.Force) => AddRelativeForce(new Vector3(x, y, z), mode);
+
+        /// <summary>Inertia is taken as the mass: a torque in Force or Impulse mode is divided by it.</summary>
+        public void AddRelativeTorque(Vector3 torque, ForceMode mode = ForceMode.Force) =>
+            Add(go.transform.rotation * torque, mode, ref angularAcceleration, ref angularVelocityChange);
+
+        public void AddRelativeTorque(float x, float y, float z, ForceMode mode = ForceMode.Force) => AddRelativeTorque(new Vector3(x, y, z), mode);
+
+        public void AddForceAtPosition(Vector3 force, Vector3 position, ForceMode mode = ForceMode.Force)
+        {
+            AddForce(force, mode);
+            Add(Vector3.Cross(position - go.transform.position, force), mode, ref angularAcceleration, ref angularVelocityChange);
+        }
+
+        void Add(Vector3 amount, ForceMode mode, ref Vector3 perSecond, ref Vector3 now)
+        {
+            switch (mode)
+            {
+                case ForceMode.Force: perSecond += amount / Mass; break;
+                case ForceMode.Acceleration: perSecond += amount; break;
+                case ForceMode.Impulse: now += amount / Mass; break;
+                default: now += amount; break;
+            }
+        }
+    }
+
+    public class Joint : Component
+    {
+        public Rigidbody connectedBody { get; set; }
+    }
+
+    public struct JointMotor
+    {
+        public float force { get; set; }
+        public float targetVelocity { get; set; }
+        public bool freeSpin { get; set; }
+    }
+
+    /// <summary>Holds its motor; no joint is simulated.</summary>
+    public class HingeJoint : Joint
+    {
+        public JointMotor motor { get; set; }
+        public bool useMotor { get; set; }
+    }
+
+    public static class Physics
+    {
+        sealed class Contact
+        {
+            internal Collider a, b;
+            internal int stamp;
+        }
+
+        struct Message
+        {
+            internal Collider self;
+            internal string name;
+            internal object arg;
+        }
+
+        const int DefaultRaycastLayers = ~(1 << 2);
+        const int AllLayers = ~0;
+        const float Touching = 1E-03f;
+        const float StepUp = 0.02f;
+        const float MaxAngularVelocity = 7f;
+        const float DefaultFriction = 0.6f;
+
+        static readonly List<Collider> colliders = new List<Collider>();
+        static readonly List<Rigidbody> bodies = new List<Rigidbody>();
+        static readonly HashSet<long> ignored = new HashSet<long>();
+        static readonly Dictionary<long, Contact> triggers = new Dictionary<long, Contact>();
+        static readonly Dictionary<long, Contact> touching = new Dictionary<long, Contact>();
+        static readonly List<Collider> active = new List<Collider>();
+        static readonly List<KeyValuePair<Collider, Collider>> pushes = new List<KeyValuePair<Collider, Collider>>();
+        static readonly List<Message> messages = new List<Message>();
+        static readonly List<long> ended = new List<long>();
+        static readonly Comparison<Collider> byLeftEdge = (a, b) => a.lo.x.CompareTo(b.lo.x);
+        static int stamp;
+
+        public static Vector3 gravity { get; set; } = new Vector3(0f, -9.81f, 0f);
+
+        static Physics() { Engine.Resetting += Reset; }
+
+        static void Reset()
+        {
+            colliders.Clear();
+            bodies.Clear();
+            ignored.Clear();
+            triggers.Clear();
+            touching.Clear();
+            active.Clear();
+            pushes.Clear();
+            messages.Clear();
+            gravity = new Vector3(0f, -9.81f, 0f);
+        }
+
+        internal static void Register(Collider c) => colliders.Add(c);
+        internal static void Register(Rigidbody r) => bodies.Add(r);
+
+        internal static Rigidbody BodyOf(Transform t)
+        {
+            for (; t != null; t = t.parentTransform)
+            {
+                Rigidbody r = t.go.GetComponent<Rigidbody>();
+                if (r != null) return r;
+            }
+            return null;
+        }
+
+        /// <summary>A local point carried to the world, with the world rotation and scale, in one walk up the hierarchy.</summary>
+        internal static void Pose(Transform t, Vector3 local, out Vector3 point, out Quaternion rotation, out Vector3 scale)
+        {
+            point = local;
+            rotation = Quaternion.identity;
+            scale = Vector3.one;
+            for (; t != null; t = t.parentTransform)
+            {
+                point = t.localRot * Vector3.Scale(t.localScl, point) + t.localPos;
+                rotation = t.localRot * rotation;
+                scale = Vector3.Scale(t.localScl, scale);
+            }
+        }
+
+        /// <summary>The half extents of the axis-aligned box around a box of half extents h turned by r.</summary>
+        internal static Vector3 Extents(Quaternion r, Vector3 h)
+        {
+            Vector3 ax = r * new Vector3(h.x, 0f, 0f), ay = r * new Vector3(0f, h.y, 0f), az = r * new Vector3(0f, 0f, h.z);
+            return new Vector3(
+                Math.Abs(ax.x) + Math.Abs(ay.x) + Math.Abs(az.x),
+                Math.Abs(ax.y) + Math.Abs(ay.y) + Math.Abs(az.y),
+                Math.Abs(ax.z) + Math.Abs(ay.z) + Math.Abs(az.z));
+        }
+
+        static long Key(Collider a, Collider b)
+        {
+            int ia = a.GetInstanceID(), ib = b.GetInstanceID();
+            return ia < ib ? ((long)ia << 32) | (uint)ib : ((long)ib << 32) | (uint)ia;
+        }
+
+        public static void IgnoreCollision(Collider collider1, Collider collider2, bool ignore = true)
+        {
+            if (collider1 == null || collider2 == null) return;
+            if (ignore) ignored.Add(Key(collider1, collider2));
+            else ignored.Remove(Key(collider1, collider2));
+        }
+
+        // ---------------------------------------------------------------- queries
+
+        static bool Queryable(Collider c, int layerMask, QueryTriggerInteraction q)
+        {
+            if (c.destroyed || c.go == null || c.go.isAsset || !c.enabled) return false;
+            if ((layerMask & (1 << c.go.layer)) == 0) return false;
+            if (c.isTrigger && q == QueryTriggerInteraction.Ignore) return false;
+            return c.go.activeInHierarchy;
+        }
+
+        public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance = float.PositiveInfinity,
+            int layerMask = DefaultRaycastLayers, QueryTriggerInteraction queryTriggerInteraction = QueryTriggerInteraction.UseGlobal) =>
+            Cast(origin, direction, Vector3.zero, maxDistance, layerMask, queryTriggerInteraction, null, out hitInfo);
+
+        public static bool Linecast(Vector3 start, Vector3 end, int layerMask = DefaultRaycastLayers,
+            QueryTriggerInteraction queryTriggerInteraction = QueryTriggerInteraction.UseGlobal) =>
+            Cast(start, end - start, Vector3.zero, (end - start).magnitude, layerMask, queryTriggerInteraction, null, out RaycastHit _);
+
+        public static bool BoxCast(Vector3 center, Vector3 halfExtents, Vector3 direction, out RaycastHit hitInfo, Quaternion orientation,
+            float maxDistance = float.PositiveInfinity, int layerMask = DefaultRaycastLayers,
+            QueryTriggerInteraction queryTriggerInteraction = QueryTriggerInteraction.UseGlobal) =>
+            Cast(center, direction, Extents(orientation, halfExtents), maxDistance, layerMask, queryTriggerInteraction, null, out hitInfo);
+
+        public static RaycastHit[] BoxCastAll(Vector3 center, Vector3 halfExtents, Vector3 direction, Quaternion orientation,
+            float maxDistance = float.PositiveInfinity, int layerMask = DefaultRaycastLayers,
+            QueryTriggerInteraction queryTriggerInteraction = QueryTriggerInteraction.UseGlobal)
+        {
+            List<RaycastHit> all = new List<RaycastHit>();
+            Cast(center, direction, Extents(orientation, halfExtents), maxDistance, layerMask, queryTriggerInteraction, all, out RaycastHit _);
+            return all.ToArray();
+        }
+
+        public static RaycastHit[] CapsuleCastAll(Vector3 point1, Vector3 point2, float radius, Vector3 direction,
+            float maxDistance = float.PositiveInfinity, int layerMask = DefaultRaycastLayers,
+            QueryTriggerInteraction queryTriggerInteraction = QueryTriggerInteraction.UseGlobal)
+        {
+            List<RaycastHit> all = new List<RaycastHit>();
+            Vector3 half = Abs(point2 - point1) * 0.5f + Vector3.one * Math.Abs(radius);
+            Cast((point1 + point2) * 0.5f, direction, half, maxDistance, layerMask, queryTriggerInteraction, all, out RaycastHit _);
+            return all.ToArray();
+        }
+
+        public static bool CheckBox(Vector3 center, Vector3 halfExtents, Quaternion orientation, int layermask = DefaultRaycastLayers,
+            QueryTriggerInteraction queryTriggerInteraction = QueryTriggerInteraction.UseGlobal)
+        {
+            Vector3 e = Extents(orientation, halfExtents);
+            return AnyInBox(center - e, center + e, layermask, queryTriggerInteraction);
+        }
+
+        public static bool CheckCapsule(Vector3 start, Vector3 end, float radius, int layermask = DefaultRaycastLayers,
+            QueryTriggerInteraction queryTriggerInteraction = QueryTriggerInteraction.UseGlobal)
+        {
+            Vector3 r = Vector3.one * Math.Abs(radius);
+            return AnyInBox(Vector3.Min(start, end) - r, Vector3.Max(start, end) + r, layermask, queryTriggerInteraction);
+        }
+
+        /// <summary>The colliders whose boxes the sphere touches.</summary>
+        public static Collider[] OverlapSphere(Vector3 position, float radius, int layerMask = AllLayers,
+            QueryTriggerInteraction queryTriggerInteraction = QueryTriggerInteraction.UseGlobal)
+        {
+            List<Collider> found = new List<Collider>();
+            for (int i = 0; i < colliders.Count; i++)
+            {
+                Collider c = colliders[i];
+                if (!Queryable(c, layerMask, queryTriggerInteraction)) continue;
+                c.World(out Vector3 center, out Vector3 e);
+                Vector3 outside = Vector3.Max(Abs(position - center) - e, Vector3.zero);
+                if (outside.sqrMagnitude <= radius * radius) found.Add(c);
+            }
+            return found.ToArray();
+        }
+
+        static Vector3 Abs(Vector3 v) => new Vector3(Math.Abs(v.x), Math.Abs(v.y), Math.Abs(v.z));
+
+        static bool AnyInBox(Vector3 lo, Vector3 hi, int layerMask, QueryTriggerInteraction q)
+        {
+            for (int i = 0; i < colliders.Count; i++)
+            {
+                Collider c = colliders[i];
+                if (!Queryable(c, layerMask, q)) continue;
+                c.World(out Vector3 center, out Vector3 e);
+                Vector3 clo = center - e, chi = center + e;
+                if (clo.x <= hi.x && chi.x >= lo.x && clo.y <= hi.y && chi.y >= lo.y && clo.z <= hi.z && chi.z >= lo.z) return true;
+            }
+            return false;
+        }
+
+        /// <summary>
+        /// Sweeps a box of half extents ext (zero for a ray) along direction: each collider's box, grown by ext, against the
+        /// ray. A collider the shape starts in is left out, except by the …All forms, which report it at distance 0 with the
+        /// normal against the sweep, as Unity does.
+        /// </summary>
+        static bool Cast(Vector3 origin, Vector3 direction, Vector3 ext, float maxDistance, int layerMask, QueryTriggerInteraction q,
+            List<RaycastHit> all, out RaycastHit nearest)
+        {
+            nearest = default(RaycastHit);
+            float length = direction.magnitude;
+            if (length < 1E-07f || !(maxDistance >= 0f)) return false;
+            Vector3 d = direction / length;
+            bool found = false;
+            for (int i = 0; i < colliders.Count; i++)
+            {
+                Collider c = colliders[i];
+                if (!Queryable(c, layerMask, q)) continue;
+                c.World(out Vector3 center, out Vector3 e);
+                if (!Slab(origin, d, center - e - ext, center + e + ext, out float t, out int axis) || t > maxDistance) continue;
+                RaycastHit hit;
+                if (axis < 0)
+                {
+                    if (all == null) continue;
+                    hit = new RaycastHit { collider = c, distance = 0f, normal = -d, point = Vector3.zero };
+                }
+                else
+                {
+                    Vector3 n = Vector3.zero;
+                    n[axis] = d[axis] > 0f ? -1f : 1f;
+                    hit = new RaycastHit { collider = c, distance = t, normal = n, point = origin + d * t - n * ext[axis] };
+                }
+                all?.Add(hit);
+                if (!found || hit.distance < nearest.distance)
+                {
+                    nearest = hit;
+                    found = true;
+                }
+            }
+            return found;
+        }
+
+        /// <summary>Ray against box: the distance and the axis of the face it enters by; axis -1 when it starts inside.</summary>
+        static bool Slab(Vector3 o, Vector3 d, Vector3 lo, Vector3 hi, out float t, out int axis)
+        {
+            float near = float.NegativeInfinity, far = float.PositiveInfinity;
+            t = 0f;
+            axis = -1;
+            for (int i = 0; i < 3; i++)
+            {
+                if (Math.Abs(d[i]) < 1E-12f)
+                {
+                    if (o[i] < lo[i] || o[i] > hi[i]) return false;
+                    continue;
+                }
+                float t1 = (lo[i] - o[i]) / d[i], t2 = (hi[i] - o[i]) / d[i];
+                if (t1 > t2) { float s = t1; t1 = t2; t2 = s; }
+                if (t1 > near) { near = t1; axis = i; }
+                if (t2 < far) far = t2;
+                if (near > far) return false;
+            }
+            if (far < 0f) return false;
+            if (near < 0f) axis = -1;
+            else t = near;
+            return true;
+        }
+
+        // ---------------------------------------------------------------- the fixed step
+
+        internal static void Step(float dt)
+        {
+            stamp++;
+            Integrate(dt);
+            Gather();
+            PushOut();
+            FindContacts();
+            Dispatch();
+        }
+
+        static bool Dynamic(Rigidbody r) => (object)r != null && !r.isKinematic;
+
+        static void Integrate(float dt)
+        {
+            bodies.RemoveAll(b => b.destroyed || b.go == null || b.go.isAsset);
+            foreach (Rigidbody b in bodies)
+            {
+                Vector3 accel = b.acceleration, dv = b.velocityChange, angularAccel = b.angularAcceleration, dw = b.angularVelocityChange;
+                b.acceleration = b.velocityChange = b.angularAcceleration = b.angularVelocityChange = Vector3.zero;
+                b.carried.Clear();
+                if (b.isKinematic || !b.go.activeInHierarchy) continue;
+                Vector3 v = b.velocity + accel * dt + dv;
+                if (b.useGravity) v += gravity * dt;
+                v *= Mathf.Clamp01(1f - b.drag * dt);
+                Vector3 w = b.angularVelocity + angularAccel * dt + dw;
+                w *= Mathf.Clamp01(1f - b.angularDrag * dt);
+                if (w.sqrMagnitude > MaxAngularVelocity * MaxAngularVelocity) w = w.normalized * MaxAngularVelocity;
+                RigidbodyConstraints k = b.constraints;
+                if ((k & RigidbodyConstraints.FreezePositionX) != 0) v.x = 0f;
+                if ((k & RigidbodyConstraints.FreezePositionY) != 0) v.y = 0f;
+                if ((k & RigidbodyConstraints.FreezePositionZ) != 0) v.z = 0f;
+                if ((k & RigidbodyConstraints.FreezeRotationX) != 0) w.x = 0f;
+                if ((k & RigidbodyConstraints.FreezeRotationY) != 0) w.y = 0f;
+                if ((k & RigidbodyConstraints.FreezeRotationZ) != 0) w.z = 0f;
+                b.velocity = v;
+                b.angularVelocity = w;
+                b.preVelocity = v;
+                Transform t = b.go.transform;
+                if (v.sqrMagnitude > 0f) t.position += v * dt;
+                float angle = w.magnitude * dt * Mathf.Rad2Deg;
+                if (angle > 0f) t.rotation = Quaternion.AngleAxis(angle, w) * t.rotation;
+            }
+        }
+
+        /// <summary>The enabled colliders on active objects, each with its world box and its rigidbody; a moving body
+        /// carries every collider under it, so that a push moves their boxes too.</summary>
+        static void Gather()
+        {
+            active.Clear();
+            int kept = 0;
+            for (int i = 0; i < colliders.Count; i++)
+            {
+                Collider c = colliders[i];
+                if (c.destroyed || c.go == null || c.go.isAsset) continue;
+                colliders[kept++] = c;
+                if (!c.enabled || !c.go.activeInHierarchy) continue;
+                c.seen = stamp;
+                c.body = null;
+                for (Transform t = c.go.transform; t != null; t = t.parentTransform)
+                {
+                    List<Component> parts = t.go.components;
+                    for (int k = 1; k < parts.Count; k++)
+                    {
+                        if (!(parts[k] is Rigidbody r) || r.destroyed) continue;
+                        if (c.body == null) c.body = r;
+                        if (!r.isKinematic) r.carried.Add(c);
+                        break;
+                    }
+                }
+                c.UpdateBox();
+                active.Add(c);
+            }
+            colliders.RemoveRange(kept, colliders.Count - kept);
+        }
+
+        /// <summary>A body is not stopped by colliders under it, nor by the body it sits under (a ragdoll's parts).</summary>
+        static bool Related(Collider a, Collider b) =>
+            (a.body != null && b.go.transform.IsChildOf(a.body.go.transform)) ||
+            (b.body != null && a.go.transform.IsChildOf(b.body.go.transform));
+
+        static void PushOut()
+        {
+            active.Sort(byLeftEdge);
+            pushes.Clear();
+            for (int i = 0; i < active.Count; i++)
+            {
+                Collider a = active[i];
+                if (a.isTrigger) continue;
+                for (int j = i + 1; j < active.Count && active[j].lo.x < a.hi.x; j++)
+                {
+                    Collider b = active[j];
+                    if (b.isTrigger || Dynamic(a.body) == Dynamic(b.body)) continue;
+                    if (a.lo.y >= b.hi.y || b.lo.y >= a.hi.y || a.lo.z >= b.hi.z || b.lo.z >= a.hi.z) continue;
+                    if (Related(a, b) || ignored.Contains(Key(a, b))) continue;
+                    pushes.Add(Dynamic(a.body) ? new KeyValuePair<Collider, Collider>(a, b) : new KeyValuePair<Collider, Collider>(b, a));
+                }
+            }
+            foreach (KeyValuePair<Collider, Collider> p in pushes) Resolve(p.Key, p.Value);
+        }
+
+        /// <summary>Moves the body of c out of s along the axis of least penetration (upward when that is less than a small
+        /// step, so that a body walks over the seam of two floor boxes), stops its motion into the surface and slows its
+        /// sliding by friction.</summary>
+        static void Resolve(Collider c, Collider s)
+        {
+            Vector3 depth = Vector3.Min(c.hi, s.hi) - Vector3.Max(c.lo, s.lo);
+            if (depth.x <= 0f || depth.y <= 0f || depth.z <= 0f) return;
+            int axis = depth.y <= StepUp && c.lo.y + c.hi.y >= s.lo.y + s.hi.y ? 1 : Shallowest(depth);
+            float sign = c.lo[axis] + c.hi[axis] >= s.lo[axis] + s.hi[axis] ? 1f : -1f;
+            Vector3 delta = Vector3.zero;
+            delta[axis] = sign * depth[axis];
+            Rigidbody body = c.body;
+            body.go.transform.position += delta;
+            foreach (Collider moved in body.carried)
+            {
+                moved.lo += delta;
+                moved.hi += delta;
+            }
+            Vector3 v = body.velocity;
+            float into = v[axis] * sign;
+            if (into >= 0f) return;
+            v[axis] = 0f;
+            float speed = v.magnitude;
+            if (speed > 0f) v *= Math.Max(0f, speed + Friction(c, s) * into) / speed;
+            body.velocity = v;
+        }
+
+        static int Shallowest(Vector3 depth) => depth.x <= depth.y && depth.x <= depth.z ? 0 : depth.y <= depth.z ? 1 : 2;
+
+        static float Friction(Collider a, Collider b)
+        {
+            float fa = a.material != null ? a.material.dynamicFriction : DefaultFriction;
+            float fb = b.material != null ? b.material.dynamicFriction : DefaultFriction;
+            return (fa + fb) * 0.5f;
+        }
+
+        static void FindContacts()
+        {
+            active.Sort(byLeftEdge);
+            for (int i = 0; i < active.Count; i++)
+            {
+                Collider a = active[i];
+                for (int j = i + 1; j < active.Count && active[j].lo.x <= a.hi.x + Touching; j++)
+                {
+                    Collider b = active[j];
+                    if (a.lo.y > b.hi.y + Touching || b.lo.y > a.hi.y + Touching || a.lo.z > b.hi.z + Touching || b.lo.z > a.hi.z + Touching) continue;
+                    if (a.body != null && ReferenceEquals(a.body, b.body)) continue;
+                    if (a.isTrigger || b.isTrigger)
+                    {
+                        if (a.body == null && b.body == null) continue;
+                        if (ignored.Contains(Key(a, b))) continue;
+                        if (Track(triggers, a, b)) Both(a, b, "OnTriggerStay");
+                        else Both(a, b, "OnTriggerEnter");
+                    }
+                    else
+                    {
+                        if (!Dynamic(a.body) && !Dynamic(b.body)) continue;
+                        if (Related(a, b) || ignored.Contains(Key(a, b))) continue;
+                        if (!Track(touching, a, b)) Collide(a, b);
+                    }
+                }
+            }
+            foreach (Contact k in Ended(triggers))
+            {
+                if (k.a.seen == stamp && k.b.seen == stamp) Both(k.a, k.b, "OnTriggerExit");
+            }
+            Ended(touching);
+        }
+
+        /// <summary>Marks the pair as touching in this step; true when it already touched in the step before.</summary>
+        static bool Track(Dictionary<long, Contact> pairs, Collider a, Collider b)
+        {
+            long key = Key(a, b);
+            if (pairs.TryGetValue(key, out Contact k))
+            {
+                k.stamp = stamp;
+                return true;
+            }
+            pairs[key] = new Contact { a = a, b = b, stamp = stamp };
+            return false;
+        }
+
+        static List<Contact> Ended(Dictionary<long, Contact> pairs)
+        {
+            List<Contact> gone = new List<Contact>();
+            ended.Clear();
+            foreach (KeyValuePair<long, Contact> p in pairs)
+            {
+                if (p.Value.stamp == stamp) continue;
+                ended.Add(p.Key);
+                gone.Add(p.Value);
+            }
+            foreach (long key in ended) pairs.Remove(key);
+            return gone;
+        }
+
+        static void Both(Collider a, Collider b, string message)
+        {
+            messages.Add(new Message { self = a, name = message, arg = b });
+            messages.Add(new Message { self = b, name = message, arg = a });
+        }
+
+        static Vector3 VelocityOf(Collider c) => Dynamic(c.body) ? c.body.preVelocity : Vector3.zero;
+
+        /// <summary>relativeVelocity is the velocity of each side against the other before the push-out; impulse is the
+        /// momentum that stops it along the contact normal (vertical for a shallow overlap, else the axis of least overlap).</summary>
+        static void Collide(Collider a, Collider b)
+        {
+            Vector3 overlap = Vector3.Min(a.hi, b.hi) - Vector3.Max(a.lo, b.lo);
+            int axis = overlap.y <= StepUp ? 1 : Shallowest(overlap);
+            Vector3 n = Vector3.zero;
+            n[axis] = a.lo[axis] + a.hi[axis] >= b.lo[axis] + b.hi[axis] ? 1f : -1f;
+            Vector3 relative = VelocityOf(a) - VelocityOf(b);
+            float mass = !Dynamic(b.body) ? a.body.Mass : !Dynamic(a.body) ? b.body.Mass : a.body.Mass * b.body.Mass / (a.body.Mass + b.body.Mass);
+            Vector3 impulse = n * (Math.Max(0f, -Vector3.Dot(relative, n)) * mass);
+            messages.Add(new Message { self = a, name = "OnCollisionEnter", arg = Hit(b, relative, impulse) });
+            messages.Add(new Message { self = b, name = "OnCollisionEnter", arg = Hit(a, -relative, -impulse) });
+        }
+
+        static Collision Hit(Collider other, Vector3 relative, Vector3 impulse) => new Collision
+        {
+            collider = other,
+            transform = other.body != null ? other.body.go.transform : other.go.transform,
+            relativeVelocity = relative,
+            impulse = impulse
+        };
+
+        static void Dispatch()
+        {
+            if (messages.Count == 0) return;
+            Message[] list = messages.ToArray();
+            messages.Clear();
+            foreach (Message m in list)
+            {
+                if (m.self == null) continue;
+                Deliver(m.self.go, m.name, m.arg);
+                Rigidbody r = m.self.body;
+                if (r != null && !r.destroyed && r.go != m.self.go) Deliver(r.go, m.name, m.arg);
+            }
+        }
+
+        static void Deliver(GameObject g, string message, object arg)
+        {
+            foreach (Component c in g.components.ToArray())
+            {
+                if (c is MonoBehaviour mb && !mb.destroyed && mb.enabled && g.activeInHierarchy) Engine.CallByName(mb, message, arg, true);
+            }
+        }
+    }
+}
