@@ -635,6 +635,7 @@ public partial class NetPlayer_Attack : NetworkBehaviour
         return networkWriter;
     }
 
+    static int kCmdCmdDamagePlayerKnockOverAddForceAtPos;
     public void CallCmdDamagePlayerKnockOverAddForceAtPos(int _attackedPlayerID, int _attackerID, int _damage, int _damageTypeID, int _hitBoxArrayID, Vector3 _force, Vector3 _forcePosLOCAL)
     {
         if (!NetworkClient.active)
@@ -662,6 +663,7 @@ public partial class NetPlayer_Attack : NetworkBehaviour
         SendCommandInternal(networkWriter, 0, "CmdDamagePlayerKnockOverAddForceAtPos");
     }
 
+    static int kCmdCmdDamagePlayerAndCalForce;
     public void CallCmdDamagePlayerAndCalForce(int _attackedPlayerID, int _attackerID, int _damage, int _damageTypeID, int _hitBoxArrayID)
     {
         if (!NetworkClient.active)
@@ -687,6 +689,7 @@ public partial class NetPlayer_Attack : NetworkBehaviour
         SendCommandInternal(networkWriter, 0, "CmdDamagePlayerAndCalForce");
     }
 
+    static int kCmdCmdExplosionDamage;
     public void CallCmdExplosionDamage(int _attackedPlayerID, int _attackerID, int _damage, int _damageTypeID, int _forceX, int _forceY, int _forceZ)
     {
         if (!NetworkClient.active)
@@ -714,6 +717,7 @@ public partial class NetPlayer_Attack : NetworkBehaviour
         SendCommandInternal(networkWriter, 0, "CmdExplosionDamage");
     }
 
+    static int kCmdCmdAttackAK_Opt;
     public void CallCmdAttackAK_Opt()
     {
         if (!NetworkClient.active)
@@ -731,6 +735,7 @@ public partial class NetPlayer_Attack : NetworkBehaviour
         SendCommandInternal(StartCommandWriter(kCmdCmdAttackAK_Opt), 0, "CmdAttackAK_Opt");
     }
 
+    static int kCmdCmdAttackBiplaneL_Opt;
     public void CallCmdAttackBiplaneL_Opt()
     {
         if (!NetworkClient.active)
@@ -748,6 +753,7 @@ public partial class NetPlayer_Attack : NetworkBehaviour
         SendCommandInternal(StartCommandWriter(kCmdCmdAttackBiplaneL_Opt), 0, "CmdAttackBiplaneL_Opt");
     }
 
+    static int kCmdCmdAttackBiplaneR_Opt;
     public void CallCmdAttackBiplaneR_Opt()
     {
         if (!NetworkClient.active)
@@ -765,6 +771,7 @@ public partial class NetPlayer_Attack : NetworkBehaviour
         SendCommandInternal(StartCommandWriter(kCmdCmdAttackBiplaneR_Opt), 0, "CmdAttackBiplaneR_Opt");
     }
 
+    static int kCmdCmdAttackAK2Left_Opt;
     public void CallCmdAttackAK2Left_Opt()
     {
         if (!NetworkClient.active)
@@ -782,6 +789,7 @@ public partial class NetPlayer_Attack : NetworkBehaviour
         SendCommandInternal(StartCommandWriter(kCmdCmdAttackAK2Left_Opt), 0, "CmdAttackAK2Left_Opt");
     }
 
+    static int kCmdCmdAttackM4_Opt;
     public void CallCmdAttackM4_Opt()
     {
         if (!NetworkClient.active)
@@ -799,6 +807,7 @@ public partial class NetPlayer_Attack : NetworkBehaviour
         SendCommandInternal(StartCommandWriter(kCmdCmdAttackM4_Opt), 0, "CmdAttackM4_Opt");
     }
 
+    static int kCmdCmdAttackM42Left_Opt;
     public void CallCmdAttackM42Left_Opt()
     {
         if (!NetworkClient.active)
@@ -816,6 +825,7 @@ public partial class NetPlayer_Attack : NetworkBehaviour
         SendCommandInternal(StartCommandWriter(kCmdCmdAttackM42Left_Opt), 0, "CmdAttackM42Left_Opt");
     }
 
+    static int kCmdCmdAttackAK;
     public void CallCmdAttackAK(Vector3 _bulletPos, Vector3 _bulletEularNonLocal)
     {
         if (!NetworkClient.active)
