@@ -324,6 +324,13 @@ public partial class CanvasMainMenu : MonoBehaviour
         NetManagerPlayerSelector.instance.StartClient();
     }
 
+    public void OnjoinMatchMakerServerButton()
+    {
+        // The button is shown by RefreshServersList only while the matchmaker lists a match; this
+        // joins the first one listed.
+        NetManagerPlayerSelector.instance.matchMaker.JoinMatch(NetManagerPlayerSelector.instance.matches[0].networkId, string.Empty, string.Empty, string.Empty, 0, 0, NetManagerPlayerSelector.instance.OnMatchJoined);
+    }
+
     public void OnjoinDiscordServerButton()
     {
         Application.OpenURL("https://discord.gg/b3zpt27");
@@ -571,6 +578,48 @@ public partial class CanvasMainMenu : MonoBehaviour
                 }
             }
         }
+    }
+
+    private void RefreshServersList()
+    {
+        if (UnityEngine.SceneManagement.SceneManager.GetActiveScene().name != "MainMenu")
+        {
+            return;
+        }//Dont check when in game
+
+        // Public dedicated servers and user hosted servers share one game type; the dedicated server
+        // is the one registered under the name HostDedicatedServer gives it. Games run on hostPort.
+        MasterServer.RequestHostList(masterServerListMyDedicatedGameTypeString);
+
+        bool pubDedServerFound = false;
+        int custServerIttor = 0;
+        foreach (HostData otherServers in MasterServer.PollHostList())
+        {
+            if (otherServers.gameName == "plaToon Public Server")
+            {
+                // A public server of another version is offered as an update, not as a join.
+                if (otherServers.comment == currentVersionString)
+                {
+                    pubDedServerIP = otherServers.ip[0];
+                    pubDedServerFound = true;
+                    MainMenu3D.instance.joinTriggerDedScript.Use(pubDedServerIP, hostPort, otherServers.gameName, otherServers.comment);
+                }
+                else
+                {
+                    updateButton.gameObject.SetActive(true);
+                }
+            }
+            else if (custServerIttor < MainMenu3D.instance.joinTriggerCustArray.Length)
+            {
+                // JoinGame checks the version when one of these triggers is used.
+                MainMenu3D.instance.joinTriggerCustArray[custServerIttor].Use(otherServers.ip[0], hostPort, otherServers.gameName, otherServers.comment);
+                custServerIttor++;
+            }
+        }
+        joinPublicDedServerButton.gameObject.SetActive(pubDedServerFound);
+
+        NetManagerPlayerSelector.instance.matchMaker.ListMatches(0, 20, string.Empty, false, 0, 0, NetManagerPlayerSelector.instance.OnMatchList);
+        joinMatchMakerServerButton.gameObject.SetActive(NetManagerPlayerSelector.instance.matches != null && NetManagerPlayerSelector.instance.matches.Count > 0);
     }
 
     public void AutoReConnectToLastJoinedServer()

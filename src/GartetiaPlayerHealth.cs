@@ -556,6 +556,11 @@ public class gartetiaPlayerHealth : MonoBehaviour
         PIPScript.gartetiaPlayerInventoryScript.gartetiaPlayerWeaponBazookaScript.Equip(false);
     }
 
+    void InvokeRespawn()
+    {
+        PlayerRespawn();
+    }
+
     public void Ragdoll(bool on_or_off, int hitBoxID, Vector3 _vel)
     {
         //on/off

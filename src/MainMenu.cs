@@ -779,6 +779,20 @@ public partial class MainMenu : MonoBehaviour
   }
 
   /// <summary>
+  /// Hosts an online game through the matchmaker, named as typed in inputFieldServerName. The
+  /// manager starts the host once the match is created.
+  /// </summary>
+  void ButtonHostInternet()
+  {
+    netManager.matchMaker.CreateMatch(serverName, 16, true, string.Empty, string.Empty, string.Empty, 0, 0, netManager.OnMatchCreate);
+  }
+
+  void CheckForMatchMakerGames()
+  {
+    netManager.matchMaker.ListMatches(0, 20, string.Empty, false, 0, 0, netManager.OnMatchList);
+  }
+
+  /// <summary>
   /// Joins by the saved IP on hostPort. The host must be listening on the same port.
   /// </summary>
   void ButtonJoin()

@@ -217,4 +217,87 @@ public class NetPlayerTroubleShoot : NetworkBehaviour
 			}
 		}
 	}
+
+	void UNetVersion()
+	{
+	}
+
+	protected static void InvokeCmdCmdCompareScenes(NetworkBehaviour obj, NetworkReader reader)
+	{
+		if (!NetworkServer.active)
+		{
+			Debug.LogError("Command CmdCompareScenes called on client.");
+			return;
+		}
+		((NetPlayerTroubleShoot)obj).CmdCompareScenes(reader.ReadString(), (int)reader.ReadPackedUInt32(), (int)reader.ReadPackedUInt32(), (int)reader.ReadPackedUInt32(), (int)reader.ReadPackedUInt32(), (int)reader.ReadPackedUInt32(), (int)reader.ReadPackedUInt32(), (int)reader.ReadPackedUInt32(), (int)reader.ReadPackedUInt32(), reader.ReadBoolean());
+	}
+
+	static NetPlayerTroubleShoot()
+	{
+		kCmdCmdCompareScenes = -670986554;
+		NetworkBehaviour.RegisterCommandDelegate(typeof(NetPlayerTroubleShoot), kCmdCmdCompareScenes, InvokeCmdCmdCompareScenes);
+		kRpcRpcCompareWithServer = 583381106;
+		NetworkBehaviour.RegisterRpcDelegate(typeof(NetPlayerTroubleShoot), kRpcRpcCompareWithServer, InvokeRpcRpcCompareWithServer);
+		NetworkCRC.RegisterBehaviour("NetPlayerTroubleShoot", 0);
+	}
+
+	static int kCmdCmdCompareScenes;
+	public void CallCmdCompareScenes(string _levelName, int numOfPILSLoaded, int numOfActivePIPs, int health, int selectedITemID, int kills, int deaths, int team, int modelID, bool hasPlugInModel)
+	{
+		if (!NetworkClient.active)
+		{
+			Debug.LogError("Command function CmdCompareScenes called on server.");
+			return;
+		}
+
+		if (isServer)
+		{
+			CmdCompareScenes(_levelName, numOfPILSLoaded, numOfActivePIPs, health, selectedITemID, kills, deaths, team, modelID, hasPlugInModel);
+			return;
+		}
+
+		NetworkWriter networkWriter = new NetworkWriter();
+		networkWriter.Write((short)0);
+		networkWriter.Write((short)5);
+		networkWriter.WritePackedUInt32((uint)kCmdCmdCompareScenes);
+		networkWriter.Write(GetComponent<NetworkIdentity>().netId);
+		networkWriter.Write(_levelName);
+		networkWriter.WritePackedUInt32((uint)numOfPILSLoaded);
+		networkWriter.WritePackedUInt32((uint)numOfActivePIPs);
+		networkWriter.WritePackedUInt32((uint)health);
+		networkWriter.WritePackedUInt32((uint)selectedITemID);
+		networkWriter.WritePackedUInt32((uint)kills);
+		networkWriter.WritePackedUInt32((uint)deaths);
+		networkWriter.WritePackedUInt32((uint)team);
+		networkWriter.WritePackedUInt32((uint)modelID);
+		networkWriter.Write(hasPlugInModel);
+		SendCommandInternal(networkWriter, 0, "CmdCompareScenes");
+	}
+
+	static int kRpcRpcCompareWithServer;
+	protected static void InvokeRpcRpcCompareWithServer(NetworkBehaviour obj, NetworkReader reader)
+	{
+		if (!NetworkClient.active)
+		{
+			Debug.LogError("RPC RpcCompareWithServer called on server.");
+			return;
+		}
+		((NetPlayerTroubleShoot)obj).RpcCompareWithServer();
+	}
+
+	public void CallRpcCompareWithServer()
+	{
+		if (!NetworkServer.active)
+		{
+			Debug.LogError("RPC Function RpcCompareWithServer called on client.");
+			return;
+		}
+
+		NetworkWriter networkWriter = new NetworkWriter();
+		networkWriter.Write((short)0);
+		networkWriter.Write((short)2);
+		networkWriter.WritePackedUInt32((uint)kRpcRpcCompareWithServer);
+		networkWriter.Write(GetComponent<NetworkIdentity>().netId);
+		SendRPCInternal(networkWriter, 0, "RpcCompareWithServer");
+	}
 }

@@ -851,4 +851,347 @@ public class NetPlayer_Inventory : NetworkBehaviour
 			}
 		}
 	}
+
+	void UNetVersion()
+	{
+	}
+
+	protected static void InvokeCmdCmdSelectItem(NetworkBehaviour obj, NetworkReader reader)
+	{
+		if (!NetworkServer.active)
+		{
+			Debug.LogError("Command CmdSelectItem called on client.");
+			return;
+		}
+		((NetPlayer_Inventory)obj).CmdSelectItem((int)reader.ReadPackedUInt32());
+	}
+
+	protected static void InvokeCmdCmdDropAllPlayersItems(NetworkBehaviour obj, NetworkReader reader)
+	{
+		if (!NetworkServer.active)
+		{
+			Debug.LogError("Command CmdDropAllPlayersItems called on client.");
+			return;
+		}
+		((NetPlayer_Inventory)obj).CmdDropAllPlayersItems();
+	}
+
+	protected static void InvokeCmdCmdKnockWeaponOutOfHands(NetworkBehaviour obj, NetworkReader reader)
+	{
+		if (!NetworkServer.active)
+		{
+			Debug.LogError("Command CmdKnockWeaponOutOfHands called on client.");
+			return;
+		}
+		((NetPlayer_Inventory)obj).CmdKnockWeaponOutOfHands((int)reader.ReadPackedUInt32(), (int)reader.ReadPackedUInt32(), (int)reader.ReadPackedUInt32(), (int)reader.ReadPackedUInt32(), (int)reader.ReadPackedUInt32(), (int)reader.ReadPackedUInt32(), (int)reader.ReadPackedUInt32(), reader.ReadVector3(), reader.ReadVector3());
+	}
+
+	protected static void InvokeCmdCmdPickupHat(NetworkBehaviour obj, NetworkReader reader)
+	{
+		if (!NetworkServer.active)
+		{
+			Debug.LogError("Command CmdPickupHat called on client.");
+			return;
+		}
+		((NetPlayer_Inventory)obj).CmdPickupHat((int)reader.ReadPackedUInt32(), (int)reader.ReadPackedUInt32());
+	}
+
+	protected static void InvokeCmdCmdPickupItem(NetworkBehaviour obj, NetworkReader reader)
+	{
+		if (!NetworkServer.active)
+		{
+			Debug.LogError("Command CmdPickupItem called on client.");
+			return;
+		}
+		((NetPlayer_Inventory)obj).CmdPickupItem((int)reader.ReadPackedUInt32(), (int)reader.ReadPackedUInt32());
+	}
+
+	protected static void InvokeCmdCmdResetAmmo(NetworkBehaviour obj, NetworkReader reader)
+	{
+		if (!NetworkServer.active)
+		{
+			Debug.LogError("Command CmdResetAmmo called on client.");
+			return;
+		}
+		((NetPlayer_Inventory)obj).CmdResetAmmo();
+	}
+
+	protected static void InvokeCmdCmdUpdateNumOfGrenades(NetworkBehaviour obj, NetworkReader reader)
+	{
+		if (!NetworkServer.active)
+		{
+			Debug.LogError("Command CmdUpdateNumOfGrenades called on client.");
+			return;
+		}
+		((NetPlayer_Inventory)obj).CmdUpdateNumOfGrenades((int)reader.ReadPackedUInt32());
+	}
+
+	protected static void InvokeCmdCmdSubtractShotBeltGrenade(NetworkBehaviour obj, NetworkReader reader)
+	{
+		if (!NetworkServer.active)
+		{
+			Debug.LogError("Command CmdSubtractShotBeltGrenade called on client.");
+			return;
+		}
+		((NetPlayer_Inventory)obj).CmdSubtractShotBeltGrenade((int)reader.ReadPackedUInt32());
+	}
+
+	protected static void InvokeCmdCmdPickupGoldRushGoldPiece(NetworkBehaviour obj, NetworkReader reader)
+	{
+		if (!NetworkServer.active)
+		{
+			Debug.LogError("Command CmdPickupGoldRushGoldPiece called on client.");
+			return;
+		}
+		((NetPlayer_Inventory)obj).CmdPickupGoldRushGoldPiece((int)reader.ReadPackedUInt32(), (int)reader.ReadPackedUInt32(), (int)reader.ReadPackedUInt32());
+	}
+
+	static NetPlayer_Inventory()
+	{
+		kCmdCmdSelectItem = 905194442;
+		NetworkBehaviour.RegisterCommandDelegate(typeof(NetPlayer_Inventory), kCmdCmdSelectItem, InvokeCmdCmdSelectItem);
+		kCmdCmdDropAllPlayersItems = 1963458373;
+		NetworkBehaviour.RegisterCommandDelegate(typeof(NetPlayer_Inventory), kCmdCmdDropAllPlayersItems, InvokeCmdCmdDropAllPlayersItems);
+		kCmdCmdKnockWeaponOutOfHands = 1628927700;
+		NetworkBehaviour.RegisterCommandDelegate(typeof(NetPlayer_Inventory), kCmdCmdKnockWeaponOutOfHands, InvokeCmdCmdKnockWeaponOutOfHands);
+		kCmdCmdPickupHat = -2026722940;
+		NetworkBehaviour.RegisterCommandDelegate(typeof(NetPlayer_Inventory), kCmdCmdPickupHat, InvokeCmdCmdPickupHat);
+		kCmdCmdPickupItem = 1596145994;
+		NetworkBehaviour.RegisterCommandDelegate(typeof(NetPlayer_Inventory), kCmdCmdPickupItem, InvokeCmdCmdPickupItem);
+		kCmdCmdResetAmmo = 1413123010;
+		NetworkBehaviour.RegisterCommandDelegate(typeof(NetPlayer_Inventory), kCmdCmdResetAmmo, InvokeCmdCmdResetAmmo);
+		kCmdCmdUpdateNumOfGrenades = -323740034;
+		NetworkBehaviour.RegisterCommandDelegate(typeof(NetPlayer_Inventory), kCmdCmdUpdateNumOfGrenades, InvokeCmdCmdUpdateNumOfGrenades);
+		kCmdCmdSubtractShotBeltGrenade = -1204172038;
+		NetworkBehaviour.RegisterCommandDelegate(typeof(NetPlayer_Inventory), kCmdCmdSubtractShotBeltGrenade, InvokeCmdCmdSubtractShotBeltGrenade);
+		kCmdCmdPickupGoldRushGoldPiece = -607664097;
+		NetworkBehaviour.RegisterCommandDelegate(typeof(NetPlayer_Inventory), kCmdCmdPickupGoldRushGoldPiece, InvokeCmdCmdPickupGoldRushGoldPiece);
+		NetworkCRC.RegisterBehaviour("NetPlayer_Inventory", 1);
+	}
+
+	static int kCmdCmdSelectItem;
+	public void CallCmdSelectItem(int _itemID)
+	{
+		if (!NetworkClient.active)
+		{
+			Debug.LogError("Command function CmdSelectItem called on server.");
+			return;
+		}
+
+		if (isServer)
+		{
+			CmdSelectItem(_itemID);
+			return;
+		}
+
+		NetworkWriter networkWriter = new NetworkWriter();
+		networkWriter.Write((short)0);
+		networkWriter.Write((short)5);
+		networkWriter.WritePackedUInt32((uint)kCmdCmdSelectItem);
+		networkWriter.Write(GetComponent<NetworkIdentity>().netId);
+		networkWriter.WritePackedUInt32((uint)_itemID);
+		SendCommandInternal(networkWriter, 0, "CmdSelectItem");
+	}
+
+	static int kCmdCmdDropAllPlayersItems;
+	public void CallCmdDropAllPlayersItems()
+	{
+		if (!NetworkClient.active)
+		{
+			Debug.LogError("Command function CmdDropAllPlayersItems called on server.");
+			return;
+		}
+
+		if (isServer)
+		{
+			CmdDropAllPlayersItems();
+			return;
+		}
+
+		NetworkWriter networkWriter = new NetworkWriter();
+		networkWriter.Write((short)0);
+		networkWriter.Write((short)5);
+		networkWriter.WritePackedUInt32((uint)kCmdCmdDropAllPlayersItems);
+		networkWriter.Write(GetComponent<NetworkIdentity>().netId);
+		SendCommandInternal(networkWriter, 0, "CmdDropAllPlayersItems");
+	}
+
+	static int kCmdCmdKnockWeaponOutOfHands;
+	public void CallCmdKnockWeaponOutOfHands(int playerIDToKockWeaponFrom, int itemID, int velX, int velY, int velZ, int angularVelSeed, int arrayID_ofPlayerWhoKnockedItem, Vector3 hitEffectPos, Vector3 hitEffectEular)
+	{
+		if (!NetworkClient.active)
+		{
+			Debug.LogError("Command function CmdKnockWeaponOutOfHands called on server.");
+			return;
+		}
+
+		if (isServer)
+		{
+			CmdKnockWeaponOutOfHands(playerIDToKockWeaponFrom, itemID, velX, velY, velZ, angularVelSeed, arrayID_ofPlayerWhoKnockedItem, hitEffectPos, hitEffectEular);
+			return;
+		}
+
+		NetworkWriter networkWriter = new NetworkWriter();
+		networkWriter.Write((short)0);
+		networkWriter.Write((short)5);
+		networkWriter.WritePackedUInt32((uint)kCmdCmdKnockWeaponOutOfHands);
+		networkWriter.Write(GetComponent<NetworkIdentity>().netId);
+		networkWriter.WritePackedUInt32((uint)playerIDToKockWeaponFrom);
+		networkWriter.WritePackedUInt32((uint)itemID);
+		networkWriter.WritePackedUInt32((uint)velX);
+		networkWriter.WritePackedUInt32((uint)velY);
+		networkWriter.WritePackedUInt32((uint)velZ);
+		networkWriter.WritePackedUInt32((uint)angularVelSeed);
+		networkWriter.WritePackedUInt32((uint)arrayID_ofPlayerWhoKnockedItem);
+		networkWriter.Write(hitEffectPos);
+		networkWriter.Write(hitEffectEular);
+		SendCommandInternal(networkWriter, 0, "CmdKnockWeaponOutOfHands");
+	}
+
+	static int kCmdCmdPickupHat;
+	public void CallCmdPickupHat(int hatID, int dropItemArrayID)
+	{
+		if (!NetworkClient.active)
+		{
+			Debug.LogError("Command function CmdPickupHat called on server.");
+			return;
+		}
+
+		if (isServer)
+		{
+			CmdPickupHat(hatID, dropItemArrayID);
+			return;
+		}
+
+		NetworkWriter networkWriter = new NetworkWriter();
+		networkWriter.Write((short)0);
+		networkWriter.Write((short)5);
+		networkWriter.WritePackedUInt32((uint)kCmdCmdPickupHat);
+		networkWriter.Write(GetComponent<NetworkIdentity>().netId);
+		networkWriter.WritePackedUInt32((uint)hatID);
+		networkWriter.WritePackedUInt32((uint)dropItemArrayID);
+		SendCommandInternal(networkWriter, 0, "CmdPickupHat");
+	}
+
+	static int kCmdCmdPickupItem;
+	public void CallCmdPickupItem(int itemID, int dropItemArrayID)
+	{
+		if (!NetworkClient.active)
+		{
+			Debug.LogError("Command function CmdPickupItem called on server.");
+			return;
+		}
+
+		if (isServer)
+		{
+			CmdPickupItem(itemID, dropItemArrayID);
+			return;
+		}
+
+		NetworkWriter networkWriter = new NetworkWriter();
+		networkWriter.Write((short)0);
+		networkWriter.Write((short)5);
+		networkWriter.WritePackedUInt32((uint)kCmdCmdPickupItem);
+		networkWriter.Write(GetComponent<NetworkIdentity>().netId);
+		networkWriter.WritePackedUInt32((uint)itemID);
+		networkWriter.WritePackedUInt32((uint)dropItemArrayID);
+		SendCommandInternal(networkWriter, 0, "CmdPickupItem");
+	}
+
+	static int kCmdCmdResetAmmo;
+	public void CallCmdResetAmmo()
+	{
+		if (!NetworkClient.active)
+		{
+			Debug.LogError("Command function CmdResetAmmo called on server.");
+			return;
+		}
+
+		if (isServer)
+		{
+			CmdResetAmmo();
+			return;
+		}
+
+		NetworkWriter networkWriter = new NetworkWriter();
+		networkWriter.Write((short)0);
+		networkWriter.Write((short)5);
+		networkWriter.WritePackedUInt32((uint)kCmdCmdResetAmmo);
+		networkWriter.Write(GetComponent<NetworkIdentity>().netId);
+		SendCommandInternal(networkWriter, 0, "CmdResetAmmo");
+	}
+
+	static int kCmdCmdUpdateNumOfGrenades;
+	public void CallCmdUpdateNumOfGrenades(int num)
+	{
+		if (!NetworkClient.active)
+		{
+			Debug.LogError("Command function CmdUpdateNumOfGrenades called on server.");
+			return;
+		}
+
+		if (isServer)
+		{
+			CmdUpdateNumOfGrenades(num);
+			return;
+		}
+
+		NetworkWriter networkWriter = new NetworkWriter();
+		networkWriter.Write((short)0);
+		networkWriter.Write((short)5);
+		networkWriter.WritePackedUInt32((uint)kCmdCmdUpdateNumOfGrenades);
+		networkWriter.Write(GetComponent<NetworkIdentity>().netId);
+		networkWriter.WritePackedUInt32((uint)num);
+		SendCommandInternal(networkWriter, 0, "CmdUpdateNumOfGrenades");
+	}
+
+	static int kCmdCmdSubtractShotBeltGrenade;
+	public void CallCmdSubtractShotBeltGrenade(int playerPIPArrayID)
+	{
+		if (!NetworkClient.active)
+		{
+			Debug.LogError("Command function CmdSubtractShotBeltGrenade called on server.");
+			return;
+		}
+
+		if (isServer)
+		{
+			CmdSubtractShotBeltGrenade(playerPIPArrayID);
+			return;
+		}
+
+		NetworkWriter networkWriter = new NetworkWriter();
+		networkWriter.Write((short)0);
+		networkWriter.Write((short)5);
+		networkWriter.WritePackedUInt32((uint)kCmdCmdSubtractShotBeltGrenade);
+		networkWriter.Write(GetComponent<NetworkIdentity>().netId);
+		networkWriter.WritePackedUInt32((uint)playerPIPArrayID);
+		SendCommandInternal(networkWriter, 0, "CmdSubtractShotBeltGrenade");
+	}
+
+	static int kCmdCmdPickupGoldRushGoldPiece;
+	public void CallCmdPickupGoldRushGoldPiece(int pipID, int pile1or2or3forDropGold, int goldArrayID)
+	{
+		if (!NetworkClient.active)
+		{
+			Debug.LogError("Command function CmdPickupGoldRushGoldPiece called on server.");
+			return;
+		}
+
+		if (isServer)
+		{
+			CmdPickupGoldRushGoldPiece(pipID, pile1or2or3forDropGold, goldArrayID);
+			return;
+		}
+
+		NetworkWriter networkWriter = new NetworkWriter();
+		networkWriter.Write((short)0);
+		networkWriter.Write((short)5);
+		networkWriter.WritePackedUInt32((uint)kCmdCmdPickupGoldRushGoldPiece);
+		networkWriter.Write(GetComponent<NetworkIdentity>().netId);
+		networkWriter.WritePackedUInt32((uint)pipID);
+		networkWriter.WritePackedUInt32((uint)pile1or2or3forDropGold);
+		networkWriter.WritePackedUInt32((uint)goldArrayID);
+		SendCommandInternal(networkWriter, 0, "CmdPickupGoldRushGoldPiece");
+	}
 }

@@ -82,4 +82,44 @@ public class NetPlayer_Meshes : NetworkBehaviour
     {
 
     }
+
+    protected static void InvokeCmdCmdChangePlayerMeshSupCellShadeTest(NetworkBehaviour obj, NetworkReader reader)
+    {
+        if (!NetworkServer.active)
+        {
+            Debug.LogError("Command CmdChangePlayerMeshSupCellShadeTest called on client.");
+            return;
+        }
+        ((NetPlayer_Meshes)obj).CmdChangePlayerMeshSupCellShadeTest();
+    }
+
+    static NetPlayer_Meshes()
+    {
+        kCmdCmdChangePlayerMeshSupCellShadeTest = -473180343;
+        NetworkBehaviour.RegisterCommandDelegate(typeof(NetPlayer_Meshes), kCmdCmdChangePlayerMeshSupCellShadeTest, InvokeCmdCmdChangePlayerMeshSupCellShadeTest);
+        NetworkCRC.RegisterBehaviour("NetPlayer_Meshes", 1);
+    }
+
+    static int kCmdCmdChangePlayerMeshSupCellShadeTest;
+    public void CallCmdChangePlayerMeshSupCellShadeTest()
+    {
+        if (!NetworkClient.active)
+        {
+            Debug.LogError("Command function CmdChangePlayerMeshSupCellShadeTest called on server.");
+            return;
+        }
+
+        if (isServer)
+        {
+            CmdChangePlayerMeshSupCellShadeTest();
+            return;
+        }
+
+        NetworkWriter networkWriter = new NetworkWriter();
+        networkWriter.Write((short)0);
+        networkWriter.Write((short)5);
+        networkWriter.WritePackedUInt32((uint)kCmdCmdChangePlayerMeshSupCellShadeTest);
+        networkWriter.Write(GetComponent<NetworkIdentity>().netId);
+        SendCommandInternal(networkWriter, 0, "CmdChangePlayerMeshSupCellShadeTest");
+    }
 }

@@ -67,4 +67,53 @@ public class NetPlayer_NetReliable : NetworkBehaviour {
 				PreLoadedObjects.instance.vehicleBiplaneArray[vehicleArrayID].EnterExit(npMasterScript.PIPScript, seatID, enter);
 		}
 	}
+
+	void UNetVersion()
+	{
+	}
+
+	protected static void InvokeCmdCmdPlayerEnterExitVehicle(NetworkBehaviour obj, NetworkReader reader)
+	{
+		if (!NetworkServer.active)
+		{
+			Debug.LogError("Command CmdPlayerEnterExitVehicle called on client.");
+			return;
+		}
+		((NetPlayer_NetReliable)obj).CmdPlayerEnterExitVehicle(reader.ReadBoolean(), (int)reader.ReadPackedUInt32(), (int)reader.ReadPackedUInt32(), reader.ReadBoolean(), (int)reader.ReadPackedUInt32());
+	}
+
+	static NetPlayer_NetReliable()
+	{
+		kCmdCmdPlayerEnterExitVehicle = 780956413;
+		NetworkBehaviour.RegisterCommandDelegate(typeof(NetPlayer_NetReliable), kCmdCmdPlayerEnterExitVehicle, InvokeCmdCmdPlayerEnterExitVehicle);
+		NetworkCRC.RegisterBehaviour("NetPlayer_NetReliable", 1);
+	}
+
+	static int kCmdCmdPlayerEnterExitVehicle;
+	public void CallCmdPlayerEnterExitVehicle(bool _isPLOvehicle, int vehicleArrayID, int seatID, bool enter, int _vehicleID)
+	{
+		if (!NetworkClient.active)
+		{
+			Debug.LogError("Command function CmdPlayerEnterExitVehicle called on server.");
+			return;
+		}
+
+		if (isServer)
+		{
+			CmdPlayerEnterExitVehicle(_isPLOvehicle, vehicleArrayID, seatID, enter, _vehicleID);
+			return;
+		}
+
+		NetworkWriter networkWriter = new NetworkWriter();
+		networkWriter.Write((short)0);
+		networkWriter.Write((short)5);
+		networkWriter.WritePackedUInt32((uint)kCmdCmdPlayerEnterExitVehicle);
+		networkWriter.Write(GetComponent<NetworkIdentity>().netId);
+		networkWriter.Write(_isPLOvehicle);
+		networkWriter.WritePackedUInt32((uint)vehicleArrayID);
+		networkWriter.WritePackedUInt32((uint)seatID);
+		networkWriter.Write(enter);
+		networkWriter.WritePackedUInt32((uint)_vehicleID);
+		SendCommandInternal(networkWriter, 0, "CmdPlayerEnterExitVehicle");
+	}
 }

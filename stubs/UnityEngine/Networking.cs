@@ -454,6 +454,8 @@ namespace UnityEngine.Networking
         public bool isNetworkActive;
         public NetworkClient client;
         public Match.NetworkMatch matchMaker;
+        public List<Match.MatchInfoSnapshot> matches;
+        public Match.MatchInfo matchInfo;
 
         /// <summary>Simulated seconds a client tries to reach an address before it gives up.</summary>
         const float connectTimeout = 2f;
@@ -608,6 +610,34 @@ namespace UnityEngine.Networking
         }
 
         internal void ServerAddPlayer(NetworkConnection conn, short playerControllerId) => OnServerAddPlayer(conn, playerControllerId);
+
+        public NetworkClient StartHost(Match.MatchInfo info)
+        {
+            matchInfo = info;
+            return StartHost();
+        }
+
+        public NetworkClient StartClient(Match.MatchInfo info)
+        {
+            matchInfo = info;
+            networkAddress = info.address;
+            networkPort = info.port;
+            return StartClient();
+        }
+
+        public virtual void OnMatchCreate(bool success, string extendedInfo, Match.MatchInfo responseData)
+        {
+            if (success) StartHost(responseData);
+            else Debug.LogError("Create Failed:" + extendedInfo);
+        }
+
+        public virtual void OnMatchList(bool success, string extendedInfo, List<Match.MatchInfoSnapshot> matchList) { matches = matchList; }
+
+        public virtual void OnMatchJoined(bool success, string extendedInfo, Match.MatchInfo responseData)
+        {
+            if (success) StartClient(responseData);
+            else Debug.LogError("Join Failed:" + extendedInfo);
+        }
 
         public void StartMatchMaker()
         {
