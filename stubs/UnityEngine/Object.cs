@@ -145,12 +145,19 @@ namespace UnityEngine
 
         public T[] GetComponentsInChildren<T>(bool includeInactive) => new List<T>(EachInChildren<T>(includeInactive)).ToArray();
 
+        /// <summary>
+        /// Without includeInactive, components on objects switched off themselves are left out; an object under a
+        /// switched-off parent still counts, which the game's menus rely on (they look up a panel's button or text
+        /// right after hiding the panel).
+        /// </summary>
         IEnumerable<T> EachInChildren<T>(bool includeInactive)
         {
-            if (!includeInactive && !activeInHierarchy) yield break;
-            foreach (Component c in components.ToArray())
+            if (includeInactive || active)
             {
-                if (!c.destroyed && c is T found) yield return found;
+                foreach (Component c in components.ToArray())
+                {
+                    if (!c.destroyed && c is T found) yield return found;
+                }
             }
             foreach (Transform child in transform.children.ToArray())
             {

@@ -1,0 +1,219 @@
+using UnityEngine;
+using static HeadlessPlayer.Build;
+
+namespace HeadlessPlayer
+{
+    /// <summary>
+    /// The prefabs Unity would load from prefab files, built once per engine as assets: the pooled character (also the
+    /// menu character) and the character meshes it swaps in.
+    /// </summary>
+    static class Prefabs
+    {
+        static GameObject character, networkPlayer, meshClassicUS, meshClassicRebel, meshCellShadedUS, meshCellShadedRebel;
+
+        public static void Reset() { character = networkPlayer = meshClassicUS = meshClassicRebel = meshCellShadedUS = meshCellShadedRebel = null; }
+
+        static readonly string[] hitboxes =
+        {
+            "gartetiaHitboxHead", "gartetiaHitboxTorsoTop", "gartetiaHitboxTorsoBottom", "gartetiaHitboxLegTopL", "gartetiaHitboxLegBottomL",
+            "gartetiaHitboxFootL", "gartetiaHitboxLegTopR", "gartetiaHitboxLegBottomR", "gartetiaHitboxFootR", "gartetiaHitboxArmTopL",
+            "gartetiaHitboxArmBottomL", "gartetiaHitboxHandL", "gartetiaHitboxArmTopR", "gartetiaHitboxArmBottomR", "gartetiaHitboxHandR",
+        };
+
+        static readonly Vector3[] hitboxPlaces =
+        {
+            new Vector3(0, 0.75f, 0), new Vector3(0, 0.35f, 0), new Vector3(0, 0.05f, 0), new Vector3(-0.12f, -0.2f, 0), new Vector3(-0.12f, -0.5f, 0),
+            new Vector3(-0.12f, -0.8f, 0.05f), new Vector3(0.12f, -0.2f, 0), new Vector3(0.12f, -0.5f, 0), new Vector3(0.12f, -0.8f, 0.05f), new Vector3(-0.3f, 0.4f, 0),
+            new Vector3(-0.45f, 0.4f, 0), new Vector3(-0.6f, 0.4f, 0), new Vector3(0.3f, 0.4f, 0), new Vector3(0.45f, 0.4f, 0), new Vector3(0.6f, 0.4f, 0),
+        };
+
+        /// <summary>The pooled character: playerPlugInScript and its scripts on the root, hitboxes, weapons and the rest as children.</summary>
+        public static GameObject Character() => character ?? (character = Engine.Asset(BuildCharacter));
+
+        static GameObject BuildCharacter()
+        {
+            GameObject root = Obj("player");
+            root.tag = "Player";
+            root.layer = LayerPlayer;
+            playerPlugInScript pip = root.AddComponent<playerPlugInScript>();
+            Rigidbody rb = root.AddComponent<Rigidbody>();
+            rb.mass = 50f;
+            rb.constraints = RigidbodyConstraints.FreezeRotation;
+            pip.rb = rb;
+            pip.trans = root.transform;
+            pip.player = root;
+
+            gartetiaPlayerMove move = root.AddComponent<gartetiaPlayerMove>();
+            CapsuleCollider body = root.AddComponent<CapsuleCollider>();
+            body.height = 1.8f;
+            body.radius = 0.3f;
+            move.playerMovementCol1Cap = body;
+            CapsuleCollider upper = Obj("playerMovementCol0CapUpperBody", root.transform, 0, 0.5f, 0).AddComponent<CapsuleCollider>();
+            upper.height = 0.8f;
+            upper.radius = 0.3f;
+            move.playerMovementCol0CapUpperBody = upper;
+            Obj("groundedRayPointTrans", root.transform, 0, -0.8f, 0);
+            Obj("wallGrabRayPointTrans", root.transform, 0, 0.8f, 0.2f);
+            GameObject platform = Obj("PlayerPlatformTrigger", root.transform, 0, -0.7f, 0);
+            platform.tag = "PlayerPlatformTrigger";
+            Box(platform, 0.5f, 0.4f, 0.5f, true);
+
+            pip.gartetiaPlayerMoveScript = move;
+            pip.gartetiaPlayerAnimScript = root.AddComponent<gartetiaPlayerAnimations>();
+            pip.gartetiaPlayerAnimScript.anim = root.AddComponent<Animator>();
+            pip.gartetiaPlayerHealthScript = root.AddComponent<gartetiaPlayerHealth>();
+            pip.gartetiaPlayerInventoryScript = root.AddComponent<gartetiaPlayerInventory>();
+            pip.gartetiaPlayerAttackScript = root.AddComponent<gartetiaPlayerAttack>();
+            pip.gartetiaPlayerMeleeScript = root.AddComponent<GartetiaPlayerMelee>();
+            pip.gartetiaWeaponRecoilScript = root.AddComponent<GartetiaPlayerWeaponRecoil>();
+            pip.gartetiaPlayerMeshesScript = root.AddComponent<GartetiaPlayerMeshes>();
+            pip.gartetiaPlayerCamScript = root.AddComponent<GartetiaCam>();
+            pip.gartetiaPlayerChatBubbleScript = root.AddComponent<GartetiaPlayerChatBubble>();
+            pip.gartetiaPlayerScoreScript = root.AddComponent<GartetiaPlayerScore>();
+            pip.gartetiaPlayerPushedByRocketScript = root.AddComponent<GartetiaPlayerPushedByRocket>();
+            pip.gartetiaPlayerPhysicsCalScript = root.AddComponent<GartetiaPlayerPhysicsCal>();
+            pip.gartetiaPlayerAudioScript = root.AddComponent<GartetiaPlayerAudio>();
+            pip.gartetiaPlayerVehiclesScript = root.AddComponent<GartetiaPlayerVehicles>();
+            pip.gartetiaPlayerScaleScript = root.AddComponent<GartetiaPlayerScale>();
+            pip.gartetiaPlayerParachuteScript = root.AddComponent<GartetiaPlayerParachute>();
+            pip.gartetiaBotScript = root.AddComponent<GartetiaPlayerBot>();
+            pip.gartetiaPlayerMenuScript = root.AddComponent<GartetiaPlayerMenu>();
+
+            gartetiaPlayerHealth health = pip.gartetiaPlayerHealthScript;
+            Transform rig = Obj("hitboxes", root.transform).transform;
+            health.hitboxCols = new Collider[hitboxes.Length];
+            health.hitboxRBs = new Rigidbody[hitboxes.Length];
+            for (int i = 0; i < hitboxes.Length; i++)
+            {
+                GameObject hb = Obj(hitboxes[i], rig, hitboxPlaces[i].x, hitboxPlaces[i].y, hitboxPlaces[i].z);
+                hb.tag = "PlayerHitboxes";
+                hb.layer = LayerRemoteHitbox;
+                health.hitboxCols[i] = Box(hb, 0.22f, 0.25f, 0.22f);
+                health.hitboxRBs[i] = hb.AddComponent<Rigidbody>();
+                hb.AddComponent<MeshRenderer>();
+                GartetiaPlayerHitbox script = hb.AddComponent<GartetiaPlayerHitbox>();
+                script.pipScript = pip;
+                typeof(gartetiaPlayerHealth).GetField(hitboxes[i]).SetValue(health, health.hitboxCols[i]);
+            }
+            health.gartetiaHitboxHead.GetComponent<GartetiaPlayerHitbox>().isHead = true;
+            health.headAttachTrans = Obj("headAttachTrans", root.transform, 0, 0.75f, 0).transform;
+
+            gartetiaPlayerInventory inventory = pip.gartetiaPlayerInventoryScript;
+            Transform holder = Obj("WeaponHolder", root.transform, 0.3f, 0.4f, 0.3f).transform;
+            pip.gartetiaPlayerAttackScript.WeaponHolder = holder;
+            inventory.gartetiaPlayerWeaponM4Script = Weapon(holder, "gartetiaPlayerWeaponM4Script", w => { w.isM4 = true; w.isRifle = true; }, pip);
+            inventory.gartetiaPlayerWeaponAKScript = Weapon(holder, "gartetiaPlayerWeaponAKScript", w => { w.isAK = true; w.isRifle = true; }, pip);
+            inventory.gartetiaPlayerWeaponSniperScript = Weapon(holder, "gartetiaPlayerWeaponSniperScript", w => w.isSniper = true, pip);
+            inventory.gartetiaPlayerWeaponBazookaScript = Weapon(holder, "gartetiaPlayerWeaponBazookaScript", w => w.isBazooka = true, pip);
+            inventory.gartetiaPlayerWeaponM42LeftScript = Weapon(holder, "gartetiaPlayerWeaponM42LeftScript", w => { w.isM4_2Left = true; w.isRifle = true; }, pip);
+            inventory.gartetiaPlayerWeaponAK2LeftScript = Weapon(holder, "gartetiaPlayerWeaponAK2LeftScript", w => { w.isAK_2Left = true; w.isRifle = true; }, pip);
+            inventory.gartetiaPlayerWeaponBiplaneL = Weapon(holder, "gartetiaPlayerWeaponBiplaneL", w => w.isBiplaneGunL = true, pip);
+            inventory.gartetiaPlayerWeaponBiplaneR = Weapon(holder, "gartetiaPlayerWeaponBiplaneR", w => w.isBiplaneGunR = true, pip);
+            pip.gartetiaWeaponScript = inventory.gartetiaPlayerWeaponM4Script;
+            WeaponProjectileAim aim = Obj("projectTimeAimScript", inventory.gartetiaPlayerWeaponBazookaScript.transform).AddComponent<WeaponProjectileAim>();
+            aim.lineRend = aim.gameObject.AddComponent<LineRenderer>();
+            inventory.gartetiaPlayerWeaponBazookaScript.projectTimeAimScript = aim;
+            inventory.gartetiaPlayerWeaponSniperScript.sniperScopeCamGM = Obj("sniperScopeCamGM", inventory.gartetiaPlayerWeaponSniperScript.transform);
+            inventory.gartetiaPlayerWeaponSniperScript.sniperScopeCamGM.AddComponent<Camera>();
+
+            GartetiaPlayerWeaponGrenades grenades = root.AddComponent<GartetiaPlayerWeaponGrenades>();
+            pip.gartetiaWeaponGrenadesScript = grenades;
+            inventory.gartetiaGrenadesScript = grenades;
+            grenades.grenade1GM = Grenade(root.transform, "grenade1GM");
+            grenades.grenade2GM = Grenade(root.transform, "grenade2GM");
+            grenades.grenade3GM = Grenade(root.transform, "grenade3GM");
+            for (int i = 1; i <= 3; i++)
+            {
+                GameObject belt = Obj("BeltGrenade" + i, root.transform, -0.2f + 0.1f * i, 0f, 0.2f);
+                belt.tag = "ShootPlayerItem";
+                Box(belt, 0.1f, 0.1f, 0.1f, true);
+                GartetiaPlayerHitbox beltHit = belt.AddComponent<GartetiaPlayerHitbox>();
+                beltHit.pipScript = pip;
+                beltHit.isBeltGrenade = true;
+                typeof(GartetiaPlayerWeaponGrenades).GetField("BeltGrenade" + i).SetValue(grenades, belt);
+            }
+
+            GameObject nameplate = Obj("playerNamePlateTrans", root.transform, 0, 1.2f, 0);
+            pip.playerNamePlateTrans = nameplate.transform;
+            pip.playerNameText = Obj("playerNameText", nameplate.transform).AddComponent<UnityEngine.UI.Text>();
+            pip.gartetiaPlayerMoveScript.RotateX_Trans = Obj("RotateX_Trans", root.transform, 0, 0.6f, 0).transform;
+            pip.camTrans = Obj("camTrans", pip.gartetiaPlayerMoveScript.RotateX_Trans).transform;
+            GartetiaPlayerStackTrigger stack = Obj("stackPlayersTriggerTrans", root.transform, 0, 1f, 0).AddComponent<GartetiaPlayerStackTrigger>();
+            Box(stack.gameObject, 0.4f, 0.2f, 0.4f, true);
+            pip.gartetiaPlayerMoveScript.stackPlayersTriggerTrans = stack.transform;
+
+            Inspector.Under(pip.gartetiaPlayerChatBubbleScript, "SpeechBubbleTrans", "SpeechBubbleText", "SpeechBubbleInputField");
+            Inspector.Under(pip.gartetiaPlayerScoreScript, "OverHeadScoreCanvas", "overHeadScoreText");
+            Inspector.Fill(root);
+            return root;
+        }
+
+        static GartetiaPlayerWeapon Weapon(Transform holder, string name, System.Action<GartetiaPlayerWeapon> kind, playerPlugInScript pip)
+        {
+            GameObject g = Obj(name, holder);
+            GartetiaPlayerWeapon w = g.AddComponent<GartetiaPlayerWeapon>();
+            kind(w);
+            w.PIPScript = pip;
+            w.weaponGM = Obj("weaponGM", g.transform);
+            GameObject model = Obj("col", w.weaponGM.transform);
+            model.tag = "ShootPlayerItem";
+            w.col = new Collider[] { Box(model, 0.1f, 0.1f, 0.6f, true) };
+            GartetiaPlayerHitbox hit = model.AddComponent<GartetiaPlayerHitbox>();
+            hit.pipScript = pip;
+            hit.isM4 = w.isM4;
+            hit.isAK = w.isAK;
+            hit.isSniper = w.isSniper;
+            hit.isBazooka = w.isBazooka;
+            hit.isM42Left = w.isM4_2Left;
+            hit.isAK2Left = w.isAK_2Left;
+            w.bulletSpawnTrans = Obj("bulletSpawnTrans", w.weaponGM.transform, 0, 0, 0.4f).transform;
+            return w;
+        }
+
+        static GameObject Grenade(Transform root, string name)
+        {
+            GameObject g = Obj(name, root, 0.3f, 0.4f, 0.3f);
+            Box(g, 0.1f, 0.1f, 0.1f);
+            g.AddComponent<Rigidbody>();
+            return g;
+        }
+
+        /// <summary>The network player: one per connection, all its network scripts on the one object with the NetworkIdentity.</summary>
+        public static GameObject NetworkPlayer() => networkPlayer ?? (networkPlayer = Engine.Asset(() =>
+        {
+            GameObject root = Obj("NetPlayer");
+            root.AddComponent<UnityEngine.Networking.NetworkIdentity>().localPlayerAuthority = true;
+            root.AddComponent<NetPlayerMaster>();
+            root.AddComponent<NetPlayerMove>();
+            root.AddComponent<NetPlayer_Attack>();
+            root.AddComponent<NetPlayer_Inventory>();
+            root.AddComponent<NetPlayer_Meshes>();
+            root.AddComponent<NetPlayer_NetReliable>();
+            root.AddComponent<NetPlayerVehicles>();
+            root.AddComponent<NetPlayerTroubleShoot>();
+            root.AddComponent<NetPlayerNetAllCostDel>();
+            root.AddComponent<NetPlayer_Health>();
+            root.AddComponent<NetPlayer_ToPIL>();
+            root.AddComponent<NetPlayer_Admin>();
+            Inspector.Fill(root);
+            return root;
+        }));
+
+        /// <summary>A character mesh (PlugInCharacterMesh) with the bones the character's rig maps onto.</summary>
+        public static GameObject Mesh(string name) => Engine.Asset(() =>
+        {
+            GameObject root = Obj(name);
+            PlugInCharacterMesh mesh = root.AddComponent<PlugInCharacterMesh>();
+            mesh.bodyGMToHideWhileLookingUpArray = new[] { Obj("body", root.transform) };
+            mesh.headGMs = new[] { Obj("head", root.transform, 0, 0.75f, 0) };
+            mesh.faceSkinnedMeshRenderer = mesh.headGMs[0].AddComponent<SkinnedMeshRenderer>();
+            Inspector.Fill(root);
+            return root;
+        });
+
+        public static GameObject MeshClassicUS() => meshClassicUS ?? (meshClassicUS = Mesh("playerMeshClassicUS"));
+        public static GameObject MeshClassicRebel() => meshClassicRebel ?? (meshClassicRebel = Mesh("playerMeshClassicRebel"));
+        public static GameObject MeshCellShadedUS() => meshCellShadedUS ?? (meshCellShadedUS = Mesh("playerMeshCellShadedUS"));
+        public static GameObject MeshCellShadedRebel() => meshCellShadedRebel ?? (meshCellShadedRebel = Mesh("playerMeshCellShadedRebel"));
+    }
+}
