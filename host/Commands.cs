@@ -35,17 +35,20 @@ namespace HeadlessPlayer
                         Engine.Frames(Count(arg1, 1));
                         return "time " + Time.time.ToString("0.00", CultureInfo.InvariantCulture);
                     case "press":
-                        if (arg1 == null) return "press what?";
-                        int held = Count(rest, 1);
-                        Input.Hold(arg1, held);
+                        string key = Name(line, out int held);
+                        if (key == "") return "press what?";
+                        held = Math.Max(1, held);
+                        Input.Hold(key, held);
                         // Unity's default input settings give the "Cancel" button the Esc key.
-                        if (arg1 == "Escape") Input.Hold("Cancel", held);
+                        if (key == "Escape") Input.Hold("Cancel", held);
                         Engine.Frames(held + 1);
-                        return "pressed " + arg1 + " for " + held + " frame(s)";
+                        return "pressed " + key + " for " + held + " frame(s)";
                     case "axis":
-                        if (arg1 == null || !float.TryParse(rest, NumberStyles.Float, CultureInfo.InvariantCulture, out float axis)) return "axis NAME VALUE";
-                        Input.SetAxis(arg1, axis);
-                        return "axis " + arg1 + " = " + axis.ToString(CultureInfo.InvariantCulture);
+                        string axisName = line.Trim().Substring(4).Trim();
+                        int cut = axisName.LastIndexOf(' ');
+                        if (cut < 0 || !float.TryParse(axisName.Substring(cut + 1), NumberStyles.Float, CultureInfo.InvariantCulture, out float axis)) return "axis NAME VALUE";
+                        Input.SetAxis(axisName.Substring(0, cut), axis);
+                        return "axis " + axisName.Substring(0, cut) + " = " + axis.ToString(CultureInfo.InvariantCulture);
                     case "click":
                         return Use<Button>(arg1, b => b.onClick.Invoke(), "clicked");
                     case "type":
@@ -84,6 +87,16 @@ namespace HeadlessPlayer
         }
 
         static int Count(string text, int fallback) => int.TryParse(text, out int n) && n > 0 ? n : fallback;
+
+        /// <summary>The name after the command word, which may hold spaces ("Strafe Left"), and a count at the end if any.</summary>
+        static string Name(string line, out int count)
+        {
+            string[] words = line.Trim().Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
+            int end = words.Length;
+            count = 0;
+            if (end > 2 && int.TryParse(words[end - 1], out count)) end--;
+            return string.Join(" ", words, 1, end - 1);
+        }
 
         /// <summary>Finds a live object by name (or a path of names), preferring an active one.</summary>
         public static GameObject Find(string name)

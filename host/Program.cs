@@ -27,14 +27,15 @@ namespace HeadlessPlayer
             return 0;
         }
 
-        /// <summary>A fresh engine with every scene and prefab registered and the main menu loaded and running.</summary>
+        /// <summary>A fresh engine with every scene and prefab registered, the main menu loaded (at the end of the first
+        /// frame, as Unity loads a scene) and its scripts started (in the second).</summary>
         public static void Start(string dataFolder)
         {
             Engine.Reset();
             Engine.DataFolder = dataFolder;
             Scenes.Register();
             SceneManager.LoadScene("MainMenu");
-            Engine.Frame();
+            Engine.Frames(2);
         }
     }
 }

@@ -577,7 +577,8 @@ namespace UnityEngine.Networking
             client = null;
             NetworkClient.current = null;
             isNetworkActive = NetworkServer.active;
-            if (!string.IsNullOrEmpty(offlineScene) && Engine.activeScene != offlineScene) ChangeScene(offlineScene);
+            // As UNET's client does: the offline scene loads unless it is already the last network scene.
+            if (!string.IsNullOrEmpty(offlineScene) && networkSceneName != offlineScene) ChangeScene(offlineScene);
         }
 
         public virtual void ServerChangeScene(string newSceneName)

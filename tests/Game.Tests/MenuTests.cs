@@ -1,0 +1,181 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using System.Text;
+using System.Threading.Tasks;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+namespace Game.Tests
+{
+    /// <summary>The main menu's jobs, run from the start as a player types them.</summary>
+    [Collection("engine")]
+    public class MenuTests
+    {
+        static bool Active(Session s, string name) => s.Find(name).activeInHierarchy;
+
+        [Fact]
+        public void EscapeShowsAndHidesTheMenuOverlay()
+        {
+            using var s = new Session();
+            Assert.False(Active(s, "CanvasMainMenuGM"));
+            Assert.Equal("hostOpenOptions is not on the screen", s.Run("click hostOpenOptions"));
+
+            s.Run("press Escape");
+            Assert.True(Active(s, "CanvasMainMenuGM"));
+            Assert.True(Cursor.visible);
+            s.Run("click hostOpenOptions");
+            Assert.True(Active(s, "hostLAN") && Active(s, "hostOnline"));
+
+            s.Run("press Escape");
+            Assert.False(Active(s, "CanvasMainMenuGM"));
+            Assert.Equal(CursorLockMode.Locked, Cursor.lockState);
+        }
+
+        [Fact]
+        public void InfoPanelsShowOneAtATimeAndTheChangesPopUpCloses()
+        {
+            using var s = new Session();
+            s.Run("press Escape", "click projectInfoButton");
+            Assert.True(Active(s, "projectInfoGM"));
+            s.Run("click changeLogButton");
+            Assert.True(Active(s, "changeLogGM"));
+            Assert.False(Active(s, "projectInfoGM"));
+            s.Run("click changeLogButton");
+            Assert.False(Active(s, "changeLogGM"));
+
+            Assert.True(Active(s, "popUpChangesGM"));
+            s.Run("click buttonPopUpChangesOK");
+            Assert.False(Active(s, "popUpChangesGM"));
+        }
+
+        [Fact]
+        public void LinkButtonPrintsItsAddress()
+        {
+            using var s = new Session();
+            s.Run("press Escape", "click buttonSM_YouTube");
+            Assert.True(s.Logged("OpenURL: https://www.youtube.com/playlist?list="));
+        }
+
+        [Fact]
+        public void MessageToTheDeveloperReachesTheMailServer()
+        {
+            using var s = new Session();
+            TcpListener smtp = new TcpListener(IPAddress.Loopback, 0);
+            smtp.Start();
+            Task<string> received = Task.Run(() => ReceiveOneMail(smtp));
+            s.Find<EmailTextComments>("EmailTextComments").smtpPort = ((IPEndPoint)smtp.LocalEndpoint).Port;
+
+            s.Run("press Escape", "click suggestionsButton", "type sendMeMessageInputField Great game", "type sendMeMessageNameInputField Ann");
+            s.Run("click sendMeMessageButton");
+
+            Assert.True(received.Wait(TimeSpan.FromSeconds(20)), "no mail arrived");
+            Assert.Contains("Great game", received.Result);
+            Assert.Contains("Name: Ann", received.Result);
+            Assert.StartsWith("Sent!", s.Find<Text>("typedMessageText").text);
+            smtp.Stop();
+        }
+
+        /// <summary>A mail server of the plainest kind: it answers one client and returns the message it was given.</summary>
+        static string ReceiveOneMail(TcpListener listener)
+        {
+            using TcpClient client = listener.AcceptTcpClient();
+            using NetworkStream stream = client.GetStream();
+            StreamReader reader = new StreamReader(stream, Encoding.ASCII);
+            StreamWriter writer = new StreamWriter(stream, Encoding.ASCII) { AutoFlush = true, NewLine = "\r\n" };
+            StringBuilder data = new StringBuilder();
+            writer.WriteLine("220 localhost");
+            bool inData = false;
+            string line;
+            while ((line = reader.ReadLine()) != null)
+            {
+                if (inData)
+                {
+                    if (line == ".") { inData = false; writer.WriteLine("250 queued"); }
+                    else data.AppendLine(line);
+                }
+                else if (line.StartsWith("DATA")) { inData = true; writer.WriteLine("354 go on"); }
+                else if (line.StartsWith("QUIT")) { writer.WriteLine("221 bye"); break; }
+                else writer.WriteLine("250 ok");
+            }
+            return data.ToString();
+        }
+
+        [Fact]
+        public void SupporterOptionsAreRefusedWithoutTheSupporterEdition()
+        {
+            using var s = new Session();
+            s.Run("press Escape");
+            Assert.False(CanvasMainMenu.instance.isSup || CanvasMainMenu.instance.isSupInfered);
+            Assert.Equal("supporterOpenOptionsButton is not on the screen", s.Run("click supporterOpenOptionsButton"));
+            Assert.True(Active(s, "buttonGetSupporterEdition"));
+            Assert.False(Active(s, "custCharacterSUPSet"));
+        }
+
+        [Fact]
+        public void JoinByIpWithNothingListeningFallsBackToTheMenuAndTriesToReconnectOnce()
+        {
+            using var s = new Session();
+            s.Run("press Escape", "type joinByIpInput 127.0.0.1");
+            Assert.Equal("127.0.0.1", UnityEngine.Networking.NetworkManager.singleton.networkAddress);
+            Assert.True(UnityEngine.Networking.NetworkClient.active);
+
+            s.Run("frames 120");
+            Assert.True(s.Logged("could not reach the server"), string.Join("\n", s.Log));
+            Assert.Equal("MainMenu", UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
+            Assert.True(Active(s, "autoReconnectGM"));
+
+            s.Run("frames 120");
+            Assert.False(UnityEngine.Networking.NetworkClient.active);
+            s.Run("click autoReconnectReturnToMenuButton");
+            Assert.False(Active(s, "autoReconnectGM"));
+            Assert.Equal("", CanvasMainMenu.instance.autoReconnectIfDroppedString);
+        }
+
+        [Fact]
+        public void MenuCharacterPicksAHatByWalkingOntoIt()
+        {
+            using var s = new Session();
+            s.Run("press Strafe Left 8", "frames 20");
+            GartetiaPlayerMeshes meshes = s.Find<GartetiaPlayerMeshes>("menuCharacterPip");
+            Assert.Equal(1, meshes.selectedHatID);
+            Assert.True(meshes.hatUSHelmet.activeSelf);
+            Assert.Equal(1, PlayerPrefs.GetInt("hat"));
+
+            s.Start();
+            Assert.True(s.Find<GartetiaPlayerMeshes>("menuCharacterPip").hatUSHelmet.activeSelf);
+        }
+
+        [Fact]
+        public void ExitButtonEndsTheProcess()
+        {
+            using Process host = Host.Start();
+            host.StandardInput.WriteLine("press Escape");
+            host.StandardInput.WriteLine("click exitButton");
+            host.StandardInput.WriteLine("look");
+            Assert.True(host.WaitForExit(60000), "the player is still running");
+            Assert.NotEqual(0, host.ExitCode);
+            Assert.DoesNotContain("button hostOpenOptions", host.StandardOutput.ReadToEnd());
+        }
+    }
+
+    /// <summary>The headless player as its own process, for what ends or outlives a process.</summary>
+    static class Host
+    {
+        public static Process Start(string args = "")
+        {
+            string dir = Path.GetDirectoryName(typeof(HeadlessPlayer.Program).Assembly.Location);
+            ProcessStartInfo start = new ProcessStartInfo("dotnet", "\"" + Path.Combine(dir, "host.dll") + "\" " + args)
+            {
+                RedirectStandardInput = true,
+                RedirectStandardOutput = true,
+                UseShellExecute = false,
+            };
+            start.Environment["GAME_DATA_DIR"] = Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid().ToString("N"));
+            return Process.Start(start);
+        }
+    }
+}
