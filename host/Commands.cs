@@ -14,7 +14,7 @@ namespace HeadlessPlayer
     public static class Commands
     {
         public const string Help =
-            "frames N | press NAME [N] | axis NAME VALUE | click OBJECT | type OBJECT TEXT | toggle OBJECT on|off | " +
+            "frames N | press NAME[+NAME] [N] | axis NAME VALUE | click OBJECT | type OBJECT TEXT | toggle OBJECT on|off | " +
             "slide OBJECT VALUE | choose OBJECT INDEX | gui LABEL | look [OBJECT] | quit";
 
         /// <summary>
@@ -38,9 +38,12 @@ namespace HeadlessPlayer
                         string key = Name(line, out int held);
                         if (key == "") return "press what?";
                         held = Math.Max(1, held);
-                        Input.Hold(key, held);
-                        // Unity's default input settings give the "Cancel" button the Esc key.
-                        if (key == "Escape") Input.Hold("Cancel", held);
+                        foreach (string one in key.Split('+'))
+                        {
+                            Input.Hold(one, held);
+                            // Unity's default input settings give the "Cancel" button the Esc key.
+                            if (one == "Escape") Input.Hold("Cancel", held);
+                        }
                         Engine.Frames(held + 1);
                         return "pressed " + key + " for " + held + " frame(s)";
                     case "axis":

@@ -10,8 +10,8 @@ namespace HeadlessPlayer
     /// <summary>
     /// What Unity's inspector would have stored in a scene or prefab, filled in by type. A serialized field that is still
     /// empty after the host built an object gets: for a game script, the one in the same hierarchy (self and parents
-    /// first); for anything else, the child object named after the field (made if missing, with the component asked
-    /// for); for an asset, a blank placeholder. Serialized arrays, lists and strings are never null, as after Unity's
+    /// first), if there is one; for anything else, the child object named after the field (made if missing, with the
+    /// component asked for); for an asset, a blank placeholder. Serialized arrays, lists and strings are never null, as after Unity's
     /// deserialization. Fields the game assigns itself, where empty means something, are left alone.
     /// </summary>
     public static class Inspector
@@ -23,7 +23,8 @@ namespace HeadlessPlayer
             "seat1_PIPscript", "vehicleJeepScript", "vehicleBiplaneScript", "enterVehicleTriggerScript", "PIMScript",
             "gartetiaScript", "paraCrateScript", "parachuteScript", "itemDropPlaneScript", "faceSkinnedMeshRenderer",
             "ikTargetLeftHand", "ikTargetRightHand", "targetTrans", "camLookAtTrans", "lootAtLerpTarget",
-            "playersEndRoundPlatform", "SunDirection", "bilTrans", "levelatest", "skybox", "loadedLevelResource",
+            "playersEndRoundPlatform", "SunDirection", "bilTrans", "levelatest", "skybox", "loadedLevelResource", "PIL_Script",
+            "loadedPIL_Script",
         };
 
         /// <summary>Where new children for a script's fields go, when not under the script's own object.</summary>
@@ -91,8 +92,7 @@ namespace HeadlessPlayer
             {
                 named = named ?? Named(root.transform, f.Name);
                 if (named != null && named.GetComponent(t) != null) return named.GetComponent(t);
-                Component near = Near(owner.transform, t) ?? root.GetComponentInChildren(t, true);
-                if (near != null) return near;
+                return Near(owner.transform, t) ?? root.GetComponentInChildren(t, true);
             }
             else if (named != null && (t == typeof(GameObject) || named.GetComponent(t) != null))
             {

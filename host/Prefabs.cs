@@ -48,7 +48,11 @@ namespace HeadlessPlayer
             body.height = 1.8f;
             body.radius = 0.3f;
             move.playerMovementCol1Cap = body;
-            CapsuleCollider upper = Obj("playerMovementCol0CapUpperBody", root.transform, 0, 0.5f, 0).AddComponent<CapsuleCollider>();
+            // The body's colliders are on the player's layer, so that casts on the world's layers (standing on the ground,
+            // the lobby spawn) do not find the player's own body.
+            GameObject upperBody = Obj("playerMovementCol0CapUpperBody", root.transform, 0, 0.5f, 0);
+            upperBody.layer = LayerPlayer;
+            CapsuleCollider upper = upperBody.AddComponent<CapsuleCollider>();
             upper.height = 0.8f;
             upper.radius = 0.3f;
             move.playerMovementCol0CapUpperBody = upper;
@@ -178,24 +182,39 @@ namespace HeadlessPlayer
             return g;
         }
 
-        /// <summary>The network player: one per connection, all its network scripts on the one object with the NetworkIdentity.</summary>
+        /// <summary>
+        /// The network player: one per connection, all its network scripts on the one object with the NetworkIdentity,
+        /// each linked to the NetPlayerMaster. PIPScript, the pooled character it controls, is handed over at run time;
+        /// the admin bullet starts switched off.
+        /// </summary>
         public static GameObject NetworkPlayer() => networkPlayer ?? (networkPlayer = Engine.Asset(() =>
         {
             GameObject root = Obj("NetPlayer");
-            root.AddComponent<UnityEngine.Networking.NetworkIdentity>().localPlayerAuthority = true;
-            root.AddComponent<NetPlayerMaster>();
-            root.AddComponent<NetPlayerMove>();
-            root.AddComponent<NetPlayer_Attack>();
-            root.AddComponent<NetPlayer_Inventory>();
-            root.AddComponent<NetPlayer_Meshes>();
-            root.AddComponent<NetPlayer_NetReliable>();
-            root.AddComponent<NetPlayerVehicles>();
-            root.AddComponent<NetPlayerTroubleShoot>();
-            root.AddComponent<NetPlayerNetAllCostDel>();
-            root.AddComponent<NetPlayer_Health>();
-            root.AddComponent<NetPlayer_ToPIL>();
-            root.AddComponent<NetPlayer_Admin>();
-            Inspector.Fill(root);
+            UnityEngine.Networking.NetworkIdentity identity = root.AddComponent<UnityEngine.Networking.NetworkIdentity>();
+            identity.localPlayerAuthority = true;
+            NetPlayerMaster master = root.AddComponent<NetPlayerMaster>();
+            master.netID = identity;
+            master.npMoveScript = root.AddComponent<NetPlayerMove>();
+            master.npMoveScript.npMasterScript = master;
+            master.npAttackScript = root.AddComponent<NetPlayer_Attack>();
+            master.npAttackScript.npMasterScript = master;
+            master.npInventoryScript = root.AddComponent<NetPlayer_Inventory>();
+            master.npInventoryScript.npMasterScript = master;
+            master.npMeshesScripts = root.AddComponent<NetPlayer_Meshes>();
+            master.npNetReliableScript = root.AddComponent<NetPlayer_NetReliable>();
+            master.npNetReliableScript.npMasterScript = master;
+            root.AddComponent<NetPlayerVehicles>().npMasterScript = master;
+            master.npTroubleShootScript = root.AddComponent<NetPlayerTroubleShoot>();
+            master.npTroubleShootScript.npMasterScript = master;
+            root.AddComponent<NetPlayerNetAllCostDel>().npMasterScript = master;
+            master.npHealthScript = root.AddComponent<NetPlayer_Health>();
+            master.npHealthScript.npMasterScript = master;
+            master.npToPIL = root.AddComponent<NetPlayer_ToPIL>();
+            master.npToPIL.npMasterScript = master;
+            master.npAdminScript = root.AddComponent<NetPlayer_Admin>();
+            master.npAdminScript.npMasterScript = master;
+            master.npAdminScript.adminBullet = Obj("adminBullet", root.transform);
+            master.npAdminScript.adminBullet.SetActive(false);
             return root;
         }));
 

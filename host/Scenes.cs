@@ -14,6 +14,7 @@ namespace HeadlessPlayer
         {
             Prefabs.Reset();
             Engine.RegisterScene("MainMenu", MainMenu);
+            GameScenes.Register();
         }
 
         /// <summary>
@@ -42,7 +43,7 @@ namespace HeadlessPlayer
                 "hostCustUserServerPort_InputField", "forwardPortsTutorial_Button", "userHostCancel_Button");
 
             Obj("CanvasMainMenuLAN_AutoFind", canvases.transform).AddComponent<CanvasMainMenuLAN_AutoFind>();
-            Panel<CanvasOptions>(canvases, "canvasOptionsGM", (o, gm) => o.canvasOptionsGM = gm);
+            CanvasOptions options = Panel<CanvasOptions>(canvases, "canvasOptionsGM", (o, gm) => o.canvasOptionsGM = gm);
             Panel<CanvasSupporterOptions>(canvases, "supporterOptionsCanvasGM", (s, gm) => { s.supporterOptionsCanvasGM = gm; gm.SetActive(false); });
             Panel<CanvasToolTip>(canvases, "toopTipGM", (t, gm) => t.toopTipGM = gm);
             CanvasHUD hud = Panel<CanvasHUD>(canvases, "canvasGM", (h, gm) => h.canvasGM = gm);
@@ -65,6 +66,10 @@ namespace HeadlessPlayer
             }
             Inspector.Under(hud, "AnnounceEventsSetGM", announcements.ToArray());
             Inspector.Fill(canvases);
+            // The game-mode panels are saved hidden; a round's SetHUD_ call shows its own. The option toggles are saved on.
+            hud.UpdateGameMode_TurnOffHUDS();
+            options.toggleBloodFX.isOn = true;
+            options.toggleToolTip.isOn = true;
 
             GameObject camera = Obj("Main Camera", null, 0, 3, -6);
             camera.tag = "MainCamera";

@@ -97,6 +97,8 @@ public class CanvasMainMenuLAN_AutoFind : MonoBehaviour
 
         // Runs on a socket worker thread, not the main thread; it only stores the sender address,
         // which the main thread reads on the next tick.
+        // After ResetBrodcastSendAndRecieve a broadcast can still end the dropped client's receive.
+        if (udp_client == null) { return; }
         Byte[] receiveBytes = udp_client.EndReceive(ar, ref remote_end);
 
         foundLAN_server_ip = remote_end.Address.ToString();

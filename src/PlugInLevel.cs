@@ -317,6 +317,8 @@ public class PlugInLevel : MonoBehaviour
         }
         else
         {
+            goldRushPile1.gameObject.SetActive(true);
+            goldRushPile2.gameObject.SetActive(true);
             if (NetworkSceneMaster.instance.isServer)
             {
                 NetworkPIL.instance.CallRpcUpdateScoreNeededToEndRound(goldRushPile1.numOfGoldOnPile + goldRushPile2.numOfGoldOnPile);

@@ -19,6 +19,10 @@ namespace UnityEngine
 
         static readonly List<GameObject> live = new List<GameObject>();
         static readonly List<MonoBehaviour> behaviours = new List<MonoBehaviour>();
+        /// <summary>The behaviours that are enabled on active objects (their OnEnable ran), in creation order: the ones a frame runs.</summary>
+        static readonly List<MonoBehaviour> running = new List<MonoBehaviour>();
+        static readonly Comparer<MonoBehaviour> byCreation = Comparer<MonoBehaviour>.Create((a, b) => a.created.CompareTo(b.created));
+        static int created;
         internal static readonly List<Coroutine> coroutines = new List<Coroutine>();
         internal static readonly List<PendingInvoke> invokes = new List<PendingInvoke>();
         static readonly List<KeyValuePair<Object, float>> pendingDestroys = new List<KeyValuePair<Object, float>>();
@@ -75,9 +79,10 @@ namespace UnityEngine
         /// <summary>Destroys every object and clears the stand-in's state: a fresh engine, as at process start.</summary>
         public static void Reset()
         {
-            foreach (GameObject g in live.ToArray()) MarkDestroyed(g);
+            foreach (GameObject g in live.ToArray()) if (!g.destroyed) MarkDestroyed(g);
             live.Clear();
             behaviours.Clear();
+            running.Clear();
             coroutines.Clear();
             invokes.Clear();
             pendingDestroys.Clear();
@@ -90,6 +95,7 @@ namespace UnityEngine
             fixedAccumulator = 0f;
             inFrame = false;
             Time.Reset();
+            Random.InitState(0);
             Input.Reset();
             PlayerPrefs.Reload();
             Resetting?.Invoke();
@@ -143,7 +149,13 @@ namespace UnityEngine
             Time.time += Time.frameDelta;
         }
 
-        static List<MonoBehaviour> Running() => new List<MonoBehaviour>(behaviours);
+        static MonoBehaviour[] Running() => running.ToArray();
+
+        static void Add(MonoBehaviour mb)
+        {
+            mb.created = ++created;
+            behaviours.Add(mb);
+        }
 
         static bool Runs(MonoBehaviour mb) => !mb.destroyed && mb.enabled && mb.go.activeInHierarchy;
 
@@ -164,6 +176,7 @@ namespace UnityEngine
                 DestroyNow(d.Key);
             }
             behaviours.RemoveAll(b => b.destroyed);
+            running.RemoveAll(b => b.destroyed);
         }
 
         static void RunInvokes()
@@ -242,7 +255,7 @@ namespace UnityEngine
         internal static void ComponentAdded(Component c)
         {
             if (c.go.isAsset || !(c is MonoBehaviour mb)) return;
-            behaviours.Add(mb);
+            Add(mb);
             if (loadingObjects == null && c.go.activeInHierarchy) Wake(mb);
         }
 
@@ -256,6 +269,8 @@ namespace UnityEngine
             if (mb.enabled && !mb.enableCalled && !mb.destroyed && mb.go.activeInHierarchy)
             {
                 mb.enableCalled = true;
+                int at = running.BinarySearch(mb, byCreation);
+                if (at < 0) running.Insert(~at, mb);
                 Call(mb, "OnEnable");
             }
         }
@@ -264,6 +279,8 @@ namespace UnityEngine
         {
             if (!mb.enableCalled) return;
             mb.enableCalled = false;
+            int at = running.BinarySearch(mb, byCreation);
+            if (at >= 0) running.RemoveAt(at);
             Call(mb, "OnDisable");
         }
 
@@ -278,6 +295,7 @@ namespace UnityEngine
 
         internal static void ActivationChanged(GameObject g, bool wasActive)
         {
+            Physics.Changed();
             if (g.isAsset || loadingObjects != null) return;
             bool now = g.activeInHierarchy;
             if (now == wasActive) return;
@@ -338,11 +356,13 @@ namespace UnityEngine
                 }
                 c.go.components.Remove(c);
                 c.destroyed = true;
+                Physics.Changed();
             }
         }
 
         static void MarkDestroyed(GameObject g)
         {
+            Physics.Changed();
             foreach (GameObject d in Subtree(g))
             {
                 d.destroyed = true;
@@ -421,7 +441,7 @@ namespace UnityEngine
                 cc.go = copy;
                 copy.components.Add(cc);
                 map[c] = cc;
-                if (!copy.isAsset && cc is MonoBehaviour mb) behaviours.Add(mb);
+                if (!copy.isAsset && cc is MonoBehaviour mb) Add(mb);
             }
             foreach (Transform child in source.transform.children)
             {

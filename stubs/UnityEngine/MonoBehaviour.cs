@@ -7,6 +7,7 @@ namespace UnityEngine
     public class MonoBehaviour : Behaviour
     {
         internal bool awoken, started, enableCalled;
+        internal int created;
 
         public Coroutine StartCoroutine(IEnumerator routine)
         {

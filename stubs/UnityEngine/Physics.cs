@@ -65,7 +65,8 @@ namespace UnityEngine
 
         public Collider() { Physics.Register(this); }
 
-        public bool enabled { get; set; } = true;
+        bool on = true;
+        public bool enabled { get { return on; } set { if (on != value) Physics.Changed(); on = value; } }
         public bool isTrigger { get; set; }
         public PhysicMaterial material { get; set; }
         public Rigidbody attachedRigidbody => Physics.BodyOf(go.transform);
@@ -156,6 +157,7 @@ namespace UnityEngine
     public class Rigidbody : Component
     {
         [NonSerialized] internal Vector3 acceleration, velocityChange, angularAcceleration, angularVelocityChange, preVelocity;
+        [NonSerialized] internal bool live;
         internal readonly List<Collider> carried = new List<Collider>();
 
         public Rigidbody() { Physics.Register(this); }
@@ -261,6 +263,8 @@ namespace UnityEngine
         {
             colliders.Clear();
             bodies.Clear();
+            liveColliders.Clear();
+            changed = true;
             ignored.Clear();
             triggers.Clear();
             touching.Clear();
@@ -270,8 +274,27 @@ namespace UnityEngine
             gravity = new Vector3(0f, -9.81f, 0f);
         }
 
-        internal static void Register(Collider c) => colliders.Add(c);
-        internal static void Register(Rigidbody r) => bodies.Add(r);
+        static readonly List<Collider> liveColliders = new List<Collider>();
+        static bool changed = true;
+
+        /// <summary>An object was activated, deactivated or destroyed, or a collider switched: the live lists are made again.</summary>
+        internal static void Changed() { changed = true; }
+
+        /// <summary>The enabled colliders and the bodies on active objects, in the order they were made.</summary>
+        static List<Collider> Live()
+        {
+            if (!changed) return liveColliders;
+            changed = false;
+            colliders.RemoveAll(c => c.destroyed || c.go == null || c.go.isAsset);
+            bodies.RemoveAll(b => b.destroyed || b.go == null || b.go.isAsset);
+            liveColliders.Clear();
+            foreach (Collider c in colliders) if (c.enabled && c.go.activeInHierarchy) liveColliders.Add(c);
+            foreach (Rigidbody b in bodies) b.live = b.go.activeInHierarchy;
+            return liveColliders;
+        }
+
+        internal static void Register(Collider c) { colliders.Add(c); changed = true; }
+        internal static void Register(Rigidbody r) { bodies.Add(r); changed = true; }
 
         internal static Rigidbody BodyOf(Transform t)
         {
@@ -381,9 +404,10 @@ namespace UnityEngine
             QueryTriggerInteraction queryTriggerInteraction = QueryTriggerInteraction.UseGlobal)
         {
             List<Collider> found = new List<Collider>();
-            for (int i = 0; i < colliders.Count; i++)
+            List<Collider> live = Live();
+            for (int i = 0; i < live.Count; i++)
             {
-                Collider c = colliders[i];
+                Collider c = live[i];
                 if (!Queryable(c, layerMask, queryTriggerInteraction)) continue;
                 c.World(out Vector3 center, out Vector3 e);
                 Vector3 outside = Vector3.Max(Abs(position - center) - e, Vector3.zero);
@@ -396,9 +420,10 @@ namespace UnityEngine
 
         static bool AnyInBox(Vector3 lo, Vector3 hi, int layerMask, QueryTriggerInteraction q)
         {
-            for (int i = 0; i < colliders.Count; i++)
+            List<Collider> live = Live();
+            for (int i = 0; i < live.Count; i++)
             {
-                Collider c = colliders[i];
+                Collider c = live[i];
                 if (!Queryable(c, layerMask, q)) continue;
                 c.World(out Vector3 center, out Vector3 e);
                 Vector3 clo = center - e, chi = center + e;
@@ -420,9 +445,10 @@ namespace UnityEngine
             if (length < 1E-07f || !(maxDistance >= 0f)) return false;
             Vector3 d = direction / length;
             bool found = false;
-            for (int i = 0; i < colliders.Count; i++)
+            List<Collider> live = Live();
+            for (int i = 0; i < live.Count; i++)
             {
-                Collider c = colliders[i];
+                Collider c = live[i];
                 if (!Queryable(c, layerMask, q)) continue;
                 c.World(out Vector3 center, out Vector3 e);
                 if (!Slab(origin, d, center - e - ext, center + e + ext, out float t, out int axis) || t > maxDistance) continue;
@@ -489,13 +515,13 @@ namespace UnityEngine
 
         static void Integrate(float dt)
         {
-            bodies.RemoveAll(b => b.destroyed || b.go == null || b.go.isAsset);
+            Live();
             foreach (Rigidbody b in bodies)
             {
                 Vector3 accel = b.acceleration, dv = b.velocityChange, angularAccel = b.angularAcceleration, dw = b.angularVelocityChange;
                 b.acceleration = b.velocityChange = b.angularAcceleration = b.angularVelocityChange = Vector3.zero;
                 b.carried.Clear();
-                if (b.isKinematic || !b.go.activeInHierarchy) continue;
+                if (b.isKinematic || !b.live) continue;
                 Vector3 v = b.velocity + accel * dt + dv;
                 if (b.useGravity) v += gravity * dt;
                 v *= Mathf.Clamp01(1f - b.drag * dt);
@@ -524,13 +550,9 @@ namespace UnityEngine
         static void Gather()
         {
             active.Clear();
-            int kept = 0;
-            for (int i = 0; i < colliders.Count; i++)
+            foreach (Collider c in Live())
             {
-                Collider c = colliders[i];
-                if (c.destroyed || c.go == null || c.go.isAsset) continue;
-                colliders[kept++] = c;
-                if (!c.enabled || !c.go.activeInHierarchy) continue;
+                if (c.destroyed) continue;
                 c.seen = stamp;
                 c.body = null;
                 for (Transform t = c.go.transform; t != null; t = t.parentTransform)
@@ -547,7 +569,6 @@ namespace UnityEngine
                 c.UpdateBox();
                 active.Add(c);
             }
-            colliders.RemoveRange(kept, colliders.Count - kept);
         }
 
         /// <summary>A body is not stopped by colliders under it, nor by the body it sits under (a ragdoll's parts).</summary>

@@ -1,0 +1,214 @@
+using System.Diagnostics;
+using System.IO;
+using UnityEngine;
+using UnityEngine.Networking;
+using UnityEngine.SceneManagement;
+using Xunit;
+
+namespace Game.Tests
+{
+    /// <summary>
+    /// Hosting a LAN game and playing in it, run from the start as a player types it. The lobby's floor is smooth: a
+    /// one-frame tap of a movement button sets the player sliding some twenty metres, and a tap the other way stops him.
+    /// </summary>
+    [Collection("engine")]
+    public class GameTests
+    {
+        /// <summary>The menu's host button; the local player joins within a second of the lobby loading.</summary>
+        static Session Hosted()
+        {
+            Session s = new Session();
+            s.Run("press Escape", "click hostOpenOptions", "click hostLAN", "frames 50");
+            return s;
+        }
+
+        static playerPlugInScript Me => NetPlayerMaster.instance.PIPScript;
+
+        /// <summary>From the spawn, a tap forward and a tap back about 0.44 s later stop the player on the Evergreen Forest
+        /// deathmatch pad ahead of it.</summary>
+        static void WalkOntoTheDeathmatchPad(Session s) => s.Run("press Forward 1", "frames 22", "press Backwards 1", "frames 30");
+
+        /// <summary>From the pad, a tap forward slides the player over the stage's centre, into the level's teleporter.</summary>
+        static void WalkIntoTheTeleporter(Session s) => s.Run("press Forward 1", "frames 40");
+
+        [Fact]
+        public void HostingFromTheMenuJoinsTheLocalPlayerToAPooledCharacter()
+        {
+            using var s = new Session();
+            s.Run("press Escape", "click hostOpenOptions", "click hostLAN");
+            Assert.Equal("Lobby", SceneManager.GetActiveScene().name);
+            Assert.True(NetworkServer.active && NetworkClient.active);
+            Assert.True(NetPlayerMaster.instance == null);
+
+            s.Run("frames 50");
+            NetPlayerMaster player = NetPlayerMaster.instance;
+            Assert.True(player.isLocalPlayer);
+            playerPlugInScript pip = player.PIPScript;
+            Assert.Same(PreLoadedObjects.instance.playerGARTETIA_PIPScripts[0], pip);
+            Assert.Same(player, pip.playerWhoIsControllingMeMasterScript);
+            Assert.True(pip.gameObject.activeSelf && pip.isLocalPlayer && pip.isInLobby && !pip.isBot);
+            Assert.Equal(11, pip.gartetiaPlayerHealthScript.gartetiaHitboxHead.gameObject.layer);
+            Assert.Equal(1, NetworkSceneMaster.instance.numOfPlayers);
+            Assert.True(CanvasHUD.instance.canvasGM.activeSelf);
+            // Standing on the lobby's spawn pad.
+            Assert.InRange(pip.trans.position.y, 0.8f, 1.1f);
+            Assert.InRange(pip.trans.position.z, -17.5f, -14.5f);
+        }
+
+        [Fact]
+        public void MovementButtonsMoveTheLocalPlayer()
+        {
+            using var s = Hosted();
+            Transform me = Me.trans;
+            float ground = me.position.y;
+            s.Run("press Jump", "frames 10");
+            Assert.True(me.position.y > ground + 0.2f, "no jump: " + me.position);
+            s.Run("frames 100");
+            Assert.InRange(me.position.y, ground - 0.1f, ground + 0.1f);
+
+            Vector3 before = me.position;
+            s.Run("press Forward 1", "frames 2");
+            Assert.True(me.position.z > before.z + 0.2f, "no step forward: " + me.position);
+            before = me.position;
+            s.Run("press Strafe Left 1", "frames 2");
+            Assert.True(me.position.x < before.x - 0.2f, "no step left: " + me.position);
+        }
+
+        [Fact]
+        public void TheMainMenuHearsAHostedLanGameAndOffersToJoinIt()
+        {
+            // Two players, in a network namespace of their own: one process cannot both sit in the menu and host, and
+            // this test process may hold the announcement port (a menu's listener is never closed).
+            string dll = Path.Combine(Path.GetDirectoryName(typeof(HeadlessPlayer.Program).Assembly.Location), "host.dll");
+            using Process menu = Player("unshare", "-n", "sh", "-c",
+                "ip link set lo up; ip link set lo multicast on; ip route add 224.0.0.0/4 dev lo src 127.0.0.1; exec dotnet \"$0\"", dll);
+            // The menu's listener joins 224.0.0.224:5100 one second after the start.
+            Type(menu, "frames 60");
+            using Process host = Player("nsenter", "-t", menu.Id.ToString(), "-n", "dotnet", dll);
+            Type(host, "press Escape", "click hostOpenOptions", "click hostLAN", "frames 150");
+
+            menu.StandardInput.WriteLine("press Escape");
+            menu.StandardInput.WriteLine("frames 60");
+            menu.StandardInput.WriteLine("look joinAutoFoundLanGameButton");
+            menu.StandardInput.WriteLine("quit");
+            string shown = menu.StandardOutput.ReadToEnd();
+            host.StandardInput.WriteLine("quit");
+            Assert.True(menu.WaitForExit(60000) && host.WaitForExit(60000), "a player is still running");
+            Assert.Contains("joinAutoFoundLanGameButton (active)", shown);
+            Assert.Contains("Join LAN Game \n IP: 127.0.0.1", shown);
+        }
+
+        static Process Player(string program, params string[] args)
+        {
+            ProcessStartInfo start = new ProcessStartInfo(program) { RedirectStandardInput = true, RedirectStandardOutput = true, UseShellExecute = false };
+            foreach (string a in args) start.ArgumentList.Add(a);
+            start.Environment["GAME_DATA_DIR"] = Path.Combine(Path.GetTempPath(), "game-tests-" + System.Guid.NewGuid().ToString("N"));
+            return Process.Start(start);
+        }
+
+        /// <summary>Types the commands, the last of them "frames N", and waits until the player has run those frames.</summary>
+        static void Type(Process player, params string[] commands)
+        {
+            foreach (string c in commands) player.StandardInput.WriteLine(c);
+            string line;
+            while ((line = player.StandardOutput.ReadLine()) != null && !line.StartsWith("time ")) { }
+        }
+
+        [Fact]
+        public void ALobbyPadLoadsItsLevelAndTheRoundStarts()
+        {
+            using var s = Hosted();
+            WalkOntoTheDeathmatchPad(s);
+            Assert.Equal(4, LobbyPIL.instance.loadedLevelID);
+            PlugInLevel level = PlugInLevel.instance;
+            Assert.Equal("Evergreen Forest", level.levelName);
+            Assert.True(level.isDM && !level.isTeamDM && !level.isCTF);
+            Assert.Same(level, NetworkSceneMaster.instance.PIL_Script);
+            Assert.False(s.Find("padEvergreenForestDM").activeSelf);
+            Assert.True(Me.isInLobby);
+
+            Assert.True(CanvasHUD.instance.HudSets_GameMode_DM.activeInHierarchy);
+            Assert.True(CanvasHUD.instance.textAnnounceEvent_startDM.gameObject.activeInHierarchy);
+            Assert.Equal("5", CanvasHUD.instance.textGameMode_DM_ScoreNeededToWin.text);
+            int left = int.Parse(CanvasHUD.instance.textGameMode_DM_RoundTime.text);
+            Assert.InRange(left, 410, 420);
+            s.Run("frames 100");
+            Assert.Equal(left - 2, int.Parse(CanvasHUD.instance.textGameMode_DM_RoundTime.text));
+        }
+
+        [Fact]
+        public void TheTeleporterTakesALobbyPlayerIntoTheRunningLevel()
+        {
+            using var s = Hosted();
+            WalkOntoTheDeathmatchPad(s);
+            WalkIntoTheTeleporter(s);
+            playerPlugInScript me = Me;
+            Assert.False(me.isInLobby);
+            Assert.Equal(0, me.team);
+            Assert.InRange(me.trans.position.y, -39.5f, -38.5f);
+            Assert.False(s.Find("teleportPlayerFromLobby").activeSelf);
+            Assert.False(s.Find<Camera>("portalCamera").enabled);
+        }
+
+        [Fact]
+        public void TheRoundEndsOnTimeAndPlayReturnsToTheLobby()
+        {
+            using var s = Hosted();
+            WalkOntoTheDeathmatchPad(s);
+            WalkIntoTheTeleporter(s);
+            s.Run("frames " + (int)(PlugInLevel.instance.roundTimeLeft / 0.02f + 50));
+            Assert.True(EndRound.instance.isRoundEnding && PlugInLevel.instance.isRoundOver);
+            Assert.True(CanvasHUD.instance.textAnnounceEvent_roundEnded.gameObject.activeInHierarchy);
+            Assert.Same(EndRound.instance.endRoundPlatforms[0], Me.gartetiaPlayerScoreScript.playersEndRoundPlatform);
+            Assert.InRange(Vector3.Distance(EndRound.instance.endRoundPlatforms[0].position, Me.trans.position), 0.5f, 1.1f);
+
+            s.Run("frames 360");
+            Assert.True(PlugInLevel.instance == null);
+            Assert.Equal(0, LobbyPIL.instance.loadedLevelID);
+            Assert.False(EndRound.instance.isRoundEnding);
+            Assert.True(Me.isInLobby);
+            s.Run("frames 300");
+            Assert.True(s.Find("padEvergreenForestDM").activeSelf);
+            Assert.False(Me.gartetiaPlayerHealthScript.isDead);
+            Assert.InRange(Me.trans.position.z, -17.5f, -14.5f);
+        }
+
+        [Fact]
+        public void TheEscapeMenuReturnsToTheMainMenuWhereTheGameCanBeHostedAgain()
+        {
+            using var s = Hosted();
+            s.Run("press Escape", "click exitToMenuButton", "frames 5");
+            Assert.Equal("MainMenu", SceneManager.GetActiveScene().name);
+            Assert.False(NetworkServer.active || NetworkClient.active);
+            Assert.True(NetPlayerMaster.instance == null && LobbyPIL.instance == null);
+
+            // The menu character walks onto the host pad.
+            s.Run("press Forward 5", "frames 50");
+            Assert.Equal("Lobby", SceneManager.GetActiveScene().name);
+            Assert.True(Me.gameObject.activeSelf && Me.isInLobby);
+        }
+
+        [Fact]
+        public void WalkingOffTheLobbyWithNoLevelRunningPutsThePlayerBackAtTheSpawn()
+        {
+            using var s = Hosted();
+            s.Run("press Backwards 1", "frames 150");
+            Assert.True(Me.gameObject.activeSelf && Me.isInLobby);
+            Assert.InRange(Me.trans.position.y, 0.8f, 1.1f);
+            Assert.InRange(Me.trans.position.z, -17.5f, -14.5f);
+        }
+
+        [Fact]
+        public void WalkingOffTheLobbyIntoAGoldRushRoundJoinsTeamOneWhereBothGoldPilesStand()
+        {
+            using var s = Hosted();
+            s.Run("press Strafe Left 1", "frames 150");
+            Assert.True(PlugInLevel.instance.isGoldRush);
+            Assert.False(Me.isInLobby);
+            Assert.Equal(1, Me.team);
+            Assert.True(PlugInLevel.instance.goldRushPile1.gameObject.activeInHierarchy);
+            Assert.True(PlugInLevel.instance.goldRushPile2.gameObject.activeInHierarchy);
+            Assert.Equal("24", CanvasHUD.instance.textGameMode_GoldRush_ScoreNeededToWin.text);
+        }
+    }
+}
