@@ -113,6 +113,54 @@ namespace Game.Tests
             Assert.Equal("supporterOpenOptionsButton is not on the screen", s.Run("click supporterOpenOptionsButton"));
             Assert.True(Active(s, "buttonGetSupporterEdition"));
             Assert.False(Active(s, "custCharacterSUPSet"));
+
+            // In a game the escape menu opens the supporter panel, but its features stay refused.
+            s.Run("click hostOpenOptions", "click hostLAN", "frames 100", "press Escape");
+            Assert.True(Active(s, "supporterOptionsCanvasGM"));
+            s.Run("click testFeature1");
+            Assert.True(s.Logged("Error - Supporter Edition Only Feature"));
+            Assert.False(Active(s, "supporterOptionsCanvasGM"));
+            Assert.DoesNotContain(PreLoadedObjects.instance.vehicleJeepArray, jeep => jeep.gameObject.activeSelf);
+        }
+
+        [Fact]
+        public void OptionsAreSavedAndRestoredOnTheNextStart()
+        {
+            using var s = new Session();
+            s.Run("press Escape", "click hostOpenOptions", "click hostLAN", "frames 100", "press Escape");
+            s.Run("slide mouseSensitivitySlider 2.5", "slide audioSlider 0.3", "toggle toggleBloodFX off", "toggle toggleToolTip off",
+                "type changeNameInputField Alice");
+            Assert.Equal(2.5f, NetPlayerMaster.instance.npMoveScript.mouseSensitivity);
+            Assert.Equal("Alice", NetPlayerMaster.instance.PIPScript.playerName);
+
+            s.Start();
+            CanvasOptions options = CanvasOptions.instance;
+            Assert.Equal(2.5f, options.mouseSensitivitySlider.value);
+            Assert.Equal("Player Mouse Sensitivity 2.5", options.mouseSensitivityText.text);
+            Assert.Equal(0.3f, options.audioSlider.value);
+            Assert.Equal(0.3f, AudioListener.volume);
+            Assert.False(options.toggleBloodFX.isOn);
+            Assert.Equal(0, options.isToolTip);
+            Assert.Equal("Alice", options.changeNameInputField.text);
+            Assert.Equal("Alice", s.Find<playerPlugInScript>("menuCharacterPip").playerName);
+        }
+
+        [Fact]
+        public void DedicatedServerStartsHostingAfterThreeSeconds()
+        {
+            using Process host = Host.Start("-isDedicatedServer");
+            host.StandardInput.WriteLine("frames 100");
+            host.StandardInput.WriteLine("look");
+            host.StandardInput.WriteLine("frames 60");
+            host.StandardInput.WriteLine("look");
+            host.StandardInput.WriteLine("quit");
+            string said = host.StandardOutput.ReadToEnd();
+            Assert.True(host.WaitForExit(60000));
+            int atTwoSeconds = said.IndexOf("time 2.0"), atThreeSeconds = said.IndexOf("time 3.2");
+            Assert.True(atTwoSeconds > 0 && atThreeSeconds > atTwoSeconds, said);
+            Assert.DoesNotContain("Version 0.14b", said.Substring(0, atThreeSeconds));
+            Assert.Contains("text versionText: \"Version 0.14b\"", said.Substring(atThreeSeconds));
+            Assert.DoesNotContain("Exception", said);
         }
 
         [Fact]
