@@ -45,8 +45,6 @@ namespace UnityEngine
         public void CancelInvoke() => Engine.invokes.RemoveAll(i => i.owner == this);
 
         public void CancelInvoke(string methodName) => Engine.invokes.RemoveAll(i => i.owner == this && i.method == methodName);
-
-        public bool IsInvoking(string methodName) => Engine.invokes.Exists(i => i.owner == this && i.method == methodName);
     }
 
     public class YieldInstruction { }

@@ -120,7 +120,6 @@ namespace UnityEngine.Networking
     /// <summary>A link between the server and one client; here only the host's own local connection exists.</summary>
     public class NetworkConnection
     {
-        public int connectionId;
         public string address;
         public bool isReady;
         public readonly List<PlayerController> playerControllers = new List<PlayerController>();
@@ -146,7 +145,6 @@ namespace UnityEngine.Networking
         public bool isClient { get; internal set; }
         public bool isLocalPlayer { get; internal set; }
         public bool hasAuthority { get; internal set; }
-        public NetworkConnection connectionToClient { get; internal set; }
         public NetworkConnection clientAuthorityOwner { get; internal set; }
         public short playerControllerId { get; internal set; } = -1;
 
@@ -168,7 +166,6 @@ namespace UnityEngine.Networking
         public bool isLocalPlayer => Identity != null && Identity.isLocalPlayer;
         public bool hasAuthority => Identity != null && Identity.hasAuthority;
         public NetworkInstanceId netId => Identity != null ? Identity.netId : default(NetworkInstanceId);
-        public NetworkConnection connectionToClient => Identity != null ? Identity.connectionToClient : null;
 
         protected static void RegisterCommandDelegate(Type invokeClass, int cmdHash, CmdDelegate func)
         {
@@ -222,7 +219,6 @@ namespace UnityEngine.Networking
         internal static NetworkConnection localConnection;
 
         public static bool active { get; private set; }
-        public static bool localClientActive => localConnection != null;
 
         public static List<NetworkConnection> connections
         {
@@ -266,7 +262,7 @@ namespace UnityEngine.Networking
 
         internal static NetworkConnection ConnectLocalClient()
         {
-            localConnection = new NetworkConnection { connectionId = 0, address = "localClient" };
+            localConnection = new NetworkConnection { address = "localClient" };
             foreach (NetworkIdentity id in spawned.Values)
             {
                 if (id != null) StartOnLocalClient(id);
@@ -326,7 +322,6 @@ namespace UnityEngine.Networking
                 return false;
             }
             conn.playerControllers.Add(new PlayerController { playerControllerId = playerControllerId, gameObject = player });
-            id.connectionToClient = conn;
             id.clientAuthorityOwner = conn;
             id.playerControllerId = playerControllerId;
             Spawn(player);
@@ -405,7 +400,6 @@ namespace UnityEngine.Networking
 
         public static bool active => current != null;
         internal static bool connected => current != null && current.connectedToServer;
-        public bool isConnected => connectedToServer;
 
         internal static void Reset() { current = null; }
     }
@@ -538,7 +532,7 @@ namespace UnityEngine.Networking
         /// <summary>A client on its own: there is no transport, so after connectTimeout it disconnects with a timeout.</summary>
         public NetworkClient StartClient()
         {
-            client = new NetworkClient { failAt = Time.time + connectTimeout, connection = new NetworkConnection { connectionId = 0, address = networkAddress } };
+            client = new NetworkClient { failAt = Time.time + connectTimeout, connection = new NetworkConnection { address = networkAddress } };
             NetworkClient.current = client;
             isNetworkActive = true;
             OnStartClient(client);

@@ -11,11 +11,11 @@ namespace UnityEngine
         static int nextInstanceID;
         internal bool destroyed;
         readonly int instanceID = ++nextInstanceID;
+        internal int InstanceID => instanceID;
         string objectName = "";
 
         public virtual string name { get { return objectName; } set { objectName = value ?? ""; } }
 
-        public int GetInstanceID() => instanceID;
         public override string ToString() => name + " (" + GetType().Name + ")";
         public override int GetHashCode() => instanceID;
         public override bool Equals(object other) => other is Object o ? this == o : other == null && destroyed;
@@ -214,16 +214,6 @@ namespace UnityEngine
         public T[] GetComponentsInChildren<T>() => go.GetComponentsInChildren<T>();
         public T[] GetComponentsInChildren<T>(bool includeInactive) => go.GetComponentsInChildren<T>(includeInactive);
         public T GetComponentInParent<T>() => go.GetComponentInParent<T>();
-
-        public void SendMessage(string methodName) => SendMessage(methodName, null);
-
-        public void SendMessage(string methodName, object value)
-        {
-            foreach (Component c in go.components.ToArray())
-            {
-                if (c is MonoBehaviour mb) Engine.CallByName(mb, methodName, value, true);
-            }
-        }
     }
 
     public class Behaviour : Component
@@ -246,7 +236,7 @@ namespace UnityEngine
 
     public enum Space { World, Self }
 
-    public class Transform : Component, IEnumerable
+    public class Transform : Component
     {
         internal Vector3 localPos = Vector3.zero;
         internal Quaternion localRot = Quaternion.identity;
@@ -281,9 +271,6 @@ namespace UnityEngine
 
         public Transform parent { get { return parentTransform; } set { SetParent(value, true); } }
         public Transform root => parentTransform == null ? this : parentTransform.root;
-        public int childCount => children.Count;
-        public Transform GetChild(int index) => children[index];
-        public IEnumerator GetEnumerator() => children.ToArray().GetEnumerator();
 
         public void SetParent(Transform newParent) => SetParent(newParent, true);
 
@@ -372,9 +359,7 @@ namespace UnityEngine
             return t;
         }
 
-        public Transform FindChild(string n) => Find(n);
-
-        public bool IsChildOf(Transform p)
+        internal bool IsChildOf(Transform p)
         {
             for (Transform t = this; t != null; t = t.parentTransform)
             {

@@ -332,7 +332,7 @@ namespace UnityEngine
 
         static long Key(Collider a, Collider b)
         {
-            int ia = a.GetInstanceID(), ib = b.GetInstanceID();
+            int ia = a.InstanceID, ib = b.InstanceID;
             return ia < ib ? ((long)ia << 32) | (uint)ib : ((long)ib << 32) | (uint)ia;
         }
 

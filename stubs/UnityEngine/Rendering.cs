@@ -39,32 +39,18 @@ namespace UnityEngine
             startedAt = Time.time;
         }
 
-        public void PlayOneShot(AudioClip shot) { }
-
         public void Stop() { playing = false; }
     }
 
     public enum AvatarIKGoal { LeftFoot, RightFoot, LeftHand, RightHand }
 
-    /// <summary>Keeps its parameters, layer weights and the last state it was told to cross-fade to.</summary>
+    /// <summary>Keeps its parameters; IK and look-at targets are not drawn.</summary>
     public class Animator : Behaviour
     {
         readonly Dictionary<string, object> parameters = new Dictionary<string, object>();
-        readonly Dictionary<int, float> layerWeights = new Dictionary<int, float>();
-        public string currentState = "";
 
         public bool GetBool(string name) => parameters.TryGetValue(name, out object v) && v is bool b && b;
         public void SetBool(string name, bool value) { parameters[name] = value; }
-        public int GetInteger(string name) => parameters.TryGetValue(name, out object v) && v is int i ? i : 0;
-        public void SetInteger(string name, int value) { parameters[name] = value; }
-        public float GetLayerWeight(int layerIndex) => layerWeights.TryGetValue(layerIndex, out float w) ? w : 0f;
-        public void SetLayerWeight(int layerIndex, float weight) { layerWeights[layerIndex] = weight; }
-
-        public void CrossFadeInFixedTime(string stateName, float fixedTransitionDuration, int layer = -1, float fixedTimeOffset = 0f, float normalizedTransitionTime = 0f)
-        {
-            currentState = stateName;
-        }
-
         public void SetIKPosition(AvatarIKGoal goal, Vector3 goalPosition) { }
         public void SetIKPositionWeight(AvatarIKGoal goal, float value) { }
         public void SetIKRotation(AvatarIKGoal goal, Quaternion goalRotation) { }
@@ -148,20 +134,11 @@ namespace UnityEngine
     /// <summary>Emits nothing; isPlaying is what Play and Stop last set.</summary>
     public class ParticleSystem : Component
     {
-        public struct EmissionModule
-        {
-            internal ParticleSystem system;
-            public bool enabled { get { return system.emissionEnabled; } set { system.emissionEnabled = value; } }
-        }
-
-        internal bool emissionEnabled = true;
         bool playing;
 
         public bool isPlaying => playing;
-        public EmissionModule emission => new EmissionModule { system = this };
         public void Play() { playing = true; }
         public void Stop() { playing = false; }
-        public void Emit(int count) { }
     }
 
     public enum FogMode { Linear = 1, Exponential = 2, ExponentialSquared = 3 }

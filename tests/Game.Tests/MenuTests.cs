@@ -61,7 +61,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void MessageToTheDeveloperReachesTheMailServer()
+        public async Task MessageToTheDeveloperReachesTheMailServer()
         {
             using var s = new Session();
             TcpListener smtp = new TcpListener(IPAddress.Loopback, 0);
@@ -72,9 +72,9 @@ namespace Game.Tests
             s.Run("press Escape", "click suggestionsButton", "type sendMeMessageInputField Great game", "type sendMeMessageNameInputField Ann");
             s.Run("click sendMeMessageButton");
 
-            Assert.True(received.Wait(TimeSpan.FromSeconds(20)), "no mail arrived");
-            Assert.Contains("Great game", received.Result);
-            Assert.Contains("Name: Ann", received.Result);
+            string mail = await received.WaitAsync(TimeSpan.FromSeconds(20));
+            Assert.Contains("Great game", mail);
+            Assert.Contains("Name: Ann", mail);
             Assert.StartsWith("Sent!", s.Find<Text>("typedMessageText").text);
             smtp.Stop();
         }
