@@ -27,32 +27,28 @@ namespace UnityEngine.Networking.Match
     {
         public delegate void DataResponseDelegate<T>(bool success, string extendedInfo, T responseData);
 
-        class OpenMatch
-        {
-            public MatchInfo info;
-            public string name, password;
-            public bool advertise;
-            public int domain;
-        }
-
-        static readonly List<OpenMatch> open = new List<OpenMatch>();
+        static readonly List<MatchInfoSnapshot> open = new List<MatchInfoSnapshot>();
+        static readonly Dictionary<NetworkID, MatchInfo> hosts = new Dictionary<NetworkID, MatchInfo>();
         static ulong lastId;
 
         static NetworkMatch()
         {
-            Engine.Resetting += () => { open.Clear(); lastId = 0; };
+            Engine.Resetting += () => { open.Clear(); hosts.Clear(); lastId = 0; };
         }
 
         /// <summary>The matches of this process live while its server runs.</summary>
         static void DropMatchesWithoutHost()
         {
-            if (!NetworkServer.active) open.Clear();
+            if (NetworkServer.active) return;
+            open.Clear();
+            hosts.Clear();
         }
 
         public Coroutine CreateMatch(string matchName, uint matchSize, bool matchAdvertise, string matchPassword, string publicClientAddress, string privateClientAddress, int eloScoreForMatch, int requestDomain, DataResponseDelegate<MatchInfo> callback)
         {
             MatchInfo info = new MatchInfo { networkId = (NetworkID)(++lastId), address = Network.player.ipAddress, port = NetworkManager.singleton != null ? NetworkManager.singleton.networkPort : 0 };
-            open.Add(new OpenMatch { info = info, name = matchName, password = matchPassword ?? "", advertise = matchAdvertise, domain = requestDomain });
+            open.Add(new MatchInfoSnapshot { networkId = info.networkId, name = matchName });
+            hosts[info.networkId] = info;
             callback(true, "", info);
             return null;
         }
@@ -60,26 +56,15 @@ namespace UnityEngine.Networking.Match
         public Coroutine ListMatches(int startPageNumber, int resultPageSize, string matchNameFilter, bool filterOutPrivateMatchesFromResults, int eloScoreTarget, int requestDomain, DataResponseDelegate<List<MatchInfoSnapshot>> callback)
         {
             DropMatchesWithoutHost();
-            List<MatchInfoSnapshot> found = new List<MatchInfoSnapshot>();
-            foreach (OpenMatch m in open)
-            {
-                if (!m.advertise || m.domain != requestDomain) continue;
-                if (!string.IsNullOrEmpty(matchNameFilter) && !m.name.Contains(matchNameFilter)) continue;
-                if (filterOutPrivateMatchesFromResults && m.password != "") continue;
-                found.Add(new MatchInfoSnapshot { networkId = m.info.networkId, name = m.name });
-            }
-            int skip = startPageNumber * resultPageSize;
-            callback(true, "", found.GetRange(System.Math.Min(skip, found.Count), System.Math.Max(0, System.Math.Min(resultPageSize, found.Count - skip))));
+            callback(true, "", open.GetRange(0, System.Math.Min(resultPageSize, open.Count)));
             return null;
         }
 
         public Coroutine JoinMatch(NetworkID netId, string matchPassword, string publicClientAddress, string privateClientAddress, int eloScoreForClient, int requestDomain, DataResponseDelegate<MatchInfo> callback)
         {
             DropMatchesWithoutHost();
-            OpenMatch m = open.Find(o => o.info.networkId == netId && o.domain == requestDomain);
-            if (m == null) callback(false, "Match not found", null);
-            else if (m.password != (matchPassword ?? "")) callback(false, "Wrong password", null);
-            else callback(true, "", new MatchInfo { networkId = m.info.networkId, address = m.info.address, port = m.info.port });
+            if (hosts.TryGetValue(netId, out MatchInfo info)) callback(true, "", info);
+            else callback(false, "Match not found", null);
             return null;
         }
     }
