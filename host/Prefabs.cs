@@ -49,13 +49,18 @@ namespace HeadlessPlayer
             body.radius = 0.3f;
             move.playerMovementCol1Cap = body;
             // The body's colliders are on the player's layer, so that casts on the world's layers (standing on the ground,
-            // the lobby spawn) do not find the player's own body.
+            // the lobby spawn) do not find the player's own body. The feet grip: a frame of a walk button adds 850 × 1.1 ×
+            // 0.02 ≈ 18.7 m/s, and friction 104 (with the ground's 0.6) takes back about 12 m/s of it in the same step, so a
+            // held button walks at about the walk cap, a let-go one stops within a step, and no step reaches the 11.5 m/s
+            // at which the game knocks the player over. The upper body is a little wider and slides along walls.
             GameObject upperBody = Obj("playerMovementCol0CapUpperBody", root.transform, 0, 0.5f, 0);
             upperBody.layer = LayerPlayer;
             CapsuleCollider upper = upperBody.AddComponent<CapsuleCollider>();
             upper.height = 0.8f;
-            upper.radius = 0.3f;
+            upper.radius = 0.35f;
             move.playerMovementCol0CapUpperBody = upper;
+            move.playerPhysicsMatDefault = body.material = new PhysicMaterial { dynamicFriction = 104f };
+            move.playerPhysicsMatDefaultUpperBody = upper.material = new PhysicMaterial { dynamicFriction = 0f, frictionCombine = PhysicMaterialCombine.Minimum };
             Obj("groundedRayPointTrans", root.transform, 0, -0.8f, 0);
             Obj("wallGrabRayPointTrans", root.transform, 0, 0.8f, 0.2f);
             GameObject platform = Obj("PlayerPlatformTrigger", root.transform, 0, -0.7f, 0);
@@ -142,6 +147,15 @@ namespace HeadlessPlayer
             pip.playerNameText = Obj("playerNameText", nameplate.transform).AddComponent<UnityEngine.UI.Text>();
             pip.gartetiaPlayerMoveScript.RotateX_Trans = Obj("RotateX_Trans", root.transform, 0, 0.6f, 0).transform;
             pip.camTrans = Obj("camTrans", pip.gartetiaPlayerMoveScript.RotateX_Trans).transform;
+            // The camera's anchors pitch with RotateX_Trans: the first-person one at the eyes, the third-person ones behind
+            // and above the head, where the wall ray (from above the head, pointing back) puts the camera.
+            GartetiaCam cam = pip.gartetiaPlayerCamScript;
+            Transform pitch = pip.gartetiaPlayerMoveScript.RotateX_Trans;
+            cam.firstPersonCamTrans1 = Obj("firstPersonCamTrans1", pitch, 0, 0.15f, 0.15f).transform;
+            cam.thirdPersonRayCastForWallsTrans = Obj("thirdPersonRayCastForWallsTrans", pitch, 0, 0.5f, 0).transform;
+            cam.thirdPersonRayCastForWallsTrans.localEulerAngles = new Vector3(0, 180, 0);
+            cam.thirdPersonCamTrans = Obj("thirdPersonCamTrans", pitch, 0, 0.5f, -3).transform;
+            cam.thirdPersonZoomedCamTrans = Obj("thirdPersonZoomedCamTrans", pitch, 0.4f, 0.3f, -1.2f).transform;
             GartetiaPlayerStackTrigger stack = Obj("stackPlayersTriggerTrans", root.transform, 0, 1f, 0).AddComponent<GartetiaPlayerStackTrigger>();
             Box(stack.gameObject, 0.4f, 0.2f, 0.4f, true);
             pip.gartetiaPlayerMoveScript.stackPlayersTriggerTrans = stack.transform;

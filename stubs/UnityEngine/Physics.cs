@@ -35,10 +35,14 @@ namespace UnityEngine
         FreezeAll = 126
     }
 
-    /// <summary>A body sliding on a static collider is slowed by the average dynamicFriction of the two (0.6 without a material).</summary>
+    public enum PhysicMaterialCombine { Average = 0, Minimum = 2 }
+
+    /// <summary>A body sliding on a static collider is slowed by the average dynamicFriction of the two (0.6 without a material),
+    /// or by the smaller one where either material combines by Minimum.</summary>
     public class PhysicMaterial : Object
     {
         public float dynamicFriction { get; set; } = 0.6f;
+        public PhysicMaterialCombine frictionCombine { get; set; }
     }
 
     public struct RaycastHit
@@ -159,6 +163,8 @@ namespace UnityEngine
         [NonSerialized] internal Vector3 acceleration, velocityChange, angularAcceleration, angularVelocityChange, preVelocity;
         [NonSerialized] internal bool live;
         internal readonly List<Collider> carried = new List<Collider>();
+        [NonSerialized] internal Collider foot, restingOn;
+        [NonSerialized] internal int restStamp;
 
         public Rigidbody() { Physics.Register(this); }
 
@@ -254,6 +260,7 @@ namespace UnityEngine
         static readonly List<long> ended = new List<long>();
         static readonly Comparison<Collider> byLeftEdge = (a, b) => a.lo.x.CompareTo(b.lo.x);
         static int stamp;
+        static float stepTime;
 
         public static Vector3 gravity { get; set; } = new Vector3(0f, -9.81f, 0f);
 
@@ -504,9 +511,11 @@ namespace UnityEngine
         internal static void Step(float dt)
         {
             stamp++;
+            stepTime = dt;
             Integrate(dt);
             Gather();
             PushOut();
+            SlideOff();
             FindContacts();
             Dispatch();
         }
@@ -608,19 +617,55 @@ namespace UnityEngine
             Vector3 delta = Vector3.zero;
             delta[axis] = sign * depth[axis];
             Rigidbody body = c.body;
+            if (axis == 1 && sign > 0f)
+            {
+                body.foot = c;
+                body.restingOn = s;
+                body.restStamp = stamp;
+            }
+            Vector3 v = body.velocity;
+            float into = v[axis] * sign;
+            if (into < 0f)
+            {
+                v[axis] = 0f;
+                Vector3 slowed = Slowed(c, s, v, into);
+                body.velocity = slowed;
+                delta += (slowed - v) * stepTime;
+            }
+            Move(body, delta);
+        }
+
+        /// <summary>A body that rested on a surface at the start of the step and slid off it in the step (walking off an
+        /// edge) was still slowed by it for that step, as a solver that finds contacts before it moves the bodies does.</summary>
+        static void SlideOff()
+        {
+            foreach (Rigidbody b in bodies)
+            {
+                if (b.restStamp != stamp - 1 || !b.live || !Dynamic(b) || b.restingOn == null || b.velocity.y > 0f) continue;
+                Vector3 v = b.velocity, along = new Vector3(v.x, 0f, v.z);
+                Vector3 slowed = Slowed(b.foot, b.restingOn, along, gravity.y * stepTime);
+                b.velocity = new Vector3(slowed.x, v.y, slowed.z);
+                Move(b, (slowed - along) * stepTime);
+            }
+        }
+
+        /// <summary>The sliding velocity v slowed by friction for a press of into (negative) against the surface. As a solver
+        /// that applies friction before it moves the bodies, the caller moves the body back by what friction took away, so
+        /// that it slid only as far as its slowed velocity carries it in the step.</summary>
+        static Vector3 Slowed(Collider c, Collider s, Vector3 v, float into)
+        {
+            float speed = v.magnitude;
+            return speed > 0f ? v * (Math.Max(0f, speed + Friction(c, s) * into) / speed) : v;
+        }
+
+        static void Move(Rigidbody body, Vector3 delta)
+        {
             body.go.transform.position += delta;
             foreach (Collider moved in body.carried)
             {
                 moved.lo += delta;
                 moved.hi += delta;
             }
-            Vector3 v = body.velocity;
-            float into = v[axis] * sign;
-            if (into >= 0f) return;
-            v[axis] = 0f;
-            float speed = v.magnitude;
-            if (speed > 0f) v *= Math.Max(0f, speed + Friction(c, s) * into) / speed;
-            body.velocity = v;
         }
 
         static int Shallowest(Vector3 depth) => depth.x <= depth.y && depth.x <= depth.z ? 0 : depth.y <= depth.z ? 1 : 2;
@@ -629,6 +674,7 @@ namespace UnityEngine
         {
             float fa = a.material != null ? a.material.dynamicFriction : DefaultFriction;
             float fb = b.material != null ? b.material.dynamicFriction : DefaultFriction;
+            if (a.material?.frictionCombine == PhysicMaterialCombine.Minimum || b.material?.frictionCombine == PhysicMaterialCombine.Minimum) return Math.Min(fa, fb);
             return (fa + fb) * 0.5f;
         }
 

@@ -8,8 +8,8 @@ using Xunit;
 namespace Game.Tests
 {
     /// <summary>
-    /// Hosting a LAN game and playing in it, run from the start as a player types it. The lobby's floor is smooth: a
-    /// one-frame tap of a movement button sets the player sliding some twenty metres, and a tap the other way stops him.
+    /// Hosting a LAN game and playing in it, run from the start as a player types it. A held movement button walks the
+    /// player at about 3.3 m/s; he stops within a step when it is let go.
     /// </summary>
     [Collection("engine")]
     public class GameTests
@@ -24,12 +24,11 @@ namespace Game.Tests
 
         static playerPlugInScript Me => NetPlayerMaster.instance.PIPScript;
 
-        /// <summary>From the spawn, a tap forward and a tap back about 0.44 s later stop the player on the Evergreen Forest
-        /// deathmatch pad ahead of it.</summary>
-        static void WalkOntoTheDeathmatchPad(Session s) => s.Run("press Forward 1", "frames 22", "press Backwards 1", "frames 30");
+        /// <summary>From the spawn, seven metres forward stop the player on the Evergreen Forest deathmatch pad.</summary>
+        static void WalkOntoTheDeathmatchPad(Session s) => s.Run("press Forward 110", "frames 10");
 
-        /// <summary>From the pad, a tap forward slides the player over the stage's centre, into the level's teleporter.</summary>
-        static void WalkIntoTheTeleporter(Session s) => s.Run("press Forward 1", "frames 40");
+        /// <summary>From the pad, the player walks on over the stage's centre, into the level's teleporter.</summary>
+        static void WalkIntoTheTeleporter(Session s) => s.Run("press Forward 140", "frames 20");
 
         [Fact]
         public void HostingFromTheMenuJoinsTheLocalPlayerToAPooledCharacter()
@@ -56,22 +55,57 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void MovementButtonsMoveTheLocalPlayer()
+        public void MovementButtonsWalkJumpGrabALedgeAndDiveWithThePlayerUpright()
         {
             using var s = Hosted();
             Transform me = Me.trans;
+            gartetiaPlayerMove move = Me.gartetiaPlayerMoveScript;
             float ground = me.position.y;
             s.Run("press Jump", "frames 10");
             Assert.True(me.position.y > ground + 0.2f, "no jump: " + me.position);
             s.Run("frames 100");
             Assert.InRange(me.position.y, ground - 0.1f, ground + 0.1f);
 
+            // A tap walks a short step; a held button walks at about the walk cap (3.3 × 1.1 m/s); he stays upright.
             Vector3 before = me.position;
-            s.Run("press Forward 1", "frames 2");
-            Assert.True(me.position.z > before.z + 0.2f, "no step forward: " + me.position);
+            s.Run("press Forward 1", "frames 50");
+            Assert.InRange(me.position.z - before.z, 0.05f, 0.5f);
             before = me.position;
-            s.Run("press Strafe Left 1", "frames 2");
-            Assert.True(me.position.x < before.x - 0.2f, "no step left: " + me.position);
+            s.Run("press Forward 50");
+            Assert.InRange((me.position.z - before.z) / 1.02f, 2.5f, 4.5f);
+            Assert.False(move.isDiving);
+            Assert.DoesNotContain("knocked over", CanvasToolTip.instance.text.text);
+
+            // Turned to the right, he walks up to the lobby's block, and a jump at its edge grabs it.
+            s.Run("axis Mouse X 9", "frames 10", "axis Mouse X 0", "press Forward 250", "press Jump+Forward 30");
+            Assert.True(move.isGrabbingLedge);
+            s.Run("press Backwards 1", "frames 50");
+            Assert.False(move.isGrabbingLedge);
+
+            // A double tap of a strafe button on the ground dives to that side.
+            before = me.position;
+            s.Run("press Strafe Left 1", "frames 3", "press Strafe Left 1", "frames 40");
+            Assert.True(move.isDiving);
+            Assert.True(me.position.z > before.z + 2f, "no dive: " + me.position);
+        }
+
+        [Fact]
+        public void TheCameraFollowsBehindThePlayerPitchesWithTheMouseAndChangesView()
+        {
+            using var s = Hosted();
+            Transform cam = PreLoadedObjects.instance.sceneMainCam.transform, me = Me.trans;
+            GartetiaCam view = Me.gartetiaPlayerCamScript;
+            Assert.InRange(Vector3.Dot(me.position - cam.position, me.forward), 2.5f, 3.5f);
+            Assert.True(cam.position.y > me.position.y + 0.5f && Vector3.Dot(cam.forward, me.forward) > 0.99f);
+
+            s.Run("axis Mouse Y 10", "frames 2", "axis Mouse Y 0", "frames 30");
+            Assert.InRange(cam.forward.y, 0.3f, 0.4f);
+
+            s.Run("press ChangeView", "frames 30");
+            Assert.True(view.isFirstPerson);
+            Assert.True(Vector3.Distance(cam.position, view.firstPersonCamTrans1.position) < 0.01f);
+            s.Run("press ChangeView", "frames 30");
+            Assert.True(view.isThirdPerson && Vector3.Dot(me.position - cam.position, me.forward) > 2f);
         }
 
         [Fact]
@@ -183,7 +217,7 @@ namespace Game.Tests
             Assert.True(NetPlayerMaster.instance == null && LobbyPIL.instance == null);
 
             // The menu character walks onto the host pad.
-            s.Run("press Forward 5", "frames 50");
+            s.Run("press Forward 25", "frames 50");
             Assert.Equal("Lobby", SceneManager.GetActiveScene().name);
             Assert.True(Me.gameObject.activeSelf && Me.isInLobby);
         }
@@ -192,7 +226,7 @@ namespace Game.Tests
         public void WalkingOffTheLobbyWithNoLevelRunningPutsThePlayerBackAtTheSpawn()
         {
             using var s = Hosted();
-            s.Run("press Backwards 1", "frames 150");
+            s.Run("press Backwards 90", "frames 150");
             Assert.True(Me.gameObject.activeSelf && Me.isInLobby);
             Assert.InRange(Me.trans.position.y, 0.8f, 1.1f);
             Assert.InRange(Me.trans.position.z, -17.5f, -14.5f);
@@ -202,7 +236,7 @@ namespace Game.Tests
         public void WalkingOffTheLobbyIntoAGoldRushRoundJoinsTeamOneWhereBothGoldPilesStand()
         {
             using var s = Hosted();
-            s.Run("press Strafe Left 1", "frames 150");
+            s.Run("press Strafe Left 300", "frames 150");
             Assert.True(PlugInLevel.instance.isGoldRush);
             Assert.False(Me.isInLobby);
             Assert.Equal(1, Me.team);

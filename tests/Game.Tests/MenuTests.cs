@@ -187,7 +187,7 @@ namespace Game.Tests
         public void MenuCharacterPicksAHatByWalkingOntoIt()
         {
             using var s = new Session();
-            s.Run("press Strafe Left 8", "frames 20");
+            s.Run("press Strafe Left 16", "frames 20");
             GartetiaPlayerMeshes meshes = s.Find<GartetiaPlayerMeshes>("menuCharacterPip");
             Assert.Equal(1, meshes.selectedHatID);
             Assert.True(meshes.hatUSHelmet.activeSelf);
