@@ -15,20 +15,20 @@ namespace Game.Tests
     public class GameTests
     {
         /// <summary>The menu's host button; the local player joins within a second of the lobby loading.</summary>
-        static Session Hosted()
+        internal static Session Hosted()
         {
             Session s = new Session();
             s.Run("press Escape", "click hostOpenOptions", "click hostLAN", "frames 50");
             return s;
         }
 
-        static playerPlugInScript Me => NetPlayerMaster.instance.PIPScript;
+        internal static playerPlugInScript Me => NetPlayerMaster.instance.PIPScript;
 
         /// <summary>From the spawn, seven metres forward stop the player on the Evergreen Forest deathmatch pad.</summary>
-        static void WalkOntoTheDeathmatchPad(Session s) => s.Run("press Forward 110", "frames 10");
+        internal static void WalkOntoTheDeathmatchPad(Session s) => s.Run("press Forward 110", "frames 10");
 
         /// <summary>From the pad, the player walks on over the stage's centre, into the level's teleporter.</summary>
-        static void WalkIntoTheTeleporter(Session s) => s.Run("press Forward 140", "frames 20");
+        internal static void WalkIntoTheTeleporter(Session s) => s.Run("press Forward 140", "frames 20");
 
         [Fact]
         public void HostingFromTheMenuJoinsTheLocalPlayerToAPooledCharacter()
