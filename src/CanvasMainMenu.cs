@@ -246,6 +246,7 @@ public partial class CanvasMainMenu : MonoBehaviour
             {
                 //Just toggle it off in the scene as the host
                 CanvasMainMenuGM.SetActive(false);
+                escapePressed = false;
             }
             else //Is MainMenu Scene
             {

@@ -208,6 +208,15 @@ namespace Game.Tests
             Assert.NotEqual(0, host.ExitCode);
             Assert.DoesNotContain("button hostOpenOptions", host.StandardOutput.ReadToEnd());
         }
+
+        [Fact]
+        public void BackFromAGameTheFirstEscapeOpensTheMenu()
+        {
+            using var s = new Session();
+            s.Run("press Escape", "click hostOpenOptions", "click hostLAN", "frames 50", "press Escape", "click exitToMenuButton", "frames 5");
+            s.Run("press Escape");
+            Assert.True(Active(s, "CanvasMainMenuGM"));
+        }
     }
 
     /// <summary>The headless player as its own process, for what ends or outlives a process.</summary>
