@@ -70,6 +70,8 @@ namespace HeadlessPlayer
             hud.UpdateGameMode_TurnOffHUDS();
             options.toggleBloodFX.isOn = true;
             options.toggleToolTip.isOn = true;
+            // The message box's send button and name and e-mail fields are saved hidden; typing a message shows them.
+            foreach (Component c in new Component[] { menu.sendMeMessageButton, menu.sendMeMessageNameInputField, menu.sendMeMessageEmailInputField }) c.gameObject.SetActive(false);
 
             GameObject camera = Obj("Main Camera", null, 0, 3, -6);
             camera.tag = "MainCamera";

@@ -217,6 +217,17 @@ namespace Game.Tests
             s.Run("press Escape");
             Assert.True(Active(s, "CanvasMainMenuGM"));
         }
+
+        [Fact]
+        public void TheMessageBoxOffersToSendOnceAMessageIsTyped()
+        {
+            using var s = new Session();
+            s.Run("press Escape", "click suggestionsButton");
+            Assert.Equal("sendMeMessageButton is not on the screen", s.Run("click sendMeMessageButton"));
+            Assert.False(Active(s, "sendMeMessageNameInputField") || Active(s, "sendMeMessageEmailInputField"));
+            s.Run("type sendMeMessageInputField Hi");
+            Assert.True(Active(s, "sendMeMessageButton"));
+        }
     }
 
     /// <summary>The headless player as its own process, for what ends or outlives a process.</summary>
