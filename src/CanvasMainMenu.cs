@@ -133,6 +133,8 @@ public partial class CanvasMainMenu : MonoBehaviour
         buttonSM_Home.onClick.AddListener(OnbuttonSM_Home);
         buttonSM_Steam.onClick.AddListener(OnbuttonSM_Steam);
         buttonSM_YouTube.onClick.AddListener(OnbuttonSM_YouTube);
+        buttonSM_BuySupEdition.onClick.AddListener(OnbuttonSM_BuySupEdition);
+        buttonSM_BuyFullGame.onClick.AddListener(OnbuttonSM_BuyFullGame);
         buttonPopUpChangesOK.onClick.AddListener(OnbuttonPopUpChangesOK);
         supHatToggle.onValueChanged.AddListener(OnSupHatToggle);
         supporterOpenOptionsButton.onClick.AddListener(OnSupporterOpenOptionsButtonPress);

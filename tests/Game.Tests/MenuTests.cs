@@ -228,6 +228,15 @@ namespace Game.Tests
             s.Run("type sendMeMessageInputField Hi");
             Assert.True(Active(s, "sendMeMessageButton"));
         }
+
+        [Fact]
+        public void BuyButtonsPrintTheirAddresses()
+        {
+            using var s = new Session();
+            s.Run("press Escape", "click buttonSM_BuySupEdition", "click buttonSM_BuyFullGame");
+            Assert.True(s.Logged("OpenURL: http://www.game-studio.example/about.html"));
+            Assert.True(s.Logged("OpenURL: http://sites.fastspring.com/"));
+        }
     }
 
     /// <summary>The headless player as its own process, for what ends or outlives a process.</summary>
