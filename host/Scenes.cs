@@ -180,6 +180,8 @@ namespace HeadlessPlayer
         static MenuJoinServerTrigger JoinPad(GameObject menu, string name, float x, float z, System.Action<MenuJoinServerTrigger> kind)
         {
             GameObject master = Obj(name, menu.transform, x, 0.5f, z);
+            // A kinematic body on the pad takes its child's trigger messages to MenuJoinServerTrigger.
+            master.AddComponent<Rigidbody>().isKinematic = true;
             MenuJoinServerTrigger join = master.AddComponent<MenuJoinServerTrigger>();
             join.masterGM = master;
             join.triggerGM = Obj("triggerGM", master.transform);

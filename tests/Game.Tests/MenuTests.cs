@@ -230,6 +230,15 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void MenuCharacterOpensTheDiscordLinkByWalkingOntoItsPad()
+        {
+            using var s = new Session();
+            // Back to the row of join pads, then left along it onto the Discord pad at its end.
+            s.Run("press Backwards 1", "frames 10", "press Forward 1", "press Strafe Left 1", "frames 30");
+            Assert.True(s.Logged("OpenURL: https://discord.gg/"));
+        }
+
+        [Fact]
         public void BuyButtonsPrintTheirAddresses()
         {
             using var s = new Session();
