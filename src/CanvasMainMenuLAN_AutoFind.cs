@@ -86,10 +86,9 @@ public class CanvasMainMenuLAN_AutoFind : MonoBehaviour
         {
             udp_client = new UdpClient();
             udp_client.JoinMulticastGroup(group_address);
-            remote_end = new IPEndPoint(group_address, startup_port);
         }
         Byte[] senddata = Encoding.ASCII.GetBytes("GameServer");
-        udp_client.Send(senddata, senddata.Length, remote_end);
+        udp_client.Send(senddata, senddata.Length, new IPEndPoint(group_address, startup_port));
     }
 
     public void ServerLookup(IAsyncResult ar)
@@ -97,7 +96,8 @@ public class CanvasMainMenuLAN_AutoFind : MonoBehaviour
 
         // Runs on a socket worker thread, not the main thread; it only stores the sender address,
         // which the main thread reads on the next tick.
-        // After ResetBrodcastSendAndRecieve a broadcast can still end the dropped client's receive.
+        // ResetBrodcastSendAndRecieve clears the field before it closes the client, which ends
+        // this receive.
         if (udp_client == null) { return; }
         Byte[] receiveBytes = udp_client.EndReceive(ar, ref remote_end);
 
@@ -108,14 +108,16 @@ public class CanvasMainMenuLAN_AutoFind : MonoBehaviour
     {
         if (udp_client != null)
         {
-            // The UdpClient is dropped from the group and the field is cleared without closing it,
-            // so the bound port may stay held until the object is finalized.
+            // The UdpClient is dropped from the group, the field is cleared, and then it is closed,
+            // which frees the bound port for the next listener.
             udp_client.DropMulticastGroup(group_address);
             foundLAN_server_ip = string.Empty;
 
             CanvasMainMenu.instance.joinAutoFoundLanGameButton.gameObject.SetActive(false);
+            UdpClient dropped = udp_client;
             udp_client = null;
             remote_end = null;
+            dropped.Close();
         }
     }
 

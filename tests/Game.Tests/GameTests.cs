@@ -78,13 +78,12 @@ namespace Game.Tests
         public void TheMainMenuHearsAHostedLanGameAndOffersToJoinIt()
         {
             // Two players, in a network namespace of their own: one process cannot both sit in the menu and host, and
-            // this test process may hold the announcement port (a menu's listener is never closed).
-            string dll = Path.Combine(Path.GetDirectoryName(typeof(HeadlessPlayer.Program).Assembly.Location), "host.dll");
-            using Process menu = Player("unshare", "-n", "sh", "-c",
-                "ip link set lo up; ip link set lo multicast on; ip route add 224.0.0.0/4 dev lo src 127.0.0.1; exec dotnet \"$0\"", dll);
+            // this test process may hold the announcement port (a menu's listener is closed only when the menu joins a
+            // game or comes back from one).
+            using Process menu = Player("unshare", "-n", "sh", "-c", OwnLoopback + "dotnet \"$0\"", Dll);
             // The menu's listener joins 224.0.0.224:5100 one second after the start.
             Type(menu, "frames 60");
-            using Process host = Player("nsenter", "-t", menu.Id.ToString(), "-n", "dotnet", dll);
+            using Process host = Player("nsenter", "-t", menu.Id.ToString(), "-n", "dotnet", Dll);
             Type(host, "press Escape", "click hostOpenOptions", "click hostLAN", "frames 150");
 
             menu.StandardInput.WriteLine("press Escape");
@@ -98,7 +97,12 @@ namespace Game.Tests
             Assert.Contains("Join LAN Game \n IP: 127.0.0.1", shown);
         }
 
-        static Process Player(string program, params string[] args)
+        internal static readonly string Dll = Path.Combine(Path.GetDirectoryName(typeof(HeadlessPlayer.Program).Assembly.Location), "host.dll");
+
+        /// <summary>Starts a network namespace that has only loopback, as the README's test command does, then execs.</summary>
+        internal const string OwnLoopback = "ip link set lo up; ip link set lo multicast on; ip route add 224.0.0.0/4 dev lo src 127.0.0.1; exec ";
+
+        internal static Process Player(string program, params string[] args)
         {
             ProcessStartInfo start = new ProcessStartInfo(program) { RedirectStandardInput = true, RedirectStandardOutput = true, UseShellExecute = false };
             foreach (string a in args) start.ArgumentList.Add(a);
@@ -107,7 +111,7 @@ namespace Game.Tests
         }
 
         /// <summary>Types the commands, the last of them "frames N", and waits until the player has run those frames.</summary>
-        static void Type(Process player, params string[] commands)
+        internal static void Type(Process player, params string[] commands)
         {
             foreach (string c in commands) player.StandardInput.WriteLine(c);
             string line;

@@ -219,6 +219,44 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void BackFromAGameTheMenuHearsALanHostAgainAndItsPadJoinsIt()
+        {
+            // The menu listens for a second, hosts, and comes back: its listener goes and a new one takes the port.
+            using Process menu = GameTests.Player("unshare", "-n", "sh", "-c", GameTests.OwnLoopback + "dotnet \"$0\"", GameTests.Dll);
+            GameTests.Type(menu, "frames 60");
+            GameTests.Type(menu, "press Escape", "click hostOpenOptions", "click hostLAN", "frames 50");
+            GameTests.Type(menu, "press Escape", "click exitToMenuButton", "frames 60");
+            using Process host = GameTests.Player("nsenter", "-t", menu.Id.ToString(), "-n", "dotnet", GameTests.Dll);
+            GameTests.Type(host, "press Escape", "click hostOpenOptions", "click hostLAN", "frames 150");
+
+            // Back to the row of join pads, then right along it onto the LAN pad.
+            foreach (string c in new[] { "frames 60", "look joinAutoFoundLanGameButton", "press Backwards 1", "frames 10", "press Forward 1",
+                "press Strafe Right 1", "frames 150", "quit" }) menu.StandardInput.WriteLine(c);
+            string shown = menu.StandardOutput.ReadToEnd();
+            host.StandardInput.WriteLine("quit");
+            Assert.True(menu.WaitForExit(60000) && host.WaitForExit(60000), "a player is still running");
+            Assert.Contains("Join LAN Game \n IP: 127.0.0.1", shown);
+            Assert.Contains("could not reach the server", shown);
+            Assert.DoesNotContain("SocketException", shown);
+        }
+
+        [Fact]
+        public void AHostThatListenedInTheMenuAnnouncesItsGameToTheLanGroup()
+        {
+            // Its listener holds the announcement port, so no menu beside it can listen: a raw socket, once up, tells
+            // where the first UDP packet goes.
+            using Process sniffer = GameTests.Player("unshare", "-n", "sh", "-c", GameTests.OwnLoopback + "python3 -c \"$0\"",
+                "import socket as s; r = s.socket(s.AF_INET, s.SOCK_RAW, s.IPPROTO_UDP); r.settimeout(60); print('up', flush=True); print(s.inet_ntoa(r.recv(99)[16:20]))");
+            Assert.Equal("up", sniffer.StandardOutput.ReadLine());
+            using Process host = GameTests.Player("nsenter", "-t", sniffer.Id.ToString(), "-n", "dotnet", GameTests.Dll);
+            GameTests.Type(host, "frames 60");
+            GameTests.Type(host, "press Escape", "click hostOpenOptions", "click hostLAN", "frames 60");
+            Assert.Equal("224.0.0.224", sniffer.StandardOutput.ReadLine());
+            host.StandardInput.WriteLine("quit");
+            Assert.True(host.WaitForExit(60000));
+        }
+
+        [Fact]
         public void TheMessageBoxOffersToSendOnceAMessageIsTyped()
         {
             using var s = new Session();
