@@ -1,8 +1,7 @@
-// A plain stand-in for the Unity engine: the legacy Network and MasterServer API, replaced in-process. A server
-// registered with MasterServer is listed to requests made in this process; there is no master server machine and no
-// transport, so a Network.Connect to an address fails through OnFailedToConnect.
+// A plain stand-in for the Unity engine: the legacy Network and MasterServer API. A server registered with MasterServer is
+// listed to the players on this machine (Listings) until it unregisters, disconnects or ends; there is no master server
+// machine and no transport, so a Network.Connect to an address fails through OnFailedToConnect.
 using System;
-using System.Collections.Generic;
 using System.Net;
 using System.Net.NetworkInformation;
 using System.Net.Sockets;
@@ -38,9 +37,8 @@ namespace UnityEngine
 
     public class HostData
     {
-        public string gameType, gameName, comment;
+        public string gameName, comment;
         public string[] ip;
-        public int port;
     }
 
     public static class Network
@@ -93,18 +91,15 @@ namespace UnityEngine
             failConnectAt = -1f;
             if (wasConnected) Engine.Broadcast("OnDisconnectedFromServer", NetworkDisconnection.Disconnected);
         }
-
-        internal static int port => serverPort;
     }
 
     public static class MasterServer
     {
-        static readonly List<HostData> registered = new List<HostData>();
         static HostData[] lastList = new HostData[0];
 
         internal static void Reset()
         {
-            registered.Clear();
+            UnregisterHost();
             lastList = new HostData[0];
         }
 
@@ -115,15 +110,14 @@ namespace UnityEngine
                 Debug.LogError("It's not possible to register a host until it is running as a server.");
                 return;
             }
-            registered.RemoveAll(h => h.port == Network.port);
-            registered.Add(new HostData { gameType = gameTypeName, gameName = gameName, comment = comment, ip = new[] { Network.player.ipAddress }, port = Network.port });
+            Listings.Hosts.Put(gameTypeName, gameName, comment, Network.player.ipAddress);
         }
 
-        public static void UnregisterHost() { registered.RemoveAll(h => h.port == Network.port); }
+        public static void UnregisterHost() { Listings.Hosts.Remove(); }
 
         public static void RequestHostList(string gameTypeName)
         {
-            lastList = registered.FindAll(h => h.gameType == gameTypeName).ToArray();
+            lastList = Listings.Hosts.All().FindAll(h => h[0] == gameTypeName).ConvertAll(h => new HostData { gameName = h[1], comment = h[2], ip = new[] { h[3] } }).ToArray();
         }
 
         public static HostData[] PollHostList() => lastList;

@@ -1,7 +1,7 @@
-// A plain stand-in for the Unity engine: UNET's matchmaker, replaced in-process. A match created here is listed to a
-// ListMatches made here while the server of this process runs (when the host stops, its match goes, as the matchmaker
-// drops a match whose host has left); there is no matchmaking service machine and no relay, so a client that joins gets
-// the match's address and, like any client here, reaches no server.
+// A plain stand-in for the Unity engine: UNET's matchmaker. A match created here is listed to the players on this machine
+// (Listings), one match for each process, until its server stops or its process ends, as the matchmaker drops a match
+// whose host has left; there is no matchmaking service machine and no relay, so a client that joins gets the match's
+// address and, like any client here, reaches no server.
 using System.Collections.Generic;
 using UnityEngine.Networking.Types;
 
@@ -27,43 +27,30 @@ namespace UnityEngine.Networking.Match
     {
         public delegate void DataResponseDelegate<T>(bool success, string extendedInfo, T responseData);
 
-        static readonly List<MatchInfoSnapshot> open = new List<MatchInfoSnapshot>();
-        static readonly Dictionary<NetworkID, MatchInfo> hosts = new Dictionary<NetworkID, MatchInfo>();
-        static ulong lastId;
-
         static NetworkMatch()
         {
-            Engine.Resetting += () => { open.Clear(); hosts.Clear(); lastId = 0; };
-        }
-
-        /// <summary>The matches of this process live while its server runs.</summary>
-        static void DropMatchesWithoutHost()
-        {
-            if (NetworkServer.active) return;
-            open.Clear();
-            hosts.Clear();
+            Engine.Resetting += Listings.Matches.Remove;
         }
 
         public Coroutine CreateMatch(string matchName, uint matchSize, bool matchAdvertise, string matchPassword, string publicClientAddress, string privateClientAddress, int eloScoreForMatch, int requestDomain, DataResponseDelegate<MatchInfo> callback)
         {
-            MatchInfo info = new MatchInfo { networkId = (NetworkID)(++lastId), address = Network.player.ipAddress, port = NetworkManager.singleton != null ? NetworkManager.singleton.networkPort : 0 };
-            open.Add(new MatchInfoSnapshot { networkId = info.networkId, name = matchName });
-            hosts[info.networkId] = info;
+            MatchInfo info = new MatchInfo { networkId = (NetworkID)System.Environment.ProcessId, address = Network.player.ipAddress, port = NetworkManager.singleton != null ? NetworkManager.singleton.networkPort : 0 };
+            Listings.Matches.Put(((ulong)info.networkId).ToString(), matchName, info.address, info.port.ToString());
             callback(true, "", info);
             return null;
         }
 
         public Coroutine ListMatches(int startPageNumber, int resultPageSize, string matchNameFilter, bool filterOutPrivateMatchesFromResults, int eloScoreTarget, int requestDomain, DataResponseDelegate<List<MatchInfoSnapshot>> callback)
         {
-            DropMatchesWithoutHost();
+            List<MatchInfoSnapshot> open = Listings.Matches.All().ConvertAll(m => new MatchInfoSnapshot { networkId = (NetworkID)ulong.Parse(m[0]), name = m[1] });
             callback(true, "", open.GetRange(0, System.Math.Min(resultPageSize, open.Count)));
             return null;
         }
 
         public Coroutine JoinMatch(NetworkID netId, string matchPassword, string publicClientAddress, string privateClientAddress, int eloScoreForClient, int requestDomain, DataResponseDelegate<MatchInfo> callback)
         {
-            DropMatchesWithoutHost();
-            if (hosts.TryGetValue(netId, out MatchInfo info)) callback(true, "", info);
+            string[] m = Listings.Matches.All().Find(f => f[0] == ((ulong)netId).ToString());
+            if (m != null) callback(true, "", new MatchInfo { networkId = netId, address = m[2], port = int.Parse(m[3]) });
             else callback(false, "Match not found", null);
             return null;
         }

@@ -560,6 +560,7 @@ namespace UnityEngine.Networking
             if (!NetworkServer.active) return;
             OnStopServer();
             NetworkServer.Shutdown();
+            Listings.Matches.Remove();
             isNetworkActive = false;
             if (!string.IsNullOrEmpty(offlineScene)) ChangeScene(offlineScene);
         }

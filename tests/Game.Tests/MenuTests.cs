@@ -284,6 +284,43 @@ namespace Game.Tests
             Assert.True(s.Logged("OpenURL: http://www.game-studio.example/about.html"));
             Assert.True(s.Logged("OpenURL: http://sites.fastspring.com/"));
         }
+
+        [Fact]
+        public void TheMenuListsTheServersThatOtherPlayersRegistered()
+        {
+            string listings = Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid().ToString("N"));
+            Environment.SetEnvironmentVariable("GAME_LISTINGS_DIR", listings);
+            try
+            {
+                using Process dedicated = Host.Start("-isDedicatedServer"), user = Host.Start();
+                GameTests.Type(dedicated, "frames 200");
+                GameTests.Type(user, "press Escape", "click hostOpenOptions", "click hostOnline", "type hostCustUserServerName_InputField Friday Night Frag",
+                    "click hostCustUserServer_Button", "frames 5");
+                using var s = new Session();
+                s.Run("press Escape", "frames 150");
+                Assert.True(Active(s, "joinPublicDedServerButton"));
+                Assert.Equal("Join Users Online Game: Friday Night Frag", s.Find<MenuJoinServerTrigger>("joinTriggerCust0").textJoinServer.text);
+
+                // A player of another version is offered the update in place of the join.
+                CanvasMainMenu.instance.currentVersionString = "0.15b";
+                s.Run("frames 150");
+                Assert.True(Active(s, "updateButton") && !Active(s, "joinPublicDedServerButton"));
+
+                // Once the hosts have stopped, a player who starts finds neither.
+                dedicated.StandardInput.WriteLine("quit");
+                user.StandardInput.WriteLine("quit");
+                Assert.True(dedicated.WaitForExit(60000) && user.WaitForExit(60000));
+                s.Start();
+                s.Run("press Escape", "frames 150");
+                Assert.False(Active(s, "joinPublicDedServerButton"));
+                Assert.NotEqual("Join Users Online Game: Friday Night Frag", s.Find<MenuJoinServerTrigger>("joinTriggerCust0").textJoinServer.text);
+            }
+            finally
+            {
+                Environment.SetEnvironmentVariable("GAME_LISTINGS_DIR", null);
+                if (Directory.Exists(listings)) Directory.Delete(listings, true);
+            }
+        }
     }
 
     /// <summary>The headless player as its own process, for what ends or outlives a process.</summary>
