@@ -70,6 +70,8 @@ namespace HeadlessPlayer
             hud.UpdateGameMode_TurnOffHUDS();
             options.toggleBloodFX.isOn = true;
             options.toggleToolTip.isOn = true;
+            // The message box's send button and name and e-mail fields are saved hidden; typing a message shows them.
+            foreach (Component c in new Component[] { menu.sendMeMessageButton, menu.sendMeMessageNameInputField, menu.sendMeMessageEmailInputField }) c.gameObject.SetActive(false);
 
             GameObject camera = Obj("Main Camera", null, 0, 3, -6);
             camera.tag = "MainCamera";
@@ -178,6 +180,8 @@ namespace HeadlessPlayer
         static MenuJoinServerTrigger JoinPad(GameObject menu, string name, float x, float z, System.Action<MenuJoinServerTrigger> kind)
         {
             GameObject master = Obj(name, menu.transform, x, 0.5f, z);
+            // A kinematic body on the pad takes its child's trigger messages to MenuJoinServerTrigger.
+            master.AddComponent<Rigidbody>().isKinematic = true;
             MenuJoinServerTrigger join = master.AddComponent<MenuJoinServerTrigger>();
             join.masterGM = master;
             join.triggerGM = Obj("triggerGM", master.transform);

@@ -133,6 +133,8 @@ public partial class CanvasMainMenu : MonoBehaviour
         buttonSM_Home.onClick.AddListener(OnbuttonSM_Home);
         buttonSM_Steam.onClick.AddListener(OnbuttonSM_Steam);
         buttonSM_YouTube.onClick.AddListener(OnbuttonSM_YouTube);
+        buttonSM_BuySupEdition.onClick.AddListener(OnbuttonSM_BuySupEdition);
+        buttonSM_BuyFullGame.onClick.AddListener(OnbuttonSM_BuyFullGame);
         buttonPopUpChangesOK.onClick.AddListener(OnbuttonPopUpChangesOK);
         supHatToggle.onValueChanged.AddListener(OnSupHatToggle);
         supporterOpenOptionsButton.onClick.AddListener(OnSupporterOpenOptionsButtonPress);
@@ -246,6 +248,7 @@ public partial class CanvasMainMenu : MonoBehaviour
             {
                 //Just toggle it off in the scene as the host
                 CanvasMainMenuGM.SetActive(false);
+                escapePressed = false;
             }
             else //Is MainMenu Scene
             {

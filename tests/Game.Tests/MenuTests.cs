@@ -208,6 +208,119 @@ namespace Game.Tests
             Assert.NotEqual(0, host.ExitCode);
             Assert.DoesNotContain("button hostOpenOptions", host.StandardOutput.ReadToEnd());
         }
+
+        [Fact]
+        public void BackFromAGameTheFirstEscapeOpensTheMenu()
+        {
+            using var s = new Session();
+            s.Run("press Escape", "click hostOpenOptions", "click hostLAN", "frames 50", "press Escape", "click exitToMenuButton", "frames 5");
+            s.Run("press Escape");
+            Assert.True(Active(s, "CanvasMainMenuGM"));
+        }
+
+        [Fact]
+        public void BackFromAGameTheMenuHearsALanHostAgainAndItsPadJoinsIt()
+        {
+            // The menu listens for a second, hosts, and comes back: its listener goes and a new one takes the port.
+            using Process menu = GameTests.Player("unshare", "-n", "sh", "-c", GameTests.OwnLoopback + "dotnet \"$0\"", GameTests.Dll);
+            GameTests.Type(menu, "frames 60");
+            GameTests.Type(menu, "press Escape", "click hostOpenOptions", "click hostLAN", "frames 50");
+            GameTests.Type(menu, "press Escape", "click exitToMenuButton", "frames 60");
+            using Process host = GameTests.Player("nsenter", "-t", menu.Id.ToString(), "-n", "dotnet", GameTests.Dll);
+            GameTests.Type(host, "press Escape", "click hostOpenOptions", "click hostLAN", "frames 150");
+
+            // Back to the row of join pads, then right along it onto the LAN pad.
+            foreach (string c in new[] { "frames 60", "look joinAutoFoundLanGameButton", "press Backwards 1", "frames 10", "press Forward 1",
+                "press Strafe Right 1", "frames 150", "quit" }) menu.StandardInput.WriteLine(c);
+            string shown = menu.StandardOutput.ReadToEnd();
+            host.StandardInput.WriteLine("quit");
+            Assert.True(menu.WaitForExit(60000) && host.WaitForExit(60000), "a player is still running");
+            Assert.Contains("Join LAN Game \n IP: 127.0.0.1", shown);
+            Assert.Contains("could not reach the server", shown);
+            Assert.DoesNotContain("SocketException", shown);
+        }
+
+        [Fact]
+        public void AHostThatListenedInTheMenuAnnouncesItsGameToTheLanGroup()
+        {
+            // Its listener holds the announcement port, so no menu beside it can listen: a raw socket, once up, tells
+            // where the first UDP packet goes.
+            using Process sniffer = GameTests.Player("unshare", "-n", "sh", "-c", GameTests.OwnLoopback + "python3 -c \"$0\"",
+                "import socket as s; r = s.socket(s.AF_INET, s.SOCK_RAW, s.IPPROTO_UDP); r.settimeout(60); print('up', flush=True); print(s.inet_ntoa(r.recv(99)[16:20]))");
+            Assert.Equal("up", sniffer.StandardOutput.ReadLine());
+            using Process host = GameTests.Player("nsenter", "-t", sniffer.Id.ToString(), "-n", "dotnet", GameTests.Dll);
+            GameTests.Type(host, "frames 60");
+            GameTests.Type(host, "press Escape", "click hostOpenOptions", "click hostLAN", "frames 60");
+            Assert.Equal("224.0.0.224", sniffer.StandardOutput.ReadLine());
+            host.StandardInput.WriteLine("quit");
+            Assert.True(host.WaitForExit(60000));
+        }
+
+        [Fact]
+        public void TheMessageBoxOffersToSendOnceAMessageIsTyped()
+        {
+            using var s = new Session();
+            s.Run("press Escape", "click suggestionsButton");
+            Assert.Equal("sendMeMessageButton is not on the screen", s.Run("click sendMeMessageButton"));
+            Assert.False(Active(s, "sendMeMessageNameInputField") || Active(s, "sendMeMessageEmailInputField"));
+            s.Run("type sendMeMessageInputField Hi");
+            Assert.True(Active(s, "sendMeMessageButton"));
+        }
+
+        [Fact]
+        public void MenuCharacterOpensTheDiscordLinkByWalkingOntoItsPad()
+        {
+            using var s = new Session();
+            // Back to the row of join pads, then left along it onto the Discord pad at its end.
+            s.Run("press Backwards 1", "frames 10", "press Forward 1", "press Strafe Left 1", "frames 30");
+            Assert.True(s.Logged("OpenURL: https://discord.gg/"));
+        }
+
+        [Fact]
+        public void BuyButtonsPrintTheirAddresses()
+        {
+            using var s = new Session();
+            s.Run("press Escape", "click buttonSM_BuySupEdition", "click buttonSM_BuyFullGame");
+            Assert.True(s.Logged("OpenURL: http://www.game-studio.example/about.html"));
+            Assert.True(s.Logged("OpenURL: http://sites.fastspring.com/"));
+        }
+
+        [Fact]
+        public void TheMenuListsTheServersThatOtherPlayersRegistered()
+        {
+            string listings = Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid().ToString("N"));
+            Environment.SetEnvironmentVariable("GAME_LISTINGS_DIR", listings);
+            try
+            {
+                using Process dedicated = Host.Start("-isDedicatedServer"), user = Host.Start();
+                GameTests.Type(dedicated, "frames 200");
+                GameTests.Type(user, "press Escape", "click hostOpenOptions", "click hostOnline", "type hostCustUserServerName_InputField Friday Night Frag",
+                    "click hostCustUserServer_Button", "frames 5");
+                using var s = new Session();
+                s.Run("press Escape", "frames 150");
+                Assert.True(Active(s, "joinPublicDedServerButton"));
+                Assert.Equal("Join Users Online Game: Friday Night Frag", s.Find<MenuJoinServerTrigger>("joinTriggerCust0").textJoinServer.text);
+
+                // A player of another version is offered the update in place of the join.
+                CanvasMainMenu.instance.currentVersionString = "0.15b";
+                s.Run("frames 150");
+                Assert.True(Active(s, "updateButton") && !Active(s, "joinPublicDedServerButton"));
+
+                // Once the hosts have stopped, a player who starts finds neither.
+                dedicated.StandardInput.WriteLine("quit");
+                user.StandardInput.WriteLine("quit");
+                Assert.True(dedicated.WaitForExit(60000) && user.WaitForExit(60000));
+                s.Start();
+                s.Run("press Escape", "frames 150");
+                Assert.False(Active(s, "joinPublicDedServerButton"));
+                Assert.NotEqual("Join Users Online Game: Friday Night Frag", s.Find<MenuJoinServerTrigger>("joinTriggerCust0").textJoinServer.text);
+            }
+            finally
+            {
+                Environment.SetEnvironmentVariable("GAME_LISTINGS_DIR", null);
+                if (Directory.Exists(listings)) Directory.Delete(listings, true);
+            }
+        }
     }
 
     /// <summary>The headless player as its own process, for what ends or outlives a process.</summary>
