@@ -230,8 +230,8 @@ namespace Game.Tests
             GameTests.Type(host, "press Escape", "click hostOpenOptions", "click hostLAN", "frames 150");
 
             // Back to the row of join pads, then right along it onto the LAN pad.
-            foreach (string c in new[] { "frames 60", "look joinAutoFoundLanGameButton", "press Backwards 1", "frames 10", "press Forward 1",
-                "press Strafe Right 1", "frames 150", "quit" }) menu.StandardInput.WriteLine(c);
+            foreach (string c in new[] { "frames 60", "look joinAutoFoundLanGameButton", "press Backwards 26", "frames 10",
+                "press Strafe Right 26", "frames 150", "quit" }) menu.StandardInput.WriteLine(c);
             string shown = menu.StandardOutput.ReadToEnd();
             host.StandardInput.WriteLine("quit");
             Assert.True(menu.WaitForExit(60000) && host.WaitForExit(60000), "a player is still running");
@@ -272,7 +272,7 @@ namespace Game.Tests
         {
             using var s = new Session();
             // Back to the row of join pads, then left along it onto the Discord pad at its end.
-            s.Run("press Backwards 1", "frames 10", "press Forward 1", "press Strafe Left 1", "frames 30");
+            s.Run("press Backwards 22", "frames 10", "press Strafe Left 62", "frames 30");
             Assert.True(s.Logged("OpenURL: https://discord.gg/"));
         }
 
