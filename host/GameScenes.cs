@@ -143,8 +143,9 @@ namespace HeadlessPlayer
                 endRound.endRoundPlatforms[i] = Obj("endRoundPlatform" + i, endRound.transform, (i % 2 == 0 ? 1 : -1) * 2 * ((i + 1) / 2), 0, 12).transform;
             }
 
-            // A block whose top edge a standing jump reaches, to grab as a ledge: right of the spawn, off the pads' rows.
-            Box(Obj("ledgeBlock", t, 15, 1.5f, -13.5f), 2, 3, 2);
+            // A block whose top edge a standing jump reaches, to grab as a ledge: right of the spawn, off the pads' rows. Its
+            // sides are slippery, so that a player pressing against it still rises along it.
+            Box(Obj("ledgeBlock", t, 15, 1.5f, -13.5f), 2, 3, 2).material = new PhysicMaterial { dynamicFriction = 0f, frictionCombine = PhysicMaterialCombine.Minimum };
 
             GameObject leave = Obj("leaveLobbyTrigger", t, 0, -5, 0);
             Box(leave, 120, 2, 120, true);

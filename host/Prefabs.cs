@@ -52,15 +52,14 @@ namespace HeadlessPlayer
             // the lobby spawn) do not find the player's own body. The feet grip: a frame of a walk button adds 850 × 1.1 ×
             // 0.02 ≈ 18.7 m/s, and friction 104 (with the ground's 0.6) takes back about 12 m/s of it in the same step, so a
             // held button walks at about the walk cap, a let-go one stops within a step, and no step reaches the 11.5 m/s
-            // at which the game knocks the player over. The upper body is a little wider and slides along walls.
+            // at which the game knocks the player over.
             GameObject upperBody = Obj("playerMovementCol0CapUpperBody", root.transform, 0, 0.5f, 0);
             upperBody.layer = LayerPlayer;
             CapsuleCollider upper = upperBody.AddComponent<CapsuleCollider>();
             upper.height = 0.8f;
-            upper.radius = 0.35f;
+            upper.radius = 0.3f;
             move.playerMovementCol0CapUpperBody = upper;
             move.playerPhysicsMatDefault = body.material = new PhysicMaterial { dynamicFriction = 104f };
-            move.playerPhysicsMatDefaultUpperBody = upper.material = new PhysicMaterial { dynamicFriction = 0f, frictionCombine = PhysicMaterialCombine.Minimum };
             Obj("groundedRayPointTrans", root.transform, 0, -0.8f, 0);
             Obj("wallGrabRayPointTrans", root.transform, 0, 0.8f, 0.2f);
             GameObject platform = Obj("PlayerPlatformTrigger", root.transform, 0, -0.7f, 0);

@@ -163,7 +163,7 @@ namespace UnityEngine
         [NonSerialized] internal Vector3 acceleration, velocityChange, angularAcceleration, angularVelocityChange, preVelocity;
         [NonSerialized] internal bool live;
         internal readonly List<Collider> carried = new List<Collider>();
-        [NonSerialized] internal Collider foot, restingOn;
+        [NonSerialized] internal Collider foot;
         [NonSerialized] internal int restStamp;
 
         public Rigidbody() { Physics.Register(this); }
@@ -246,6 +246,7 @@ namespace UnityEngine
         const int AllLayers = ~0;
         const float Touching = 1E-03f;
         const float StepUp = 0.02f;
+        const float GripReach = 0.3f;
         const float MaxAngularVelocity = 7f;
         const float DefaultFriction = 0.6f;
 
@@ -515,7 +516,6 @@ namespace UnityEngine
             Integrate(dt);
             Gather();
             PushOut();
-            SlideOff();
             FindContacts();
             Dispatch();
         }
@@ -544,6 +544,16 @@ namespace UnityEngine
                 if ((k & RigidbodyConstraints.FreezeRotationX) != 0) w.x = 0f;
                 if ((k & RigidbodyConstraints.FreezeRotationY) != 0) w.y = 0f;
                 if ((k & RigidbodyConstraints.FreezeRotationZ) != 0) w.z = 0f;
+                // A body standing on a surface, or still within a grip's reach above it, is slowed by its friction before it
+                // moves, as a solver that finds contacts before it moves the bodies does: it slides, and leaves an edge or the
+                // ground, at its slowed speed.
+                Collider ground = Below(b.foot);
+                if (ground != null)
+                {
+                    b.restStamp = stamp;
+                    Vector3 along = Slowed(b.foot, ground, new Vector3(v.x, 0f, v.z), gravity.y * dt);
+                    v = new Vector3(along.x, v.y, along.z);
+                }
                 b.velocity = v;
                 b.angularVelocity = w;
                 b.preVelocity = v;
@@ -617,55 +627,56 @@ namespace UnityEngine
             Vector3 delta = Vector3.zero;
             delta[axis] = sign * depth[axis];
             Rigidbody body = c.body;
-            if (axis == 1 && sign > 0f)
-            {
-                body.foot = c;
-                body.restingOn = s;
-                body.restStamp = stamp;
-            }
+            // A body that overhangs the edge of what it stands on slips off it, as a round bottom does.
+            bool resting = axis == 1 && sign > 0f, slips = resting && !Over(c, s);
             Vector3 v = body.velocity;
             float into = v[axis] * sign;
             if (into < 0f)
             {
                 v[axis] = 0f;
-                Vector3 slowed = Slowed(c, s, v, into);
-                body.velocity = slowed;
-                delta += (slowed - v) * stepTime;
+                // A body that rested here was slowed before it moved; another contact slows it now, and it slid only as far
+                // as its slowed velocity carried it.
+                if (!slips && (!resting || body.restStamp != stamp))
+                {
+                    Vector3 slowed = Slowed(c, s, v, into);
+                    delta += (slowed - v) * stepTime;
+                    v = slowed;
+                }
+                body.velocity = v;
             }
-            Move(body, delta);
-        }
-
-        /// <summary>A body that rested on a surface at the start of the step and slid off it in the step (walking off an
-        /// edge) was still slowed by it for that step, as a solver that finds contacts before it moves the bodies does.</summary>
-        static void SlideOff()
-        {
-            foreach (Rigidbody b in bodies)
-            {
-                if (b.restStamp != stamp - 1 || !b.live || !Dynamic(b) || b.restingOn == null || b.velocity.y > 0f) continue;
-                Vector3 v = b.velocity, along = new Vector3(v.x, 0f, v.z);
-                Vector3 slowed = Slowed(b.foot, b.restingOn, along, gravity.y * stepTime);
-                b.velocity = new Vector3(slowed.x, v.y, slowed.z);
-                Move(b, (slowed - along) * stepTime);
-            }
-        }
-
-        /// <summary>The sliding velocity v slowed by friction for a press of into (negative) against the surface. As a solver
-        /// that applies friction before it moves the bodies, the caller moves the body back by what friction took away, so
-        /// that it slid only as far as its slowed velocity carries it in the step.</summary>
-        static Vector3 Slowed(Collider c, Collider s, Vector3 v, float into)
-        {
-            float speed = v.magnitude;
-            return speed > 0f ? v * (Math.Max(0f, speed + Friction(c, s) * into) / speed) : v;
-        }
-
-        static void Move(Rigidbody body, Vector3 delta)
-        {
+            if (resting) body.foot = c;
             body.go.transform.position += delta;
             foreach (Collider moved in body.carried)
             {
                 moved.lo += delta;
                 moved.hi += delta;
             }
+        }
+
+        /// <summary>The static collider whose top lies under the middle of the foot, from a small step above it to a grip's
+        /// reach below, in the boxes of the step before.</summary>
+        static Collider Below(Collider foot)
+        {
+            if (foot == null || foot.destroyed || foot.seen != stamp - 1) return null;
+            foreach (Collider s in active)
+            {
+                float gap = foot.lo.y - s.hi.y;
+                if (!s.isTrigger && !Dynamic(s.body) && !s.destroyed && gap >= -StepUp && gap <= GripReach && Over(foot, s)) return s;
+            }
+            return null;
+        }
+
+        static bool Over(Collider c, Collider s)
+        {
+            float x = (c.lo.x + c.hi.x) * 0.5f, z = (c.lo.z + c.hi.z) * 0.5f;
+            return x >= s.lo.x && x <= s.hi.x && z >= s.lo.z && z <= s.hi.z;
+        }
+
+        /// <summary>The sliding velocity v slowed by friction for a press of into (negative) against the surface.</summary>
+        static Vector3 Slowed(Collider c, Collider s, Vector3 v, float into)
+        {
+            float speed = v.magnitude;
+            return speed > 0f ? v * (Math.Max(0f, speed + Friction(c, s) * into) / speed) : v;
         }
 
         static int Shallowest(Vector3 depth) => depth.x <= depth.y && depth.x <= depth.z ? 0 : depth.y <= depth.z ? 1 : 2;
