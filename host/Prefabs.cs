@@ -112,8 +112,10 @@ namespace HeadlessPlayer
             pip.gartetiaPlayerAttackScript.WeaponHolder = holder;
             inventory.gartetiaPlayerWeaponM4Script = Weapon(holder, "gartetiaPlayerWeaponM4Script", w => { w.isM4 = true; w.isRifle = true; }, pip);
             inventory.gartetiaPlayerWeaponAKScript = Weapon(holder, "gartetiaPlayerWeaponAKScript", w => { w.isAK = true; w.isRifle = true; }, pip);
-            inventory.gartetiaPlayerWeaponSniperScript = Weapon(holder, "gartetiaPlayerWeaponSniperScript", w => w.isSniper = true, pip);
-            inventory.gartetiaPlayerWeaponBazookaScript = Weapon(holder, "gartetiaPlayerWeaponBazookaScript", w => w.isBazooka = true, pip);
+            // The sniper and the bazooka hold what a crate's pickup gives them (ItemBox.OpenBox): 7 in the clip and 21 more, one
+            // rocket and 6 more. The sniper fires once a second and a hit takes a full 100 health; the rifles keep the code's 30/90.
+            inventory.gartetiaPlayerWeaponSniperScript = Weapon(holder, "gartetiaPlayerWeaponSniperScript", w => { w.isSniper = true; w.clipSize = w.ammoInClip = 7; w.ammo = 21; w.rate_of_fire = 1f; w.bulletDamage = 100; }, pip);
+            inventory.gartetiaPlayerWeaponBazookaScript = Weapon(holder, "gartetiaPlayerWeaponBazookaScript", w => { w.isBazooka = true; w.clipSize = w.ammoInClip = 1; w.ammo = 6; }, pip);
             inventory.gartetiaPlayerWeaponM42LeftScript = Weapon(holder, "gartetiaPlayerWeaponM42LeftScript", w => { w.isM4_2Left = true; w.isRifle = true; }, pip);
             inventory.gartetiaPlayerWeaponAK2LeftScript = Weapon(holder, "gartetiaPlayerWeaponAK2LeftScript", w => { w.isAK_2Left = true; w.isRifle = true; }, pip);
             inventory.gartetiaPlayerWeaponBiplaneL = Weapon(holder, "gartetiaPlayerWeaponBiplaneL", w => w.isBiplaneGunL = true, pip);
@@ -172,7 +174,9 @@ namespace HeadlessPlayer
             GartetiaPlayerWeapon w = g.AddComponent<GartetiaPlayerWeapon>();
             kind(w);
             w.PIPScript = pip;
+            // Saved hidden: the equip code shows the held one (and the ammo panel and crosshair with it).
             w.weaponGM = Obj("weaponGM", g.transform);
+            w.weaponGM.SetActive(false);
             GameObject model = Obj("col", w.weaponGM.transform);
             model.tag = "ShootPlayerItem";
             w.col = new Collider[] { Box(model, 0.1f, 0.1f, 0.6f, true) };
@@ -185,6 +189,12 @@ namespace HeadlessPlayer
             hit.isM42Left = w.isM4_2Left;
             hit.isAK2Left = w.isAK_2Left;
             w.bulletSpawnTrans = Obj("bulletSpawnTrans", w.weaponGM.transform, 0, 0, 0.4f).transform;
+            if (w.isRifle)
+            {
+                WeaponLaserSight laser = Obj("laserTrans", w.weaponGM.transform, 0, 0, 0.4f).AddComponent<WeaponLaserSight>();
+                laser.lr = laser.gameObject.AddComponent<LineRenderer>();
+                w.laserTrans = laser.transform;
+            }
             return w;
         }
 

@@ -66,8 +66,11 @@ namespace HeadlessPlayer
             }
             Inspector.Under(hud, "AnnounceEventsSetGM", announcements.ToArray());
             Inspector.Fill(canvases);
-            // The game-mode panels are saved hidden; a round's SetHUD_ call shows its own. The option toggles are saved on.
+            // The game-mode panels are saved hidden; a round's SetHUD_ call shows its own. So are the ammo panels, which a
+            // weapon's Equip shows. The option toggles are saved on.
             hud.UpdateGameMode_TurnOffHUDS();
+            hud.HudSetAmmoGM.SetActive(false);
+            hud.HudSetSecondGunAmmoGM.SetActive(false);
             options.toggleBloodFX.isOn = true;
             options.toggleToolTip.isOn = true;
 
