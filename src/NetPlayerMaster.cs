@@ -1,5 +1,6 @@
 using UnityEngine;
 using UnityEngine.Networking;
+using System.Linq;
 
 /// <summary>
 /// Top of the network player object, one per connection; instance is the local player's. It
@@ -57,7 +58,8 @@ public class NetPlayerMaster : NetworkBehaviour
         PIPScript.isInLobby = true;
         PIPScript.team = 0;
         PIPScript.gameObject.SetActive(true);
-        foreach (Collider hitbox in PIPScript.gartetiaPlayerHealthScript.hitboxCols)
+        // The weapons' colliders share the hitboxes' layer: others' weapons are in reach of a punch and a bullet.
+        foreach (Collider hitbox in PIPScript.gartetiaPlayerHealthScript.hitboxCols.Concat(PIPScript.GetComponentsInChildren<GartetiaPlayerWeapon>(true).SelectMany(w => w.col)))
         {
             if (isLocalPlayer) { hitbox.gameObject.layer = 11; }
             else { hitbox.gameObject.layer = 10; }

@@ -1,0 +1,85 @@
+using UnityEngine;
+using UnityEngine.Networking;
+using Xunit;
+using static Game.Tests.GameTests;
+
+namespace Game.Tests
+{
+    /// <summary>The weapons of the host's character, played in the Evergreen Forest deathmatch, where the player arms with an M4.</summary>
+    [Collection("engine")]
+    public class WeaponTests
+    {
+        static Session Armed()
+        {
+            Session s = Hosted();
+            WalkOntoTheDeathmatchPad(s);
+            WalkIntoTheTeleporter(s);
+            return s;
+        }
+
+        [Fact]
+        public void TheM4ShowsItsAmmoFiresAndAimsItsLaserAndTheCratesSniperKeepsItsOwnClipAndRate()
+        {
+            using var s = Hosted();
+            CanvasHUD hud = CanvasHUD.instance;
+            Assert.False(hud.HudSetAmmoGM.activeInHierarchy || hud.HudSetSecondGunAmmoGM.activeInHierarchy);
+            WalkOntoTheDeathmatchPad(s);
+            WalkIntoTheTeleporter(s);
+            Assert.True(hud.HudSetAmmoGM.activeInHierarchy && Me.gartetiaPlayerCamScript.crosshair.gameObject.activeSelf);
+            Assert.Equal("30 90", hud.ammoInClipText.text + " " + hud.ammoText.text);
+            // The first crate, a sniper's, lands by 18 s at about (-11.5, -39.5, 26.2), 26 m ahead and 26° to the left. (A shot's
+            // recoil reseeds Random, from which the drop plane draws when the chute opens: the player fires after the drop.)
+            s.Run("axis Mouse X -2.58", "frames 10", "axis Mouse X 0", "frames 490", "press Fire1 10");
+            Assert.InRange(int.Parse(hud.ammoInClipText.text), 26, 29);
+            LineRenderer beam = Me.gartetiaPlayerInventoryScript.gartetiaPlayerWeaponM4Script.laserTrans.GetComponent<LineRenderer>();
+            s.Run("press Fire2 1");
+            Assert.True(beam.gameObject.activeInHierarchy && beam.positions[1].z > 10f);
+            s.Run("press Fire2 1");
+            Assert.False(beam.gameObject.activeInHierarchy);
+
+            // The player walks into the crate, which opens it, and takes the sniper it gives.
+            s.Run("press Forward 505", "frames 100", "press Use");
+            Assert.Equal(3, Me.gartetiaPlayerInventoryScript.selectedItem);
+            Assert.Equal("7 21", hud.ammoInClipText.text + " " + hud.ammoText.text);
+            // Half a second of a held trigger is one shot; a reload fills the clip of 7 from the reserve.
+            s.Run("press Fire1 25");
+            Assert.Equal("6", hud.ammoInClipText.text);
+            s.Run("press Reload", "frames 200");
+            Assert.Equal("7 20", hud.ammoInClipText.text + " " + hud.ammoText.text);
+        }
+
+        [Fact]
+        public void TheSecondCratesBazookaReloadsToItsOwnClipOfOneRocket()
+        {
+            using var s = Armed();
+            // The second crate, a bazooka's, lands by 61 s at about (-4.5, -39.5, 53.5), 51 m ahead and 5° to the left.
+            s.Run("axis Mouse X -0.5", "frames 10", "axis Mouse X 0", "frames 2740", "press Forward 1002", "frames 100", "press Use");
+            GartetiaPlayerWeapon bazooka = Me.gartetiaPlayerInventoryScript.gartetiaPlayerWeaponBazookaScript;
+            Assert.Equal(4, Me.gartetiaPlayerInventoryScript.selectedItem);
+            Assert.Equal((1, 6), (bazooka.ammoInClip, bazooka.ammo));
+            // Its rocket fired, a pull of the empty trigger reloads it: one rocket from the reserve.
+            s.Run("press Fire1", "frames 10", "press Fire1", "frames 200");
+            Assert.Equal((1, 5), (bazooka.ammoInClip, bazooka.ammo));
+        }
+
+        [Fact]
+        public void APunchKnocksTheGunOutOfAnotherPlayersHandsAndNotOutOfOnesOwn()
+        {
+            using var s = Armed();
+            s.Run("axis Mouse X 18", "frames 10", "axis Mouse X 0");
+            // Another player (the bots issue brings one to punch) stands facing him, his M4 in the way of the right fist.
+            NetPlayerMaster other = Object.Instantiate(NetworkManager.singleton.playerPrefab).GetComponent<NetPlayerMaster>();
+            other.ConnectThisToPlayerObject(1, false);
+            other.npMoveScript.netWorldPos = Me.trans.position + Me.trans.right * 0.9f + Me.trans.forward * 1.2f;
+            gartetiaPlayerInventory his = other.PIPScript.gartetiaPlayerInventoryScript;
+            his.hasM4 = true;
+            his.SelectItem(1);
+            s.Run("frames 50", "press Melee 5", "frames 10");
+            Assert.False(his.hasM4);
+            Assert.Contains(PreLoadedObjects.instance.itemDropM4Array, drop => drop.gameObject.activeSelf);
+            Assert.True(Me.gartetiaPlayerInventoryScript.hasM4);
+            // The weapons are on their holders' hitbox layers: the others' (10) and the local player's (11).
+            Assert.Equal((10, 11), (his.gartetiaPlayerWeaponM4Script.col[0].gameObject.layer, Me.gartetiaPlayerInventoryScript.gartetiaPlayerWeaponM4Script.col[0].gameObject.layer));
+        }
+    }
+}
