@@ -630,6 +630,7 @@ namespace UnityEngine
                 v[axis] = 0f;
                 Vector3 slowed = Slowed(c, s, v, into);
                 body.velocity = slowed;
+                body.preVelocity += slowed - v;
                 delta += (slowed - v) * stepTime;
             }
             Move(body, delta);
@@ -746,8 +747,9 @@ namespace UnityEngine
 
         static Vector3 VelocityOf(Collider c) => Dynamic(c.body) ? c.body.preVelocity : Vector3.zero;
 
-        /// <summary>relativeVelocity is the velocity of each side against the other before the push-out; impulse is the
-        /// momentum that stops it along the contact normal (vertical for a shallow overlap, else the axis of least overlap).</summary>
+        /// <summary>relativeVelocity is the velocity of each side against the other before the push-out, less what friction took
+        /// away (friction comes before motion); impulse is the momentum that stops it along the contact normal (vertical for a
+        /// shallow overlap, else the axis of least overlap).</summary>
         static void Collide(Collider a, Collider b)
         {
             Vector3 overlap = Vector3.Min(a.hi, b.hi) - Vector3.Max(a.lo, b.lo);
