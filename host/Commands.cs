@@ -172,6 +172,11 @@ namespace HeadlessPlayer
             return caption != null && caption.text != "" ? " \"" + caption.text + "\"" : "";
         }
 
+        /// <summary>A character as the players see it: its name plate, and its team and health.</summary>
+        static string Character(playerPlugInScript p) =>
+            (p.playerNamePlateTrans.gameObject.activeInHierarchy ? "name plate \"" + p.playerNameText.text + "\", " : "") + "team " + p.team +
+            ", health " + p.gartetiaPlayerHealthScript.health + (p.gartetiaPlayerHealthScript.isDead ? ", dead" : "");
+
         /// <summary>One object's state: where it is, whether it is active, and its components with what they hold.</summary>
         static string Describe(string name)
         {
@@ -181,7 +186,7 @@ namespace HeadlessPlayer
             sb.AppendLine(Path(g) + (g.activeInHierarchy ? " (active)" : " (not active)") + " at " + g.transform.position);
             foreach (Component c in g.GetComponents<Component>())
             {
-                string shown = Shown(c);
+                string shown = c is playerPlugInScript p ? Character(p) : Shown(c);
                 sb.AppendLine("  " + c.GetType().Name + (shown != null ? ": " + shown : ""));
             }
             return sb.ToString().TrimEnd();

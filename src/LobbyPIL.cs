@@ -365,6 +365,9 @@ public class LobbyPIL : NetworkBehaviour {
 				pip.gartetiaPlayerScoreScript.flagTeam2GM.SetActive (false);
 			}
 			pip.ipOfControllingPlayer = string.Empty;
+			if (pip.isBot && pip.gameObject.activeSelf) {
+				pip.ResetAndUnplugPlayer ();
+			}
 			if (pip.isLocalPlayer) {
 				pip.gartetiaPlayerCamScript.SetCamToPlayerPrefsForLocalPlayer ();
 				pip.playerWhoIsControllingMeMasterScript.npHealthScript.CallCmdSuicide ();

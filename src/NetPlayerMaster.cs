@@ -160,7 +160,7 @@ public class NetPlayerMaster : NetworkBehaviour
 
     /// <summary>
     /// A client that entered the lobby or loaded a level asks for every player as the server has
-    /// them: character, name, hat, model, team and whether in the lobby.
+    /// them: character, name, hat, model, team and whether in the lobby; and for the bots.
     /// </summary>
     [Command]
     public void CmdAskServerCallMasterSync()
@@ -171,6 +171,10 @@ public class NetPlayerMaster : NetworkBehaviour
             {
                 pip.playerWhoIsControllingMeMasterScript.CallRpcMasterSync(pip.playerArrayID, pip.playerName, pip.gartetiaPlayerMeshesScript.playerPrefsHatToSpawnWith,
                     pip.gartetiaPlayerMeshesScript.selectedMeshID, pip.team, pip.isInLobby);
+            }
+            else if (pip.isBot && pip.gameObject.activeSelf)
+            {
+                BotsNetMast.instance.CallRpcUseBot(pip.playerArrayID, pip.trans.position, pip.trans.eulerAngles, pip.team, pip.scale, pip.playerName);
             }
         }
     }

@@ -171,6 +171,10 @@ public class PlugInLevel : MonoBehaviour
         }
         if (NetworkSceneMaster.instance.isServer)
         {
+            if (isCoOp)
+            {
+                BotsNetMast.instance.ServerUseCoOpBots();
+            }
             if (isSpawningParaCrates)
             {
                 if (paraCrateDropBounds == null)

@@ -1,0 +1,87 @@
+using System.Globalization;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+    /// <summary>The server's bots in a co-op round (BotsNetMast), played against as a player types it.</summary>
+    [Collection("engine")]
+    public class BotTests
+    {
+        static playerPlugInScript Bot40 => PreLoadedObjects.instance.playerGARTETIA_PIPScripts[40];
+
+        /// <summary>From the spawn onto the Evergreen Forest co-op pad, then on through the teleporter into the level.</summary>
+        static Session InACoOpRound()
+        {
+            Session s = GameTests.Hosted();
+            s.Run("axis Mouse X 3.1", "frames 10", "axis Mouse X 0", "press Forward 135",
+                "axis Mouse X -5.5", "frames 10", "axis Mouse X 0", "press Forward 170", "frames 20");
+            return s;
+        }
+
+        /// <summary>Turns the player to face the first bot (Mouse X turns by its value in degrees a frame).</summary>
+        static void FaceBot40(Session s)
+        {
+            Vector3 d = Bot40.trans.position - GameTests.Me.trans.position;
+            float turn = (float)(System.Math.Atan2(d.x, d.z) * 180 / System.Math.PI) - GameTests.Me.trans.eulerAngles.y;
+            turn = ((turn % 360) + 540) % 360 - 180;
+            s.Run("axis Mouse X " + (turn / 10).ToString(CultureInfo.InvariantCulture), "frames 10", "axis Mouse X 0");
+        }
+
+        [Fact]
+        public void ACoOpRoundsBotsBleedDieToThePlayersShotsComeBackAndRunAtHimOnP()
+        {
+            using var s = InACoOpRound();
+            playerPlugInScript bot = Bot40;
+            Assert.True(bot.gameObject.activeSelf && bot.isBot && !bot.isInLobby);
+            Assert.Equal(2, bot.team);
+            Assert.Equal("Bot40", bot.playerNameText.text);
+            Assert.InRange(bot.trans.position.y, -39.5f, -38.5f);
+
+            // He walks up to it unhurt, and shoots it.
+            FaceBot40(s);
+            s.Run("press Forward 130", "frames 10");
+            Assert.True(Vector3.Distance(bot.trans.position, GameTests.Me.trans.position) < 1.5f);
+            Assert.Equal(100, GameTests.Me.gartetiaPlayerHealthScript.health);
+            FaceBot40(s);
+            for (int i = 0; i < 5; i++) s.Run("press Fire1 1", "frames 25");
+            gartetiaBulletHitBlood blood = PreLoadedObjects.instance.bulletHitBloodArray[0];
+            Assert.True(blood.GetComponentInParent<playerPlugInScript>() == bot && blood.particlesBlood.isPlaying);
+            Assert.True(bot.gartetiaPlayerHealthScript.isDead);
+            Assert.Equal("Player Name Killed Bot40", CanvasesMaster.instance.whoKilledWhoString1);
+
+            // Back in the level five seconds after its death.
+            s.Run("frames 200");
+            Assert.True(bot.gartetiaPlayerHealthScript.isDead);
+            for (int i = 0; i < 50 && bot.gartetiaPlayerHealthScript.isDead; i++) s.Run("frames 1");
+            Assert.Equal(100, bot.gartetiaPlayerHealthScript.health);
+            Assert.InRange(bot.trans.position.y, -39.5f, -38.5f);
+
+            s.Run("press P 1", "frames 100");
+            Assert.True(Vector3.Distance(bot.trans.position, GameTests.Me.trans.position) < 1f);
+            Assert.False(bot.gartetiaPlayerMeleeScript.canPunchAgain);
+            Assert.True(GameTests.Me.gartetiaPlayerHealthScript.health < 100);
+        }
+
+        [Fact]
+        public void AGrenadeThrownAtABotKnocksItOverAndThrowsItUp()
+        {
+            using var s = InACoOpRound();
+            FaceBot40(s);
+            float ground = Bot40.trans.position.y;
+            s.Run("press ThrowGrenade", "frames 220");
+            Assert.True(Bot40.gartetiaPlayerMoveScript.isDiving);
+            Assert.True(Bot40.trans.position.y > ground + 1f, "not thrown up: " + Bot40.trans.position);
+        }
+
+        [Fact]
+        public void ADeathmatchRoundHasNoBots()
+        {
+            using var s = GameTests.Hosted();
+            GameTests.WalkOntoTheDeathmatchPad(s);
+            s.Run("frames 150");
+            Assert.True(PlugInLevel.instance.isDM);
+            Assert.False(Bot40.gameObject.activeSelf);
+        }
+    }
+}
