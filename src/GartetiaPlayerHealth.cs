@@ -172,6 +172,10 @@ public class gartetiaPlayerHealth : MonoBehaviour
             if (!dontTakeDamge)
             {
                 PreLoadedObjects.instance.playerGARTETIA_PIPScripts[_attackerID].gartetiaPlayerScoreScript.kills += 1;
+                if (PreLoadedObjects.instance.playerGARTETIA_PIPScripts[_attackerID].isLocalPlayer)
+                {
+                    CanvasHUD.instance.killsText.text = PreLoadedObjects.instance.playerGARTETIA_PIPScripts[_attackerID].gartetiaPlayerScoreScript.kills.ToString();
+                }
             }
             PreLoadedObjects.instance.playerGARTETIA_PIPScripts[_attackedID].gartetiaPlayerScoreScript.deaths += 1;
 
@@ -397,8 +401,8 @@ public class gartetiaPlayerHealth : MonoBehaviour
         }
 
         //respawn
-        //bots
-        if (BotsNetMast.instance != null && BotsNetMast.instance.isServer)
+        //bots, on clients: the server respawns its own from BotTakeDamageReturnTrueIfDead
+        if (BotsNetMast.instance != null && !BotsNetMast.instance.isServer)
         {
             if (PIPScript.isBot)
             {

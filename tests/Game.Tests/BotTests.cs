@@ -29,7 +29,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void ACoOpRoundsBotsBleedDieToThePlayersShotsComeBackAndRunAtHimOnP()
+        public void ACoOpRoundsBotsBleedDieToThePlayersShotsComeBackOnceAndRunAtHimOnP()
         {
             using var s = InACoOpRound();
             playerPlugInScript bot = Bot40;
@@ -49,13 +49,17 @@ namespace Game.Tests
             Assert.True(blood.GetComponentInParent<playerPlugInScript>() == bot && blood.particlesBlood.isPlaying);
             Assert.True(bot.gartetiaPlayerHealthScript.isDead);
             Assert.Equal("Player Name Killed Bot40", CanvasesMaster.instance.whoKilledWhoString1);
+            Assert.Equal("1", CanvasHUD.instance.killsText.text);
 
-            // Back in the level five seconds after its death.
+            // Back in the level five seconds after its death, once: it stays where it came back.
             s.Run("frames 200");
             Assert.True(bot.gartetiaPlayerHealthScript.isDead);
             for (int i = 0; i < 50 && bot.gartetiaPlayerHealthScript.isDead; i++) s.Run("frames 1");
+            Vector3 back = bot.trans.position;
+            s.Run("frames 5");
             Assert.Equal(100, bot.gartetiaPlayerHealthScript.health);
-            Assert.InRange(bot.trans.position.y, -39.5f, -38.5f);
+            Assert.InRange(back.y, -39.5f, -38.5f);
+            Assert.True(Vector3.Distance(back, bot.trans.position) < 0.5f, "respawned again at " + bot.trans.position);
 
             s.Run("press P 1", "frames 100");
             Assert.True(Vector3.Distance(bot.trans.position, GameTests.Me.trans.position) < 1f);
