@@ -163,6 +163,9 @@ namespace HeadlessPlayer
             Inspector.Under(pip.gartetiaPlayerChatBubbleScript, "SpeechBubbleTrans", "SpeechBubbleText", "SpeechBubbleInputField");
             Inspector.Under(pip.gartetiaPlayerScoreScript, "OverHeadScoreCanvas", "overHeadScoreText");
             Inspector.Fill(root);
+            // The flags a player carries in capture the flag are saved hidden; a steal shows one.
+            pip.gartetiaPlayerScoreScript.flagTeam1GM.SetActive(false);
+            pip.gartetiaPlayerScoreScript.flagTeam2GM.SetActive(false);
             return root;
         }
 

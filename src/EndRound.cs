@@ -2,10 +2,10 @@ using UnityEngine;
 
 /// <summary>
 /// End of a plug-in level's round. The server decides the result when the round time runs out
-/// (PlugInLevel.Update) and sends it through NetworkPIL; every machine then shows the podium: the
-/// players stand on the end round platforms, the camera looks at them from
-/// endGameCamLerpTargetTrans and the HUD announces the result, until the server returns to the
-/// lobby (PlugInLevel.EndGame, LobbyPIL.UnloadLevel clears isRoundEnding).
+/// (PlugInLevel.Update) or a score reaches the score needed (NetworkPIL), and sends it through
+/// NetworkPIL; every machine then shows the podium: the players stand on the end round platforms,
+/// the camera looks at them from endGameCamLerpTargetTrans and the HUD announces the result, until
+/// the server returns to the lobby (PlugInLevel.EndGame, LobbyPIL.UnloadLevel clears isRoundEnding).
 /// </summary>
 public class EndRound : MonoBehaviour
 {

@@ -318,6 +318,7 @@ public class LobbyPIL : NetworkBehaviour {
 			NetPlayerMaster.instance.PIPScript.gartetiaPlayerCamScript.SetCamToPlayerPrefsForLocalPlayer ();
 		}
 		lobbyCenterTeleporterLid.SetActive (true);
+		CanvasHUD.instance.UpdateGameMode_TurnOffHUDS ();
 		if (isServer && NetworkSceneMaster.instance.isDedicatedServer) {NetworkSceneMaster.instance.DedServerGetALLPlayerStatsToLog();}
 
 		PreLoadedObjects.instance.ResetBloodSphereArray ();

@@ -121,10 +121,21 @@ public class NetworkPIL : NetworkBehaviour
         CanvasesMaster.instance.whoKilledWhoString1 = _reportMessage;
     }
 
+    // Server: a score (deathmatch kills, a team's score) that reaches the score needed ends the
+    // round once, as the round timer does (PlugInLevel.Update).
+    void ServerEndRoundOnScore(int _score)
+    {
+        if (isServer && !PlugInLevel.instance.isRoundEnding && _score >= PlugInLevel.instance.scoreNeededToEndRound)
+        {
+            EndRound.instance.EndRoundStart();
+        }
+    }
+
     [ClientRpc]
     public void RpcUpdateTotalKills(int _totalNumOfKills)
     {
         PlugInLevel.instance.totalNumOfKills = _totalNumOfKills;
+        ServerEndRoundOnScore(_totalNumOfKills);
     }
 
     [ClientRpc]
@@ -132,6 +143,7 @@ public class NetworkPIL : NetworkBehaviour
     {
         PlugInLevel.instance.team1Score = _score;
         CanvasHUD.instance.UpdateGameMode_Team1ScoreText(_score);
+        ServerEndRoundOnScore(_score);
     }
 
     [ClientRpc]
@@ -139,6 +151,7 @@ public class NetworkPIL : NetworkBehaviour
     {
         PlugInLevel.instance.team2Score = _score;
         CanvasHUD.instance.UpdateGameMode_Team2ScoreText(_score);
+        ServerEndRoundOnScore(_score);
     }
 
     [ClientRpc]
