@@ -66,8 +66,11 @@ namespace HeadlessPlayer
             }
             Inspector.Under(hud, "AnnounceEventsSetGM", announcements.ToArray());
             Inspector.Fill(canvases);
-            // The game-mode panels are saved hidden; a round's SetHUD_ call shows its own. The option toggles are saved on.
+            // The game-mode panels are saved hidden; a round's SetHUD_ call shows its own. The HUD's health, kills and
+            // coins are saved at their start values, the option toggles on.
             hud.UpdateGameMode_TurnOffHUDS();
+            hud.healthText.text = "100";
+            hud.killsText.text = hud.coinsText.text = "0";
             options.toggleBloodFX.isOn = true;
             options.toggleToolTip.isOn = true;
 

@@ -186,6 +186,11 @@ public class CanvasesMaster : MonoBehaviour
 
             }
         }
+
+        //kill feed, newest first
+        GUI.Label(new Rect(Screen.width * 0.7f, Screen.height * 0.06f, 300, 25), whoKilledWhoString1);
+        GUI.Label(new Rect(Screen.width * 0.7f, Screen.height * 0.06f + 20, 300, 25), whoKilledWhoString2);
+        GUI.Label(new Rect(Screen.width * 0.7f, Screen.height * 0.06f + 40, 300, 25), whoKilledWhoString3);
     }
 
     //helper function

@@ -370,7 +370,7 @@ public class NetPlayer_Inventory : NetworkBehaviour
 		if (itemID == 6)
 		{
 			PreLoadedObjects.instance.UseDropItemCoin(npMasterScript.PIPScript.gartetiaPlayerInventoryScript.gartetiaGrenadesScript.grenadeInHandTrans.position, npMasterScript.PIPScript.gartetiaPlayerInventoryScript.gartetiaGrenadesScript.grenadeInHandTrans.eulerAngles, dropVel, angularVelSeed, arrayID);
-			npMasterScript.PIPScript.gartetiaPlayerInventoryScript.numOfCoins--;
+			npMasterScript.PIPScript.gartetiaPlayerInventoryScript.UpdateNumOfCoins(npMasterScript.PIPScript.gartetiaPlayerInventoryScript.numOfCoins - 1);
 		}
 
 
@@ -642,7 +642,7 @@ public class NetPlayer_Inventory : NetworkBehaviour
 		}
 		if (itemID == 6)
 		{
-			npMasterScript.PIPScript.gartetiaPlayerInventoryScript.numOfCoins++;
+			npMasterScript.PIPScript.gartetiaPlayerInventoryScript.UpdateNumOfCoins(npMasterScript.PIPScript.gartetiaPlayerInventoryScript.numOfCoins + 1);
 
 			PreLoadedObjects.instance.itemDropCoinArray[dropItemArrayID].Off();
 			PreLoadedObjects.instance.UseAudioSource(PreLoadedObjects.instance.audioClip_PickupCoin, null, npMasterScript.PIPScript.trans.position, 20.0f, 0.7f, 1.0f, 0.2f, true, 0.0f, true);

@@ -163,6 +163,15 @@ public class gartetiaPlayerInventory : MonoBehaviour
 
     }
 
+    public void UpdateNumOfCoins(int _num)
+    {
+        numOfCoins = _num;
+        if (PIPScript.isLocalPlayer)
+        {
+            CanvasHUD.instance.coinsText.text = numOfCoins.ToString();
+        }
+    }
+
     /// <summary>
     /// Only counts 0 to 3 change the belt models; any other value leaves them as they were but is
     /// still sent and written to the HUD.
@@ -441,7 +450,7 @@ public class gartetiaPlayerInventory : MonoBehaviour
         UpdateNumOfGrenades(numOfGrenades);
 
         //clear coins
-        numOfCoins = 1;
+        UpdateNumOfCoins(1);
 
 
 

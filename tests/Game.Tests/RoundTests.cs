@@ -1,10 +1,11 @@
+using System.Globalization;
 using UnityEngine;
 using Xunit;
 using static Game.Tests.GameTests;
 
 namespace Game.Tests
 {
-    /// <summary>A round ends on the score the HUD says is needed.</summary>
+    /// <summary>A round ends on the score the HUD says is needed; the HUD shows what the game sets.</summary>
     [Collection("engine")]
     public class RoundTests
     {
@@ -37,6 +38,32 @@ namespace Game.Tests
             s.Run("frames 360");
             Assert.True(PlugInLevel.instance == null && Me.isInLobby);
             Assert.False(CanvasHUD.instance.HudSets_GameMode_CTF.activeSelf);
+        }
+
+        [Fact]
+        public void TheHudShowsStartValuesTheKillFeedAndTheCoinsOfEachLifeAndPickup()
+        {
+            using var s = Hosted();
+            CanvasHUD hud = CanvasHUD.instance;
+            WalkOntoTheDeathmatchPad(s);
+            Assert.Equal(("100", "0", "0"), (hud.healthText.text, hud.killsText.text, hud.coinsText.text));
+            // Each life in a level starts with one coin, which falls at death.
+            WalkIntoTheTeleporter(s);
+            Assert.Equal("1", hud.coinsText.text);
+            s.Run("press Escape", "click suicideButton");
+            Assert.Contains("gui Label: Suicide Killed " + Me.playerName, s.Run("look"));
+            Assert.Equal("0", hud.coinsText.text);
+            s.Run("press Escape", "frames 300");
+            Assert.Equal("1", hud.coinsText.text);
+
+            // The player turns to the coin, walks up to it and picks it up.
+            Transform coin = PreLoadedObjects.instance.itemDropCoinArray[0].transform;
+            Vector3 toCoin = coin.position - Me.trans.position;
+            double turn = ((System.Math.Atan2(toCoin.x, toCoin.z) * 180 / System.Math.PI - Me.trans.eulerAngles.y + 540) % 360 - 180) / 10;
+            int walk = (int)((System.Math.Sqrt(toCoin.x * toCoin.x + toCoin.z * toCoin.z) - 0.9) / 0.05);
+            s.Run("axis Mouse X " + turn.ToString(CultureInfo.InvariantCulture), "frames 10", "axis Mouse X 0", "press Forward " + walk, "frames 10");
+            s.Run("press Use", "frames 5", "press Use", "frames 2");
+            Assert.Equal("2", hud.coinsText.text);
         }
     }
 }
