@@ -45,7 +45,7 @@ public class SoccorGameMaster : NetworkBehaviour {
 			// Sends the ball state only when it has moved more than 0.2 units since the last send,
 			// to limit RPC traffic.
 			if (NetPlayerMaster.instance != null && NetworkSceneMaster.instance.IsReadyToSendNetUpdate () && Vector3.Distance (ball.transform.position, lastBallPos) > 0.2f) {
-				RpcBallPosAndVel (ball.transform.position,rb_ball.velocity);
+				CallRpcBallPosAndVel (ball.transform.position,rb_ball.velocity);
                 // Stores the position actually sent, so the next comparison is against what
                 // clients last received.
                 lastBallPos = ball.transform.position;
@@ -85,7 +85,7 @@ public class SoccorGameMaster : NetworkBehaviour {
 		}
         // Only the server broadcasts, so the client path through the RPC does not send again.
         if (isServer){
-			RpcUpdateScoreGreen (score);
+			CallRpcUpdateScoreGreen (score);
         }
     }
 
@@ -94,7 +94,7 @@ public class SoccorGameMaster : NetworkBehaviour {
 			score_text.text = score.ToString ();
 		}
         if (isServer){
-			RpcUpdateScoreRed (score);
+			CallRpcUpdateScoreRed (score);
         }
     }
 
@@ -135,4 +135,100 @@ public class SoccorGameMaster : NetworkBehaviour {
 		rb_ball.angularVelocity = Vector3.zero;
 		ball.transform.position = ballRestTrans.position;
 	}
+
+    protected static void InvokeRpcRpcUpdateScoreGreen(NetworkBehaviour obj, NetworkReader reader)
+    {
+        if (!NetworkClient.active)
+        {
+            Debug.LogError("RPC RpcUpdateScoreGreen called on server.");
+            return;
+        }
+        ((SoccorGameMaster)obj).RpcUpdateScoreGreen((int)reader.ReadPackedUInt32());
+    }
+
+    protected static void InvokeRpcRpcUpdateScoreRed(NetworkBehaviour obj, NetworkReader reader)
+    {
+        if (!NetworkClient.active)
+        {
+            Debug.LogError("RPC RpcUpdateScoreRed called on server.");
+            return;
+        }
+        ((SoccorGameMaster)obj).RpcUpdateScoreRed((int)reader.ReadPackedUInt32());
+    }
+
+    protected static void InvokeRpcRpcBallPosAndVel(NetworkBehaviour obj, NetworkReader reader)
+    {
+        if (!NetworkClient.active)
+        {
+            Debug.LogError("RPC RpcBallPosAndVel called on server.");
+            return;
+        }
+        ((SoccorGameMaster)obj).RpcBallPosAndVel(reader.ReadVector3(), reader.ReadVector3());
+    }
+
+    static SoccorGameMaster()
+    {
+        kRpcRpcUpdateScoreGreen = 1357698691;
+        NetworkBehaviour.RegisterRpcDelegate(typeof(SoccorGameMaster), kRpcRpcUpdateScoreGreen, InvokeRpcRpcUpdateScoreGreen);
+        kRpcRpcUpdateScoreRed = 90808337;
+        NetworkBehaviour.RegisterRpcDelegate(typeof(SoccorGameMaster), kRpcRpcUpdateScoreRed, InvokeRpcRpcUpdateScoreRed);
+        kRpcRpcBallPosAndVel = -649946670;
+        NetworkBehaviour.RegisterRpcDelegate(typeof(SoccorGameMaster), kRpcRpcBallPosAndVel, InvokeRpcRpcBallPosAndVel);
+        NetworkCRC.RegisterBehaviour("SoccorGameMaster", 0);
+    }
+
+    static int kRpcRpcUpdateScoreGreen;
+    public void CallRpcUpdateScoreGreen(int score)
+    {
+        if (!NetworkServer.active)
+        {
+            Debug.LogError("RPC Function RpcUpdateScoreGreen called on client.");
+            return;
+        }
+
+        NetworkWriter networkWriter = new NetworkWriter();
+        networkWriter.Write((short)0);
+        networkWriter.Write((short)2);
+        networkWriter.WritePackedUInt32((uint)kRpcRpcUpdateScoreGreen);
+        networkWriter.Write(GetComponent<NetworkIdentity>().netId);
+        networkWriter.WritePackedUInt32((uint)score);
+        SendRPCInternal(networkWriter, 0, "RpcUpdateScoreGreen");
+    }
+
+    static int kRpcRpcUpdateScoreRed;
+    public void CallRpcUpdateScoreRed(int score)
+    {
+        if (!NetworkServer.active)
+        {
+            Debug.LogError("RPC Function RpcUpdateScoreRed called on client.");
+            return;
+        }
+
+        NetworkWriter networkWriter = new NetworkWriter();
+        networkWriter.Write((short)0);
+        networkWriter.Write((short)2);
+        networkWriter.WritePackedUInt32((uint)kRpcRpcUpdateScoreRed);
+        networkWriter.Write(GetComponent<NetworkIdentity>().netId);
+        networkWriter.WritePackedUInt32((uint)score);
+        SendRPCInternal(networkWriter, 0, "RpcUpdateScoreRed");
+    }
+
+    static int kRpcRpcBallPosAndVel;
+    public void CallRpcBallPosAndVel(Vector3 _pos, Vector3 _vel)
+    {
+        if (!NetworkServer.active)
+        {
+            Debug.LogError("RPC Function RpcBallPosAndVel called on client.");
+            return;
+        }
+
+        NetworkWriter networkWriter = new NetworkWriter();
+        networkWriter.Write((short)0);
+        networkWriter.Write((short)2);
+        networkWriter.WritePackedUInt32((uint)kRpcRpcBallPosAndVel);
+        networkWriter.Write(GetComponent<NetworkIdentity>().netId);
+        networkWriter.Write(_pos);
+        networkWriter.Write(_vel);
+        SendRPCInternal(networkWriter, 0, "RpcBallPosAndVel");
+    }
 }
