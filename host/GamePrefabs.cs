@@ -15,7 +15,7 @@ namespace HeadlessPlayer
 
         public static void Reset() { built.Clear(); }
 
-        static T Once<T>(string name, System.Func<T> build) where T : Object
+        internal static T Once<T>(string name, System.Func<T> build) where T : Object
         {
             if (!built.TryGetValue(name, out Object prefab)) built[name] = prefab = Engine.Asset(build);
             return (T)prefab;

@@ -11,7 +11,7 @@ namespace HeadlessPlayer
     /// level is instantiated at the origin too and lies below it, its ground's top at y = -40, with a teleporter at the
     /// lobby's centre that drops a player into it.
     /// </summary>
-    public static class GameScenes
+    public static partial class GameScenes
     {
         const float LevelTop = -40f;
 
@@ -28,7 +28,7 @@ namespace HeadlessPlayer
             foreach (string level in wholeSceneLevels) Engine.RegisterScene(level, Online);
             Engine.RegisterResource("PIL_Music", () => Level("PIL_Music", "Music", false, null));
             Engine.RegisterResource("PIL_NukeTown", () => Level("PIL_NukeTown", "Nuke Town", false, Bomber));
-            Engine.RegisterResource("PIL_EvergreenForest", () => Level("PIL_EvergreenForest", "Evergreen Forest", true, null));
+            Engine.RegisterResource("PIL_EvergreenForest", () => Level("PIL_EvergreenForest", "Evergreen Forest", true, Evergreen));
             Engine.RegisterResource("PIL_HugeTown", () => Level("PIL_HugeTown", "Huge Town", true, null));
             Engine.RegisterResource("PIL_DesertTown", () => Level("PIL_DesertTown", "Desert Town", true, null));
         }
@@ -70,6 +70,7 @@ namespace HeadlessPlayer
             Inspector.Fill(preloaded.gameObject);
 
             Lobby(Net<LobbyPIL>("LobbyPIL"));
+            Soccer();
             Obj("GartetiaIsLoaded").AddComponent<GartetiaIsLoaded>();
         }
 
@@ -156,6 +157,8 @@ namespace HeadlessPlayer
             master.AddComponent<PlugInLevelBounds>().isMasterBounds = true;
 
             lobby.cloudSystem = Obj("cloudSystem", t, 0, 60, 0);
+            Clouds(lobby.cloudSystem);
+            FriendBot(t);
             lobby.logoTrans = Obj("logoTrans", t, 0, 8, 21).transform;
             lobby.versionText = Obj("versionText", lobby.logoTrans).AddComponent<UnityEngine.UI.Text>();
             lobby.doors = new GameObject[0];
