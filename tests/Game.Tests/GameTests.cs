@@ -30,6 +30,22 @@ namespace Game.Tests
         /// <summary>From the pad, the player walks on over the stage's centre, into the level's teleporter.</summary>
         internal static void WalkIntoTheTeleporter(Session s) => s.Run("press Forward 140", "frames 20");
 
+        /// <summary>Turns the player to face a point: Mouse X turns him by its value in degrees a frame.</summary>
+        internal static void TurnTo(Session s, Vector3 target)
+        {
+            Vector3 d = target - Me.trans.position;
+            float turn = ((float)(System.Math.Atan2(d.x, d.z) * 180 / System.Math.PI) - Me.trans.eulerAngles.y + 540) % 360 - 180;
+            s.Run("axis Mouse X " + (turn / 10).ToString(System.Globalization.CultureInfo.InvariantCulture), "frames 10", "axis Mouse X 0");
+        }
+
+        /// <summary>Turns the player to a point and walks him up to it, until he is within the given distance of it.</summary>
+        internal static void WalkTo(Session s, Vector3 target, float within)
+        {
+            TurnTo(s, target);
+            for (int i = 0; i < 60 && Vector3.Distance(new Vector3(target.x, Me.trans.position.y, target.z), Me.trans.position) > within; i++) s.Run("press Forward 20");
+            s.Run("frames 10");
+        }
+
         [Fact]
         public void HostingFromTheMenuJoinsTheLocalPlayerToAPooledCharacter()
         {

@@ -40,8 +40,9 @@ namespace Game.Tests
             De_Struct_Group3[] pieces = Assert.Single(PlugInLevel.instance.de_structs).de_clusterScript[0].de_pieceScripts;
             Vector3 bottom = pieces[0].transform.position;
 
-            // A quarter turn faces the wall; the grenade leaves the hand after 0.9 s and goes off 3 s later at its foot.
-            s.Run("axis Mouse X 9", "frames 10", "axis Mouse X 0", "press ThrowGrenade", "frames 210");
+            // Facing the wall, the player throws; the grenade leaves the hand after 0.9 s and goes off 3 s later at its foot.
+            GameTests.TurnTo(s, bottom + new Vector3(0, 0, 0.4f));
+            s.Run("press ThrowGrenade", "frames 210");
             Assert.True(pieces[0].isBroken && pieces[1].isBroken);
             Assert.False(pieces[0].GetComponent<Rigidbody>().isKinematic);
             Assert.True(Vector3.Distance(bottom, pieces[0].transform.position) > 1f);

@@ -17,6 +17,18 @@ namespace Game.Tests
             return s;
         }
 
+        /// <summary>Lets time pass until a crate that holds this item (1 a sniper, 2 a bazooka) has landed.</summary>
+        static ItemBox Crate(Session s, int item)
+        {
+            ItemBox box = null;
+            for (int i = 0; i < 200 && box == null; i++)
+            {
+                s.Run("frames 50");
+                box = System.Array.Find(PreLoadedObjects.instance.itemBoxSmallArray, b => b.gameObject.activeSelf && b.hasLanded && !b.isBoxOpen && b.itemID == item);
+            }
+            return box;
+        }
+
         [Fact]
         public void TheM4ShowsItsAmmoFiresAndAimsItsLaserAndTheCratesSniperKeepsItsOwnClipAndRate()
         {
@@ -27,9 +39,10 @@ namespace Game.Tests
             WalkIntoTheTeleporter(s);
             Assert.True(hud.HudSetAmmoGM.activeInHierarchy && Me.gartetiaPlayerCamScript.crosshair.gameObject.activeSelf);
             Assert.Equal("30 90", hud.ammoInClipText.text + " " + hud.ammoText.text);
-            // The first crate, a sniper's, lands by 18 s at about (-11.5, -39.5, 26.2), 26 m ahead and 26° to the left. (A shot's
-            // recoil reseeds Random, from which the drop plane draws when the chute opens: the player fires after the drop.)
-            s.Run("axis Mouse X -2.58", "frames 10", "axis Mouse X 0", "frames 490", "press Fire1 10");
+            // A shot's recoil reseeds Random, from which the drop plane draws when the chute opens: the player fires after a
+            // sniper's crate has landed.
+            ItemBox crate = Crate(s, 1);
+            s.Run("press Fire1 10");
             Assert.InRange(int.Parse(hud.ammoInClipText.text), 26, 29);
             LineRenderer beam = Me.gartetiaPlayerInventoryScript.gartetiaPlayerWeaponM4Script.laserTrans.GetComponent<LineRenderer>();
             s.Run("press Fire2 1");
@@ -38,7 +51,8 @@ namespace Game.Tests
             Assert.False(beam.gameObject.activeInHierarchy);
 
             // The player walks into the crate, which opens it, and takes the sniper it gives.
-            s.Run("press Forward 505", "frames 100", "press Use");
+            WalkTo(s, crate.transform.position, 0.9f);
+            s.Run("frames 100", "press Use");
             Assert.Equal(3, Me.gartetiaPlayerInventoryScript.selectedItem);
             Assert.Equal("7 21", hud.ammoInClipText.text + " " + hud.ammoText.text);
             // Half a second of a held trigger is one shot; a reload fills the clip of 7 from the reserve.
@@ -52,8 +66,8 @@ namespace Game.Tests
         public void TheSecondCratesBazookaReloadsToItsOwnClipOfOneRocket()
         {
             using var s = Armed();
-            // The second crate, a bazooka's, lands by 61 s at about (-4.5, -39.5, 53.5), 51 m ahead and 5° to the left.
-            s.Run("axis Mouse X -0.5", "frames 10", "axis Mouse X 0", "frames 2740", "press Forward 1002", "frames 100", "press Use");
+            WalkTo(s, Crate(s, 2).transform.position, 0.9f);
+            s.Run("frames 100", "press Use");
             GartetiaPlayerWeapon bazooka = Me.gartetiaPlayerInventoryScript.gartetiaPlayerWeaponBazookaScript;
             Assert.Equal(4, Me.gartetiaPlayerInventoryScript.selectedItem);
             Assert.Equal((1, 6), (bazooka.ammoInClip, bazooka.ammo));
