@@ -5,7 +5,9 @@ namespace HeadlessPlayer
     /// <summary>Small helpers for building scenes and prefabs in code, as an editor would place them.</summary>
     static class Build
     {
-        public const int LayerDefault = 0, LayerPlayer = 8, LayerRemoteHitbox = 10, LayerLocalHitbox = 11;
+        /// <summary>The level's floors are on a layer of their own (LayerGround), part of the world with the default layer: the
+        /// one a fast body's catcher looks for, which a ragdoll's parts (put on the default layer by the game) are not on.</summary>
+        public const int LayerDefault = 0, LayerPlayer = 8, LayerGround = 9, LayerRemoteHitbox = 10, LayerLocalHitbox = 11;
 
         public static GameObject Obj(string name, Transform parent = null, float x = 0, float y = 0, float z = 0)
         {
@@ -23,10 +25,11 @@ namespace HeadlessPlayer
             return box;
         }
 
-        /// <summary>A static floor block whose top face is at height top.</summary>
+        /// <summary>A static floor block whose top face is at height top, on the ground layer.</summary>
         public static GameObject Ground(string name, Transform parent, float x, float top, float z, float sx, float sz)
         {
             GameObject g = Obj(name, parent, x, top - 0.5f, z);
+            g.layer = LayerGround;
             Box(g, sx, 1f, sz);
             return g;
         }

@@ -171,7 +171,11 @@ namespace HeadlessPlayer
             return g;
         }
 
-        /// <summary>The parachute: a chain of bodies under the top one, and the object the hinge to the load goes on.</summary>
+        /// <summary>
+        /// The parachute: a chain of bodies, the canopy on top hinged to the middle one, that to the bottom one, which is
+        /// AttachGM, where the game hinges the load (a crate or a falling player). Their drag (which the game raises as
+        /// the chute opens) is what slows the load, so they weigh as much as a player together.
+        /// </summary>
         static GameObject ParaChute()
         {
             GameObject g = Obj("paraCrateChuteSmall");
@@ -179,6 +183,10 @@ namespace HeadlessPlayer
             chute.rbTop = Obj("rbTop", g.transform, 0, 3, 0).AddComponent<Rigidbody>();
             chute.rbMidArray = new[] { Obj("rbMid", g.transform, 0, 2, 0).AddComponent<Rigidbody>() };
             chute.rbBottomArray = new[] { Obj("rbBottom", g.transform, 0, 1, 0).AddComponent<Rigidbody>() };
+            chute.rbTop.gameObject.AddComponent<HingeJoint>().connectedBody = chute.rbMidArray[0];
+            chute.rbMidArray[0].gameObject.AddComponent<HingeJoint>().connectedBody = chute.rbBottomArray[0];
+            foreach (Rigidbody part in new[] { chute.rbTop, chute.rbMidArray[0], chute.rbBottomArray[0] }) part.mass = 20f;
+            chute.AttachGM = chute.rbBottomArray[0].gameObject;
             Inspector.Fill(g);
             return g;
         }
@@ -222,7 +230,8 @@ namespace HeadlessPlayer
             return g;
         }
 
-        /// <summary>The jeep: body tagged "Vehicle", four motor hinges, the seat, and the trigger that offers the seat.</summary>
+        /// <summary>The jeep: body tagged "Vehicle", four wheels hinged to it (their motors drive it; the body rides 0.1 above
+        /// the ground on them), the seat, and the trigger that offers the seat.</summary>
         static GameObject Jeep()
         {
             GameObject g = Obj("vehicleJeep");
@@ -232,10 +241,10 @@ namespace HeadlessPlayer
             GameObject body = Obj("body", g.transform, 0, 0.6f, 0);
             body.tag = "Vehicle";
             Box(body, 2f, 1.2f, 3.5f);
-            jeep.hingeJointWheelFL = Obj("wheelFL", g.transform, -1f, 0.3f, 1.2f).AddComponent<HingeJoint>();
-            jeep.hingeJointWheelFR = Obj("wheelFR", g.transform, 1f, 0.3f, 1.2f).AddComponent<HingeJoint>();
-            jeep.hingeJointWheelBL = Obj("wheelBL", g.transform, -1f, 0.3f, -1.2f).AddComponent<HingeJoint>();
-            jeep.hingeJointWheelBR = Obj("wheelBR", g.transform, 1f, 0.3f, -1.2f).AddComponent<HingeJoint>();
+            jeep.hingeJointWheelFL = Wheel(g.transform, "wheelFL", -1.1f, 1.2f, jeep.rb);
+            jeep.hingeJointWheelFR = Wheel(g.transform, "wheelFR", 1.1f, 1.2f, jeep.rb);
+            jeep.hingeJointWheelBL = Wheel(g.transform, "wheelBL", -1.1f, -1.2f, jeep.rb);
+            jeep.hingeJointWheelBR = Wheel(g.transform, "wheelBR", 1.1f, -1.2f, jeep.rb);
             jeep.seat1_PosTrans = Obj("seat1_PosTrans", g.transform, -0.4f, 1.5f, 0).transform;
             jeep.seat2_PosTrans = Obj("seat2_PosTrans", g.transform, 0.4f, 1.5f, 0).transform;
             jeep.thirdPersonTrans = Obj("thirdPersonTrans", g.transform, 0, 3f, -6f).transform;
@@ -248,6 +257,22 @@ namespace HeadlessPlayer
             jeep.hornAudioSource = g.AddComponent<AudioSource>();
             EnterTrigger(g, t => t.jeep = jeep, 1);
             return g;
+        }
+
+        /// <summary>A rubber wheel: a ball of radius 0.5 with its body (added with the hinge), hinged across the jeep (its
+        /// axis the jeep's right), so that a positive motor speed rolls the jeep forward; its angular drag slows the jeep
+        /// when it rolls with no motor.</summary>
+        static HingeJoint Wheel(Transform jeep, string name, float x, float z, Rigidbody body)
+        {
+            GameObject g = Obj(name, jeep, x, 0.4f, z);
+            g.AddComponent<SphereCollider>().radius = 0.5f;
+            g.GetComponent<SphereCollider>().material = new PhysicMaterial { dynamicFriction = 1f };
+            HingeJoint hinge = g.AddComponent<HingeJoint>();
+            hinge.connectedBody = body;
+            Rigidbody rb = g.GetComponent<Rigidbody>();
+            rb.mass = 20f;
+            rb.angularDrag = 1f;
+            return hinge;
         }
 
         /// <summary>The biplane: body tagged "Vehicle", its parts, wheels, guns, seat and exit, and the seat trigger.</summary>

@@ -101,16 +101,17 @@ namespace HeadlessPlayer
             return script;
         }
 
-        /// <summary>The layer masks of PreLoadedObjects: the world is on the default layer, characters on 8, hitboxes on 10 and 11.</summary>
+        /// <summary>The layer masks of PreLoadedObjects: the world is on the default layer and its floors on the ground layer (9),
+        /// characters on 8, hitboxes on 10 and 11. A fast body's catcher looks for the floors only.</summary>
         public static void Masks(PreLoadedObjects p)
         {
-            int world = 1 << LayerDefault, hitboxes = (1 << LayerRemoteHitbox) | (1 << LayerLocalHitbox);
+            int world = (1 << LayerDefault) | (1 << LayerGround), hitboxes = (1 << LayerRemoteHitbox) | (1 << LayerLocalHitbox);
             p.groundedMask = world;
             p.handsCatchMask = world;
             p.maskShouldTransTranslate = world;
             p.maskPlayerCastForWall = world;
             p.maskCamRayCastForWalls3rdPersion = world;
-            p.maskCatchFastFallingRbWithConvexCol = world;
+            p.maskCatchFastFallingRbWithConvexCol = 1 << LayerGround;
             p.maskBoxCheckForDropItems = world;
             p.maskBloodSplat = world;
             p.meleeMask = hitboxes;

@@ -617,7 +617,7 @@ public partial class NetPlayer_Attack : NetworkBehaviour
     [Command]
     public void CmdBreakDe_StructPiece(int structID, int structClusterID, int structPieceID, Vector3 forcePos, int forceX, int forceY, int forceZ)
     {
-        RpcBreakDe_StructPiece(structID, structClusterID, structPieceID, forcePos, forceX, forceY, forceZ);
+        CallRpcBreakDe_StructPiece(structID, structClusterID, structPieceID, forcePos, forceX, forceY, forceZ);
     }
 
 

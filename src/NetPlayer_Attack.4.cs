@@ -1262,6 +1262,29 @@ public partial class NetPlayer_Attack : NetworkBehaviour
         ((NetPlayer_Attack)obj).RpcPunchHit(reader.ReadSingle(), reader.ReadSingle());
     }
 
+    public void CallRpcBreakDe_StructPiece(int structID, int structClusterID, int structPieceID, Vector3 forcePos, int forceX, int forceY, int forceZ)
+    {
+        if (!NetworkServer.active)
+        {
+            Debug.LogError("RPC Function RpcBreakDe_StructPiece called on client.");
+            return;
+        }
+
+        NetworkWriter networkWriter = new NetworkWriter();
+        networkWriter.Write((short)0);
+        networkWriter.Write((short)2);
+        networkWriter.WritePackedUInt32((uint)kRpcRpcBreakDe_StructPiece);
+        networkWriter.Write(GetComponent<NetworkIdentity>().netId);
+        networkWriter.WritePackedUInt32((uint)structID);
+        networkWriter.WritePackedUInt32((uint)structClusterID);
+        networkWriter.WritePackedUInt32((uint)structPieceID);
+        networkWriter.Write(forcePos);
+        networkWriter.WritePackedUInt32((uint)forceX);
+        networkWriter.WritePackedUInt32((uint)forceY);
+        networkWriter.WritePackedUInt32((uint)forceZ);
+        SendRPCInternal(networkWriter, 0, "RpcBreakDe_StructPiece");
+    }
+
     public void CallRpcAddHitForceToBot(int x, int y, int z, int arrayID)
     {
         if (!NetworkServer.active)

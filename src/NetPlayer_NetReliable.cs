@@ -38,7 +38,7 @@ public class NetPlayer_NetReliable : NetworkBehaviour {
 			if(_vehicleID == 2 && seatID == 1 && PreLoadedObjects.instance.vehicleBiplaneArray[vehicleArrayID].seat1_PIPscript != null)
 				return;
 		}
-		RpcPlayerEnterExitVehicle(_isPLOvehicle, vehicleArrayID, seatID, enter, _vehicleID);
+		CallRpcPlayerEnterExitVehicle(_isPLOvehicle, vehicleArrayID, seatID, enter, _vehicleID);
 	}
 
 	/// <summary>
@@ -82,10 +82,23 @@ public class NetPlayer_NetReliable : NetworkBehaviour {
 		((NetPlayer_NetReliable)obj).CmdPlayerEnterExitVehicle(reader.ReadBoolean(), (int)reader.ReadPackedUInt32(), (int)reader.ReadPackedUInt32(), reader.ReadBoolean(), (int)reader.ReadPackedUInt32());
 	}
 
+	static int kRpcRpcPlayerEnterExitVehicle;
+	protected static void InvokeRpcRpcPlayerEnterExitVehicle(NetworkBehaviour obj, NetworkReader reader)
+	{
+		if (!NetworkClient.active)
+		{
+			Debug.LogError("RPC RpcPlayerEnterExitVehicle called on server.");
+			return;
+		}
+		((NetPlayer_NetReliable)obj).RpcPlayerEnterExitVehicle(reader.ReadBoolean(), (int)reader.ReadPackedUInt32(), (int)reader.ReadPackedUInt32(), reader.ReadBoolean(), (int)reader.ReadPackedUInt32());
+	}
+
 	static NetPlayer_NetReliable()
 	{
 		kCmdCmdPlayerEnterExitVehicle = 780956413;
 		NetworkBehaviour.RegisterCommandDelegate(typeof(NetPlayer_NetReliable), kCmdCmdPlayerEnterExitVehicle, InvokeCmdCmdPlayerEnterExitVehicle);
+		kRpcRpcPlayerEnterExitVehicle = 1549865820;
+		NetworkBehaviour.RegisterRpcDelegate(typeof(NetPlayer_NetReliable), kRpcRpcPlayerEnterExitVehicle, InvokeRpcRpcPlayerEnterExitVehicle);
 		NetworkCRC.RegisterBehaviour("NetPlayer_NetReliable", 1);
 	}
 
@@ -115,5 +128,26 @@ public class NetPlayer_NetReliable : NetworkBehaviour {
 		networkWriter.Write(enter);
 		networkWriter.WritePackedUInt32((uint)_vehicleID);
 		SendCommandInternal(networkWriter, 0, "CmdPlayerEnterExitVehicle");
+	}
+
+	public void CallRpcPlayerEnterExitVehicle(bool _isPLOvehicle, int vehicleArrayID, int seatID, bool enter, int _vehicleID)
+	{
+		if (!NetworkServer.active)
+		{
+			Debug.LogError("RPC Function RpcPlayerEnterExitVehicle called on client.");
+			return;
+		}
+
+		NetworkWriter networkWriter = new NetworkWriter();
+		networkWriter.Write((short)0);
+		networkWriter.Write((short)2);
+		networkWriter.WritePackedUInt32((uint)kRpcRpcPlayerEnterExitVehicle);
+		networkWriter.Write(GetComponent<NetworkIdentity>().netId);
+		networkWriter.Write(_isPLOvehicle);
+		networkWriter.WritePackedUInt32((uint)vehicleArrayID);
+		networkWriter.WritePackedUInt32((uint)seatID);
+		networkWriter.Write(enter);
+		networkWriter.WritePackedUInt32((uint)_vehicleID);
+		SendRPCInternal(networkWriter, 0, "RpcPlayerEnterExitVehicle");
 	}
 }

@@ -64,7 +64,7 @@ public class PlugInLevelBounds : MonoBehaviour
                     LogToTextFile.instance.WriteToServerMasterBoundsLogIfDed("Caught Player: " + _col.attachedRigidbody.gameObject.name + " unplugedAndReset");
                 }
             }
-            else if (!_col.CompareTag("Player") && !_col.CompareTag("PlayerHitboxes"))
+            else if (!_col.CompareTag("Player") && !_col.CompareTag("PlayerHitboxes") && !IsPartOfCharacter(_col))
             {
                 if (_col.attachedRigidbody != null)
                 {
@@ -237,6 +237,16 @@ public class PlugInLevelBounds : MonoBehaviour
                 }
             }
         }
+    }
+
+    /// <summary>
+    /// A character's other colliders (its stack trigger, which follows a ragdoll's falling head, and the like) have the
+    /// character's own body as their attached rigidbody: switching that off would take the whole character out of the
+    /// game. Only its platform trigger tells that the character itself fell out of the world.
+    /// </summary>
+    static bool IsPartOfCharacter(Collider _col)
+    {
+        return _col.attachedRigidbody != null && _col.attachedRigidbody.GetComponent<playerPlugInScript>() != null;
     }
 
     void DelayFause()

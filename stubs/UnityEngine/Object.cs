@@ -98,6 +98,8 @@ namespace UnityEngine
 
         public Component AddComponent(Type type)
         {
+            // A joint requires a Rigidbody on its object (Unity's RequireComponent): one is added first when missing.
+            if (typeof(Joint).IsAssignableFrom(type) && GetComponent<Rigidbody>() == null) AddComponent<Rigidbody>();
             Component c = (Component)Activator.CreateInstance(type, true);
             c.go = this;
             components.Add(c);

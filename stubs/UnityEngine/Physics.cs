@@ -165,6 +165,12 @@ namespace UnityEngine
         internal readonly List<Collider> carried = new List<Collider>();
         [NonSerialized] internal Collider foot, restingOn;
         [NonSerialized] internal int restStamp;
+        /// <summary>Held by a joint: the joint, and the body at the end of the chain that carries it; on that body, the
+        /// bodies it carries, nearest first.</summary>
+        [NonSerialized] internal Joint heldBy;
+        [NonSerialized] internal Rigidbody carrier;
+        [NonSerialized] internal int depth;
+        internal readonly List<Rigidbody> held = new List<Rigidbody>();
 
         public Rigidbody() { Physics.Register(this); }
 
@@ -208,9 +214,28 @@ namespace UnityEngine
         }
     }
 
+    /// <summary>
+    /// The plainest joint: its object's Rigidbody (added with the joint when missing, as Unity's RequireComponent does) is
+    /// held to the connected body where it was when the joint first stepped, turning with it, and the two share their
+    /// momentum, so that a drag or a push on either moves both. Bodies held to one another move as one: the body at the end
+    /// of the chain (the one held to no other) carries the rest, and a push out of a collider moves them all. A joint
+    /// with no connected body does nothing.
+    /// </summary>
     public class Joint : Component
     {
+        [NonSerialized] internal Rigidbody heldTo;
+        [NonSerialized] internal Vector3 heldAt;
+        [NonSerialized] internal Quaternion heldTurn;
+        [NonSerialized] internal float spinAngle, spinRate;
+
+        public Joint() { Physics.Register(this); }
+
         public Rigidbody connectedBody { get; set; }
+
+        /// <summary>The hinge axis, in the joint's own space.</summary>
+        public Vector3 axis { get; set; } = Vector3.right;
+
+        internal Rigidbody body => go.GetComponent<Rigidbody>();
     }
 
     public struct JointMotor
@@ -220,7 +245,12 @@ namespace UnityEngine
         public bool freeSpin { get; set; }
     }
 
-    /// <summary>Holds its motor; no joint is simulated.</summary>
+    /// <summary>
+    /// A joint whose body may also spin about its axis. A hinged body with a collider that rests on a surface is a wheel:
+    /// it grips across its axis and rolls freely along it, and while useMotor is set its motor drives its rolling toward
+    /// targetVelocity (degrees a second, at most the angular velocity cap) with at most its force (torque at the wheel's
+    /// radius, against the whole of what the wheel is held to), within the grip of the surface.
+    /// </summary>
     public class HingeJoint : Joint
     {
         public JointMotor motor { get; set; }
@@ -251,6 +281,8 @@ namespace UnityEngine
 
         static readonly List<Collider> colliders = new List<Collider>();
         static readonly List<Rigidbody> bodies = new List<Rigidbody>();
+        static readonly List<Joint> joints = new List<Joint>();
+        static readonly List<Rigidbody> carriers = new List<Rigidbody>();
         static readonly HashSet<long> ignored = new HashSet<long>();
         static readonly Dictionary<long, Contact> triggers = new Dictionary<long, Contact>();
         static readonly Dictionary<long, Contact> touching = new Dictionary<long, Contact>();
@@ -270,6 +302,8 @@ namespace UnityEngine
         {
             colliders.Clear();
             bodies.Clear();
+            joints.Clear();
+            carriers.Clear();
             liveColliders.Clear();
             changed = true;
             ignored.Clear();
@@ -294,6 +328,7 @@ namespace UnityEngine
             changed = false;
             colliders.RemoveAll(c => c.destroyed || c.go == null || c.go.isAsset);
             bodies.RemoveAll(b => b.destroyed || b.go == null || b.go.isAsset);
+            joints.RemoveAll(j => j.destroyed || j.go == null || j.go.isAsset);
             liveColliders.Clear();
             foreach (Collider c in colliders) if (c.enabled && c.go.activeInHierarchy) liveColliders.Add(c);
             foreach (Rigidbody b in bodies) b.live = b.go.activeInHierarchy;
@@ -302,6 +337,7 @@ namespace UnityEngine
 
         internal static void Register(Collider c) { colliders.Add(c); changed = true; }
         internal static void Register(Rigidbody r) { bodies.Add(r); changed = true; }
+        internal static void Register(Joint j) { joints.Add(j); changed = true; }
 
         internal static Rigidbody BodyOf(Transform t)
         {
@@ -512,10 +548,14 @@ namespace UnityEngine
         {
             stamp++;
             stepTime = dt;
+            Hold();
             Integrate(dt);
+            ShareMomentum(dt);
             Gather();
             PushOut();
             SlideOff();
+            Roll();
+            Follow();
             FindContacts();
             Dispatch();
         }
@@ -605,34 +645,83 @@ namespace UnityEngine
             foreach (KeyValuePair<Collider, Collider> p in pushes) Resolve(p.Key, p.Value);
         }
 
-        /// <summary>Moves the body of c out of s along the axis of least penetration (upward when that is less than a small
-        /// step, so that a body walks over the seam of two floor boxes), stops its motion into the surface and slows its
-        /// sliding by friction.</summary>
+        /// <summary>Moves the body of c (with whatever it carries or is held to) out of s, stops its motion into the
+        /// surface and slows its sliding by friction. The way out is upward when the overlap is less than a small step (so
+        /// that a body walks over the seam of two floor boxes); for a body that moved farther in the step than it overlaps,
+        /// back along its motion through the face it came in by (the face it crossed last), so that a fast body that
+        /// sank deep into a thin collider is not pushed out of its far side or its flank; else along the axis of least
+        /// penetration. A hinged body (a wheel) is not slowed here: it grips and rolls in Roll.</summary>
         static void Resolve(Collider c, Collider s)
         {
             Vector3 depth = Vector3.Min(c.hi, s.hi) - Vector3.Max(c.lo, s.lo);
-            if (depth.x <= 0f || depth.y <= 0f || depth.z <= 0f) return;
-            int axis = depth.y <= StepUp && c.lo.y + c.hi.y >= s.lo.y + s.hi.y ? 1 : Shallowest(depth);
-            float sign = c.lo[axis] + c.hi[axis] >= s.lo[axis] + s.hi[axis] ? 1f : -1f;
-            Vector3 delta = Vector3.zero;
-            delta[axis] = sign * depth[axis];
-            Rigidbody body = c.body;
-            if (axis == 1 && sign > 0f)
+            if (depth.x <= 0f || depth.z <= 0f) return;
+            Rigidbody body = c.body, mover = body.carrier ?? body;
+            if (depth.y <= 0f)
             {
-                body.foot = c;
-                body.restingOn = s;
-                body.restStamp = stamp;
+                // A wheel that another wheel's push lifted off the surface in this step still rests on it.
+                if (depth.y > -Touching && c.lo.y >= s.hi.y - Touching && body.heldBy is HingeJoint) Rest(body, c, s);
+                return;
             }
-            Vector3 v = body.velocity;
+            int axis;
+            float sign, push;
+            if (depth.y <= StepUp && c.lo.y + c.hi.y >= s.lo.y + s.hi.y)
+            {
+                axis = 1;
+                sign = 1f;
+                push = depth.y;
+            }
+            else if (!CameThrough(c, s, depth, mover.preVelocity * stepTime, out axis, out sign, out push))
+            {
+                axis = Shallowest(depth);
+                sign = c.lo[axis] + c.hi[axis] >= s.lo[axis] + s.hi[axis] ? 1f : -1f;
+                push = depth[axis];
+            }
+            Vector3 delta = Vector3.zero;
+            delta[axis] = sign * push;
+            if (axis == 1 && sign > 0f) Rest(body, c, s);
+            Vector3 v = mover.velocity;
             float into = v[axis] * sign;
             if (into < 0f)
             {
                 v[axis] = 0f;
-                Vector3 slowed = Slowed(c, s, v, into);
-                body.velocity = slowed;
+                Vector3 slowed = body.heldBy is HingeJoint && body.carrier != null ? v : Slowed(c, s, v, into);
+                mover.velocity = slowed;
+                // What friction took is taken from the motion of the step too: the contact's relative velocity is what
+                // the body slid with.
+                mover.preVelocity += slowed - v;
                 delta += (slowed - v) * stepTime;
             }
-            Move(body, delta);
+            Move(mover, delta);
+        }
+
+        static void Rest(Rigidbody body, Collider c, Collider s)
+        {
+            body.foot = c;
+            body.restingOn = s;
+            body.restStamp = stamp;
+        }
+
+        /// <summary>For a body whose motion in the step (m) is longer than its overlap with s: the face of s it came in by,
+        /// which is the one it needs the shortest way back along its motion to leave, and how far that is.</summary>
+        static bool CameThrough(Collider c, Collider s, Vector3 depth, Vector3 m, out int axis, out float sign, out float push)
+        {
+            axis = -1;
+            sign = push = 0f;
+            if (m.magnitude <= Math.Min(depth.x, Math.Min(depth.y, depth.z))) return false;
+            float best = float.PositiveInfinity;
+            for (int i = 0; i < 3; i++)
+            {
+                if (Math.Abs(m[i]) < 1E-06f) continue;
+                float back = m[i] > 0f ? -1f : 1f;
+                float need = back > 0f ? s.hi[i] - c.lo[i] : c.hi[i] - s.lo[i];
+                float t = need / Math.Abs(m[i]);
+                if (t >= best) continue;
+                best = t;
+                axis = i;
+                sign = back;
+                push = need;
+            }
+            return axis >= 0;
         }
 
         /// <summary>A body that rested on a surface at the start of the step and slid off it in the step (walking off an
@@ -641,10 +730,11 @@ namespace UnityEngine
         {
             foreach (Rigidbody b in bodies)
             {
-                if (b.restStamp != stamp - 1 || !b.live || !Dynamic(b) || b.restingOn == null || b.velocity.y > 0f) continue;
+                if (b.restStamp != stamp - 1 || !b.live || !Dynamic(b) || b.carrier != null || b.restingOn == null || b.velocity.y > 0f) continue;
                 Vector3 v = b.velocity, along = new Vector3(v.x, 0f, v.z);
                 Vector3 slowed = Slowed(b.foot, b.restingOn, along, gravity.y * stepTime);
                 b.velocity = new Vector3(slowed.x, v.y, slowed.z);
+                b.preVelocity += slowed - along;
                 Move(b, (slowed - along) * stepTime);
             }
         }
@@ -658,14 +748,201 @@ namespace UnityEngine
             return speed > 0f ? v * (Math.Max(0f, speed + Friction(c, s) * into) / speed) : v;
         }
 
+        /// <summary>Moves a body, the bodies held to it and the boxes of their colliders.</summary>
         static void Move(Rigidbody body, Vector3 delta)
         {
-            body.go.transform.position += delta;
+            Transform t = body.go.transform;
+            t.position += delta;
             foreach (Collider moved in body.carried)
             {
                 moved.lo += delta;
                 moved.hi += delta;
             }
+            foreach (Rigidbody h in body.held)
+            {
+                // One under the carrier or under another held body moves with it, its colliders' boxes too.
+                if (MovesWith(h, body)) continue;
+                h.go.transform.position += delta;
+                foreach (Collider moved in h.carried)
+                {
+                    moved.lo += delta;
+                    moved.hi += delta;
+                }
+            }
+        }
+
+        /// <summary>Whether a held body's object sits under its carrier's or under another held body's (and so moves with it).</summary>
+        static bool MovesWith(Rigidbody h, Rigidbody carrier)
+        {
+            for (Transform p = h.go.transform.parentTransform; p != null; p = p.parentTransform)
+            {
+                if (p == carrier.go.transform) return true;
+                foreach (Rigidbody other in carrier.held)
+                {
+                    if (other != h && p == other.go.transform) return true;
+                }
+            }
+            return false;
+        }
+
+        // ---------------------------------------------------------------- joints
+
+        /// <summary>Before the step: each live joint whose body and connected body are on active objects holds its body
+        /// (taking where it is against the connected body the first time), and each chain of held bodies gets its carrier.</summary>
+        static void Hold()
+        {
+            Live();
+            foreach (Rigidbody b in carriers) b.held.Clear();
+            carriers.Clear();
+            foreach (Rigidbody b in bodies)
+            {
+                b.heldBy = null;
+                b.carrier = null;
+            }
+            foreach (Joint j in joints)
+            {
+                Rigidbody b = j.body, to = j.connectedBody;
+                if (!j.go.activeInHierarchy || b == null || to == null || to.destroyed || to == b || !b.live || !to.live || !Dynamic(b) || b.heldBy != null) continue;
+                if (!ReferenceEquals(j.heldTo, to))
+                {
+                    Transform bt = b.go.transform, tt = to.go.transform;
+                    Quaternion back = Quaternion.Inverse(tt.rotation);
+                    j.heldTo = to;
+                    j.heldAt = back * (bt.position - tt.position);
+                    j.heldTurn = back * bt.rotation;
+                    j.spinAngle = j.spinRate = 0f;
+                }
+                b.heldBy = j;
+            }
+            foreach (Rigidbody b in bodies)
+            {
+                if (b.heldBy == null) continue;
+                Rigidbody top = b;
+                int depth = 0;
+                while (top.heldBy != null && depth <= bodies.Count)
+                {
+                    top = top.heldBy.heldTo;
+                    depth++;
+                }
+                if (top.heldBy != null) { b.heldBy = null; continue; }
+                b.carrier = top;
+                b.depth = depth;
+                if (top.held.Count == 0) carriers.Add(top);
+                top.held.Add(b);
+            }
+            foreach (Rigidbody c in carriers) c.held.Sort((x, y) => x.depth.CompareTo(y.depth));
+        }
+
+        /// <summary>After the bodies moved: a dynamic carrier and what it holds share their momentum (the carrier taking the
+        /// velocity they have together, as if from the start of the step), and the held bodies are put back where they are
+        /// held, turning and moving with the carrier.</summary>
+        static void ShareMomentum(float dt)
+        {
+            foreach (Rigidbody c in carriers)
+            {
+                if (Dynamic(c) && c.live)
+                {
+                    Vector3 momentum = c.velocity * c.Mass;
+                    float mass = c.Mass;
+                    foreach (Rigidbody h in c.held)
+                    {
+                        momentum += h.velocity * h.Mass;
+                        mass += h.Mass;
+                    }
+                    Vector3 v = momentum / mass;
+                    c.go.transform.position += (v - c.velocity) * dt;
+                    c.velocity = c.preVelocity = v;
+                }
+                foreach (Rigidbody h in c.held)
+                {
+                    Joint j = h.heldBy;
+                    Transform to = j.heldTo.go.transform, t = h.go.transform;
+                    j.spinAngle = (j.spinAngle + j.spinRate * dt * Mathf.Rad2Deg) % 360f;
+                    Quaternion turn = to.rotation * j.heldTurn;
+                    t.position = to.position + to.rotation * j.heldAt;
+                    t.rotation = turn * Quaternion.AngleAxis(j.spinAngle, j.axis);
+                    h.angularVelocity = c.angularVelocity + turn * j.axis * j.spinRate;
+                }
+            }
+            Follow();
+        }
+
+        /// <summary>The held bodies move with their carrier: its velocity, and its turning at where they are.</summary>
+        static void Follow()
+        {
+            foreach (Rigidbody c in carriers)
+            {
+                Vector3 at = c.go.transform.position;
+                foreach (Rigidbody h in c.held)
+                {
+                    h.velocity = h.preVelocity = c.velocity + Vector3.Cross(c.angularVelocity, h.go.transform.position - at);
+                }
+            }
+        }
+
+        /// <summary>The wheels: each hinged body that rests on a surface takes its share of the grip of the surface (the
+        /// friction of the two against the weight, split among the wheels that rest) to stop its carrier sliding across
+        /// its axis and, while its motor runs, to drive its rolling toward the motor's speed; with no motor it rolls on,
+        /// slowed only by its angular drag. Its push goes into the carrier's velocity and, at the wheel's place, into its
+        /// turning about the vertical (the stand-in's inertia being the mass, as for AddForceAtPosition). It spins as fast
+        /// as it rolls.</summary>
+        static void Roll()
+        {
+            foreach (Rigidbody c in carriers)
+            {
+                if (!Dynamic(c) || !c.live) continue;
+                int resting = 0;
+                float mass = c.Mass;
+                foreach (Rigidbody h in c.held)
+                {
+                    mass += h.Mass;
+                    if (Rests(h)) resting++;
+                }
+                if (resting == 0) continue;
+                Vector3 up = Vector3.up, at = c.go.transform.position;
+                foreach (Rigidbody h in c.held)
+                {
+                    if (!Rests(h)) continue;
+                    HingeJoint hinge = (HingeJoint)h.heldBy;
+                    Vector3 axis = h.heldBy.heldTo.go.transform.rotation * hinge.heldTurn * hinge.axis;
+                    Vector3 across = axis - up * axis.y;
+                    if (across.sqrMagnitude < 1E-06f) continue;
+                    across.Normalize();
+                    Vector3 along = Vector3.Cross(across, up), r = h.go.transform.position - at;
+                    float radius = Math.Max(0.01f, (h.foot.hi.y - h.foot.lo.y) * 0.5f);
+                    float grip = Friction(h.foot, h.restingOn) * Math.Abs(gravity.y) * stepTime / resting;
+                    Grip(c, r, across, -Vector3.Dot(PointVelocity(c, r), across), grip);
+                    if (hinge.useMotor)
+                    {
+                        JointMotor m = hinge.motor;
+                        float target = Mathf.Clamp(m.targetVelocity * Mathf.Deg2Rad, -MaxAngularVelocity, MaxAngularVelocity) * radius;
+                        float most = Math.Min(grip, Math.Max(0f, m.force) / radius / mass * stepTime);
+                        Grip(c, r, along, target - Vector3.Dot(PointVelocity(c, r), along), most);
+                    }
+                    else
+                    {
+                        float rolling = Vector3.Dot(PointVelocity(c, r), along);
+                        Grip(c, r, along, -rolling * Mathf.Clamp01(h.angularDrag * stepTime) / resting, grip);
+                    }
+                    hinge.spinRate = Vector3.Dot(PointVelocity(c, r), along) / radius;
+                }
+            }
+        }
+
+        static bool Rests(Rigidbody h) => h.heldBy is HingeJoint && h.restStamp == stamp && h.foot != null && h.restingOn != null;
+
+        static Vector3 PointVelocity(Rigidbody c, Vector3 r) => c.velocity + Vector3.Cross(c.angularVelocity, r);
+
+        /// <summary>Changes the velocity of the carrier at r along the flat direction d by up to most, as a push there
+        /// (moving the carrier by it for the step, as friction before motion) and a turn about the vertical.</summary>
+        static void Grip(Rigidbody c, Vector3 r, Vector3 d, float wanted, float most)
+        {
+            float arm = Vector3.Cross(r, d).y;
+            float push = Mathf.Clamp(wanted / (1f + arm * arm), -most, most);
+            c.velocity += d * push;
+            c.preVelocity += d * push;
+            if ((c.constraints & RigidbodyConstraints.FreezeRotationY) == 0) c.angularVelocity += new Vector3(0f, arm * push, 0f);
+            Move(c, d * (push * stepTime));
         }
 
         static int Shallowest(Vector3 depth) => depth.x <= depth.y && depth.x <= depth.z ? 0 : depth.y <= depth.z ? 1 : 2;
