@@ -106,9 +106,9 @@ namespace HeadlessPlayer
             }
             health.gartetiaHitboxHead.GetComponent<GartetiaPlayerHitbox>().isHead = true;
             // The hitboxes are the bodies a death throws (a fatal fall throws them at twice the falling speed): each has
-            // its catcher, which leaves the character when it starts and, while its body is fast, lies under the floor
-            // the body is heading for, so that the body lands on it instead of passing through.
-            for (int i = 0; i < hitboxes.Length; i++) Catcher(root.transform, health.hitboxRBs[i]);
+            // its catcher, which the local player switches on, which leaves the character when it starts and, while its
+            // body is fast, lies under the floor the body is heading for, so that the body lands on it.
+            pip.gartetiaPlayerPhysicsCalScript.CatchFastFallingRB_GMArray = System.Array.ConvertAll(health.hitboxRBs, hb => Catcher(root.transform, hb));
             health.headAttachTrans = Obj("headAttachTrans", root.transform, 0, 0.75f, 0).transform;
 
             gartetiaPlayerInventory inventory = pip.gartetiaPlayerInventoryScript;
@@ -171,12 +171,13 @@ namespace HeadlessPlayer
         }
 
         /// <summary>A fast body's catcher: its collider child lies behind the floor's surface (the catcher faces along the
-        /// surface's normal), two metres deep and wider than a hitbox, and starts switched off.</summary>
-        static void Catcher(Transform root, Rigidbody body)
+        /// surface's normal), two metres deep and wider than a hitbox.</summary>
+        static GameObject Catcher(Transform root, Rigidbody body)
         {
             GameObject g = Obj(body.name + "Catcher", root);
             g.AddComponent<ConvexColCatchFastFallingObject>().rbToCatch = body;
-            Box(Obj("convexCol", g.transform, 0, 0, -1f), 1.5f, 1.5f, 2f).enabled = false;
+            Box(Obj("convexCol", g.transform, 0, 0, -1f), 1.5f, 1.5f, 2f);
+            return g;
         }
 
         static GartetiaPlayerWeapon Weapon(Transform holder, string name, System.Action<GartetiaPlayerWeapon> kind, playerPlugInScript pip)

@@ -76,6 +76,7 @@ public class NetPlayerMaster : NetworkBehaviour
             }
             CanvasHUD.instance.canvasGM.SetActive(true);
             PIPScript.gartetiaPlayerCamScript.SetCamToPlayerPrefsForLocalPlayer();
+            PIPScript.gartetiaPlayerPhysicsCalScript.TurnOnFastMovingRBCatchersForLocalPlayer();
             CustCharacterSync();
         }
     }

@@ -97,7 +97,7 @@ public class NetPlayer_NetReliable : NetworkBehaviour {
 	{
 		kCmdCmdPlayerEnterExitVehicle = 780956413;
 		NetworkBehaviour.RegisterCommandDelegate(typeof(NetPlayer_NetReliable), kCmdCmdPlayerEnterExitVehicle, InvokeCmdCmdPlayerEnterExitVehicle);
-		kRpcRpcPlayerEnterExitVehicle = 1549865820;
+		kRpcRpcPlayerEnterExitVehicle = -1677430189;
 		NetworkBehaviour.RegisterRpcDelegate(typeof(NetPlayer_NetReliable), kRpcRpcPlayerEnterExitVehicle, InvokeRpcRpcPlayerEnterExitVehicle);
 		NetworkCRC.RegisterBehaviour("NetPlayer_NetReliable", 1);
 	}

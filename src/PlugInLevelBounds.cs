@@ -64,7 +64,9 @@ public class PlugInLevelBounds : MonoBehaviour
                     LogToTextFile.instance.WriteToServerMasterBoundsLogIfDed("Caught Player: " + _col.attachedRigidbody.gameObject.name + " unplugedAndReset");
                 }
             }
-            else if (!_col.CompareTag("Player") && !_col.CompareTag("PlayerHitboxes") && !IsPartOfCharacter(_col))
+            // A character's other colliders (its stack trigger follows a ragdoll's falling head) have the character's
+            // body as their rigidbody: only its platform trigger means that the character fell out of the world.
+            else if (!_col.CompareTag("Player") && !_col.CompareTag("PlayerHitboxes") && (_col.attachedRigidbody == null || _col.attachedRigidbody.GetComponent<playerPlugInScript>() == null))
             {
                 if (_col.attachedRigidbody != null)
                 {
@@ -237,16 +239,6 @@ public class PlugInLevelBounds : MonoBehaviour
                 }
             }
         }
-    }
-
-    /// <summary>
-    /// A character's other colliders (its stack trigger, which follows a ragdoll's falling head, and the like) have the
-    /// character's own body as their attached rigidbody: switching that off would take the whole character out of the
-    /// game. Only its platform trigger tells that the character itself fell out of the world.
-    /// </summary>
-    static bool IsPartOfCharacter(Collider _col)
-    {
-        return _col.attachedRigidbody != null && _col.attachedRigidbody.GetComponent<playerPlugInScript>() != null;
     }
 
     void DelayFause()

@@ -1,6 +1,6 @@
 // A plain stand-in for the Unity engine: box physics. Colliders are their world-space boxes (spheres and capsules by their
-// extents); queries test those boxes, and each fixed step moves the rigidbodies, pushes them out of static colliders and
-// sends the trigger and collision messages.
+// extents); queries test those boxes, and each fixed step moves the rigidbodies, holds jointed bodies together (a hinged
+// wheel rolls and its motor drives it), pushes them out of static colliders and sends the trigger and collision messages.
 using System;
 using System.Collections.Generic;
 
