@@ -78,6 +78,7 @@ public class NetPlayerMaster : NetworkBehaviour
             }
             CanvasHUD.instance.canvasGM.SetActive(true);
             PIPScript.gartetiaPlayerCamScript.SetCamToPlayerPrefsForLocalPlayer();
+            PIPScript.gartetiaPlayerPhysicsCalScript.TurnOnFastMovingRBCatchersForLocalPlayer();
             CustCharacterSync();
         }
     }

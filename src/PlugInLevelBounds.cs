@@ -64,7 +64,9 @@ public class PlugInLevelBounds : MonoBehaviour
                     LogToTextFile.instance.WriteToServerMasterBoundsLogIfDed("Caught Player: " + _col.attachedRigidbody.gameObject.name + " unplugedAndReset");
                 }
             }
-            else if (!_col.CompareTag("Player") && !_col.CompareTag("PlayerHitboxes"))
+            // A character's other colliders (its stack trigger follows a ragdoll's falling head) have the character's
+            // body as their rigidbody: only its platform trigger means that the character fell out of the world.
+            else if (!_col.CompareTag("Player") && !_col.CompareTag("PlayerHitboxes") && (_col.attachedRigidbody == null || _col.attachedRigidbody.GetComponent<playerPlugInScript>() == null))
             {
                 if (_col.attachedRigidbody != null)
                 {

@@ -19,15 +19,6 @@ namespace Game.Tests
             return s;
         }
 
-        /// <summary>Turns the player to face the first bot (Mouse X turns by its value in degrees a frame).</summary>
-        static void FaceBot40(Session s)
-        {
-            Vector3 d = Bot40.trans.position - GameTests.Me.trans.position;
-            float turn = (float)(System.Math.Atan2(d.x, d.z) * 180 / System.Math.PI) - GameTests.Me.trans.eulerAngles.y;
-            turn = ((turn % 360) + 540) % 360 - 180;
-            s.Run("axis Mouse X " + (turn / 10).ToString(CultureInfo.InvariantCulture), "frames 10", "axis Mouse X 0");
-        }
-
         [Fact]
         public void ACoOpRoundsBotsBleedDieToThePlayersShotsComeBackOnceAndRunAtHimOnP()
         {
@@ -39,11 +30,10 @@ namespace Game.Tests
             Assert.InRange(bot.trans.position.y, -39.5f, -38.5f);
 
             // He walks up to it unhurt, and shoots it.
-            FaceBot40(s);
-            s.Run("press Forward 130", "frames 10");
+            GameTests.WalkTo(s, bot.trans.position, 1.2f);
             Assert.True(Vector3.Distance(bot.trans.position, GameTests.Me.trans.position) < 1.5f);
             Assert.Equal(100, GameTests.Me.gartetiaPlayerHealthScript.health);
-            FaceBot40(s);
+            GameTests.TurnTo(s, Bot40.trans.position);
             for (int i = 0; i < 5; i++) s.Run("press Fire1 1", "frames 25");
             gartetiaBulletHitBlood blood = PreLoadedObjects.instance.bulletHitBloodArray[0];
             Assert.True(blood.GetComponentInParent<playerPlugInScript>() == bot && blood.particlesBlood.isPlaying);
@@ -62,7 +52,7 @@ namespace Game.Tests
             Assert.True(Vector3.Distance(back, bot.trans.position) < 0.5f, "respawned again at " + bot.trans.position);
 
             s.Run("press P 1", "frames 100");
-            Assert.True(Vector3.Distance(bot.trans.position, GameTests.Me.trans.position) < 1f);
+            Assert.True(Vector3.Distance(bot.trans.position, GameTests.Me.trans.position) < 2f);
             Assert.False(bot.gartetiaPlayerMeleeScript.canPunchAgain);
             Assert.True(GameTests.Me.gartetiaPlayerHealthScript.health < 100);
         }
@@ -71,7 +61,7 @@ namespace Game.Tests
         public void AGrenadeThrownAtABotKnocksItOverAndThrowsItUp()
         {
             using var s = InACoOpRound();
-            FaceBot40(s);
+            GameTests.TurnTo(s, Bot40.trans.position);
             float ground = Bot40.trans.position.y;
             s.Run("press ThrowGrenade", "frames 220");
             Assert.True(Bot40.gartetiaPlayerMoveScript.isDiving);

@@ -42,7 +42,8 @@ namespace Game.Tests
         internal static void WalkTo(Session s, Vector3 target, float within)
         {
             TurnTo(s, target);
-            for (int i = 0; i < 60 && Vector3.Distance(new Vector3(target.x, Me.trans.position.y, target.z), Me.trans.position) > within; i++) s.Run("press Forward 20");
+            // Presses far enough apart not to be a double tap, which dives.
+            for (int i = 0; i < 150 && Vector3.Distance(new Vector3(target.x, Me.trans.position.y, target.z), Me.trans.position) > within; i++) s.Run("press Forward 10", "frames 10");
             s.Run("frames 10");
         }
 
