@@ -67,14 +67,22 @@ namespace UnityEngine
         public CameraClearFlags clearFlags = CameraClearFlags.Skybox;
         public float fieldOfView = 60f, nearClipPlane = 0.3f;
 
-        /// <summary>The first enabled camera on an active object tagged "MainCamera".</summary>
+        static readonly List<Camera> cameras = new List<Camera>();
+
+        static Camera() { Engine.Resetting += cameras.Clear; }
+
+        public Camera() { cameras.Add(this); }
+
+        /// <summary>The first enabled camera on an active object tagged "MainCamera" (looked up among the cameras, which a
+        /// billboard asks for every frame).</summary>
         public static Camera main
         {
             get
             {
-                foreach (Camera c in FindObjectsOfType<Camera>())
+                cameras.RemoveAll(c => c.destroyed);
+                foreach (Camera c in cameras)
                 {
-                    if (c.enabled && c.CompareTag("MainCamera")) return c;
+                    if (!c.go.isAsset && c.go.activeInHierarchy && c.enabled && c.CompareTag("MainCamera")) return c;
                 }
                 return null;
             }
