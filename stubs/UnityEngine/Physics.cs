@@ -232,8 +232,8 @@ namespace UnityEngine
 
         public Rigidbody connectedBody { get; set; }
 
-        /// <summary>The hinge axis, in the joint's own space.</summary>
-        public Vector3 axis { get; set; } = Vector3.right;
+        /// <summary>The hinge axis, in the joint's own space: its right (no caller sets another).</summary>
+        internal Vector3 axis => Vector3.right;
 
         internal Rigidbody body => go.GetComponent<Rigidbody>();
     }

@@ -1,4 +1,3 @@
-using System.Globalization;
 using UnityEngine;
 using Xunit;
 using static Game.Tests.GameTests;
@@ -58,10 +57,7 @@ namespace Game.Tests
 
             // The player turns to the coin, walks up to it and picks it up.
             Transform coin = PreLoadedObjects.instance.itemDropCoinArray[0].transform;
-            Vector3 toCoin = coin.position - Me.trans.position;
-            double turn = ((System.Math.Atan2(toCoin.x, toCoin.z) * 180 / System.Math.PI - Me.trans.eulerAngles.y + 540) % 360 - 180) / 10;
-            int walk = (int)((System.Math.Sqrt(toCoin.x * toCoin.x + toCoin.z * toCoin.z) - 0.9) / 0.05);
-            s.Run("axis Mouse X " + turn.ToString(CultureInfo.InvariantCulture), "frames 10", "axis Mouse X 0", "press Forward " + walk, "frames 10");
+            WalkTo(s, coin.position, 0.9f);
             s.Run("press Use", "frames 5", "press Use", "frames 2");
             Assert.Equal("2", hud.coinsText.text);
         }
