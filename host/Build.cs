@@ -7,7 +7,7 @@ namespace HeadlessPlayer
     {
         /// <summary>The level's floors are on a layer of their own (LayerGround), part of the world with the default layer: the
         /// one a fast body's catcher looks for, which a ragdoll's parts (put on the default layer by the game) are not on.</summary>
-        public const int LayerDefault = 0, LayerPlayer = 8, LayerGround = 9, LayerRemoteHitbox = 10, LayerLocalHitbox = 11;
+        public const int LayerDefault = 0, LayerIgnoreRaycast = 2, LayerPlayer = 8, LayerGround = 9, LayerRemoteHitbox = 10, LayerLocalHitbox = 11;
 
         public static GameObject Obj(string name, Transform parent = null, float x = 0, float y = 0, float z = 0)
         {
@@ -23,6 +23,14 @@ namespace HeadlessPlayer
             box.size = new Vector3(sx, sy, sz);
             box.isTrigger = trigger;
             return box;
+        }
+
+        /// <summary>An invisible trigger volume (bounds, pads, teleporters and the like) on Unity's Ignore Raycast layer, which no
+        /// mask of the game's casts holds: shots, rockets and the camera's wall ray pass through it, and its triggers fire.</summary>
+        public static BoxCollider Volume(GameObject g, float sx, float sy, float sz)
+        {
+            g.layer = LayerIgnoreRaycast;
+            return Box(g, sx, sy, sz, true);
         }
 
         /// <summary>A static floor block whose top face is at height top, on the ground layer.</summary>

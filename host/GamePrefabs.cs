@@ -309,7 +309,7 @@ namespace HeadlessPlayer
         static void EnterTrigger(GameObject vehicle, System.Action<GartetiaVehicleEnterTrigger> link, int vehicleID)
         {
             GameObject g = Obj("enterVehicleTrigger", vehicle.transform, 0, 1f, 0);
-            Box(g, 4f, 2f, 5f, true);
+            Volume(g, 4f, 2f, 5f);
             GartetiaVehicleEnterTrigger trigger = g.AddComponent<GartetiaVehicleEnterTrigger>();
             link(trigger);
             trigger.seatID = 1;

@@ -149,12 +149,12 @@ namespace HeadlessPlayer
             Box(Obj("ledgeBlock", t, 15, 1.5f, -13.5f), 2, 3, 2).material = new PhysicMaterial { dynamicFriction = 0f, frictionCombine = PhysicMaterialCombine.Minimum };
 
             GameObject leave = Obj("leaveLobbyTrigger", t, 0, -5, 0);
-            Box(leave, 120, 2, 120, true);
+            Volume(leave, 120, 2, 120);
             leave.AddComponent<PlugInLevelBounds>().isLobby = true;
             lobby.leaveLobbyTriggerTrans = leave.transform;
 
             GameObject master = Obj("masterBounds", t, 0, -150, 0);
-            Box(master, 2000, 20, 2000, true);
+            Volume(master, 2000, 20, 2000);
             master.AddComponent<PlugInLevelBounds>().isMasterBounds = true;
 
             lobby.cloudSystem = Obj("cloudSystem", t, 0, 60, 0);
@@ -168,7 +168,7 @@ namespace HeadlessPlayer
         static GameObject LevelPad(Transform lobby, string name, int level, float x, float z)
         {
             GameObject pad = Obj(name, lobby, x, 0.5f, z);
-            Box(pad, 2, 1, 2, true);
+            Volume(pad, 2, 1, 2);
             pad.AddComponent<MeshRenderer>();
             pad.AddComponent<PlugInLevelLobbyPadLoader>().idOfLevelToLoad = level;
             return pad;
@@ -219,11 +219,11 @@ namespace HeadlessPlayer
             }
 
             GameObject bounds = Obj("levelBounds", t, 0, LevelTop - 40, 0);
-            Box(bounds, 400, 20, 400, true);
+            Volume(bounds, 400, 20, 400);
             bounds.AddComponent<PlugInLevelBounds>();
 
             GameObject teleporter = Obj("teleportPlayerFromLobby", t, 0, 1, 0);
-            Box(teleporter, 2, 2, 2, true);
+            Volume(teleporter, 2, 2, 2);
             PIL_TeleportPlayerFromLobby teleport = teleporter.AddComponent<PIL_TeleportPlayerFromLobby>();
             teleport.pointA = teleporter.transform;
             teleport.pointB = Obj("pointB", t, 0, LevelTop + 1, 0).transform;
@@ -257,7 +257,7 @@ namespace HeadlessPlayer
         static FlagBase FlagBase(Transform level, string name, float x, System.Action<FlagBase> team)
         {
             GameObject g = Obj(name, level, x, LevelTop + 1, 10);
-            Box(g, 3, 2, 3, true);
+            Volume(g, 3, 2, 3);
             FlagBase flagBase = g.AddComponent<FlagBase>();
             team(flagBase);
             return flagBase;

@@ -64,7 +64,7 @@ namespace HeadlessPlayer
             Obj("wallGrabRayPointTrans", root.transform, 0, 0.8f, 0.2f);
             GameObject platform = Obj("PlayerPlatformTrigger", root.transform, 0, -0.7f, 0);
             platform.tag = "PlayerPlatformTrigger";
-            Box(platform, 0.5f, 0.4f, 0.5f, true);
+            Volume(platform, 0.5f, 0.4f, 0.5f);
 
             pip.gartetiaPlayerMoveScript = move;
             pip.gartetiaPlayerAnimScript = root.AddComponent<gartetiaPlayerAnimations>();
@@ -136,6 +136,9 @@ namespace HeadlessPlayer
             grenades.grenade1GM = Grenade(root.transform, "grenade1GM");
             grenades.grenade2GM = Grenade(root.transform, "grenade2GM");
             grenades.grenade3GM = Grenade(root.transform, "grenade3GM");
+            // The right hand, in front of the body, where a thrown grenade (and a dying player's coin) starts: clear of every
+            // hitbox but the right arm's, which the game keeps out of the grenades' collisions.
+            grenades.grenadeInHandTrans = Obj("grenadeInHandTrans", root.transform, 0.15f, 0.4f, 0.45f).transform;
             for (int i = 1; i <= 3; i++)
             {
                 GameObject belt = Obj("BeltGrenade" + i, root.transform, -0.2f + 0.1f * i, 0f, 0.2f);
@@ -162,7 +165,7 @@ namespace HeadlessPlayer
             cam.thirdPersonCamTrans = Obj("thirdPersonCamTrans", pitch, 0, 0.5f, -3).transform;
             cam.thirdPersonZoomedCamTrans = Obj("thirdPersonZoomedCamTrans", pitch, 0.4f, 0.3f, -1.2f).transform;
             GartetiaPlayerStackTrigger stack = Obj("stackPlayersTriggerTrans", root.transform, 0, 1f, 0).AddComponent<GartetiaPlayerStackTrigger>();
-            Box(stack.gameObject, 0.4f, 0.2f, 0.4f, true);
+            Volume(stack.gameObject, 0.4f, 0.2f, 0.4f);
             pip.gartetiaPlayerMoveScript.stackPlayersTriggerTrans = stack.transform;
 
             Inspector.Under(pip.gartetiaPlayerChatBubbleScript, "SpeechBubbleTrans", "SpeechBubbleText", "SpeechBubbleInputField");

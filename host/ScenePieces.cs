@@ -42,7 +42,7 @@ namespace HeadlessPlayer
         static SoccorGoal Goal(Transform field, string name, float x)
         {
             GameObject g = Obj(name, field, x, 1, 0);
-            Box(g, 1, 2, 4, true);
+            Volume(g, 1, 2, 4);
             return g.AddComponent<SoccorGoal>();
         }
 
@@ -73,7 +73,7 @@ namespace HeadlessPlayer
         static void FriendBot(Transform lobby)
         {
             GameObject g = Obj("friendBot", lobby, -12, 1, 12);
-            Box(g, 4, 2, 4, true);
+            Volume(g, 4, 2, 4);
             friendBot bot = g.AddComponent<friendBot>();
             bot.rb = g.AddComponent<Rigidbody>();
             bot.rb.isKinematic = true;

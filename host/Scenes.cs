@@ -171,7 +171,7 @@ namespace HeadlessPlayer
             Pickup(menu3D.custCharacterSUPSet, "pickupHatSup", -4, 3, i => i.isHat_SupHat = true);
 
             GameObject bounds = Obj("bounds", menu.transform, 0, -30, 0);
-            Box(bounds, 1000, 10, 1000, true);
+            Volume(bounds, 1000, 10, 1000);
             bounds.AddComponent<Menu3D_Bounds>().spawn = spawn.transform;
             Inspector.Fill(menu);
         }
@@ -179,7 +179,7 @@ namespace HeadlessPlayer
         static void Pad(GameObject menu, string name, float x, float z, System.Action<Menu3D_Trigger> kind)
         {
             GameObject pad = Obj(name, menu.transform, x, 0.5f, z);
-            Box(pad, 2, 1, 2, true);
+            Volume(pad, 2, 1, 2);
             kind(pad.AddComponent<Menu3D_Trigger>());
         }
 
@@ -191,7 +191,7 @@ namespace HeadlessPlayer
             MenuJoinServerTrigger join = master.AddComponent<MenuJoinServerTrigger>();
             join.masterGM = master;
             join.triggerGM = Obj("triggerGM", master.transform);
-            Box(join.triggerGM, 2, 1, 2, true);
+            Volume(join.triggerGM, 2, 1, 2);
             join.triggerGM.AddComponent<MeshRenderer>();
             join.triggerTrans = join.triggerGM.transform;
             kind(join);

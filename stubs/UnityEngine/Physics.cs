@@ -90,7 +90,10 @@ namespace UnityEngine
             size = Vector3.zero;
         }
 
-        internal void World(out Vector3 center, out Vector3 extents)
+        internal void World(out Vector3 center, out Vector3 extents) => World(Quaternion.identity, out center, out extents);
+
+        /// <summary>The world centre, and the half extents of the box around the collider on the axes of a frame turned by frame.</summary>
+        internal void World(Quaternion frame, out Vector3 center, out Vector3 extents)
         {
             LocalBox(out Vector3 c, out Vector3 size);
             Physics.Pose(go.transform, c, out center, out Quaternion rotation, out Vector3 scale);
@@ -99,7 +102,7 @@ namespace UnityEngine
                 float r = Math.Max(Math.Abs(scale.x), Math.Max(Math.Abs(scale.y), Math.Abs(scale.z))) * Math.Abs(size.x) * 0.5f;
                 extents = new Vector3(r, r, r);
             }
-            else extents = Physics.Extents(rotation, Vector3.Scale(size, scale) * 0.5f);
+            else extents = Physics.Extents(Quaternion.Inverse(frame) * rotation, Vector3.Scale(size, scale) * 0.5f);
         }
 
         internal void UpdateBox()
@@ -399,23 +402,23 @@ namespace UnityEngine
 
         public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance = float.PositiveInfinity,
             int layerMask = DefaultRaycastLayers, QueryTriggerInteraction queryTriggerInteraction = QueryTriggerInteraction.UseGlobal) =>
-            Cast(origin, direction, Vector3.zero, maxDistance, layerMask, queryTriggerInteraction, null, out hitInfo);
+            Cast(origin, direction, Vector3.zero, Quaternion.identity, maxDistance, layerMask, queryTriggerInteraction, null, out hitInfo);
 
         public static bool Linecast(Vector3 start, Vector3 end, int layerMask = DefaultRaycastLayers,
             QueryTriggerInteraction queryTriggerInteraction = QueryTriggerInteraction.UseGlobal) =>
-            Cast(start, end - start, Vector3.zero, (end - start).magnitude, layerMask, queryTriggerInteraction, null, out RaycastHit _);
+            Cast(start, end - start, Vector3.zero, Quaternion.identity, (end - start).magnitude, layerMask, queryTriggerInteraction, null, out RaycastHit _);
 
         public static bool BoxCast(Vector3 center, Vector3 halfExtents, Vector3 direction, out RaycastHit hitInfo, Quaternion orientation,
             float maxDistance = float.PositiveInfinity, int layerMask = DefaultRaycastLayers,
             QueryTriggerInteraction queryTriggerInteraction = QueryTriggerInteraction.UseGlobal) =>
-            Cast(center, direction, Extents(orientation, halfExtents), maxDistance, layerMask, queryTriggerInteraction, null, out hitInfo);
+            Cast(center, direction, halfExtents, orientation, maxDistance, layerMask, queryTriggerInteraction, null, out hitInfo);
 
         public static RaycastHit[] BoxCastAll(Vector3 center, Vector3 halfExtents, Vector3 direction, Quaternion orientation,
             float maxDistance = float.PositiveInfinity, int layerMask = DefaultRaycastLayers,
             QueryTriggerInteraction queryTriggerInteraction = QueryTriggerInteraction.UseGlobal)
         {
             List<RaycastHit> all = new List<RaycastHit>();
-            Cast(center, direction, Extents(orientation, halfExtents), maxDistance, layerMask, queryTriggerInteraction, all, out RaycastHit _);
+            Cast(center, direction, halfExtents, orientation, maxDistance, layerMask, queryTriggerInteraction, all, out RaycastHit _);
             return all.ToArray();
         }
 
@@ -425,7 +428,7 @@ namespace UnityEngine
         {
             List<RaycastHit> all = new List<RaycastHit>();
             Vector3 half = Abs(point2 - point1) * 0.5f + Vector3.one * Math.Abs(radius);
-            Cast((point1 + point2) * 0.5f, direction, half, maxDistance, layerMask, queryTriggerInteraction, all, out RaycastHit _);
+            Cast((point1 + point2) * 0.5f, direction, half, Quaternion.identity, maxDistance, layerMask, queryTriggerInteraction, all, out RaycastHit _);
             return all.ToArray();
         }
 
@@ -477,17 +480,21 @@ namespace UnityEngine
         }
 
         /// <summary>
-        /// Sweeps a box of half extents ext (zero for a ray) along direction: each collider's box, grown by ext, against the
-        /// ray. A collider the shape starts in is left out, except by the …All forms, which report it at distance 0 with the
-        /// normal against the sweep, as Unity does.
+        /// Sweeps a box of half extents half, turned by orientation (zero for a ray), along direction: each collider's box,
+        /// grown by the box around the turned one, against the ray. A turned box is swept on its own axes too, against the
+        /// box around the collider there, and hits only where both sweeps reach, the later: a collider turned as the box
+        /// is met where the turned box meets it, as Unity's oriented box does. A collider the shape starts in is left out,
+        /// except by the …All forms, which report it at distance 0 with the normal against the sweep, as Unity does.
         /// </summary>
-        static bool Cast(Vector3 origin, Vector3 direction, Vector3 ext, float maxDistance, int layerMask, QueryTriggerInteraction q,
-            List<RaycastHit> all, out RaycastHit nearest)
+        static bool Cast(Vector3 origin, Vector3 direction, Vector3 half, Quaternion orientation, float maxDistance, int layerMask,
+            QueryTriggerInteraction q, List<RaycastHit> all, out RaycastHit nearest)
         {
             nearest = default(RaycastHit);
             float length = direction.magnitude;
             if (length < 1E-07f || !(maxDistance >= 0f)) return false;
-            Vector3 d = direction / length;
+            Vector3 d = direction / length, ext = Extents(orientation, half);
+            Quaternion back = Quaternion.Inverse(orientation);
+            bool turned = ext != half;
             bool found = false;
             List<Collider> live = Live();
             for (int i = 0; i < live.Count; i++)
@@ -496,18 +503,31 @@ namespace UnityEngine
                 if (!Queryable(c, layerMask, q)) continue;
                 c.World(out Vector3 center, out Vector3 e);
                 if (!Slab(origin, d, center - e - ext, center + e + ext, out float t, out int axis) || t > maxDistance) continue;
+                Vector3 n = Vector3.zero;
+                if (axis >= 0) n[axis] = d[axis] > 0f ? -1f : 1f;
+                float reach = axis >= 0 ? ext[axis] : 0f;
+                if (turned)
+                {
+                    c.World(orientation, out Vector3 _, out Vector3 fe);
+                    Vector3 fo = back * (origin - center), fd = back * d;
+                    if (!Slab(fo, fd, -fe - half, fe + half, out float ft, out int faxis) || ft > maxDistance) continue;
+                    if (faxis >= 0 && (axis < 0 || ft > t))
+                    {
+                        t = ft;
+                        axis = faxis;
+                        Vector3 fn = Vector3.zero;
+                        fn[faxis] = fd[faxis] > 0f ? -1f : 1f;
+                        n = orientation * fn;
+                        reach = half[faxis];
+                    }
+                }
                 RaycastHit hit;
                 if (axis < 0)
                 {
                     if (all == null) continue;
                     hit = new RaycastHit { collider = c, distance = 0f, normal = -d, point = Vector3.zero };
                 }
-                else
-                {
-                    Vector3 n = Vector3.zero;
-                    n[axis] = d[axis] > 0f ? -1f : 1f;
-                    hit = new RaycastHit { collider = c, distance = t, normal = n, point = origin + d * t - n * ext[axis] };
-                }
+                else hit = new RaycastHit { collider = c, distance = t, normal = n, point = origin + d * t - n * reach };
                 all?.Add(hit);
                 if (!found || hit.distance < nearest.distance)
                 {

@@ -28,10 +28,16 @@ namespace Game.Tests
             Assert.Equal("Bot40", bot.playerNameText.text);
             Assert.InRange(bot.trans.position.y, -39.5f, -38.5f);
 
-            // He walks up to it unhurt, and shoots it.
+            // He walks up to it unhurt, and punches it: his right fist swings along his right side, so he faces a little left of it.
             GameTests.WalkTo(s, bot.trans.position, 1.2f);
             Assert.True(Vector3.Distance(bot.trans.position, GameTests.Me.trans.position) < 1.5f);
             Assert.Equal(100, GameTests.Me.gartetiaPlayerHealthScript.health);
+            Vector3 to = bot.trans.position - GameTests.Me.trans.position;
+            GameTests.TurnTo(s, bot.trans.position - new Vector3(to.z, 0, -to.x).normalized * 0.6f);
+            s.Run("press Melee 20", "frames 20");
+            Assert.InRange(bot.gartetiaPlayerHealthScript.health, 1, 99);
+
+            // Then he shoots it.
             GameTests.TurnTo(s, Bot40.trans.position);
             for (int i = 0; i < 5; i++) s.Run("press Fire1 1", "frames 25");
             gartetiaBulletHitBlood blood = PreLoadedObjects.instance.bulletHitBloodArray[0];
@@ -50,8 +56,10 @@ namespace Game.Tests
             Assert.InRange(back.y, -39.5f, -38.5f);
             Assert.True(Vector3.Distance(back, bot.trans.position) < 0.5f, "respawned again at " + bot.trans.position);
 
+            // On P the bots run at him and punch him, which knocks him up: it stands by him across the ground.
             s.Run("press P 1", "frames 100");
-            Assert.True(Vector3.Distance(bot.trans.position, GameTests.Me.trans.position) < 2f);
+            Vector3 him = GameTests.Me.trans.position;
+            Assert.True(Vector3.Distance(bot.trans.position, new Vector3(him.x, bot.trans.position.y, him.z)) < 2f);
             Assert.False(bot.gartetiaPlayerMeleeScript.canPunchAgain);
             Assert.True(GameTests.Me.gartetiaPlayerHealthScript.health < 100);
         }

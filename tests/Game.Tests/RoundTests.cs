@@ -55,9 +55,9 @@ namespace Game.Tests
             s.Run("press Escape", "frames 300");
             Assert.Equal("1", hud.coinsText.text);
 
-            // The player turns to the coin, walks up to it and picks it up.
+            // The player turns to the coin, walks up to it, short of where his reach starts, and picks it up.
             Transform coin = PreLoadedObjects.instance.itemDropCoinArray[0].transform;
-            WalkTo(s, coin.position, 0.9f);
+            WalkTo(s, coin.position, 1.2f);
             s.Run("press Use", "frames 5", "press Use", "frames 2");
             Assert.Equal("2", hud.coinsText.text);
         }

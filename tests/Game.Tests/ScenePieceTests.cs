@@ -40,8 +40,9 @@ namespace Game.Tests
             De_Struct_Group3[] pieces = Assert.Single(PlugInLevel.instance.de_structs).de_clusterScript[0].de_pieceScripts;
             Vector3 bottom = pieces[0].transform.position;
 
-            // Facing the wall, the player throws; the grenade leaves the hand after 0.9 s and goes off 3 s later at its foot.
-            GameTests.TurnTo(s, bottom + new Vector3(0, 0, 0.4f));
+            // Facing the wall a little left of the lower panels' seam, the player throws: the grenade leaves his right hand after
+            // 0.9 s and goes off 3 s later at the seam.
+            GameTests.TurnTo(s, bottom + new Vector3(0, 0, 0.7f));
             s.Run("press ThrowGrenade", "frames 210");
             Assert.True(pieces[0].isBroken && pieces[1].isBroken);
             Assert.False(pieces[0].GetComponent<Rigidbody>().isKinematic);

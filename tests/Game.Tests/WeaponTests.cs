@@ -42,17 +42,20 @@ namespace Game.Tests
             // A shot's recoil reseeds Random, from which the drop plane draws when the chute opens: the player fires after a
             // sniper's crate has landed.
             ItemBox crate = Crate(s, 1);
+            // A shot up over the level meets nothing: the invisible trigger volumes above it (the lobby's) let it pass.
+            s.Run("axis Mouse Y 5", "frames 10", "axis Mouse Y 0", "press Fire1 1", "frames 30", "axis Mouse Y -5", "frames 10", "axis Mouse Y 0");
+            Assert.DoesNotContain(PreLoadedObjects.instance.gartetiaBulletHitDesertArray, hit => System.Array.Exists(hit.bulletHoleGMs, hole => hole.activeInHierarchy));
             s.Run("press Fire1 10");
-            Assert.InRange(int.Parse(hud.ammoInClipText.text), 26, 29);
+            Assert.InRange(int.Parse(hud.ammoInClipText.text), 25, 28);
             LineRenderer beam = Me.gartetiaPlayerInventoryScript.gartetiaPlayerWeaponM4Script.laserTrans.GetComponent<LineRenderer>();
             s.Run("press Fire2 1");
             Assert.True(beam.gameObject.activeInHierarchy && beam.positions[1].z > 10f);
             s.Run("press Fire2 1");
             Assert.False(beam.gameObject.activeInHierarchy);
 
-            // The player walks into the crate, which opens it, and takes the sniper it gives.
+            // The player walks into the crate, which opens it, steps back out of the way of its loose lid, and takes the sniper.
             WalkTo(s, crate.transform.position, 0.9f);
-            s.Run("frames 100", "press Use");
+            s.Run("frames 100", "press Backwards 12", "frames 50", "press Use");
             Assert.Equal(3, Me.gartetiaPlayerInventoryScript.selectedItem);
             Assert.Equal("7 21", hud.ammoInClipText.text + " " + hud.ammoText.text);
             // Half a second of a held trigger is one shot; a reload fills the clip of 7 from the reserve.
@@ -77,9 +80,36 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void AGrenadeThrownAtHisFeetLeavesHisHandInFrontOfHimAndHurtsHimAlikeInEachLife()
+        {
+            using var s = Armed();
+            GartetiaPlayerWeaponGrenades grenades = Me.gartetiaWeaponGrenadesScript;
+            int[] health = new int[2];
+            for (int life = 0; life < 2; life++)
+            {
+                if (life == 1) s.Run("press Escape", "click suicideButton", "press Escape", "frames 300");
+                // It leaves the hand 0.9 s after the press and lies at his feet, in front of every hitbox of his.
+                s.Run("axis Mouse Y -20", "frames 10", "axis Mouse Y 0", "press ThrowGrenade 1", "frames 50");
+                GameObject grenade = System.Array.Find(new[] { grenades.grenade1GM, grenades.grenade2GM, grenades.grenade3GM }, g => g.activeSelf);
+                Assert.InRange(Me.trans.InverseTransformPoint(grenade.transform.position).z, 0.3f, 1.5f);
+                s.Run("frames 200");
+                health[life] = Me.gartetiaPlayerHealthScript.health;
+            }
+            Assert.InRange(health[0], 1, 99);
+            Assert.InRange(health[1] - health[0], -10, 10);
+        }
+
+        [Fact]
         public void APunchKnocksTheGunOutOfAnotherPlayersHandsAndNotOutOfOnesOwn()
         {
             using var s = Armed();
+            // Facing off the world's axes (24°) or along them (0°), his punch leaves his own M4 in his hands.
+            foreach (string turn in new[] { "2.4", "-2.4" })
+            {
+                s.Run("axis Mouse X " + turn, "frames 10", "axis Mouse X 0", "press Melee 20", "frames 20");
+                Assert.True(CanvasHUD.instance.HudSetAmmoGM.activeInHierarchy);
+                Assert.DoesNotContain(PreLoadedObjects.instance.itemDropM4Array, drop => drop.gameObject.activeSelf);
+            }
             s.Run("axis Mouse X 18", "frames 10", "axis Mouse X 0");
             // Another player (the bots issue brings one to punch) stands facing him, his M4 in the way of the right fist.
             NetPlayerMaster other = Object.Instantiate(NetworkManager.singleton.playerPrefab).GetComponent<NetPlayerMaster>();
