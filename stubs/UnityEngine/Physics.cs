@@ -482,8 +482,9 @@ namespace UnityEngine
         /// <summary>
         /// Sweeps a box of half extents half, turned by orientation (zero for a ray), along direction: each collider's box,
         /// grown by the box around the turned one, against the ray. A turned box is swept on its own axes too, against the
-        /// box around the collider there, and hits only where both sweeps reach, the later: a collider turned as the box
-        /// is met where the turned box meets it, as Unity's oriented box does. A collider the shape starts in is left out,
+        /// box around the collider there, and hits only while both sweeps overlap the collider, from the later entry: a
+        /// collider turned as the box is met where the turned box meets it, as Unity's oriented box does, and one that it
+        /// passes by corner to corner is not met. A collider the shape starts in is left out,
         /// except by the …All forms, which report it at distance 0 with the normal against the sweep, as Unity does.
         /// </summary>
         static bool Cast(Vector3 origin, Vector3 direction, Vector3 half, Quaternion orientation, float maxDistance, int layerMask,
@@ -502,7 +503,7 @@ namespace UnityEngine
                 Collider c = live[i];
                 if (!Queryable(c, layerMask, q)) continue;
                 c.World(out Vector3 center, out Vector3 e);
-                if (!Slab(origin, d, center - e - ext, center + e + ext, out float t, out int axis) || t > maxDistance) continue;
+                if (!Slab(origin, d, center - e - ext, center + e + ext, out float t, out float exit, out int axis) || t > maxDistance) continue;
                 Vector3 n = Vector3.zero;
                 if (axis >= 0) n[axis] = d[axis] > 0f ? -1f : 1f;
                 float reach = axis >= 0 ? ext[axis] : 0f;
@@ -510,7 +511,7 @@ namespace UnityEngine
                 {
                     c.World(orientation, out Vector3 _, out Vector3 fe);
                     Vector3 fo = back * (origin - center), fd = back * d;
-                    if (!Slab(fo, fd, -fe - half, fe + half, out float ft, out int faxis) || ft > maxDistance) continue;
+                    if (!Slab(fo, fd, -fe - half, fe + half, out float ft, out float fexit, out int faxis) || ft > maxDistance || ft > exit || t > fexit) continue;
                     if (faxis >= 0 && (axis < 0 || ft > t))
                     {
                         t = ft;
@@ -538,10 +539,12 @@ namespace UnityEngine
             return found;
         }
 
-        /// <summary>Ray against box: the distance and the axis of the face it enters by; axis -1 when it starts inside.</summary>
-        static bool Slab(Vector3 o, Vector3 d, Vector3 lo, Vector3 hi, out float t, out int axis)
+        /// <summary>Ray against box: the distances at which it enters and leaves, and the axis of the face it enters by; axis -1
+        /// when it starts inside.</summary>
+        static bool Slab(Vector3 o, Vector3 d, Vector3 lo, Vector3 hi, out float t, out float far, out int axis)
         {
-            float near = float.NegativeInfinity, far = float.PositiveInfinity;
+            float near = float.NegativeInfinity;
+            far = float.PositiveInfinity;
             t = 0f;
             axis = -1;
             for (int i = 0; i < 3; i++)
