@@ -58,8 +58,11 @@ public class NetPlayerMaster : NetworkBehaviour
         PIPScript.isInLobby = true;
         PIPScript.team = 0;
         PIPScript.gameObject.SetActive(true);
-        // The weapons' colliders share the hitboxes' layer: others' weapons are in reach of a punch and a bullet.
-        foreach (Collider hitbox in PIPScript.gartetiaPlayerHealthScript.hitboxCols.Concat(PIPScript.GetComponentsInChildren<GartetiaPlayerWeapon>(true).SelectMany(w => w.col)))
+        // The weapons' and belt grenades' colliders share the hitboxes' layer: others' are in reach of a punch and a bullet,
+        // and none is in the world's layers that the pickup cast looks through.
+        GartetiaPlayerWeaponGrenades grenades = PIPScript.gartetiaWeaponGrenadesScript;
+        foreach (Collider hitbox in PIPScript.gartetiaPlayerHealthScript.hitboxCols.Concat(PIPScript.GetComponentsInChildren<GartetiaPlayerWeapon>(true).SelectMany(w => w.col))
+            .Concat(new[] { grenades.BeltGrenade1, grenades.BeltGrenade2, grenades.BeltGrenade3 }.Select(b => b.GetComponent<Collider>())))
         {
             if (isLocalPlayer) { hitbox.gameObject.layer = 11; }
             else { hitbox.gameObject.layer = 10; }

@@ -254,7 +254,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void WalkingOffTheLobbyIntoAGoldRushRoundJoinsTeamOneWhereBothGoldPilesStand()
+        public void WalkingOffTheLobbyIntoAGoldRushRoundJoinsTeamOneWhoScoresAPieceTakenFromTheOtherPile()
         {
             using var s = Hosted();
             s.Run("press Strafe Left 300", "frames 150");
@@ -264,6 +264,19 @@ namespace Game.Tests
             Assert.True(PlugInLevel.instance.goldRushPile1.gameObject.activeInHierarchy);
             Assert.True(PlugInLevel.instance.goldRushPile2.gameObject.activeInHierarchy);
             Assert.Equal("24", CanvasHUD.instance.textGameMode_GoldRush_ScoreNeededToWin.text);
+
+            // Looking a little up at team 2's gold, past his own belt grenades, Use takes a piece; his own pile gives none.
+            s.Run("frames 300");
+            WalkTo(s, PlugInLevel.instance.goldRushPile2.transform.position, 1.5f);
+            s.Run("axis Mouse Y 3", "frames 5", "axis Mouse Y 0", "press Use", "frames 5");
+            Assert.Equal("11", CanvasHUD.instance.textGameMode_GoldRush_team2Score.text);
+            // Across the level, 70 m, a walk longer than WalkTo's 150 steps, then on into the pile.
+            TurnTo(s, PlugInLevel.instance.goldRushPile1.transform.position);
+            s.Run("press Forward 1000");
+            WalkTo(s, PlugInLevel.instance.goldRushPile1.transform.position, 1.5f);
+            s.Run("press Forward 20", "frames 10", "press Use", "frames 5");
+            Assert.Equal("13", CanvasHUD.instance.textGameMode_GoldRush_team1Score.text);
+            Assert.Equal("11", CanvasHUD.instance.textGameMode_GoldRush_team2Score.text);
         }
     }
 }
