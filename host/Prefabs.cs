@@ -142,7 +142,7 @@ namespace HeadlessPlayer
             for (int i = 1; i <= 3; i++)
             {
                 GameObject belt = Obj("BeltGrenade" + i, root.transform, -0.2f + 0.1f * i, 0f, 0.2f);
-                belt.tag = "ShootPlayerItem";
+                belt.tag = "BeltGrenade";
                 Box(belt, 0.1f, 0.1f, 0.1f, true);
                 GartetiaPlayerHitbox beltHit = belt.AddComponent<GartetiaPlayerHitbox>();
                 beltHit.pipScript = pip;
