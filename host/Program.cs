@@ -20,10 +20,11 @@ namespace HeadlessPlayer
             string line;
             while ((line = Console.ReadLine()) != null)
             {
-                if (line.Trim() == "quit") return 0;
+                if (line.Trim() == "quit") break;
                 string said = Commands.Run(line);
                 if (said != "") Console.WriteLine(said);
             }
+            PlayerPrefs.Save();
             return 0;
         }
 

@@ -165,9 +165,8 @@ public partial class CanvasMainMenu : MonoBehaviour
         //Dedicated server setup
         string[] _args = System.Environment.GetCommandLineArgs();
 
-        // Every argument that is not the flag writes 0 back to the isDedicatedServer pref, so the
-        // stored value depends on argument order; only isDedicatedServer and the invoke stay set
-        // once the flag is seen.
+        // Until the flag is seen, every other argument writes 0 to the isDedicatedServer pref and
+        // sets the volume to 1; once it is seen, later arguments leave both as the flag set them.
         for (int i = 0; i < _args.Length; i++)
         {
             if (_args[i] == "-isDedicatedServer")
@@ -180,7 +179,7 @@ public partial class CanvasMainMenu : MonoBehaviour
                 // including Start here starting the match maker.
                 Invoke("HostDedicatedServer", 3);
             }
-            else { PlayerPrefs.SetInt("isDedicatedServer", 0); AudioListener.volume = 1; }
+            else if (!isDedicatedServer) { PlayerPrefs.SetInt("isDedicatedServer", 0); AudioListener.volume = 1; }
 
         }
 
@@ -382,7 +381,8 @@ public partial class CanvasMainMenu : MonoBehaviour
     public void OnExitButtonPress()
     {
         // Kills the process right away without calling Application.Quit, so Unity quit callbacks
-        // do not run.
+        // do not run; the PlayerPrefs are written first, as a quit would write them.
+        PlayerPrefs.Save();
         System.Diagnostics.Process.GetCurrentProcess().Kill();
     }
 
@@ -659,8 +659,10 @@ public partial class CanvasMainMenu : MonoBehaviour
         NetManagerPlayerSelector.instance.StopClient();
         NetManagerPlayerSelector.instance.StopHost();
 
-        // Stops the server from being listed on the master server after the host stops.
+        // Stops the server from being listed on the master server after the host stops, and
+        // closes the legacy server that was set up for the listing.
         MasterServer.UnregisterHost();
+        if (Network.isServer) { Network.Disconnect(); }
 
     }
 

@@ -99,9 +99,10 @@ public class CanvasMainMenuLAN_AutoFind : MonoBehaviour
         // ResetBrodcastSendAndRecieve clears the field before it closes the client, which ends
         // this receive.
         if (udp_client == null) { return; }
-        Byte[] receiveBytes = udp_client.EndReceive(ar, ref remote_end);
+        IPEndPoint sender = null;
+        Byte[] receiveBytes = udp_client.EndReceive(ar, ref sender);
 
-        foundLAN_server_ip = remote_end.Address.ToString();
+        foundLAN_server_ip = sender.Address.ToString();
     }
 
     public void ResetBrodcastSendAndRecieve()

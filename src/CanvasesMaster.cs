@@ -142,8 +142,8 @@ public class CanvasesMaster : MonoBehaviour
             //player list
             if (NetworkSceneMaster.instance != null)
             {
-                // Each row moves down 10 pixels beneath the header at 30% screen height.
-                float rowYOffset = 10f;
+                // Each row moves down 20 pixels beneath the header at 30% screen height.
+                float rowYOffset = 20f;
 
                 GUI.Label(new Rect(Screen.width * labelXPosition, Screen.height * 0.3f, 300, 30), NetworkSceneMaster.instance.numOfPlayers + " Players:");
                 foreach (playerPlugInScript p in PreLoadedObjects.instance.playerGARTETIA_PIPScripts)
@@ -157,7 +157,7 @@ public class CanvasesMaster : MonoBehaviour
 
                         GUI.Label(new Rect(Screen.width * labelXPosition, Screen.height * 0.3f + rowYOffset, 300, 30), p.playerName);
                         GUI.Label(new Rect(Screen.width * labelXPosition + 80, Screen.height * 0.3f + rowYOffset, 300, 30), team + " Kills " + p.gartetiaPlayerScoreScript.kills + " Deaths " + p.gartetiaPlayerScoreScript.deaths + " Ping " + p.ping + " FPS " + p.fps);
-                        rowYOffset += 10;
+                        rowYOffset += 20;
                     }
                 }
             }
@@ -279,7 +279,9 @@ public class CanvasesMaster : MonoBehaviour
         playerKickTeamKillerCanvasGM.SetActive(true);
         // idOfPlayerToKick must be set before this call and be a valid index into the player list.
         playerKickTeamKillerText.text = PreLoadedObjects.instance.playerGARTETIA_PIPScripts[idOfPlayerToKick].playerName + " is on your team but keeps attacking you. \nWould you like to send a seeking bullet to kick him from the server?\nPress \"Y\" for yes.";
-        // A pending hide from an earlier prompt is not cancelled and can close a new one early.
+        // Cancelling first restarts the 15 second timer, so an earlier prompt's hide cannot close
+        // a new one early.
+        CancelInvoke("HidePlayerKickTeamKillerGM");
         Invoke("HidePlayerKickTeamKillerGM", 15f);
     }
 

@@ -591,10 +591,11 @@ public partial class MainMenu : MonoBehaviour
       Cursor.visible = true;
     }
 
-    // Escape ends the process immediately, so no quit callbacks run and unsaved PlayerPrefs
-    // changes are not flushed first.
+    // Escape ends the process immediately, so no quit callbacks run; the PlayerPrefs are
+    // written first.
     if (SceneManager.GetActiveScene().name == "MainMenu" && Input.GetKeyDown(KeyCode.Escape))
     {
+      PlayerPrefs.Save();
       System.Diagnostics.Process.GetCurrentProcess().Kill();
     }
   }
@@ -806,6 +807,7 @@ public partial class MainMenu : MonoBehaviour
 
   void ButtonQuit()
   {
+    PlayerPrefs.Save();
     System.Diagnostics.Process.GetCurrentProcess().Kill();
   }
 

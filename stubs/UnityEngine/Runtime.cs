@@ -98,7 +98,8 @@ namespace UnityEngine
         public static CursorLockMode lockState { get; set; }
     }
 
-    /// <summary>Values by key, kept in PlayerPrefs.json in Engine.DataFolder and written on each change.</summary>
+    /// <summary>Values by key, kept in PlayerPrefs.json in Engine.DataFolder and written, as Unity writes them, by Save and
+    /// when the player quits or the engine resets; a process killed before that loses the changes.</summary>
     public static class PlayerPrefs
     {
         static Dictionary<string, JsonElement> values;
@@ -119,12 +120,11 @@ namespace UnityEngine
             }
         }
 
-        internal static void Reload() { values = null; }
+        internal static void Reload() { if (values != null) Save(); values = null; }
 
         static void Set(string key, object value)
         {
             Values[key] = JsonSerializer.SerializeToElement(value);
-            Save();
         }
 
         public static void Save()
@@ -137,7 +137,7 @@ namespace UnityEngine
 
         public static void DeleteKey(string key)
         {
-            if (Values.Remove(key)) Save();
+            Values.Remove(key);
         }
 
         public static void SetInt(string key, int value) => Set(key, new Dictionary<string, int> { { "int", value } });

@@ -198,15 +198,18 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void ExitButtonEndsTheProcess()
+        public void ExitButtonEndsTheProcessAndKeepsTheSettings()
         {
             using Process host = Host.Start();
             host.StandardInput.WriteLine("press Escape");
+            host.StandardInput.WriteLine("type joinByIpInput 127.0.0.1");
             host.StandardInput.WriteLine("click exitButton");
             host.StandardInput.WriteLine("look");
             Assert.True(host.WaitForExit(60000), "the player is still running");
             Assert.NotEqual(0, host.ExitCode);
             Assert.DoesNotContain("button hostOpenOptions", host.StandardOutput.ReadToEnd());
+            string prefs = Path.Combine(host.StartInfo.Environment["GAME_DATA_DIR"], "PlayerPrefs.json");
+            Assert.True(File.Exists(prefs) && File.ReadAllText(prefs).Contains("\"JoinByIpIP\":{\"string\":\"127.0.0.1\"}"));
         }
 
         [Fact]
@@ -216,6 +219,18 @@ namespace Game.Tests
             s.Run("press Escape", "click hostOpenOptions", "click hostLAN", "frames 50", "press Escape", "click exitToMenuButton", "frames 5");
             s.Run("press Escape");
             Assert.True(Active(s, "CanvasMainMenuGM"));
+        }
+
+        [Fact]
+        public void BackFromAUserHostedGameItsListingServerCloses()
+        {
+            // The legacy server set up for the listing closes with the game, so the next user hosted game can start one.
+            using var s = new Session();
+            s.Run("press Escape", "click hostOpenOptions", "click hostOnline", "type hostCustUserServerName_InputField Night",
+                "click hostCustUserServer_Button", "frames 50");
+            Assert.True(Network.isServer);
+            s.Run("press Escape", "click exitToMenuButton", "frames 5");
+            Assert.False(Network.isServer);
         }
 
         [Fact]
