@@ -26,6 +26,7 @@ public class GartetiaBulletHitMetal : MonoBehaviour{
 			}
 		}
 		int rand = Random.Range (0, bulletHoleGMs.Length);
+		bulletHoleGMs[rand].SetActive(true);
 		
 		impactLight.enabled = true;
 		// The light flashes for about 30 ms and particles stop after 1 s. The whole effect

@@ -25,6 +25,7 @@ public class GartetiaLight : MonoBehaviour {
 		if (shadow_0None_1Soft_2Hard == 2) {
 			lightGartetia.shadows = LightShadows.Hard;
 		}
+		isInUse = true;
 		lightGartetia.enabled = true;
 		lightGartetia.range = _range;
 		lightGartetia.intensity = _intensity;

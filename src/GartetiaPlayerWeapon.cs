@@ -405,9 +405,10 @@ public class GartetiaPlayerWeapon : MonoBehaviour
 
             PIPScript.gartetiaPlayerAnimScript.ResetHandIK();
 
-            // Pending fire-rate and dry-fire timers are cancelled. This can leave isReadyToDryFire
-            // false until the next dry fire.
+            // Pending fire-rate and dry-fire timers are cancelled; the dry fire is made ready again,
+            // as its cancelled timer would have.
             CancelInvoke();
+            isReadyToDryFire = true;
 
             if (isReloading)
             {

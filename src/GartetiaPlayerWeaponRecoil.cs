@@ -95,9 +95,9 @@ public class GartetiaPlayerWeaponRecoil : MonoBehaviour {
 
         if (lootAtLerpTarget != null)
         {
-            // This uses fixedDeltaTime, so the look-at easing speed does not change with frame
-            // rate.
-            PIPScript.gartetiaPlayerAnimScript.LookAtTarget.position = Vector3.Lerp(PIPScript.gartetiaPlayerAnimScript.LookAtTarget.position, lootAtLerpTarget.position, Time.fixedDeltaTime * 8);
+            // This uses the frame's deltaTime, so the look-at easing speed does not change with
+            // frame rate.
+            PIPScript.gartetiaPlayerAnimScript.LookAtTarget.position = Vector3.Lerp(PIPScript.gartetiaPlayerAnimScript.LookAtTarget.position, lootAtLerpTarget.position, Time.deltaTime * 8);
         }
     }
 
@@ -151,7 +151,7 @@ public class GartetiaPlayerWeaponRecoil : MonoBehaviour {
         RecoilLerpFireTrans.localPosition += new Vector3(randX2 * recoilLevel * _multiplier, randY2 * recoilLevel * _multiplier, randZ2 * _multiplier);
 
         //lootAt recoil
-        PIPScript.gartetiaPlayerAnimScript.playerLookAtTargetLerpTrans2.position += new Vector3(Random.Range(-1, 1), Random.Range(0, 1), Random.Range(-1, 1) * _multiplier);
+        PIPScript.gartetiaPlayerAnimScript.playerLookAtTargetLerpTrans2.position += new Vector3(Random.Range(-1f, 1f), Random.Range(0f, 1f), Random.Range(-1f, 1f) * _multiplier);
         lootAtLerpTarget = PIPScript.gartetiaPlayerAnimScript.playerLookAtTargetLerpTrans2;
 
         // The kick lasts 0.07 s, then the slow recovery rates take over.
@@ -200,7 +200,7 @@ public class GartetiaPlayerWeaponRecoil : MonoBehaviour {
         //adjust recoil by adding force backward due to recoil
         if (PIPScript.gartetiaPlayerMoveScript.isDiving == false)
         {
-            PIPScript.rb.AddForce(RecoilLerpRecoverTrans.forward * -17 * _multiplier, ForceMode.Impulse);
+            PIPScript.rb.AddForce(RecoilLerpRecoverTrans2Left.forward * -17 * _multiplier, ForceMode.Impulse);
         }
 
         //change lerp settings for fire-anim
@@ -212,16 +212,15 @@ public class GartetiaPlayerWeaponRecoil : MonoBehaviour {
         float randY = Random.Range(-2f, 2f);
         float randZ = Random.Range(-0.2f, 0.2f);
 
-        // The rotation uses the main recoilLevel, not recoilLevel2Left.
-        RecoilLerpFireTrans2Left.localEulerAngles = RecoilLerpFireTrans2Left.localEulerAngles + new Vector3(randX * recoilLevel * _multiplier, randY * recoilLevel * _multiplier, randZ * recoilLevel * _multiplier);
+        RecoilLerpFireTrans2Left.localEulerAngles = RecoilLerpFireTrans2Left.localEulerAngles + new Vector3(randX * recoilLevel2Left * _multiplier, randY * recoilLevel2Left * _multiplier, randZ * recoilLevel2Left * _multiplier);
 
         float randX2 = Random.Range(-0.005f, 0.005f);
         float randY2 = Random.Range(-0.005f, 0.005f);
         float randZ2 = Random.Range(-0.09f, -0.12f);
-        RecoilLerpFireTrans2Left.localPosition += new Vector3(randX2 * recoilLevel * _multiplier, randY2 * recoilLevel * _multiplier, randZ2 * _multiplier);
+        RecoilLerpFireTrans2Left.localPosition += new Vector3(randX2 * recoilLevel2Left * _multiplier, randY2 * recoilLevel2Left * _multiplier, randZ2 * _multiplier);
 
         //lootAt recoil
-        PIPScript.gartetiaPlayerAnimScript.playerLookAtTargetLerpTrans2.position += new Vector3(Random.Range(-1, 1), Random.Range(0, 1), Random.Range(-1, 1) * _multiplier);
+        PIPScript.gartetiaPlayerAnimScript.playerLookAtTargetLerpTrans2.position += new Vector3(Random.Range(-1f, 1f), Random.Range(0f, 1f), Random.Range(-1f, 1f) * _multiplier);
         lootAtLerpTarget = PIPScript.gartetiaPlayerAnimScript.playerLookAtTargetLerpTrans2;
 
         Invoke("RecoilEnd2Left", 0.07f);

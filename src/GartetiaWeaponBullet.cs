@@ -517,7 +517,7 @@ public class GartetiaWeaponBullet : MonoBehaviour {
             //we need to find how far bullet moved in last iteration, so we can see how much in previous iteration it went before hitting and then iterate the bullet to
             //start right where it hit and iterate the remaining distance it has.
             float distance = Vector3.Distance(posAtStartOfIteration, this.transform.position);
-            Invoke("IterateBullet", (bulletIterWait / (float)bulletSpeed) / (distance - (float)bulletSpeed));
+            Invoke("IterateBullet", (bulletIterWait / (float)bulletSpeed) * (1f - distance / (bulletIterDist * (float)bulletSpeed)));
         }
 
         // This is checked after scheduling, so BulletOff's CancelInvoke discards the step that was

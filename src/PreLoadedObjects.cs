@@ -273,10 +273,11 @@ public class PreLoadedObjects : MonoBehaviour
             }
 
             // The duplicate check runs before the instance is claimed. A second copy in the scene
-            // destroys itself and never builds pools, so no objects are created twice.
+            // destroys itself and never builds pools, so no objects are created twice; the first
+            // copy to wake, with no instance yet, stays.
             PreLoadedObjects[] spawnArray = FindObjectsOfType<PreLoadedObjects>();
 
-            if (spawnArray.Length > 1)
+            if (spawnArray.Length > 1 && instance != null)
             {
                 if (NetworkSceneMaster.instance != null && NetworkSceneMaster.instance.isDedicatedServer)
                 {

@@ -23,22 +23,21 @@ public class WeaponProjectileAim : MonoBehaviour
 	/// </summary>
 	void Aim ()
 	{
+		// Each frame's preview starts at the rocket's start speed, as a fired rocket does.
+		float speed = bulletSpeed;
 		for (int i = 0; i< 3; i++) {
 
 			// The line renderer needs at least 3 positions or SetPosition with index 2 fails.
 			lineRend.SetPosition (i, transform.position);
 			// Crawl along
-			transform.Translate (0,0, bulletIterDist*bulletSpeed);
+			transform.Translate (0,0, bulletIterDist*speed);
 			
 			// Apply drag
 			transform.localEulerAngles = transform.localEulerAngles + new Vector3 (bulletDrop, 0, 0);
 			
 			// Speed up
-			if ( bulletSpeed < maxRocketSpeed ){
-				// bulletSpeed is a field and is never reset here, so every frame keeps raising it
-				// until it reaches or passes maxRocketSpeed; with the starting values, 3 goes up
-				// by 0.5 a step to 10.
-				bulletSpeed = bulletSpeed + speedUpRate;
+			if ( speed < maxRocketSpeed ){
+				speed = speed + speedUpRate;
 			}
 		}
 		// Restores the local pose so the next frame starts the preview from the muzzle again.

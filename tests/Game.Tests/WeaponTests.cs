@@ -74,6 +74,11 @@ namespace Game.Tests
             GartetiaPlayerWeapon bazooka = Me.gartetiaPlayerInventoryScript.gartetiaPlayerWeaponBazookaScript;
             Assert.Equal(4, Me.gartetiaPlayerInventoryScript.selectedItem);
             Assert.Equal((1, 6), (bazooka.ammoInClip, bazooka.ammo));
+            // Zoomed in, its aim line shows a fired rocket's path, frame after frame: a first step of 3 m at the start speed.
+            s.Run("press Fire2 1", "frames 10");
+            Vector3[] path = bazooka.projectTimeAimScript.lineRend.positions;
+            Assert.Equal(3f, Vector3.Distance(path[0], path[1]), 2);
+            s.Run("press Fire2 1");
             // Its rocket fired, a pull of the empty trigger reloads it: one rocket from the reserve.
             s.Run("press Fire1", "frames 10", "press Fire1", "frames 200");
             Assert.Equal((1, 5), (bazooka.ammoInClip, bazooka.ammo));
@@ -100,7 +105,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void APunchKnocksTheGunOutOfAnotherPlayersHandsAndNotOutOfOnesOwn()
+        public void APunchOrAShotKnocksTheGunOutOfAnotherPlayersHandsAndAPunchNotOutOfOnesOwn()
         {
             using var s = Armed();
             // Facing off the world's axes (24°) or along them (0°), his punch leaves his own M4 in his hands.
@@ -124,6 +129,14 @@ namespace Game.Tests
             Assert.True(Me.gartetiaPlayerInventoryScript.hasM4);
             // The weapons are on their holders' hitbox layers: the others' (10) and the local player's (11).
             Assert.Equal((10, 11), (his.gartetiaPlayerWeaponM4Script.col[0].gameObject.layer, Me.gartetiaPlayerInventoryScript.gartetiaPlayerWeaponM4Script.col[0].gameObject.layer));
+            // A shot at the AK he takes up next knocks that out too: the bullet meets metal, which shows a bullet hole.
+            his.hasAK = true;
+            his.SelectItem(2);
+            Transform muzzle = Me.gartetiaPlayerInventoryScript.gartetiaPlayerWeaponM4Script.bulletSpawnTrans;
+            other.npMoveScript.netWorldPos += muzzle.position + muzzle.forward * 4f - his.gartetiaPlayerWeaponAKScript.col[0].bounds.center;
+            s.Run("frames 50", "press Fire1 1", "frames 10");
+            Assert.False(his.hasAK);
+            Assert.Contains(PreLoadedObjects.instance.gartetiaBulletHitMetalArray, hit => hit.gameObject.activeSelf && System.Array.Exists(hit.bulletHoleGMs, hole => hole.activeInHierarchy));
         }
     }
 }
