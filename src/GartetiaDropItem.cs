@@ -90,8 +90,8 @@ public class GartetiaDropItem : MonoBehaviour {
         gameObject.SetActive (false);
     }
     /// <summary>
-    /// All seven hats are hidden first, then IDs 1–7 each show one hat and set its flag. ID 0 or
-    /// any other value leaves every hat hidden.
+    /// All seven hats are hidden and their flags cleared first, then IDs 1–7 each show one hat and
+    /// set its flag. ID 0 or any other value leaves every hat hidden.
     /// </summary>
     void SetHat(int _hatID) {
         hatID = _hatID;
@@ -102,6 +102,7 @@ public class GartetiaDropItem : MonoBehaviour {
         hatGM_Cowboy.SetActive (false);
         hatGM_Sup.SetActive (false);
         hatGM_usCel.SetActive (false);
+        isHat_USHelmet = isHat_AviatorMask = isHat_SupHat = isHat_HockyMask = isHat_Football = isHat_Cowboy = isHat_usCel = false;
         if (hatID == 1) {
             isHat_USHelmet = true;
             hatGM_us.SetActive (true);

@@ -33,12 +33,12 @@ public class GartetiaParaCrate : MonoBehaviour {
 				chuteSkinnedMeshRend.SetBlendShapeWeight (0, chuteSkinnedMeshRend.GetBlendShapeWeight (0) - 200 * Time.deltaTime);
 				// The weight drops by 200 per second, about 0.5 s in total. At weight 50 with
 				// crate values, top drag is 6 - 3 = 3, mid 2.5 and bottom 2.
-				rbTop.drag = topDrag - Mathf.Clamp (chuteSkinnedMeshRend.GetBlendShapeWeight (0) / 100F * 6F, 0F, 6F);
+				rbTop.drag = topDrag - Mathf.Clamp (chuteSkinnedMeshRend.GetBlendShapeWeight (0) / 100F * topDrag, 0F, topDrag);
 				foreach (Rigidbody _rb in rbMidArray) { 
-					_rb.drag = midDrag - Mathf.Clamp (chuteSkinnedMeshRend.GetBlendShapeWeight (0) / 100F * 5F, 0F, 5F);
+					_rb.drag = midDrag - Mathf.Clamp (chuteSkinnedMeshRend.GetBlendShapeWeight (0) / 100F * midDrag, 0F, midDrag);
 				}
 				foreach (Rigidbody _rb in rbBottomArray) { 
-					_rb.drag = bottomDrag - Mathf.Clamp (chuteSkinnedMeshRend.GetBlendShapeWeight (0) / 100F * 4F, 0F, 4F);
+					_rb.drag = bottomDrag - Mathf.Clamp (chuteSkinnedMeshRend.GetBlendShapeWeight (0) / 100F * bottomDrag, 0F, bottomDrag);
 				}
 			} else {
 				// Once open, the drag keeps its last values.

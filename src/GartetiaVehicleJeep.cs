@@ -173,7 +173,7 @@ public class GartetiaVehicleJeep : MonoBehaviour
 
     /// <summary>
     /// A gear other than 1 or 2 keeps force 1 and target 0, so the motors hold the wheels still.
-    /// Reverse gear 2 copies gear 1 and leaves turboOn unchanged.
+    /// Reverse gear 2 copies gear 1.
     /// </summary>
     public void MotorOn(bool forward, int gear)
     {
@@ -207,6 +207,7 @@ public class GartetiaVehicleJeep : MonoBehaviour
             {
                 _motorForce = motorForce;
                 _motorTargetVelo = -motorTargetVel;
+                turboOn = false;
             }
         }
 

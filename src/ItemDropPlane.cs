@@ -90,9 +90,8 @@ public class ItemDropPlane : MonoBehaviour
         dropBoxSmallDummy.SetActive(false);
         dropBoxLargeDummy.SetActive(false);
 
-        // This is forward times 700 from the origin, not from the plane, so the exit point ignores
-        // where the drop happened.
-        flyAwayPos = transform.forward * 700.0f;
+        // The exit point is 700 ahead of the plane, so it flies on from the drop.
+        flyAwayPos = transform.position + transform.forward * 700.0f;
     }
 
 }

@@ -68,6 +68,7 @@ public class LobbyLevelPad : MonoBehaviour
 
                                 // Set even if no flag matched, which still disables the pad.
                                 isLoading = true;
+                                break;
                             }
                         }
                     }

@@ -175,14 +175,9 @@ public class PlugInLevel : MonoBehaviour
             {
                 BotsNetMast.instance.ServerUseCoOpBots();
             }
-            if (isSpawningParaCrates)
+            // A crate level with no drop bounds drops no crates but still gets its vehicles below.
+            if (isSpawningParaCrates && paraCrateDropBounds != null)
             {
-                if (paraCrateDropBounds == null)
-                {
-                    // Returning here also skips the vehicle spawning below, so a crate level with
-                    // no drop bounds gets no vehicles and no respawn loop.
-                    return;
-                }
                 int randomItemType = 1;
                 // Random.Range with ints excludes the upper bound, so this yields only 1 or 2.
                 randomItemType = Random.Range(1, 3); // 1 hp, 2 sp 3 wep     
@@ -357,8 +352,7 @@ public class PlugInLevel : MonoBehaviour
         }
     }
     /// <summary>
-    /// Repeats itself by scheduling its next call with Invoke. With 31 or more players no next call
-    /// is scheduled, so drops stop.
+    /// Repeats itself by scheduling its next call with Invoke.
     /// </summary>
     void SpawnParaCrateSpawn()
     {
@@ -392,7 +386,7 @@ public class PlugInLevel : MonoBehaviour
         NetworkPIL.instance.CallRpcParaCratePlane(pos, dropPos, 1, 30f, randomItemType,
         PreLoadedObjects.instance.ServerGetNextAvailableDropItemIdToSync(randomItemType), numOfItemBoxGARTETIA);
 
-        // Fewer players get longer gaps: under 3 players wait 30 to 59 seconds, under 31 wait 15
+        // Fewer players get longer gaps: under 3 players wait 30 to 59 seconds, 12 or more wait 15
         // to 29 seconds.
         if (NetworkSceneMaster.instance.numOfPlayers < 3)
         {
@@ -410,7 +404,7 @@ public class PlugInLevel : MonoBehaviour
         {
             Invoke("SpawnParaCrateSpawn", Random.Range(15, 40));
         }
-        else if (NetworkSceneMaster.instance.numOfPlayers < 31)
+        else
         {
             Invoke("SpawnParaCrateSpawn", Random.Range(15, 30));
         }

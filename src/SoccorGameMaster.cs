@@ -41,7 +41,7 @@ public class SoccorGameMaster : NetworkBehaviour {
 	}
 	Vector3 lastBallPos = Vector3.zero;
 	void Update() {
-		if (isServer) {
+		if (isServer && ball) {
 			// Sends the ball state only when it has moved more than 0.2 units since the last send,
 			// to limit RPC traffic.
 			if (NetPlayerMaster.instance != null && NetworkSceneMaster.instance.IsReadyToSendNetUpdate () && Vector3.Distance (ball.transform.position, lastBallPos) > 0.2f) {

@@ -32,6 +32,10 @@ namespace Game.Tests
             s.Run("press Forward+Strafe Left 40");
             Assert.InRange(Vector3.Angle(heading, jeep.transform.forward), 5f, 20f);
             Assert.True(Vector3.Cross(heading, jeep.transform.forward).y < 0f, "not turned left");
+            // Reverse in the fast gear, with forward still held, backs the jeep up: the forward gear's turbo is off.
+            before = jeep.transform.position;
+            s.Run("press Run+Forward+Backwards 60");
+            Assert.True(Vector3.Dot(jeep.transform.position - before, jeep.transform.forward) < -1f, "not reversed");
 
             s.Run("press Use");
             Assert.False(vehicles.isInVehicle);
@@ -51,8 +55,13 @@ namespace Game.Tests
             Assert.InRange(falling, -12f, -10f);
 
             // A second of free fall would add about 10 m/s.
-            s.Run("press Jump", "frames 50");
-            Assert.NotNull(me.gartetiaPlayerParachuteScript.paraCrateScript);
+            s.Run("press Jump", "frames 5");
+            GartetiaParaCrate chute = me.gartetiaPlayerParachuteScript.paraCrateScript;
+            Assert.NotNull(chute);
+            // Opening, a player's chute drags less than a crate's, and never less than none.
+            Assert.InRange(chute.rbTop.drag, 0f, 3f);
+            Assert.InRange(chute.rbBottomArray[0].drag, 0f, 1f);
+            s.Run("frames 45");
             Assert.InRange(me.rb.velocity.y, -10f, -5f);
         }
 

@@ -69,6 +69,13 @@ namespace Game.Tests
         public void TheSecondCratesBazookaReloadsToItsOwnClipOfOneRocket()
         {
             using var s = Armed();
+            // Its crate dropped, the supply plane flies on, level, the way it was heading.
+            ItemDropPlane plane = PreLoadedObjects.instance.itemDropPlaneScript;
+            for (int i = 0; i < 100 && !(plane.gameObject.activeSelf && !plane.dropBoxSmallDummy.activeSelf); i++) s.Run("frames 10");
+            Vector3 from = plane.transform.position;
+            s.Run("frames 50");
+            Assert.InRange(Vector3.Dot(plane.transform.position - from, plane.transform.forward), 29.5f, 30.5f);
+            Assert.Equal(from.y, plane.transform.position.y, 3);
             WalkTo(s, Crate(s, 2).transform.position, 0.9f);
             s.Run("frames 100", "press Use");
             GartetiaPlayerWeapon bazooka = Me.gartetiaPlayerInventoryScript.gartetiaPlayerWeaponBazookaScript;
