@@ -101,7 +101,7 @@ public class NetPlayerMove : NetworkBehaviour
 
                     if (npMasterScript.PIPScript.gartetiaPlayerMoveScript.isDiving == true)
                     {
-                        if (Vector3.Angle(npMasterScript.PIPScript.trans.localEulerAngles, lastNetLocalRotEAngles) > 1f)
+                        if (Quaternion.Angle(npMasterScript.PIPScript.trans.localRotation, Quaternion.Euler(lastNetLocalRotEAngles)) > 1f)
                         {
                             CallCmdSendRot(new Vector3(Mathf.RoundToInt(npMasterScript.PIPScript.trans.localEulerAngles.x),
                                                    Mathf.RoundToInt(npMasterScript.PIPScript.trans.localEulerAngles.y),
@@ -153,7 +153,7 @@ public class NetPlayerMove : NetworkBehaviour
                             lastNetHeadlessWorldPos = npMasterScript.PIPScript.gartetiaPlayerHealthScript.gartetiaHitboxHead.transform.position;
                         }
 
-                        if (Vector3.Angle(npMasterScript.PIPScript.gartetiaPlayerHealthScript.gartetiaHitboxHead.transform.eulerAngles, lastNetHeadlessWorldEular) > 5f)
+                        if (Quaternion.Angle(npMasterScript.PIPScript.gartetiaPlayerHealthScript.gartetiaHitboxHead.transform.rotation, Quaternion.Euler(lastNetHeadlessWorldEular)) > 5f)
                         {
                             CallCmdSendRotHeadless(new Vector3(Mathf.RoundToInt(npMasterScript.PIPScript.gartetiaPlayerHealthScript.gartetiaHitboxHead.transform.eulerAngles.x),
                                                    Mathf.RoundToInt(npMasterScript.PIPScript.gartetiaPlayerHealthScript.gartetiaHitboxHead.transform.eulerAngles.y),
@@ -198,7 +198,7 @@ public class NetPlayerMove : NetworkBehaviour
 
             if (npMasterScript.PIPScript.gartetiaPlayerVehiclesScript.isInVehicle == false)
             {
-                npMasterScript.PIPScript.trans.rotation = Quaternion.Lerp(Quaternion.Euler(npMasterScript.PIPScript.trans.localEulerAngles), Quaternion.Euler(netLocalRotEAngles), 15f * Time.deltaTime);
+                npMasterScript.PIPScript.trans.localRotation = Quaternion.Lerp(Quaternion.Euler(npMasterScript.PIPScript.trans.localEulerAngles), Quaternion.Euler(netLocalRotEAngles), 15f * Time.deltaTime);
             }
             else
             {

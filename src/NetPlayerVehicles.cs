@@ -183,10 +183,7 @@ public class NetPlayerVehicles : NetworkBehaviour
                     vehicleSyncPos = npMasterScript.PIPScript.gartetiaPlayerVehiclesScript.vehicleJeepScript.transform.localPosition;
                 }
 
-                // Vector3.Angle treats the Euler triples as direction vectors, not as a rotation
-                // difference, so this checks how far the triple has turned, not the real change in
-                // orientation.
-                if (Vector3.Angle(npMasterScript.PIPScript.gartetiaPlayerVehiclesScript.vehicleJeepScript.transform.localEulerAngles, vehicleSyncEular) > 0.6f) // tolerance
+                if (Quaternion.Angle(npMasterScript.PIPScript.gartetiaPlayerVehiclesScript.vehicleJeepScript.transform.localRotation, Quaternion.Euler(vehicleSyncEular)) > 0.6f) // tolerance
                 {
                     //Send Rot
                     CmdSendRot(new Vector3(Mathf.RoundToInt(npMasterScript.PIPScript.gartetiaPlayerVehiclesScript.vehicleJeepScript.transform.localEulerAngles.x), Mathf.RoundToInt(npMasterScript.PIPScript.gartetiaPlayerVehiclesScript.vehicleJeepScript.transform.localEulerAngles.y), (float)(Mathf.RoundToInt(npMasterScript.PIPScript.gartetiaPlayerVehiclesScript.vehicleJeepScript.transform.localEulerAngles.z))));
@@ -267,7 +264,7 @@ public class NetPlayerVehicles : NetworkBehaviour
                     vehicleSyncPos = npMasterScript.PIPScript.gartetiaPlayerVehiclesScript.vehicleBiplaneScript.transform.localPosition;
                 }
 
-                if (Vector3.Angle(npMasterScript.PIPScript.gartetiaPlayerVehiclesScript.vehicleBiplaneScript.transform.localEulerAngles, vehicleSyncEular) > 0.6f) // tolerance
+                if (Quaternion.Angle(npMasterScript.PIPScript.gartetiaPlayerVehiclesScript.vehicleBiplaneScript.transform.localRotation, Quaternion.Euler(vehicleSyncEular)) > 0.6f) // tolerance
                 {
                     //Send Rot
                     CmdSendRot(new Vector3(Mathf.RoundToInt(npMasterScript.PIPScript.gartetiaPlayerVehiclesScript.vehicleBiplaneScript.transform.localEulerAngles.x), Mathf.RoundToInt(npMasterScript.PIPScript.gartetiaPlayerVehiclesScript.vehicleBiplaneScript.transform.localEulerAngles.y), (float)(Mathf.RoundToInt(npMasterScript.PIPScript.gartetiaPlayerVehiclesScript.vehicleBiplaneScript.transform.localEulerAngles.z))));

@@ -386,6 +386,12 @@ public partial class NetPlayer_Attack : NetworkBehaviour {
 		int damageKnockback = 30;
 		if(PreLoadedObjects.instance.playerGARTETIA_PIPScripts[_attackedPlayerID].isBot==true)
 		{
+			//-1 hitBoxArrayID, as for players below; a bot that dies gets no force
+			if(PreLoadedObjects.instance.playerGARTETIA_PIPScripts[_attackedPlayerID].gartetiaPlayerHealthScript.BotTakeDamageReturnTrueIfDead(_damage, -1, _attackerID, _attackedPlayerID) == true)
+			{
+				return;
+			}
+
 			if(_damage < damageKnockback)
 			{
 				CallRpcAddHitForceToBot(_forceX, _forceY, _forceZ, _attackedPlayerID);
@@ -462,7 +468,7 @@ public partial class NetPlayer_Attack : NetworkBehaviour {
 			return;
 		}
 		
-		PreLoadedObjects.instance.playerGARTETIA_PIPScripts[arrayID].gartetiaPlayerAttackScript.AddHitForceToThisPlayer(x, y, z, Vector3.zero);
+		PreLoadedObjects.instance.playerGARTETIA_PIPScripts[arrayID].gartetiaPlayerAttackScript.AddHitForceToThisPlayer(x, y, z, _forcepos);
 	}
 
 

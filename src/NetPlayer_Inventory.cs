@@ -219,6 +219,8 @@ public class NetPlayer_Inventory : NetworkBehaviour
 
 		if (itemID == 1)
 		{
+			if (!npMasterScript.PIPScript.gartetiaPlayerInventoryScript.hasM4)
+			{return;}
 			if (PreLoadedObjects.instance.dropItemM4Ittor >= PreLoadedObjects.instance.itemDropM4Array.Length)
 			{PreLoadedObjects.instance.dropItemM4Ittor = 0;}
 
@@ -230,6 +232,8 @@ public class NetPlayer_Inventory : NetworkBehaviour
 		}
 		if (itemID == 2)
 		{
+			if (!npMasterScript.PIPScript.gartetiaPlayerInventoryScript.hasAK)
+			{return;}
 			if (PreLoadedObjects.instance.dropItemAKIttor >= PreLoadedObjects.instance.itemDropAKArray.Length)
 			{PreLoadedObjects.instance.dropItemAKIttor = 0;}
 
@@ -241,6 +245,8 @@ public class NetPlayer_Inventory : NetworkBehaviour
 		}
 		if (itemID == 3)
 		{
+			if (!npMasterScript.PIPScript.gartetiaPlayerInventoryScript.hasSniper)
+			{return;}
 			if (PreLoadedObjects.instance.dropItemSniperIttor >= PreLoadedObjects.instance.itemDropSniperArray.Length)
 			{PreLoadedObjects.instance.dropItemSniperIttor = 0;}
 
@@ -252,6 +258,8 @@ public class NetPlayer_Inventory : NetworkBehaviour
 		}
 		if (itemID == 4)
 		{
+			if (!npMasterScript.PIPScript.gartetiaPlayerInventoryScript.hasBazooka)
+			{return;}
 			if (PreLoadedObjects.instance.dropItemBazookaIttor >= PreLoadedObjects.instance.itemDropBazookaArray.Length)
 			{PreLoadedObjects.instance.dropItemBazookaIttor = 0;}
 
@@ -264,6 +272,8 @@ public class NetPlayer_Inventory : NetworkBehaviour
 
 		if (itemID == 5)
 		{
+			if (npMasterScript.PIPScript.gartetiaPlayerInventoryScript.numOfGrenades < 1)
+			{return;}
 			if (PreLoadedObjects.instance.dropItemGrenadeIttor >= PreLoadedObjects.instance.itemDropGrenadeArray.Length)
 			{PreLoadedObjects.instance.dropItemGrenadeIttor = 0;}
 
@@ -272,6 +282,8 @@ public class NetPlayer_Inventory : NetworkBehaviour
 		}
 		if (itemID == 6)
 		{
+			if (npMasterScript.PIPScript.gartetiaPlayerInventoryScript.numOfCoins < 1)
+			{return;}
 			if (PreLoadedObjects.instance.dropItemCoinIttor >= PreLoadedObjects.instance.itemDropCoinArray.Length)
 			{PreLoadedObjects.instance.dropItemCoinIttor = 0;}
 
@@ -282,6 +294,8 @@ public class NetPlayer_Inventory : NetworkBehaviour
 
 		if (itemID == 7)
 		{
+			if (!npMasterScript.PIPScript.gartetiaPlayerInventoryScript.hasM42Left)
+			{return;}
 			if (PreLoadedObjects.instance.dropItemM4Ittor >= PreLoadedObjects.instance.itemDropM4Array.Length)
 			{PreLoadedObjects.instance.dropItemM4Ittor = 0;}
 
@@ -293,6 +307,8 @@ public class NetPlayer_Inventory : NetworkBehaviour
 		}
 		if (itemID == 8)
 		{
+			if (!npMasterScript.PIPScript.gartetiaPlayerInventoryScript.hasAK2Left)
+			{return;}
 			if (PreLoadedObjects.instance.dropItemAKIttor >= PreLoadedObjects.instance.itemDropAKArray.Length)
 			{PreLoadedObjects.instance.dropItemAKIttor = 0;}
 
@@ -399,6 +415,9 @@ public class NetPlayer_Inventory : NetworkBehaviour
 	[Command]
 	public void CmdDropHat(int _hatid)
 	{
+		if (npMasterScript.PIPScript.gartetiaPlayerMeshesScript.selectedHatID != _hatid)
+		{return;}
+
 		int arrayID = PreLoadedObjects.instance.ServerGetNextAvailableDropItemIdToSync(7);
 		RpcDropHat(arrayID, _hatid);
 	}
@@ -837,8 +856,10 @@ public class NetPlayer_Inventory : NetworkBehaviour
 
 		foreach (GoldRushGold goldPieces in PlugInLevel.instance.goldRushDropGoldArray)
 		{
-			if (!goldPieces.gameObject.activeSelf)
-			{itter++;}
+			if (goldPieces.gameObject.activeSelf)
+			{continue;}
+
+			itter++;
 
 			goldPieces.gameObject.SetActive(true);
 

@@ -65,7 +65,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void AGrenadeThrownAtABotKnocksItOverAndThrowsItUp()
+        public void AGrenadeThrownAtABotHurtsItKnocksItOverAndThrowsItUp()
         {
             using var s = InACoOpRound();
             GameTests.TurnTo(s, Bot40.trans.position);
@@ -73,6 +73,7 @@ namespace Game.Tests
             s.Run("press ThrowGrenade", "frames 220");
             Assert.True(Bot40.gartetiaPlayerMoveScript.isDiving);
             Assert.True(Bot40.trans.position.y > ground + 1f, "not thrown up: " + Bot40.trans.position);
+            Assert.InRange(Bot40.gartetiaPlayerHealthScript.health, 1, 99);
         }
 
         [Fact]

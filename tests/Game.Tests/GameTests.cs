@@ -47,6 +47,10 @@ namespace Game.Tests
             s.Run("frames 10");
         }
 
+        /// <summary>What a network behaviour keeps of the value it last sent to the other players.</summary>
+        internal static Vector3 Sent(NetworkBehaviour sender, string field) =>
+            (Vector3)sender.GetType().GetField(field, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(sender);
+
         [Fact]
         public void HostingFromTheMenuJoinsTheLocalPlayerToAPooledCharacter()
         {
@@ -104,6 +108,8 @@ namespace Game.Tests
             s.Run("press Strafe Left 1", "frames 3", "press Strafe Left 1", "frames 40");
             Assert.True(move.isDiving);
             Assert.True(me.position.z > before.z + 2f, "no dive: " + me.position);
+            // The others are sent his turn and tilt as he dives.
+            Assert.InRange(Quaternion.Angle(me.localRotation, Quaternion.Euler(Sent(NetPlayerMaster.instance.npMoveScript, "lastNetLocalRotEAngles"))), 0f, 5f);
         }
 
         [Fact]
@@ -277,6 +283,22 @@ namespace Game.Tests
             s.Run("press Forward 20", "frames 10", "press Use", "frames 5");
             Assert.Equal("13", CanvasHUD.instance.textGameMode_GoldRush_team1Score.text);
             Assert.Equal("11", CanvasHUD.instance.textGameMode_GoldRush_team2Score.text);
+
+            // Another player's client takes a piece by pile 2 and he dies, then again four metres on: the piece that fell
+            // first stays where it fell.
+            NetPlayerMaster other = Object.Instantiate(NetworkManager.singleton.playerPrefab).GetComponent<NetPlayerMaster>();
+            other.ConnectThisToPlayerObject(1, false);
+            GoldRushGold[] dropped = PlugInLevel.instance.goldRushDropGoldArray;
+            for (int x = 2; x <= 6; x += 4)
+            {
+                other.npMoveScript.netWorldPos = PlugInLevel.instance.goldRushPile2.transform.position + new Vector3(x, 1, 0);
+                s.Run("frames 30");
+                other.npInventoryScript.CmdPickupGoldRushGoldPiece(1, 2, System.Array.FindIndex(PlugInLevel.instance.goldRushPile2.goldScriptArray, g => g.gameObject.activeSelf));
+                other.npInventoryScript.CmdDropAllPlayersItems();
+                s.Run("frames 5");
+            }
+            Assert.Equal(2, System.Array.FindAll(dropped, g => g.gameObject.activeSelf).Length);
+            Assert.InRange(dropped[0].transform.position.x - PlugInLevel.instance.goldRushPile2.transform.position.x, 0.5f, 3.5f);
         }
     }
 }

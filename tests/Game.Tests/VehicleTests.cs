@@ -32,10 +32,28 @@ namespace Game.Tests
             s.Run("press Forward+Strafe Left 40");
             Assert.InRange(Vector3.Angle(heading, jeep.transform.forward), 5f, 20f);
             Assert.True(Vector3.Cross(heading, jeep.transform.forward).y < 0f, "not turned left");
+            // The others are sent the turn.
+            Assert.InRange(Quaternion.Angle(jeep.transform.localRotation, Quaternion.Euler(GameTests.Sent(NetPlayerMaster.instance.GetComponent<NetPlayerVehicles>(), "vehicleSyncEular"))), 0f, 3f);
 
             s.Run("press Use");
             Assert.False(vehicles.isInVehicle);
             Assert.Null(jeep.seat1_PIPscript);
+        }
+
+        [Fact]
+        public void TheBiplanesPilotTurnsItWithTheRudderAndTheOthersAreSentTheTurn()
+        {
+            using var s = GameTests.Hosted();
+            GameTests.WalkOntoTheDeathmatchPad(s);
+            GameTests.WalkIntoTheTeleporter(s);
+            GartetiaVehicleBiPlane plane = PreLoadedObjects.instance.vehicleBiplaneArray[0];
+            GameTests.WalkTo(s, plane.transform.position, 2.6f);
+            s.Run("press Use");
+            Assert.Same(plane, GameTests.Me.gartetiaPlayerVehiclesScript.vehicleBiplaneScript);
+            Quaternion before = plane.transform.rotation;
+            s.Run("press Strafe Left 60", "frames 10");
+            Assert.InRange(Quaternion.Angle(before, plane.transform.rotation), 10f, 90f);
+            Assert.InRange(Quaternion.Angle(plane.transform.localRotation, Quaternion.Euler(GameTests.Sent(NetPlayerMaster.instance.GetComponent<NetPlayerVehicles>(), "vehicleSyncEular"))), 0f, 3f);
         }
 
         [Fact]

@@ -122,6 +122,9 @@ namespace Game.Tests
             Assert.False(his.hasM4);
             Assert.Contains(PreLoadedObjects.instance.itemDropM4Array, drop => drop.gameObject.activeSelf);
             Assert.True(Me.gartetiaPlayerInventoryScript.hasM4);
+            // His copy holds the gun until his own client puts it away: a second punch at it drops no second M4.
+            s.Run("frames 50", "press Melee 5", "frames 10");
+            Assert.Single(PreLoadedObjects.instance.itemDropM4Array, drop => drop.gameObject.activeSelf);
             // The weapons are on their holders' hitbox layers: the others' (10) and the local player's (11).
             Assert.Equal((10, 11), (his.gartetiaPlayerWeaponM4Script.col[0].gameObject.layer, Me.gartetiaPlayerInventoryScript.gartetiaPlayerWeaponM4Script.col[0].gameObject.layer));
         }
