@@ -158,6 +158,7 @@ public class GartetiaCam : MonoBehaviour {
     }
     public void CancelLerpToFuctions() {
         StopAllCoroutines ();
+        coroutineReliableLerpToTrans = null;
         isLerpingTo1stPersionView = false;
         isLerpingToSniperScope = false;
     }
@@ -171,6 +172,7 @@ public class GartetiaCam : MonoBehaviour {
         isLerpingTo1stPersionView = false;
         isLerpingToSniperScope = false;
         StopAllCoroutines ();        
+        coroutineReliableLerpToTrans = null;
         hideHeadMeshGM.SetActive(true);
     }
     public Vector3 RayCastForCrosshairPos() {
@@ -301,7 +303,7 @@ public class GartetiaCam : MonoBehaviour {
         }
 
         if (isThirdPerson) {
-            CallReliableLerpToTrans (thirdPersonCamTrans);
+            CallReliableLerpToTrans (firstPersonCamTrans1);
         }
         targetFov = 60f;
         isFirstPerson = true;

@@ -36,27 +36,27 @@ public class GartetiaPlayerAudio : MonoBehaviour {
 		}
 	}
 	public void AudioSourceImpact (AudioClip _clip, bool _play, float _volume, float _pitch, float _maxDist, bool _loop) {
-		asMovement.clip = _clip;
-		asMovement.volume = _volume;
-		asMovement.maxDistance = _maxDist;
-		asMovement.loop = _loop;
-		asMovement.pitch = _pitch;
+		asImpact.clip = _clip;
+		asImpact.volume = _volume;
+		asImpact.maxDistance = _maxDist;
+		asImpact.loop = _loop;
+		asImpact.pitch = _pitch;
 		if (_play) {
-			asMovement.Play ();
+			asImpact.Play ();
 		} else {
-			asMovement.Stop ();
+			asImpact.Stop ();
 		}
 	}
 	public void AudioSourceAttack (AudioClip _clip, bool _play, float _volume, float _pitch, float _maxDist, bool _loop) {
-		asMovement.clip = _clip;
-		asMovement.volume = _volume;
-		asMovement.maxDistance = _maxDist;
-		asMovement.loop = _loop;
-		asMovement.pitch = _pitch;
+		asAttack.clip = _clip;
+		asAttack.volume = _volume;
+		asAttack.maxDistance = _maxDist;
+		asAttack.loop = _loop;
+		asAttack.pitch = _pitch;
 		if (_play) {
-			asMovement.Play ();
+			asAttack.Play ();
 		} else {
-			asMovement.Stop ();
+			asAttack.Stop ();
 		}
 	}
 }

@@ -44,6 +44,7 @@ public class GartetiaPlayerBot : MonoBehaviour {
 		yield return new WaitForSeconds(0);
 	}
 	void coroutineCancelBotMoveToPos(){
+		PIPScript.gartetiaPlayerMoveScript.isForward = false;
 		if(PIPScript.gartetiaPlayerAnimScript.anim.GetBool("Walk"))
 			PIPScript.gartetiaPlayerAnimScript.PlayAnim("Walk", false);
 		if(coroutineBotMoveToPos != null){

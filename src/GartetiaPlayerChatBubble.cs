@@ -37,6 +37,8 @@ public class GartetiaPlayerChatBubble : MonoBehaviour {
 	public void StartTyping () {
 		CanvasesMaster.instance.isDisablingCharacterInput = true;
 		isTyping = true;
+		// The last message's hide would otherwise close the bubble and its field while typing.
+		CancelInvoke ();
 		SpeechBubbleInputField.characterLimit = 90;
 		// Clearing the listeners before adding them stops handlers from stacking up across typing
 		// sessions.

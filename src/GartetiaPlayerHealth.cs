@@ -181,11 +181,11 @@ public class gartetiaPlayerHealth : MonoBehaviour
 
             //report
             string _attackName = string.Empty;
-            if (_attackedID == -1)
+            if (_attackerID == -1)
             {
                 _attackName = "Suicide";
             }
-            else if (_attackedID == -2)
+            else if (_attackerID == -2)
             {
                 _attackName = "Falling";
             }

@@ -174,8 +174,8 @@ public class GartetiaPlayerMelee : MonoBehaviour {
                     }
                 }
                 // The flag is set for any player hitbox, even one that was skipped or refused
-                // damage, and is never reset inside the loop. The miss sound below therefore plays
-                // for each earlier non-player hit and stops once a player hitbox has been seen.
+                // damage, and is never reset inside the loop. The sound below therefore plays once,
+                // for the first non-player hit, and not after a player hitbox has been seen.
                 flag = true;
             }
             if (!flag) {
@@ -191,6 +191,7 @@ public class GartetiaPlayerMelee : MonoBehaviour {
                     PIPScript.gartetiaPlayerAudioScript.AudioSourceAttack(PreLoadedObjects.instance.audioClips_playerPunchHit, true, num8, num9, 15f, false);
                     BotsNetMast.instance.ServerBotUseNetMasterScript().npAttackScript.CallCmdPunchHit(num8, num9);
                 }
+                flag = true;
             }
             // Ball kick force is 5 times power along the weapon holder, so at most 10 at full
             // charge.
@@ -237,14 +238,14 @@ public class GartetiaPlayerMelee : MonoBehaviour {
                             NetPlayerMaster.instance.npInventoryScript.CallCmdKnockWeaponOutOfHands(component2.pipScript.playerArrayID, num10, Mathf.RoundToInt(vector.x), Mathf.RoundToInt(vector.y), Mathf.RoundToInt(vector.z), Random.Range(0, 10), NetPlayerMaster.instance.PIPScript.playerArrayID, Vector3.zero, Vector3.zero);
                         }
                         if (_1localPlayer_2bot == 2) {
-                            BotsNetMast.instance.ServerBotUseNetMasterScript().npInventoryScript.CallCmdKnockWeaponOutOfHands(component2.pipScript.playerArrayID, num10, Mathf.RoundToInt(vector.x), Mathf.RoundToInt(vector.y), Mathf.RoundToInt(vector.z), Random.Range(0, 10), NetPlayerMaster.instance.PIPScript.playerArrayID, Vector3.zero, Vector3.zero);
+                            BotsNetMast.instance.ServerBotUseNetMasterScript().npInventoryScript.CallCmdKnockWeaponOutOfHands(component2.pipScript.playerArrayID, num10, Mathf.RoundToInt(vector.x), Mathf.RoundToInt(vector.y), Mathf.RoundToInt(vector.z), Random.Range(0, 10), this.PIPScript.playerArrayID, Vector3.zero, Vector3.zero);
                         }
                         if (component2.pipScript.gartetiaPlayerInventoryScript.hasM4) {
                             if (_1localPlayer_2bot == 1) {
                                 NetPlayerMaster.instance.npInventoryScript.CallCmdKnockWeaponOutOfHands(component2.pipScript.playerArrayID, 1, Mathf.RoundToInt(vector.x), Mathf.RoundToInt(vector.y), Mathf.RoundToInt(vector.z), Random.Range(0, 10), NetPlayerMaster.instance.PIPScript.playerArrayID, Vector3.zero, Vector3.zero);
                             }
                             if (_1localPlayer_2bot == 2) {
-                                BotsNetMast.instance.ServerBotUseNetMasterScript().npInventoryScript.CallCmdKnockWeaponOutOfHands(component2.pipScript.playerArrayID, 1, Mathf.RoundToInt(vector.x), Mathf.RoundToInt(vector.y), Mathf.RoundToInt(vector.z), Random.Range(0, 10), NetPlayerMaster.instance.PIPScript.playerArrayID, Vector3.zero, Vector3.zero);
+                                BotsNetMast.instance.ServerBotUseNetMasterScript().npInventoryScript.CallCmdKnockWeaponOutOfHands(component2.pipScript.playerArrayID, 1, Mathf.RoundToInt(vector.x), Mathf.RoundToInt(vector.y), Mathf.RoundToInt(vector.z), Random.Range(0, 10), this.PIPScript.playerArrayID, Vector3.zero, Vector3.zero);
                             }
                         }
                         if (component2.pipScript.gartetiaPlayerInventoryScript.hasAK) {
@@ -252,7 +253,7 @@ public class GartetiaPlayerMelee : MonoBehaviour {
                                 NetPlayerMaster.instance.npInventoryScript.CallCmdKnockWeaponOutOfHands(component2.pipScript.playerArrayID, 2, Mathf.RoundToInt(vector.x), Mathf.RoundToInt(vector.y), Mathf.RoundToInt(vector.z), Random.Range(0, 10), NetPlayerMaster.instance.PIPScript.playerArrayID, Vector3.zero, Vector3.zero);
                             }
                             if (_1localPlayer_2bot == 2) {
-                                BotsNetMast.instance.ServerBotUseNetMasterScript().npInventoryScript.CallCmdKnockWeaponOutOfHands(component2.pipScript.playerArrayID, 2, Mathf.RoundToInt(vector.x), Mathf.RoundToInt(vector.y), Mathf.RoundToInt(vector.z), Random.Range(0, 10), NetPlayerMaster.instance.PIPScript.playerArrayID, Vector3.zero, Vector3.zero);
+                                BotsNetMast.instance.ServerBotUseNetMasterScript().npInventoryScript.CallCmdKnockWeaponOutOfHands(component2.pipScript.playerArrayID, 2, Mathf.RoundToInt(vector.x), Mathf.RoundToInt(vector.y), Mathf.RoundToInt(vector.z), Random.Range(0, 10), this.PIPScript.playerArrayID, Vector3.zero, Vector3.zero);
                             }
                         }
                     }
@@ -261,7 +262,7 @@ public class GartetiaPlayerMelee : MonoBehaviour {
                             NetPlayerMaster.instance.npInventoryScript.CallCmdKnockWeaponOutOfHands(component2.pipScript.playerArrayID, num10, Mathf.RoundToInt(vector.x), Mathf.RoundToInt(vector.y), Mathf.RoundToInt(vector.z), Random.Range(0, 10), NetPlayerMaster.instance.PIPScript.playerArrayID, Vector3.zero, Vector3.zero);
                         }
                         if (_1localPlayer_2bot == 2) {
-                            BotsNetMast.instance.ServerBotUseNetMasterScript().npInventoryScript.CallCmdKnockWeaponOutOfHands(component2.pipScript.playerArrayID, num10, Mathf.RoundToInt(vector.x), Mathf.RoundToInt(vector.y), Mathf.RoundToInt(vector.z), Random.Range(0, 10), NetPlayerMaster.instance.PIPScript.playerArrayID, Vector3.zero, Vector3.zero);
+                            BotsNetMast.instance.ServerBotUseNetMasterScript().npInventoryScript.CallCmdKnockWeaponOutOfHands(component2.pipScript.playerArrayID, num10, Mathf.RoundToInt(vector.x), Mathf.RoundToInt(vector.y), Mathf.RoundToInt(vector.z), Random.Range(0, 10), this.PIPScript.playerArrayID, Vector3.zero, Vector3.zero);
                         }
                     }
                 }

@@ -21,13 +21,13 @@ public class GartetiaPlayerScale : MonoBehaviour
 	
 	public void CallScalePlayer(float _sizeTarget)
 	{
+		// Only one scaling runs at a time: a new target replaces the one still being reached.
+		StopAllCoroutines();
 		StartCoroutine(ScalePlayer(_sizeTarget, 1f));
 	}
 	
 	IEnumerator ScalePlayer(float _scaleTarget, float _scaleSpeed)
 	{
-		// A later call changes targetScale; an older running loop still steers by its own
-		// _scaleTarget but stops against the new one.
 		targetScale = _scaleTarget;
 		
 		// Scale moves 1 unit per second, so 1 to 2 takes about a second; the 0.07 tolerance keeps

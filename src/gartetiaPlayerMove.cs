@@ -125,7 +125,7 @@ public class gartetiaPlayerMove : MonoBehaviour
 	{
         // Non-local players get no diving flag from input, so it is guessed from tilt once per
         // second.
-        InvokeRepeating("SetIsDivingTrueOrFalseForNonLocalPlayer", Random.Range(0, 1), 1);
+        InvokeRepeating("SetIsDivingTrueOrFalseForNonLocalPlayer", Random.Range(0f, 1f), 1);
     }
 
     void Update ()
@@ -148,7 +148,6 @@ public class gartetiaPlayerMove : MonoBehaviour
         }
         else if (PIPScript.isBot)
         {
-            PlayerMove();
             MakePlayerFallIfSliding();
             ShouldUseTransformTranslate();
             PlayerGrounded();
@@ -164,7 +163,7 @@ public class gartetiaPlayerMove : MonoBehaviour
             {
                 // A diving bottom player throws off whoever is on top before the stack is
                 // positioned below.
-                if (stackPIPBottom != null)
+                if (stackPIPTop != null)
                 {
                     Stack_SubtractTopPlayer();
                 }

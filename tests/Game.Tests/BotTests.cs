@@ -36,6 +36,7 @@ namespace Game.Tests
             GameTests.TurnTo(s, bot.trans.position - new Vector3(to.z, 0, -to.x).normalized * 0.6f);
             s.Run("press Melee 20", "frames 20");
             Assert.InRange(bot.gartetiaPlayerHealthScript.health, 1, 99);
+            Assert.Same(PreLoadedObjects.instance.audioClips_playerPunchHit, GameTests.Me.gartetiaPlayerAudioScript.asAttack.clip);
 
             // Then he shoots it.
             GameTests.TurnTo(s, Bot40.trans.position);
@@ -56,8 +57,12 @@ namespace Game.Tests
             Assert.InRange(back.y, -39.5f, -38.5f);
             Assert.True(Vector3.Distance(back, bot.trans.position) < 0.5f, "respawned again at " + bot.trans.position);
 
-            // On P the bots run at him and punch him, which knocks him up: it stands by him across the ground.
-            s.Run("press P 1", "frames 100");
+            // On P the bots run at him, no faster than a run (5.8 m/s), and punch him, which knocks him up: it stands by
+            // him across the ground.
+            float far = Vector3.Distance(bot.trans.position, GameTests.Me.trans.position);
+            s.Run("press P 1", "frames 20");
+            Assert.InRange(far - Vector3.Distance(bot.trans.position, GameTests.Me.trans.position), 0.5f, 2.4f);
+            s.Run("frames 80");
             Vector3 him = GameTests.Me.trans.position;
             Assert.True(Vector3.Distance(bot.trans.position, new Vector3(him.x, bot.trans.position.y, him.z)) < 2f);
             Assert.False(bot.gartetiaPlayerMeleeScript.canPunchAgain);

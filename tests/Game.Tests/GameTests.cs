@@ -82,6 +82,10 @@ namespace Game.Tests
             Assert.True(me.position.y > ground + 0.2f, "no jump: " + me.position);
             s.Run("frames 100");
             Assert.InRange(me.position.y, ground - 0.1f, ground + 0.1f);
+            // The landing thuds on the impact source, not on the footsteps' one.
+            GartetiaPlayerAudio audio = Me.gartetiaPlayerAudioScript;
+            Assert.Same(PreLoadedObjects.instance.audioClips_playerImpact, audio.asImpact.clip);
+            Assert.NotSame(PreLoadedObjects.instance.audioClips_playerImpact, audio.asMovement.clip);
 
             // A tap walks a short step; a held button walks at about the walk cap (3.3 × 1.1 m/s); he stays upright.
             Vector3 before = me.position;
@@ -107,6 +111,24 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void ADiveThrowsOffAPlayerStandingOnHisHead()
+        {
+            using var s = Hosted();
+            // Another player stands on his head: the server stacks them as that player's client asks.
+            NetPlayerMaster other = Object.Instantiate(NetworkManager.singleton.playerPrefab).GetComponent<NetPlayerMaster>();
+            other.ConnectThisToPlayerObject(1, false);
+            other.npMoveScript.CmdStackPlayer(Me.playerArrayID);
+            s.Run("frames 5");
+            Assert.Same(Me, other.PIPScript.gartetiaPlayerMoveScript.stackPIPBottom);
+            // His dive throws the other off at once, and leaves him unhurt (a body kept pinned to his would hit him).
+            s.Run("press Strafe Left 1", "frames 3", "press Strafe Left 1");
+            Assert.True(Me.gartetiaPlayerMoveScript.isDiving);
+            Assert.True(Me.gartetiaPlayerMoveScript.stackPIPTop == null && other.PIPScript.gartetiaPlayerMoveScript.stackPIPBottom == null);
+            s.Run("frames 5");
+            Assert.Equal(100, Me.gartetiaPlayerHealthScript.health);
+        }
+
+        [Fact]
         public void TheCameraFollowsBehindThePlayerPitchesWithTheMouseAndChangesView()
         {
             using var s = Hosted();
@@ -121,8 +143,26 @@ namespace Game.Tests
             s.Run("press ChangeView", "frames 30");
             Assert.True(view.isFirstPerson);
             Assert.True(Vector3.Distance(cam.position, view.firstPersonCamTrans1.position) < 0.01f);
+            // Chatting shows him from behind; the sent message brings back the saved first-person view.
+            s.Run("press ChatSpeechBubble", "frames 5", "type SpeechBubbleInputField hi", "frames 30");
+            Assert.True(Vector3.Distance(cam.position, view.firstPersonCamTrans1.position) < 0.01f);
             s.Run("press ChangeView", "frames 30");
             Assert.True(view.isThirdPerson && Vector3.Dot(me.position - cam.position, me.forward) > 2f);
+        }
+
+        [Fact]
+        public void ASpeechBubbleBegunWithinTenSecondsOfTheLastMessageStaysOpenWhileTyped()
+        {
+            using var s = Hosted();
+            GartetiaPlayerChatBubble chat = Me.gartetiaPlayerChatBubbleScript;
+            s.Run("press ChatSpeechBubble", "frames 5", "type SpeechBubbleInputField hello", "frames 200");
+            Assert.Equal("hello", chat.SpeechBubbleText.text);
+            // Nine seconds into the new one, past the last message's ten.
+            s.Run("press ChatSpeechBubble", "frames 450");
+            Assert.Equal("typed into SpeechBubbleInputField", s.Run("type SpeechBubbleInputField again"));
+            Assert.False(chat.isTyping || CanvasesMaster.instance.isDisablingCharacterInput);
+            Assert.True(chat.SpeechBubbleTrans.gameObject.activeSelf);
+            Assert.Equal("again", chat.SpeechBubbleText.text);
         }
 
         [Fact]
