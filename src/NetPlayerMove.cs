@@ -1958,8 +1958,7 @@ public class NetPlayerMove : NetworkBehaviour
 
     public override bool OnSerialize(NetworkWriter writer, bool forceAll)
     {
-        bool flag = default(bool);
-        return flag;
+        return false;
     }
 
     public override void OnDeserialize(NetworkReader reader, bool initialState)

@@ -267,8 +267,7 @@ public class NetPlayer_Admin : NetworkBehaviour
 
     public override bool OnSerialize(NetworkWriter writer, bool forceAll)
     {
-        bool flag = default(bool);
-        return flag;
+        return false;
     }
 
     public override void OnDeserialize(NetworkReader reader, bool initialState)

@@ -14,9 +14,8 @@ public partial class NetPlayer_Attack : NetworkBehaviour
     /// </summary>
     public override bool OnSerialize(NetworkWriter writer, bool forceAll)
     {
-        // The default value of a bool is false, so this component never reports itself as dirty.
-        bool flag = default(bool);
-        return flag;
+        // This component never reports itself as dirty.
+        return false;
     }
     
     /// <summary>

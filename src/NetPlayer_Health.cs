@@ -631,8 +631,7 @@ public class NetPlayer_Health : NetworkBehaviour
 
     public override bool OnSerialize(NetworkWriter writer, bool forceAll)
     {
-        bool flag = default(bool);
-        return flag;
+        return false;
     }
 
     public override void OnDeserialize(NetworkReader reader, bool initialState)

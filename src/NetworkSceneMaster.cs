@@ -179,8 +179,7 @@ public class NetworkSceneMaster : NetworkBehaviour
 
     public override bool OnSerialize(NetworkWriter writer, bool forceAll)
     {
-        bool flag = default(bool);
-        return flag;
+        return false;
     }
 
     public override void OnDeserialize(NetworkReader reader, bool initialState)
