@@ -186,7 +186,7 @@ public class NetPlayerVehicles : NetworkBehaviour
                 if (Quaternion.Angle(npMasterScript.PIPScript.gartetiaPlayerVehiclesScript.vehicleJeepScript.transform.localRotation, Quaternion.Euler(vehicleSyncEular)) > 0.6f) // tolerance
                 {
                     //Send Rot
-                    CmdSendRot(new Vector3(Mathf.RoundToInt(npMasterScript.PIPScript.gartetiaPlayerVehiclesScript.vehicleJeepScript.transform.localEulerAngles.x), Mathf.RoundToInt(npMasterScript.PIPScript.gartetiaPlayerVehiclesScript.vehicleJeepScript.transform.localEulerAngles.y), (float)(Mathf.RoundToInt(npMasterScript.PIPScript.gartetiaPlayerVehiclesScript.vehicleJeepScript.transform.localEulerAngles.z))));
+                    CmdSendRot(new Vector3(Mathf.RoundToInt(npMasterScript.PIPScript.gartetiaPlayerVehiclesScript.vehicleJeepScript.transform.localEulerAngles.x), Mathf.RoundToInt(npMasterScript.PIPScript.gartetiaPlayerVehiclesScript.vehicleJeepScript.transform.localEulerAngles.y), Mathf.RoundToInt(npMasterScript.PIPScript.gartetiaPlayerVehiclesScript.vehicleJeepScript.transform.localEulerAngles.z)));
                     // The unrounded angles are stored, while whole degrees go over the wire, so
                     // the next comparison is made against the true angles last sent.
                     vehicleSyncEular = npMasterScript.PIPScript.gartetiaPlayerVehiclesScript.vehicleJeepScript.transform.localEulerAngles;
@@ -267,7 +267,7 @@ public class NetPlayerVehicles : NetworkBehaviour
                 if (Quaternion.Angle(npMasterScript.PIPScript.gartetiaPlayerVehiclesScript.vehicleBiplaneScript.transform.localRotation, Quaternion.Euler(vehicleSyncEular)) > 0.6f) // tolerance
                 {
                     //Send Rot
-                    CmdSendRot(new Vector3(Mathf.RoundToInt(npMasterScript.PIPScript.gartetiaPlayerVehiclesScript.vehicleBiplaneScript.transform.localEulerAngles.x), Mathf.RoundToInt(npMasterScript.PIPScript.gartetiaPlayerVehiclesScript.vehicleBiplaneScript.transform.localEulerAngles.y), (float)(Mathf.RoundToInt(npMasterScript.PIPScript.gartetiaPlayerVehiclesScript.vehicleBiplaneScript.transform.localEulerAngles.z))));
+                    CmdSendRot(new Vector3(Mathf.RoundToInt(npMasterScript.PIPScript.gartetiaPlayerVehiclesScript.vehicleBiplaneScript.transform.localEulerAngles.x), Mathf.RoundToInt(npMasterScript.PIPScript.gartetiaPlayerVehiclesScript.vehicleBiplaneScript.transform.localEulerAngles.y), Mathf.RoundToInt(npMasterScript.PIPScript.gartetiaPlayerVehiclesScript.vehicleBiplaneScript.transform.localEulerAngles.z)));
                     vehicleSyncEular = npMasterScript.PIPScript.gartetiaPlayerVehiclesScript.vehicleBiplaneScript.transform.localEulerAngles;
                 }
 

@@ -34,7 +34,7 @@ public partial class NetPlayer_Attack : NetworkBehaviour
         networkWriter.Write((short)0);
         // Message type 5 is the type UNet hands to its command handler. A different value would
         // route the message elsewhere.
-        networkWriter.Write((short)((ushort)5));
+        networkWriter.Write((short)5);
         // The command hash tells the server which command on this class to invoke. It must equal
         // the hash registered for CmdAttackBiplaneL, or the server will not find the handler.
         networkWriter.WritePackedUInt32((uint)NetPlayer_Attack.kCmdCmdAttackBiplaneL);
@@ -71,7 +71,7 @@ public partial class NetPlayer_Attack : NetworkBehaviour
         }
         NetworkWriter networkWriter = new NetworkWriter();
         networkWriter.Write((short)0);
-        networkWriter.Write((short)((ushort)5));
+        networkWriter.Write((short)5);
         networkWriter.WritePackedUInt32((uint)NetPlayer_Attack.kCmdCmdAttackBiplaneR);
         networkWriter.Write(base.GetComponent<NetworkIdentity>().netId);
         networkWriter.Write(_bulletPos);
@@ -98,7 +98,7 @@ public partial class NetPlayer_Attack : NetworkBehaviour
         }
         NetworkWriter networkWriter = new NetworkWriter();
         networkWriter.Write((short)0);
-        networkWriter.Write((short)((ushort)5));
+        networkWriter.Write((short)5);
         networkWriter.WritePackedUInt32((uint)NetPlayer_Attack.kCmdCmdAttackAK2Left);
         networkWriter.Write(base.GetComponent<NetworkIdentity>().netId);
         networkWriter.Write(_bulletPos);
@@ -126,7 +126,7 @@ public partial class NetPlayer_Attack : NetworkBehaviour
         }
         NetworkWriter networkWriter = new NetworkWriter();
         networkWriter.Write((short)0);
-        networkWriter.Write((short)((ushort)5));
+        networkWriter.Write((short)5);
         networkWriter.WritePackedUInt32((uint)NetPlayer_Attack.kCmdCmdAttackM4);
         networkWriter.Write(base.GetComponent<NetworkIdentity>().netId);
         networkWriter.Write(_bulletPos);
@@ -150,7 +150,7 @@ public partial class NetPlayer_Attack : NetworkBehaviour
         }
         NetworkWriter networkWriter = new NetworkWriter();
         networkWriter.Write((short)0);
-        networkWriter.Write((short)((ushort)5));
+        networkWriter.Write((short)5);
         networkWriter.WritePackedUInt32((uint)NetPlayer_Attack.kCmdCmdAttackM42Left);
         networkWriter.Write(base.GetComponent<NetworkIdentity>().netId);
         networkWriter.Write(_bulletPos);
@@ -178,7 +178,7 @@ public partial class NetPlayer_Attack : NetworkBehaviour
         }
         NetworkWriter networkWriter = new NetworkWriter();
         networkWriter.Write((short)0);
-        networkWriter.Write((short)((ushort)5));
+        networkWriter.Write((short)5);
         networkWriter.WritePackedUInt32((uint)NetPlayer_Attack.kCmdCmdAttackBazooka);
         networkWriter.Write(base.GetComponent<NetworkIdentity>().netId);
         networkWriter.Write(_bulletPos);
@@ -206,7 +206,7 @@ public partial class NetPlayer_Attack : NetworkBehaviour
         }
         NetworkWriter networkWriter = new NetworkWriter();
         networkWriter.Write((short)0);
-        networkWriter.Write((short)((ushort)5));
+        networkWriter.Write((short)5);
         networkWriter.WritePackedUInt32((uint)NetPlayer_Attack.kCmdCmdMeleePunchCockBack);
         networkWriter.Write(base.GetComponent<NetworkIdentity>().netId);
         base.SendCommandInternal(networkWriter, 0, "CmdMeleePunchCockBack");
@@ -228,7 +228,7 @@ public partial class NetPlayer_Attack : NetworkBehaviour
         }
         NetworkWriter networkWriter = new NetworkWriter();
         networkWriter.Write((short)0);
-        networkWriter.Write((short)((ushort)5));
+        networkWriter.Write((short)5);
         networkWriter.WritePackedUInt32((uint)NetPlayer_Attack.kCmdCmdMeleePunchRight);
         networkWriter.Write(base.GetComponent<NetworkIdentity>().netId);
         base.SendCommandInternal(networkWriter, 0, "CmdMeleePunchRight");
@@ -254,7 +254,7 @@ public partial class NetPlayer_Attack : NetworkBehaviour
         }
         NetworkWriter networkWriter = new NetworkWriter();
         networkWriter.Write((short)0);
-        networkWriter.Write((short)((ushort)5));
+        networkWriter.Write((short)5);
         networkWriter.WritePackedUInt32((uint)NetPlayer_Attack.kCmdCmdExplosionRocket);
         networkWriter.Write(base.GetComponent<NetworkIdentity>().netId);
         networkWriter.Write(_pos);
@@ -277,7 +277,7 @@ public partial class NetPlayer_Attack : NetworkBehaviour
         }
         NetworkWriter networkWriter = new NetworkWriter();
         networkWriter.Write((short)0);
-        networkWriter.Write((short)((ushort)5));
+        networkWriter.Write((short)5);
         networkWriter.WritePackedUInt32((uint)NetPlayer_Attack.kCmdCmdExplosionGrenade);
         networkWriter.Write(base.GetComponent<NetworkIdentity>().netId);
         networkWriter.Write(_pos);
@@ -303,7 +303,7 @@ public partial class NetPlayer_Attack : NetworkBehaviour
         }
         NetworkWriter networkWriter = new NetworkWriter();
         networkWriter.Write((short)0);
-        networkWriter.Write((short)((ushort)5));
+        networkWriter.Write((short)5);
         networkWriter.WritePackedUInt32((uint)NetPlayer_Attack.kCmdCmdThrowGrenade);
         networkWriter.Write(base.GetComponent<NetworkIdentity>().netId);
         // Small non-negative ids pack into one byte. A negative id wraps to a large uint, for
@@ -333,7 +333,7 @@ public partial class NetPlayer_Attack : NetworkBehaviour
         }
         NetworkWriter networkWriter = new NetworkWriter();
         networkWriter.Write((short)0);
-        networkWriter.Write((short)((ushort)5));
+        networkWriter.Write((short)5);
         networkWriter.WritePackedUInt32((uint)NetPlayer_Attack.kCmdCmdBloodEffect);
         networkWriter.Write(base.GetComponent<NetworkIdentity>().netId);
         // The index and the hitbox id are packed. Negative values still round-trip through the int
@@ -369,7 +369,7 @@ public partial class NetPlayer_Attack : NetworkBehaviour
         }
         NetworkWriter networkWriter = new NetworkWriter();
         networkWriter.Write((short)0);
-        networkWriter.Write((short)((ushort)5));
+        networkWriter.Write((short)5);
         networkWriter.WritePackedUInt32((uint)NetPlayer_Attack.kCmdCmdSendGrenade1Pos);
         networkWriter.Write(base.GetComponent<NetworkIdentity>().netId);
         networkWriter.Write(_pos);
@@ -392,7 +392,7 @@ public partial class NetPlayer_Attack : NetworkBehaviour
         }
         NetworkWriter networkWriter = new NetworkWriter();
         networkWriter.Write((short)0);
-        networkWriter.Write((short)((ushort)5));
+        networkWriter.Write((short)5);
         networkWriter.WritePackedUInt32((uint)NetPlayer_Attack.kCmdCmdSendGrenade2Pos);
         networkWriter.Write(base.GetComponent<NetworkIdentity>().netId);
         networkWriter.Write(_pos);
@@ -415,7 +415,7 @@ public partial class NetPlayer_Attack : NetworkBehaviour
         }
         NetworkWriter networkWriter = new NetworkWriter();
         networkWriter.Write((short)0);
-        networkWriter.Write((short)((ushort)5));
+        networkWriter.Write((short)5);
         networkWriter.WritePackedUInt32((uint)NetPlayer_Attack.kCmdCmdSendGrenade3Pos);
         networkWriter.Write(base.GetComponent<NetworkIdentity>().netId);
         networkWriter.Write(_pos);
@@ -442,7 +442,7 @@ public partial class NetPlayer_Attack : NetworkBehaviour
         }
         NetworkWriter networkWriter = new NetworkWriter();
         networkWriter.Write((short)0);
-        networkWriter.Write((short)((ushort)5));
+        networkWriter.Write((short)5);
         networkWriter.WritePackedUInt32((uint)NetPlayer_Attack.kCmdCmdReloadStart);
         networkWriter.Write(base.GetComponent<NetworkIdentity>().netId);
         networkWriter.WritePackedUInt32((uint)weaponID);
@@ -465,7 +465,7 @@ public partial class NetPlayer_Attack : NetworkBehaviour
         }
         NetworkWriter networkWriter = new NetworkWriter();
         networkWriter.Write((short)0);
-        networkWriter.Write((short)((ushort)5));
+        networkWriter.Write((short)5);
         networkWriter.WritePackedUInt32((uint)NetPlayer_Attack.kCmdCmdReloadFinished);
         networkWriter.Write(base.GetComponent<NetworkIdentity>().netId);
         networkWriter.WritePackedUInt32((uint)weaponID);
@@ -488,7 +488,7 @@ public partial class NetPlayer_Attack : NetworkBehaviour
         }
         NetworkWriter networkWriter = new NetworkWriter();
         networkWriter.Write((short)0);
-        networkWriter.Write((short)((ushort)5));
+        networkWriter.Write((short)5);
         networkWriter.WritePackedUInt32((uint)NetPlayer_Attack.kCmdCmdReloadCancel);
         networkWriter.Write(base.GetComponent<NetworkIdentity>().netId);
         networkWriter.WritePackedUInt32((uint)weaponID);
@@ -511,7 +511,7 @@ public partial class NetPlayer_Attack : NetworkBehaviour
         }
         NetworkWriter networkWriter = new NetworkWriter();
         networkWriter.Write((short)0);
-        networkWriter.Write((short)((ushort)5));
+        networkWriter.Write((short)5);
         networkWriter.WritePackedUInt32((uint)NetPlayer_Attack.kCmdCmdDryFire);
         networkWriter.Write(base.GetComponent<NetworkIdentity>().netId);
         networkWriter.WritePackedUInt32((uint)weaponID);
@@ -537,7 +537,7 @@ public partial class NetPlayer_Attack : NetworkBehaviour
         }
         NetworkWriter networkWriter = new NetworkWriter();
         networkWriter.Write((short)0);
-        networkWriter.Write((short)((ushort)5));
+        networkWriter.Write((short)5);
         networkWriter.WritePackedUInt32((uint)NetPlayer_Attack.kCmdCmdLaserSightM4);
         networkWriter.Write(base.GetComponent<NetworkIdentity>().netId);
         networkWriter.Write(_on);
@@ -564,7 +564,7 @@ public partial class NetPlayer_Attack : NetworkBehaviour
         }
         NetworkWriter networkWriter = new NetworkWriter();
         networkWriter.Write((short)0);
-        networkWriter.Write((short)((ushort)5));
+        networkWriter.Write((short)5);
         networkWriter.WritePackedUInt32((uint)NetPlayer_Attack.kCmdCmdLaserSightAK);
         networkWriter.Write(base.GetComponent<NetworkIdentity>().netId);
         networkWriter.Write(_on);
@@ -591,7 +591,7 @@ public partial class NetPlayer_Attack : NetworkBehaviour
         }
         NetworkWriter networkWriter = new NetworkWriter();
         networkWriter.Write((short)0);
-        networkWriter.Write((short)((ushort)5));
+        networkWriter.Write((short)5);
         networkWriter.WritePackedUInt32((uint)NetPlayer_Attack.kCmdCmdChatBubble);
         networkWriter.Write(base.GetComponent<NetworkIdentity>().netId);
         networkWriter.Write(_text);
@@ -614,7 +614,7 @@ public partial class NetPlayer_Attack : NetworkBehaviour
         }
         NetworkWriter networkWriter = new NetworkWriter();
         networkWriter.Write((short)0);
-        networkWriter.Write((short)((ushort)5));
+        networkWriter.Write((short)5);
         networkWriter.WritePackedUInt32((uint)NetPlayer_Attack.kCmdCmdChatBubbleFinal);
         networkWriter.Write(base.GetComponent<NetworkIdentity>().netId);
         networkWriter.Write(_text);
@@ -641,7 +641,7 @@ public partial class NetPlayer_Attack : NetworkBehaviour
         }
         NetworkWriter networkWriter = new NetworkWriter();
         networkWriter.Write((short)0);
-        networkWriter.Write((short)((ushort)5));
+        networkWriter.Write((short)5);
         networkWriter.WritePackedUInt32((uint)NetPlayer_Attack.kCmdCmdPushPlayerWithRocket);
         networkWriter.Write(base.GetComponent<NetworkIdentity>().netId);
         networkWriter.Write(_pushDirection);
@@ -670,7 +670,7 @@ public partial class NetPlayer_Attack : NetworkBehaviour
         }
         NetworkWriter networkWriter = new NetworkWriter();
         networkWriter.Write((short)0);
-        networkWriter.Write((short)((ushort)5));
+        networkWriter.Write((short)5);
         networkWriter.WritePackedUInt32((uint)NetPlayer_Attack.kCmdCmdBreakDe_StructPiece);
         networkWriter.Write(base.GetComponent<NetworkIdentity>().netId);
         networkWriter.WritePackedUInt32((uint)structID);
@@ -705,7 +705,7 @@ public partial class NetPlayer_Attack : NetworkBehaviour
         }
         NetworkWriter networkWriter = new NetworkWriter();
         networkWriter.Write((short)0);
-        networkWriter.Write((short)((ushort)5));
+        networkWriter.Write((short)5);
         networkWriter.WritePackedUInt32((uint)NetPlayer_Attack.kCmdCmdDamageDe_StructPiece);
         networkWriter.Write(base.GetComponent<NetworkIdentity>().netId);
         networkWriter.WritePackedUInt32((uint)structID);
@@ -735,7 +735,7 @@ public partial class NetPlayer_Attack : NetworkBehaviour
         }
         NetworkWriter networkWriter = new NetworkWriter();
         networkWriter.Write((short)0);
-        networkWriter.Write((short)((ushort)5));
+        networkWriter.Write((short)5);
         networkWriter.WritePackedUInt32((uint)NetPlayer_Attack.kCmdCmdPunchWoosh);
         networkWriter.Write(base.GetComponent<NetworkIdentity>().netId);
         networkWriter.Write(vol);
@@ -759,7 +759,7 @@ public partial class NetPlayer_Attack : NetworkBehaviour
         }
         NetworkWriter networkWriter = new NetworkWriter();
         networkWriter.Write((short)0);
-        networkWriter.Write((short)((ushort)5));
+        networkWriter.Write((short)5);
         networkWriter.WritePackedUInt32((uint)NetPlayer_Attack.kCmdCmdPunchHit);
         networkWriter.Write(base.GetComponent<NetworkIdentity>().netId);
         networkWriter.Write(vol);
