@@ -171,11 +171,11 @@ public class NetPlayerVehicles : NetworkBehaviour
 
                     // Mathf.Pow(10, 1) is 10, so each axis is rounded to one decimal place: 12.34
                     // becomes 123.4, rounds to 123, and divides back to 12.3.
-                    float y = Mathf.Pow(10, 1F); //decimal places
+                    float power = Mathf.Pow(10, 1F); //decimal places
 
-                    pos.x = Mathf.Round(pos.x * y) / y;
-                    pos.y = Mathf.Round(pos.y * y) / y;
-                    pos.z = Mathf.Round(pos.z * y) / y;
+                    pos.x = Mathf.Round(pos.x * power) / power;
+                    pos.y = Mathf.Round(pos.y * power) / power;
+                    pos.z = Mathf.Round(pos.z * power) / power;
 
                     CmdSendPos(pos);
                     // The unrounded position is stored, so the 0.3 threshold is measured from the
@@ -202,11 +202,11 @@ public class NetPlayerVehicles : NetworkBehaviour
 
                     // Same one-decimal rounding as the position: a velocity of 5.67 is sent as
                     // 5.7.
-                    float x = Mathf.Pow(10, 1F); //decimal places
+                    float power = Mathf.Pow(10, 1F); //decimal places
 
-                    vel.x = Mathf.Round(vel.x * x) / x;
-                    vel.y = Mathf.Round(vel.y * x) / x;
-                    vel.z = Mathf.Round(vel.z * x) / x;
+                    vel.x = Mathf.Round(vel.x * power) / power;
+                    vel.y = Mathf.Round(vel.y * power) / power;
+                    vel.z = Mathf.Round(vel.z * power) / power;
 
                     CmdSendVel(vel);
                     vehicleSyncVel = npMasterScript.PIPScript.gartetiaPlayerVehiclesScript.vehicleJeepScript.rb.velocity;
@@ -254,11 +254,11 @@ public class NetPlayerVehicles : NetworkBehaviour
                     //Send Pos
                     Vector3 pos = npMasterScript.PIPScript.gartetiaPlayerVehiclesScript.vehicleBiplaneScript.transform.localPosition;
 
-                    float y = Mathf.Pow(10, 1F); //decimal places
+                    float power = Mathf.Pow(10, 1F); //decimal places
 
-                    pos.x = Mathf.Round(pos.x * y) / y;
-                    pos.y = Mathf.Round(pos.y * y) / y;
-                    pos.z = Mathf.Round(pos.z * y) / y;
+                    pos.x = Mathf.Round(pos.x * power) / power;
+                    pos.y = Mathf.Round(pos.y * power) / power;
+                    pos.z = Mathf.Round(pos.z * power) / power;
 
                     CmdSendPos(pos);
                     vehicleSyncPos = npMasterScript.PIPScript.gartetiaPlayerVehiclesScript.vehicleBiplaneScript.transform.localPosition;
@@ -277,11 +277,11 @@ public class NetPlayerVehicles : NetworkBehaviour
 
                     Vector3 vel = npMasterScript.PIPScript.gartetiaPlayerVehiclesScript.vehicleBiplaneScript.rb.velocity;
 
-                    float x = Mathf.Pow(10, 1F); //decimal places
+                    float power = Mathf.Pow(10, 1F); //decimal places
 
-                    vel.x = Mathf.Round(vel.x * x) / x;
-                    vel.y = Mathf.Round(vel.y * x) / x;
-                    vel.z = Mathf.Round(vel.z * x) / x;
+                    vel.x = Mathf.Round(vel.x * power) / power;
+                    vel.y = Mathf.Round(vel.y * power) / power;
+                    vel.z = Mathf.Round(vel.z * power) / power;
 
                     CmdSendVel(vel);
                     vehicleSyncVel = npMasterScript.PIPScript.gartetiaPlayerVehiclesScript.vehicleBiplaneScript.rb.velocity;
