@@ -552,20 +552,20 @@ public class NetPlayerMove : NetworkBehaviour
     }
     //-------------------------------------------------------------------------
     [Command]
-    void CmdSendWorldPos(Vector3 _localpos)
+    void CmdSendWorldPos(Vector3 _worldpos)
     {
-        CallRpcSendWorldPos(_localpos);
+        CallRpcSendWorldPos(_worldpos);
     }
 
     [ClientRpc]
-    public void RpcSendWorldPos(Vector3 _localpos)
+    public void RpcSendWorldPos(Vector3 _worldpos)
     {
         if (isLocalPlayer)
         {
             return;
         }
 
-        netWorldPos = _localpos;
+        netWorldPos = _worldpos;
     }
     //-------------------------------------------------------------------------
     [Command]
@@ -1171,7 +1171,7 @@ public class NetPlayerMove : NetworkBehaviour
     }
 
     static int kCmdCmdSendWorldPos;
-    public void CallCmdSendWorldPos(Vector3 _localpos)
+    public void CallCmdSendWorldPos(Vector3 _worldpos)
     {
         if (!NetworkClient.active)
         {
@@ -1181,7 +1181,7 @@ public class NetPlayerMove : NetworkBehaviour
 
         if (isServer)
         {
-            CmdSendWorldPos(_localpos);
+            CmdSendWorldPos(_worldpos);
             return;
         }
 
@@ -1190,7 +1190,7 @@ public class NetPlayerMove : NetworkBehaviour
         networkWriter.Write((short)5);
         networkWriter.WritePackedUInt32((uint)kCmdCmdSendWorldPos);
         networkWriter.Write(GetComponent<NetworkIdentity>().netId);
-        networkWriter.Write(_localpos);
+        networkWriter.Write(_worldpos);
         SendCommandInternal(networkWriter, 0, "CmdSendWorldPos");
     }
 
@@ -1715,7 +1715,7 @@ public class NetPlayerMove : NetworkBehaviour
         SendRPCInternal(networkWriter, 0, "RpcSendPos");
     }
 
-    public void CallRpcSendWorldPos(Vector3 _localpos)
+    public void CallRpcSendWorldPos(Vector3 _worldpos)
     {
         if (!NetworkServer.active)
         {
@@ -1728,7 +1728,7 @@ public class NetPlayerMove : NetworkBehaviour
         networkWriter.Write((short)2);
         networkWriter.WritePackedUInt32((uint)kRpcRpcSendWorldPos);
         networkWriter.Write(GetComponent<NetworkIdentity>().netId);
-        networkWriter.Write(_localpos);
+        networkWriter.Write(_worldpos);
         SendRPCInternal(networkWriter, 0, "RpcSendWorldPos");
     }
 
