@@ -710,17 +710,17 @@ public class NetPlayer_Inventory : NetworkBehaviour
 
 
 	[Command]
-	public void CmdUpdateNumOfGrenades(int num)
+	public void CmdUpdateNumOfGrenades(int numOfGrenades)
 	{
-		RpcUpdateNumOfGrenades(num);
+		RpcUpdateNumOfGrenades(numOfGrenades);
 	}
 	[ClientRpc]
-	public void RpcUpdateNumOfGrenades(int num)
+	public void RpcUpdateNumOfGrenades(int numOfGrenades)
 	{
 		if (isLocalPlayer)
 		{return;}
 
-		npMasterScript.PIPScript.gartetiaPlayerInventoryScript.UpdateNumOfGrenades(num);
+		npMasterScript.PIPScript.gartetiaPlayerInventoryScript.UpdateNumOfGrenades(numOfGrenades);
 	}
 
 
@@ -1143,7 +1143,7 @@ public class NetPlayer_Inventory : NetworkBehaviour
 	}
 
 	static int kCmdCmdUpdateNumOfGrenades;
-	public void CallCmdUpdateNumOfGrenades(int num)
+	public void CallCmdUpdateNumOfGrenades(int numOfGrenades)
 	{
 		if (!NetworkClient.active)
 		{
@@ -1153,7 +1153,7 @@ public class NetPlayer_Inventory : NetworkBehaviour
 
 		if (isServer)
 		{
-			CmdUpdateNumOfGrenades(num);
+			CmdUpdateNumOfGrenades(numOfGrenades);
 			return;
 		}
 
@@ -1162,7 +1162,7 @@ public class NetPlayer_Inventory : NetworkBehaviour
 		networkWriter.Write((short)5);
 		networkWriter.WritePackedUInt32((uint)kCmdCmdUpdateNumOfGrenades);
 		networkWriter.Write(GetComponent<NetworkIdentity>().netId);
-		networkWriter.WritePackedUInt32((uint)num);
+		networkWriter.WritePackedUInt32((uint)numOfGrenades);
 		SendCommandInternal(networkWriter, 0, "CmdUpdateNumOfGrenades");
 	}
 
