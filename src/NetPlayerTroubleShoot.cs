@@ -136,17 +136,17 @@ public class NetPlayerTroubleShoot : NetworkBehaviour
 	//----------------
 	int GetNumActivePIPS()
 	{
-		int numPILs = 0;
+		int numActivePIPs = 0;
 		foreach(playerPlugInScript p in PreLoadedObjects.instance.playerGARTETIA_PIPScripts)
 		{
 			// Only active pre-loaded player objects count toward the active total.
 			if(p.gameObject.activeSelf)
 			{
-				numPILs ++;
+				numActivePIPs ++;
 			}
 		}
 
-		return numPILs;
+		return numActivePIPs;
 	}
 	//-----------------
 	int GetHealth()
