@@ -42,7 +42,7 @@ public class Net_Reliable : NetworkBehaviour {
 	}
 
 	[TargetRpc]
-	public void TargetSpawnVehicle(NetworkConnection taret, Vector3 _pos, Vector3 eular, int itemID, int gartetiaArrayID){
+	public void TargetSpawnVehicle(NetworkConnection target, Vector3 _pos, Vector3 eular, int itemID, int gartetiaArrayID){
 		if(itemID == 1 && !PreLoadedObjects.instance.vehicleJeepArray[gartetiaArrayID].gameObject.activeSelf){
 			PreLoadedObjects.instance.UseVehicleJeep(_pos, eular, gartetiaArrayID);
 		}
