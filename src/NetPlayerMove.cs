@@ -915,8 +915,6 @@ public class NetPlayerMove : NetworkBehaviour
 
 
 
-#pragma warning disable 108 // hide inherited member warning
-#pragma warning restore 108
 
 
     protected static void InvokeCmdCmdSendPos(NetworkBehaviour obj, NetworkReader reader)
