@@ -24,13 +24,13 @@ public class NetPlayerNetAllCostDel : NetworkBehaviour {
 			// The loop variable is ignored; each pass asks for the next index, so the loop only
 			// bounds the attempts to the array length. If none qualifies the player gets no
 			// character.
-			playerPlugInScript z = PreLoadedObjects.instance.playerGARTETIA_PIPScripts[PreLoadedObjects.instance.ServerGetNextAvailablePIPIttorToSync()];
+			playerPlugInScript pip = PreLoadedObjects.instance.playerGARTETIA_PIPScripts[PreLoadedObjects.instance.ServerGetNextAvailablePIPIttorToSync()];
 
-			if(z.playerWhoIsControllingMeMasterScript == null && !z.gameObject.activeSelf && z.ipOfControllingPlayer == string.Empty){
+			if(pip.playerWhoIsControllingMeMasterScript == null && !pip.gameObject.activeSelf && pip.ipOfControllingPlayer == string.Empty){
 				// Connect on the server first, then tell all clients, so both sides agree on the
 				// same array ID.
-				npMasterScript.ConnectThisToPlayerObject(z.playerArrayID, false);
-				npMasterScript.RpcConnectNetPlayerToGartetiaCharacter(z.playerArrayID, false);
+				npMasterScript.ConnectThisToPlayerObject(pip.playerArrayID, false);
+				npMasterScript.RpcConnectNetPlayerToGartetiaCharacter(pip.playerArrayID, false);
 				return;
 			}
 		}
