@@ -119,12 +119,12 @@ public class NetPlayerTroubleShoot : NetworkBehaviour
 	{
 		// "Null" is what both sides report when no PlugInLevel instance exists, so two sides
 		// without a level compare equal.
-		string s = "Null";
+		string levelName = "Null";
 
 		if(PlugInLevel.instance !=null)
-			s = PlugInLevel.instance.levelName;
+			levelName = PlugInLevel.instance.levelName;
 
-		return s;
+		return levelName;
 	}
 	//--------------------
 	int GetNumOfPILSLoaded()
