@@ -1,7 +1,7 @@
 /// <summary>
 /// Values for the first argument of GartetiaPlayerWeapon.Shoot (_type_0Local_1Client_2ServerBot):
 /// 0 local, 1 client, 2 server bot. FORCE_FROM_SERVER is a shot the server relays to the other
-/// clients, so it is 1, the value the sibling RPCs in NetPlayer_Attack pass as a literal.
+/// clients, so it is 1; every RPC in NetPlayer_Attack that relays a shot passes it.
 /// </summary>
 public class ENUM_SHOOT_TYPE
 {

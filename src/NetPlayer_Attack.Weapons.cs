@@ -32,7 +32,7 @@ public partial class NetPlayer_Attack : NetworkBehaviour
         }
 
         // Shoot this according to the transform data passed in
-        npMasterScript.PIPScript.gartetiaPlayerInventoryScript.gartetiaPlayerWeaponBiplaneR.Shoot(1, false, npMasterScript.PIPScript.gartetiaPlayerVehiclesScript.vehicleBiplaneScript.gunTransR.position, npMasterScript.PIPScript.gartetiaPlayerVehiclesScript.vehicleBiplaneScript.gunTransR.eulerAngles);
+        npMasterScript.PIPScript.gartetiaPlayerInventoryScript.gartetiaPlayerWeaponBiplaneR.Shoot(ENUM_SHOOT_TYPE.FORCE_FROM_SERVER, false, npMasterScript.PIPScript.gartetiaPlayerVehiclesScript.vehicleBiplaneScript.gunTransR.position, npMasterScript.PIPScript.gartetiaPlayerVehiclesScript.vehicleBiplaneScript.gunTransR.eulerAngles);
     }
 
 
@@ -73,7 +73,7 @@ public partial class NetPlayer_Attack : NetworkBehaviour
         }
 
         // Shoot this according to the transform data passed in
-        npMasterScript.PIPScript.gartetiaPlayerInventoryScript.gartetiaPlayerWeaponAK2LeftScript.Shoot(1, false, npMasterScript.PIPScript.gartetiaPlayerInventoryScript.gartetiaPlayerWeaponAK2LeftScript.bulletSpawnTrans.position, npMasterScript.PIPScript.gartetiaPlayerInventoryScript.gartetiaPlayerWeaponAK2LeftScript.bulletSpawnTrans.eulerAngles);
+        npMasterScript.PIPScript.gartetiaPlayerInventoryScript.gartetiaPlayerWeaponAK2LeftScript.Shoot(ENUM_SHOOT_TYPE.FORCE_FROM_SERVER, false, npMasterScript.PIPScript.gartetiaPlayerInventoryScript.gartetiaPlayerWeaponAK2LeftScript.bulletSpawnTrans.position, npMasterScript.PIPScript.gartetiaPlayerInventoryScript.gartetiaPlayerWeaponAK2LeftScript.bulletSpawnTrans.eulerAngles);
     }
 
 
@@ -112,7 +112,7 @@ public partial class NetPlayer_Attack : NetworkBehaviour
         }
 
         // Shoot this according to the transform data passed in
-        npMasterScript.PIPScript.gartetiaPlayerInventoryScript.gartetiaPlayerWeaponM4Script.Shoot(1, false, npMasterScript.PIPScript.gartetiaPlayerInventoryScript.gartetiaPlayerWeaponM4Script.bulletSpawnTrans.position, npMasterScript.PIPScript.gartetiaPlayerInventoryScript.gartetiaPlayerWeaponM4Script.bulletSpawnTrans.eulerAngles);
+        npMasterScript.PIPScript.gartetiaPlayerInventoryScript.gartetiaPlayerWeaponM4Script.Shoot(ENUM_SHOOT_TYPE.FORCE_FROM_SERVER, false, npMasterScript.PIPScript.gartetiaPlayerInventoryScript.gartetiaPlayerWeaponM4Script.bulletSpawnTrans.position, npMasterScript.PIPScript.gartetiaPlayerInventoryScript.gartetiaPlayerWeaponM4Script.bulletSpawnTrans.eulerAngles);
     }
 
 
@@ -150,7 +150,7 @@ public partial class NetPlayer_Attack : NetworkBehaviour
         }
 
         // Shoot this according to the transform data passed in
-        npMasterScript.PIPScript.gartetiaPlayerInventoryScript.gartetiaPlayerWeaponM42LeftScript.Shoot(1, false, npMasterScript.PIPScript.gartetiaPlayerInventoryScript.gartetiaPlayerWeaponM42LeftScript.bulletSpawnTrans.position, npMasterScript.PIPScript.gartetiaPlayerInventoryScript.gartetiaPlayerWeaponM42LeftScript.bulletSpawnTrans.eulerAngles);
+        npMasterScript.PIPScript.gartetiaPlayerInventoryScript.gartetiaPlayerWeaponM42LeftScript.Shoot(ENUM_SHOOT_TYPE.FORCE_FROM_SERVER, false, npMasterScript.PIPScript.gartetiaPlayerInventoryScript.gartetiaPlayerWeaponM42LeftScript.bulletSpawnTrans.position, npMasterScript.PIPScript.gartetiaPlayerInventoryScript.gartetiaPlayerWeaponM42LeftScript.bulletSpawnTrans.eulerAngles);
     }
 
     
@@ -191,7 +191,7 @@ public partial class NetPlayer_Attack : NetworkBehaviour
         }
 
         // If its for another player, call Shoot()
-        npMasterScript.PIPScript.gartetiaPlayerInventoryScript.gartetiaPlayerWeaponAKScript.Shoot(1, false, _bulletPos, _bulletEularNonLocal);
+        npMasterScript.PIPScript.gartetiaPlayerInventoryScript.gartetiaPlayerWeaponAKScript.Shoot(ENUM_SHOOT_TYPE.FORCE_FROM_SERVER, false, _bulletPos, _bulletEularNonLocal);
     }
 
 
@@ -229,7 +229,7 @@ public partial class NetPlayer_Attack : NetworkBehaviour
         }
 
         // If its for another player, call Shoot()
-        npMasterScript.PIPScript.gartetiaPlayerInventoryScript.gartetiaPlayerWeaponBiplaneL.Shoot(1, false, _bulletPos, _bulletEularNonLocal);
+        npMasterScript.PIPScript.gartetiaPlayerInventoryScript.gartetiaPlayerWeaponBiplaneL.Shoot(ENUM_SHOOT_TYPE.FORCE_FROM_SERVER, false, _bulletPos, _bulletEularNonLocal);
     }
 
 
@@ -268,7 +268,7 @@ public partial class NetPlayer_Attack : NetworkBehaviour
         }
 
         // If its for another player, call Shoot()
-        npMasterScript.PIPScript.gartetiaPlayerInventoryScript.gartetiaPlayerWeaponBiplaneR.Shoot(1, false, _bulletPos, _bulletEularNonLocal);
+        npMasterScript.PIPScript.gartetiaPlayerInventoryScript.gartetiaPlayerWeaponBiplaneR.Shoot(ENUM_SHOOT_TYPE.FORCE_FROM_SERVER, false, _bulletPos, _bulletEularNonLocal);
     }
 
 
@@ -310,7 +310,7 @@ public partial class NetPlayer_Attack : NetworkBehaviour
         }
 
         // If its for another player, call Shoot()
-        npMasterScript.PIPScript.gartetiaPlayerInventoryScript.gartetiaPlayerWeaponAK2LeftScript.Shoot(1, false, _bulletPos, _bulletEularNonLocal);
+        npMasterScript.PIPScript.gartetiaPlayerInventoryScript.gartetiaPlayerWeaponAK2LeftScript.Shoot(ENUM_SHOOT_TYPE.FORCE_FROM_SERVER, false, _bulletPos, _bulletEularNonLocal);
     }
 
 
@@ -350,7 +350,7 @@ public partial class NetPlayer_Attack : NetworkBehaviour
         }
 
         // If its for another player, call Shoot()
-        npMasterScript.PIPScript.gartetiaPlayerInventoryScript.gartetiaPlayerWeaponM4Script.Shoot(1, false, _bulletPos, _bulletEularNonLocal);
+        npMasterScript.PIPScript.gartetiaPlayerInventoryScript.gartetiaPlayerWeaponM4Script.Shoot(ENUM_SHOOT_TYPE.FORCE_FROM_SERVER, false, _bulletPos, _bulletEularNonLocal);
     }
 
 
@@ -390,7 +390,7 @@ public partial class NetPlayer_Attack : NetworkBehaviour
         }
 
         // If its for another player, call Shoot()
-        npMasterScript.PIPScript.gartetiaPlayerInventoryScript.gartetiaPlayerWeaponM42LeftScript.Shoot(1, false, _bulletPos, _bulletEularNonLocal);
+        npMasterScript.PIPScript.gartetiaPlayerInventoryScript.gartetiaPlayerWeaponM42LeftScript.Shoot(ENUM_SHOOT_TYPE.FORCE_FROM_SERVER, false, _bulletPos, _bulletEularNonLocal);
     }
 
 
@@ -432,7 +432,7 @@ public partial class NetPlayer_Attack : NetworkBehaviour
         }
 
         // If its for another player, call Shoot()
-        npMasterScript.PIPScript.gartetiaPlayerInventoryScript.gartetiaPlayerWeaponBazookaScript.Shoot(1, false, _bulletPos, _bulletEularNonLocal);
+        npMasterScript.PIPScript.gartetiaPlayerInventoryScript.gartetiaPlayerWeaponBazookaScript.Shoot(ENUM_SHOOT_TYPE.FORCE_FROM_SERVER, false, _bulletPos, _bulletEularNonLocal);
     }
 
 
