@@ -119,12 +119,12 @@ public class NetPlayerTroubleShoot : NetworkBehaviour
 	{
 		// "Null" is what both sides report when no PlugInLevel instance exists, so two sides
 		// without a level compare equal.
-		string s = "Null";
+		string levelName = "Null";
 
 		if(PlugInLevel.instance !=null)
-			s = PlugInLevel.instance.levelName;
+			levelName = PlugInLevel.instance.levelName;
 
-		return s;
+		return levelName;
 	}
 	//--------------------
 	int GetNumOfPILSLoaded()
@@ -136,17 +136,17 @@ public class NetPlayerTroubleShoot : NetworkBehaviour
 	//----------------
 	int GetNumActivePIPS()
 	{
-		int numPILs = 0;
+		int numActivePIPs = 0;
 		foreach(playerPlugInScript p in PreLoadedObjects.instance.playerGARTETIA_PIPScripts)
 		{
 			// Only active pre-loaded player objects count toward the active total.
 			if(p.gameObject.activeSelf)
 			{
-				numPILs ++;
+				numActivePIPs ++;
 			}
 		}
 
-		return numPILs;
+		return numActivePIPs;
 	}
 	//-----------------
 	int GetHealth()
