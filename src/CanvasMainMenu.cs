@@ -482,15 +482,15 @@ public partial class CanvasMainMenu : MonoBehaviour
     private void SendMeMessage()
     {
         string _getName = "CustName: ";
-        // The email field is read into _lastText and the name field into _emailText; when left
-        // empty they stay empty and add no label.
-        string _lastText = sendMeMessageEmailInputField.text;
-        string _emailText = sendMeMessageNameInputField.text;
+        // The email field is read into _emailPlayerTyped and the name field into _nameOfPerson;
+        // when left empty they stay empty and add no label.
+        string _emailPlayerTyped = sendMeMessageEmailInputField.text;
+        string _nameOfPerson = sendMeMessageNameInputField.text;
 
 
 
-        if (sendMeMessageEmailInputField.text != string.Empty) { _lastText = "Email: " + sendMeMessageEmailInputField.text + " "; }
-        if (sendMeMessageNameInputField.text != string.Empty) { _emailText = "Name: " + sendMeMessageNameInputField.text + " "; }
+        if (sendMeMessageEmailInputField.text != string.Empty) { _emailPlayerTyped = "Email: " + sendMeMessageEmailInputField.text + " "; }
+        if (sendMeMessageNameInputField.text != string.Empty) { _nameOfPerson = "Name: " + sendMeMessageNameInputField.text + " "; }
         if (PlayerPrefs.HasKey("Player Name"))
         {
 
@@ -507,7 +507,7 @@ public partial class CanvasMainMenu : MonoBehaviour
         }
 
 
-        string _typedText = typedMessageText.text + " " + _getName + " " + _emailText + " " + _lastText;
+        string _typedText = typedMessageText.text + " " + _getName + " " + _nameOfPerson + " " + _emailPlayerTyped;
 
         EmailTextComments.instance.SendEmail(_typedText);
 
