@@ -718,15 +718,11 @@ public partial class CanvasMainMenu : MonoBehaviour
     public void JoinGame(string _ip, int _port, string _version, string _serverName, int _0ded_1userOnline_2lan)
     {
 
-        bool _okToJoin = true;
-
         // LAN joins (code 2) skip the version check; dedicated (0) and user online (1) servers
         // must match currentVersionString exactly.
         if (_version != currentVersionString && _0ded_1userOnline_2lan != 2) //2 is lan dont check
         {
             DebugConsole.Log("Error - version missmatch. Your version: " + currentVersionString + " Sever Version: " + _version );
-            // This assignment has no effect because the method returns right after it.
-            _okToJoin = false;
             return;
         }
 
