@@ -902,12 +902,11 @@ public partial class MainMenu : MonoBehaviour
   }
 
   /// <summary>
-  /// Registers with the master server using this machine's external IP as the comment. Port 7776 is
-  /// the same value as brodcastServerIPServerPort.
+  /// Registers with the master server using this machine's external IP as the comment.
   /// </summary>
   void StartServer(string _serverName)
   {
-    Network.InitializeServer(16, 7776, !Network.HavePublicAddress());
+    Network.InitializeServer(16, brodcastServerIPServerPort, !Network.HavePublicAddress());
     MasterServer.RegisterHost(masterServerListGameTypeString, _serverName, Network.player.externalIP);
   }
 
