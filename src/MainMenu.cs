@@ -477,12 +477,12 @@ public partial class MainMenu : MonoBehaviour
       {
         isDedicatedServer = true;
 
-        string[] stuff = System.Environment.GetCommandLineArgs();
+        string[] args = System.Environment.GetCommandLineArgs();
 
-        string s = stuff[1];
-        s = s.Remove(0, 1);
+        string externalIP = args[1];
+        externalIP = externalIP.Remove(0, 1);
 
-        ExternalIP_DedServer = s;
+        ExternalIP_DedServer = externalIP;
       }
     }
 
@@ -627,7 +627,7 @@ public partial class MainMenu : MonoBehaviour
   /// The argument is ignored and the dropdown is read directly. Indexes other than 0 and 1 save
   /// nothing.
   /// </summary>
-  void OnDropdownGameModeChange(int test)
+  void OnDropdownGameModeChange(int _index)
   {
     if (dropdownGameMode.value == 0)
     {
