@@ -561,9 +561,9 @@ public class GartetiaPlayerWeapon : MonoBehaviour
         if (ammo >= clipSize)
         {
             //Enough Bullets
-            int _FillStack2 = clipSize - ammoInClip;
+            int _FillStack = clipSize - ammoInClip;
             ammoInClip = clipSize;
-            ammo -= _FillStack2;
+            ammo -= _FillStack;
         }
         else if (ammo > 0)
         {
@@ -653,7 +653,7 @@ public class GartetiaPlayerWeapon : MonoBehaviour
 
         // The death counter type is 1 for M4, 2 for AK, 3 for sniper and 4 for biplane.
         int _deathCounterIDType = 1;//M4 or AK
-        float _gunSoundMaxDist = 0.5f;
+        float _gunSoundVolume = 0.5f;
         // The player-count threshold that decides between full and _Opt attack commands.
         int _bulletTransKey = 4;
 
@@ -700,7 +700,7 @@ public class GartetiaPlayerWeapon : MonoBehaviour
                     PIPScript.trans,
                     muzzleFlashTrans.position,
                     100f,
-                    _gunSoundMaxDist,
+                    _gunSoundVolume,
                     1f,
                     0.2f,
                     true,
@@ -716,7 +716,7 @@ public class GartetiaPlayerWeapon : MonoBehaviour
                     PIPScript.trans,
                     muzzleFlashTrans.position,
                     100f,
-                    _gunSoundMaxDist,
+                    _gunSoundVolume,
                     1f,
                     0.2f,
                     true,
@@ -879,7 +879,7 @@ public class GartetiaPlayerWeapon : MonoBehaviour
                 PIPScript.trans,
                 muzzleFlashTrans.position,
                 100f,
-                _gunSoundMaxDist,
+                _gunSoundVolume,
                 1f,
                 0.2f,
                 true,
@@ -1059,7 +1059,7 @@ public class GartetiaPlayerWeapon : MonoBehaviour
                 PIPScript.trans,
                 _bulletSpawnTrans.position,
                 100f,
-                _gunSoundMaxDist,
+                _gunSoundVolume,
                 1f,
                 0.2f,
                 true,
@@ -1178,7 +1178,7 @@ public class GartetiaPlayerWeapon : MonoBehaviour
                 PIPScript.trans,
                 _bulletSpawnTrans.position,
                 100f,
-                _gunSoundMaxDist,
+                _gunSoundVolume,
                 1f,
                 0.2f,
                 true,
