@@ -1255,9 +1255,8 @@ public class GartetiaPlayerWeapon : MonoBehaviour
         }
 
 
-        // Every call lowers the clip by one, even for client and bot replays and even when a
-        // biplane gun returns early without firing. A biplane gun that returns early skips this
-        // decrement.
+        // Every call lowers the clip by one, even for client and bot replays. A biplane gun that
+        // returns early skips this decrement.
         ammoInClip--;
 
         // Only the local shooter updates the HUD. The second-gun weapons write to their own
