@@ -90,8 +90,8 @@ public class GartetiaPlayerWeaponGrenades : MonoBehaviour {
         {
             // While throwing, the recoil transform follows the left hand so the held weapon tracks
             // the throw animation; StopThrowAnim zeroes it afterwards.
-            PIPScript.gartetiaWeaponRecoilScript.RecoilLerpRecoverTrans.position = Vector3.Lerp(PIPScript.gartetiaWeaponRecoilScript.RecoilLerpRecoverTrans.position, (PIPScript.gartetiaPlayerHealthScript.gartetiaHitboxHandL).transform.position, 10 * Time.deltaTime);
-            PIPScript.gartetiaWeaponRecoilScript.RecoilLerpRecoverTrans.rotation = Quaternion.Lerp(PIPScript.gartetiaWeaponRecoilScript.RecoilLerpRecoverTrans.rotation, (PIPScript.gartetiaPlayerHealthScript.gartetiaHitboxHandL).transform.rotation, 5 * Time.deltaTime);
+            PIPScript.gartetiaWeaponRecoilScript.RecoilLerpRecoverTrans.position = Vector3.Lerp(PIPScript.gartetiaWeaponRecoilScript.RecoilLerpRecoverTrans.position, PIPScript.gartetiaPlayerHealthScript.gartetiaHitboxHandL.transform.position, 10 * Time.deltaTime);
+            PIPScript.gartetiaWeaponRecoilScript.RecoilLerpRecoverTrans.rotation = Quaternion.Lerp(PIPScript.gartetiaWeaponRecoilScript.RecoilLerpRecoverTrans.rotation, PIPScript.gartetiaPlayerHealthScript.gartetiaHitboxHandL.transform.rotation, 5 * Time.deltaTime);
         }
 
         //NetUpdate
@@ -173,7 +173,7 @@ public class GartetiaPlayerWeaponGrenades : MonoBehaviour {
         }
 
         //set other vars
-        grenadeIDtoThrowNext = (_grenadeID);
+        grenadeIDtoThrowNext = _grenadeID;
         isThrowingGrenade = true;
         PIPScript.gartetiaPlayerAnimScript.PlayAnim("GrenadeThrow", true);
 

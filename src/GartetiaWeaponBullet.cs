@@ -186,7 +186,7 @@ public class GartetiaWeaponBullet : MonoBehaviour {
 
 		startDamage = damage;
         // Damage is scaled once here. With damage 80 and scale 1.5, startDamage becomes 120.
-        startDamage = Mathf.RoundToInt(((float)startDamage) * scale);
+        startDamage = Mathf.RoundToInt(startDamage * scale);
 
 		//adjust bullet tracer to be long
 		bulletTracerMesh.transform.localScale = new Vector3(scale, scale, scale * bulletSpeed);
@@ -262,7 +262,7 @@ public class GartetiaWeaponBullet : MonoBehaviour {
         // Distance falloff takes 0.01 * (startDamage/2) per meter, and the result is clamped to
         // the range 1 to 1000. With startDamage 80 at 100 m this gives 80 - 100*0.4 = 40.
         // startDamage/2 is integer division.
-        damage = Mathf.RoundToInt (Mathf.Clamp ((((float)startDamage) - (bulletDist * (.01f * (startDamage / 2)))),1,1000));
+        damage = Mathf.RoundToInt (Mathf.Clamp ((startDamage - (bulletDist * (.01f * (startDamage / 2)))),1,1000));
 
         if (bulletHasHit && bulletHitCount < bulletHitCountMax)
         {
@@ -275,10 +275,10 @@ public class GartetiaWeaponBullet : MonoBehaviour {
         {
             // Each surface passed through cuts base damage by a factor of 1.2. For example, 120
             // becomes 100 and then 83.
-            startDamage = Mathf.RoundToInt(((float)startDamage) / 1.2f);
+            startDamage = Mathf.RoundToInt(startDamage / 1.2f);
 
             //if damage after effects of distance and punching through materials is less then... clear bullet
-            if (Mathf.RoundToInt(((float)damage) / 1.2f) < minDamageToPassThroughWalls)
+            if (Mathf.RoundToInt(damage / 1.2f) < minDamageToPassThroughWalls)
             {
                 bulletHitCount = bulletHitCountMax;
             }
@@ -296,7 +296,7 @@ public class GartetiaWeaponBullet : MonoBehaviour {
 		RaycastHit hit;
         // The mask is cast to int because Physics.Raycast takes a layer bitmask. Triggers are
         // included so tagged trigger hitboxes are found.
-        if (Physics.Raycast(this.transform.position, this.transform.forward, out hit, bulletIterDist * (float)bulletSpeed, ((int)mask), QueryTriggerInteraction.Collide))
+        if (Physics.Raycast(this.transform.position, this.transform.forward, out hit, bulletIterDist * bulletSpeed, ((int)mask), QueryTriggerInteraction.Collide))
         {
             hitTrans = hit.collider.transform;
 
@@ -317,7 +317,7 @@ public class GartetiaWeaponBullet : MonoBehaviour {
                 if (isLocalPlayerBullet && hitScript.pipScript.CanAcceptDamageFrom(npAttackScript.npMasterScript.PIPScript.playerArrayID.ToString()))
                 {
                     int localPlayerArrayID = hitScript.pipScript.playerArrayID;
-                    int localDamage = Mathf.RoundToInt(((float)damage) * hitScript.DamageMultiplier);
+                    int localDamage = Mathf.RoundToInt(damage * hitScript.DamageMultiplier);
                     npAttackScript.CallCmdDamagePlayerAndCalForce(localPlayerArrayID, npAttackScript.npMasterScript.PIPScript.playerArrayID, localDamage, damgeID, hitScript.hitBoxArrayID);
 
                     //calculate local hit pos and rotation offset from ragdoll moving in different ways
@@ -328,7 +328,7 @@ public class GartetiaWeaponBullet : MonoBehaviour {
                     Vector3 localRotCal = localPosAndRotCalTrans.localEulerAngles;
 
                     //do a blood spurt to local player
-                    int bloodAmount = Mathf.RoundToInt((float)(localDamage / 10));
+                    int bloodAmount = Mathf.RoundToInt(localDamage / 10);
                     PreLoadedObjects.instance.UseBulletHitBlood(localPlayerArrayID, hitScript.hitBoxArrayID, bloodAmount, bloodAmount, localPosCal, localRotCal, this.scale);
 
                     //tell the sever to do a blood spurt to whole server using same settings
@@ -343,7 +343,7 @@ public class GartetiaWeaponBullet : MonoBehaviour {
                 {
                     if (BotsNetMast.instance != null)
                     {
-                        BotsNetMast.instance.BotDamagePlayer(hitScript.pipScript.playerArrayID, 99, Mathf.RoundToInt(((float)damage) * hitScript.DamageMultiplier), 0, hitScript.hitBoxArrayID);
+                        BotsNetMast.instance.BotDamagePlayer(hitScript.pipScript.playerArrayID, 99, Mathf.RoundToInt(damage * hitScript.DamageMultiplier), 0, hitScript.hitBoxArrayID);
                     }
                     else
                     {
@@ -365,7 +365,7 @@ public class GartetiaWeaponBullet : MonoBehaviour {
                 //set local dust amount
                 if (isLocalPlayerBullet)
                 {
-                    hit.collider.GetComponent<De_Struct_Group3>().TakeDamageFromLocalPlayer(damage, this.transform.forward * ((float)damage), hit.point);
+                    hit.collider.GetComponent<De_Struct_Group3>().TakeDamageFromLocalPlayer(damage, this.transform.forward * damage, hit.point);
                 }
 
                 //also do desert and non desert hit for dirt effect on ground/wall/missing desert effect for non drsert levels
@@ -449,7 +449,7 @@ public class GartetiaWeaponBullet : MonoBehaviour {
                             selectedWeaponID = 8;
                         }
 
-                        Vector3 forceAmount = (this.transform.forward) * ((float)(damage / 3));
+                        Vector3 forceAmount = this.transform.forward * (damage / 3);
                         localPosAndRotCalTrans.rotation = Quaternion.LookRotation(hit.normal);
                         NetPlayerMaster.instance.npInventoryScript.CallCmdKnockWeaponOutOfHands(hitScript.pipScript.playerArrayID, selectedWeaponID, Mathf.RoundToInt(forceAmount.x), Mathf.RoundToInt(forceAmount.y), Mathf.RoundToInt(forceAmount.z), UnityEngine.Random.Range(0, 10), NetPlayerMaster.instance.PIPScript.playerArrayID, hit.point, localPosAndRotCalTrans.eulerAngles); //right/left, forward/back(-), up/down 
                         PreLoadedObjects.instance.UseBulletHitMetal(null,hit.point, localPosAndRotCalTrans.eulerAngles, 1f);
@@ -505,19 +505,19 @@ public class GartetiaWeaponBullet : MonoBehaviour {
         if (!bulletHasHit)
         {
             bulletTracerTrargetPos = this.transform.position;
-            this.transform.Translate(0, 0, bulletIterDist * (float)bulletSpeed);
+            this.transform.Translate(0, 0, bulletIterDist * bulletSpeed);
             // Drop grows with the fraction of maxBulletDist travelled. At half range with drop
             // 1.7, the pitch increases by 0.85 degrees in that step.
             this.transform.localEulerAngles += new Vector3(1f * (bulletDist / maxBulletDist) * bulletDrop, 0, 0); //normalize then add double overall drop
 
-            Invoke("IterateBullet", (bulletIterWait / (float)bulletSpeed));
+            Invoke("IterateBullet", (bulletIterWait / bulletSpeed));
         }
         else
         {
             //we need to find how far bullet moved in last iteration, so we can see how much in previous iteration it went before hitting and then iterate the bullet to
             //start right where it hit and iterate the remaining distance it has.
             float distance = Vector3.Distance(posAtStartOfIteration, this.transform.position);
-            Invoke("IterateBullet", (bulletIterWait / (float)bulletSpeed) * (1f - distance / (bulletIterDist * (float)bulletSpeed)));
+            Invoke("IterateBullet", (bulletIterWait / bulletSpeed) * (1f - distance / (bulletIterDist * bulletSpeed)));
         }
 
         // This is checked after scheduling, so BulletOff's CancelInvoke discards the step that was
@@ -565,7 +565,7 @@ public class GartetiaWeaponBullet : MonoBehaviour {
                     //calculate local hit pos and rotation offset from ragdoll moving in different ways
                     int localPlayerArrayID = hitScript.pipScript.playerArrayID;
                     int localHitBoxArrayID = hitScript.hitBoxArrayID;
-                    int localDamage = Mathf.RoundToInt(((float)damage) * hitScript.DamageMultiplier);
+                    int localDamage = Mathf.RoundToInt(damage * hitScript.DamageMultiplier);
 
                     localPosAndRotCalTrans.position = hit.point;
                     localPosAndRotCalTrans.rotation = Quaternion.LookRotation(hit.normal);
@@ -574,7 +574,7 @@ public class GartetiaWeaponBullet : MonoBehaviour {
                     Vector3 localRotCal = localPosAndRotCalTrans.localEulerAngles;
 
                     //do a blood spurt to local player
-                    int bloodAmount = Mathf.RoundToInt((float)(localDamage / 10));
+                    int bloodAmount = Mathf.RoundToInt(localDamage / 10);
                     PreLoadedObjects.instance.UseBulletHitBlood(localPlayerArrayID, localHitBoxArrayID, bloodAmount, bloodAmount, localPosCal, localRotCal, this.scale);
 
                     //tell the sever to do a blood spurt to whole server using same settings

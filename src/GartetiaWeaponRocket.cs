@@ -130,7 +130,7 @@ public class GartetiaWeaponRocket : MonoBehaviour {
         if (_id_0localplayer_1dummy_2serverbot == 0)
         {
             //scale damage for server and do the math in the bullet!
-            damage = Mathf.RoundToInt(((float)damage) * scale);
+            damage = Mathf.RoundToInt(damage * scale);
         }
         else
         {
@@ -186,7 +186,7 @@ public class GartetiaWeaponRocket : MonoBehaviour {
         RaycastHit hit;
         // A box of 0.02 half-extent is swept instead of a ray, so thin colliders near the flight
         // line are hit more reliably.
-        if (Physics.BoxCast(this.transform.position,new Vector3(.02f,.02f,.02f),this.transform.forward, out hit, this.transform.rotation, bulletIterDist * (float)bulletSpeed, ((int)mask), QueryTriggerInteraction.Collide))
+        if (Physics.BoxCast(this.transform.position,new Vector3(.02f,.02f,.02f),this.transform.forward, out hit, this.transform.rotation, bulletIterDist * bulletSpeed, ((int)mask), QueryTriggerInteraction.Collide))
         {
             // Client dummies only stop at the hit point. Pushes and explosions come from the other
             // roles.
@@ -253,7 +253,7 @@ public class GartetiaWeaponRocket : MonoBehaviour {
         {
             bulletTracerTrargetPos = this.transform.position;
 
-            this.transform.Translate(0, 0, bulletIterDist * (float)bulletSpeed);
+            this.transform.Translate(0, 0, bulletIterDist * bulletSpeed);
 
             // Unlike bullets, rocket drop is a fixed pitch per step and does not depend on
             // distance travelled.
@@ -266,7 +266,7 @@ public class GartetiaWeaponRocket : MonoBehaviour {
                 bulletSpeed += speedUpRate;
             }
 
-            Invoke("IterateBullet", (bulletIterWait / (float)bulletSpeed));
+            Invoke("IterateBullet", (bulletIterWait / bulletSpeed));
         }
 
         // bulletDist is updated in Update from the tracer, so this check lags the stepped position

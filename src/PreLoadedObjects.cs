@@ -352,7 +352,7 @@ public class PreLoadedObjects : MonoBehaviour
         int _ittor = 0;
         foreach (ItemBox _obj in itemBoxSmallArray)
         {
-            GameObject tempGm = Instantiate(itemBoxSmallPrefab, Vector3.zero, Quaternion.Euler(Vector3.zero)) as GameObject;
+            GameObject tempGm = Instantiate(itemBoxSmallPrefab, Vector3.zero, Quaternion.Euler(Vector3.zero));
             itemBoxSmallArray[_ittor] = tempGm.GetComponent<ItemBox>();
             itemBoxSmallArray[_ittor].gameObject.SetActive(false);
             itemBoxSmallArray[_ittor].arrayID = _ittor;
@@ -390,7 +390,7 @@ public class PreLoadedObjects : MonoBehaviour
         int _ittor = 0;
         foreach (ItemBox _obj in itemBoxLargeArray)
         {
-            GameObject tempGm = Instantiate(itemBoxLargePrefab, Vector3.zero, Quaternion.Euler(Vector3.zero)) as GameObject;
+            GameObject tempGm = Instantiate(itemBoxLargePrefab, Vector3.zero, Quaternion.Euler(Vector3.zero));
             itemBoxLargeArray[_ittor] = tempGm.GetComponent<ItemBox>();
             itemBoxLargeArray[_ittor].gameObject.SetActive(false);
             itemBoxLargeArray[_ittor].arrayID = _ittor;
@@ -429,7 +429,7 @@ public class PreLoadedObjects : MonoBehaviour
         int _ittor = 0;
         foreach (GartetiaParaCrate _obj in paraCrateChuteSmallArray)
         {
-            GameObject tempGm = Instantiate(paraCrateChuteSmallPrefab, Vector3.zero, Quaternion.Euler(Vector3.zero)) as GameObject;
+            GameObject tempGm = Instantiate(paraCrateChuteSmallPrefab, Vector3.zero, Quaternion.Euler(Vector3.zero));
             paraCrateChuteSmallArray[_ittor] = tempGm.GetComponent<GartetiaParaCrate>();
             paraCrateChuteSmallArray[_ittor].gameObject.SetActive(false);
             paraCrateChuteSmallArray[_ittor].arrayID = _ittor;
@@ -470,7 +470,7 @@ public class PreLoadedObjects : MonoBehaviour
         {
             // DontDestroyOnLoad is given the Light component, and Unity applies it to the light's
             // whole GameObject.
-            Light tempLight = Instantiate(lightGartetiaPrefab, Vector3.zero, Quaternion.Euler(Vector3.zero)) as Light;
+            Light tempLight = Instantiate(lightGartetiaPrefab, Vector3.zero, Quaternion.Euler(Vector3.zero));
             if (!destroyOnLoad)
             {
                 DontDestroyOnLoad(tempLight);
@@ -495,7 +495,7 @@ public class PreLoadedObjects : MonoBehaviour
         int _helperInt_z = 0; 
         foreach (GameObject _obj in playersGARTETIA)
         {
-            GameObject tempGm = Instantiate(playerPrefab, new Vector3(_helperInt_x,0,_helperInt_z), Quaternion.Euler(Vector3.zero)) as GameObject;
+            GameObject tempGm = Instantiate(playerPrefab, new Vector3(_helperInt_x,0,_helperInt_z), Quaternion.Euler(Vector3.zero));
             playerGARTETIA_PIPScripts[_ittor] = tempGm.GetComponent<playerPlugInScript>();
             // Every pooled player starts flagged as a bot with its array index as playerArrayID.
             // The same index is what the sync functions below return.
@@ -536,7 +536,7 @@ public class PreLoadedObjects : MonoBehaviour
         {
             // Each slot picks a random fragment variant once, and keeps that look for the life of
             // the pool.
-            GameObject tempGm = Instantiate(impactFragsDesertPrefab.GetComponent<GartetiaImpactFrags>().fragsPrefabs[Random.Range(0, impactFragsDesertPrefab.GetComponent<GartetiaImpactFrags>().fragsPrefabs.Length)], Vector3.zero, Quaternion.Euler(Vector3.zero)) as GameObject;
+            GameObject tempGm = Instantiate(impactFragsDesertPrefab.GetComponent<GartetiaImpactFrags>().fragsPrefabs[Random.Range(0, impactFragsDesertPrefab.GetComponent<GartetiaImpactFrags>().fragsPrefabs.Length)], Vector3.zero, Quaternion.Euler(Vector3.zero));
             impactFragDesertScripts[_ittor] = tempGm.GetComponent<GartetiaImpactFrag>();
            
             if (!destroyOnLoad)
@@ -552,7 +552,7 @@ public class PreLoadedObjects : MonoBehaviour
         _ittor = 0;
         foreach (GartetiaBulletShell _obj in gartetiaBulletShellArray)
         {
-            GameObject tempGm = Instantiate(gartetiaBulletSHellPrefab, Vector3.zero, Quaternion.Euler(Vector3.zero)) as GameObject;
+            GameObject tempGm = Instantiate(gartetiaBulletSHellPrefab, Vector3.zero, Quaternion.Euler(Vector3.zero));
             gartetiaBulletShellArray[_ittor] = tempGm.GetComponent<GartetiaBulletShell>();
 
             if (!destroyOnLoad)
@@ -570,7 +570,7 @@ public class PreLoadedObjects : MonoBehaviour
         {
             // Each hole slot picks a random mesh from the prefab's array once. It is hidden by
             // disabling its renderer, not by deactivating the object.
-            GameObject tempGm = Instantiate(bulletHolesPrefab.GetComponent<GartetiaPrefabGameObjectArray>().gmArray[Random.Range(0, bulletHolesPrefab.GetComponent<GartetiaPrefabGameObjectArray>().gmArray.Length)], Vector3.zero, Quaternion.Euler(Vector3.zero)) as GameObject;
+            GameObject tempGm = Instantiate(bulletHolesPrefab.GetComponent<GartetiaPrefabGameObjectArray>().gmArray[Random.Range(0, bulletHolesPrefab.GetComponent<GartetiaPrefabGameObjectArray>().gmArray.Length)], Vector3.zero, Quaternion.Euler(Vector3.zero));
             bulletHoleMRArray[_ittor] = tempGm.GetComponent<MeshRenderer>();
             bulletHoleMRArray[_ittor].enabled = false;
           
@@ -591,7 +591,7 @@ public class PreLoadedObjects : MonoBehaviour
         _ittor = 0;
         foreach (GartetiaBulletHitMetal _obj in gartetiaBulletHitMetalArray)
         {
-            GameObject tempGm = Instantiate(bulletHitMetalPrefab, Vector3.zero, Quaternion.Euler(Vector3.zero)) as GameObject;
+            GameObject tempGm = Instantiate(bulletHitMetalPrefab, Vector3.zero, Quaternion.Euler(Vector3.zero));
             gartetiaBulletHitMetalArray[_ittor] = tempGm.GetComponent<GartetiaBulletHitMetal>();
             gartetiaBulletHitMetalArray[_ittor].gameObject.SetActive(false);
             if (!destroyOnLoad)
@@ -606,7 +606,7 @@ public class PreLoadedObjects : MonoBehaviour
         _ittor = 0;
         foreach (gartetiaBulletHitBlood _obj in bulletHitBloodArray)
         {
-            GameObject tempGm = Instantiate(bulletHitBloodPrefab, Vector3.zero, Quaternion.Euler(Vector3.zero)) as GameObject;
+            GameObject tempGm = Instantiate(bulletHitBloodPrefab, Vector3.zero, Quaternion.Euler(Vector3.zero));
             bulletHitBloodArray[_ittor] = tempGm.GetComponent<gartetiaBulletHitBlood>();
             bulletHitBloodArray[_ittor].gameObject.SetActive(false);
             if (!destroyOnLoad)
@@ -624,7 +624,7 @@ public class PreLoadedObjects : MonoBehaviour
         _ittor = 0;
         foreach (GartetiaDropItem _obj in itemDropM4Array)
         {
-            GameObject tempGm = Instantiate(gartetiaItemDropM4Prefab, Vector3.zero, Quaternion.Euler(Vector3.zero)) as GameObject;
+            GameObject tempGm = Instantiate(gartetiaItemDropM4Prefab, Vector3.zero, Quaternion.Euler(Vector3.zero));
             itemDropM4Array[_ittor] = tempGm.GetComponent<GartetiaDropItem>();
             itemDropM4Array[_ittor].arrayID = _ittor;
             if (!destroyOnLoad)
@@ -638,7 +638,7 @@ public class PreLoadedObjects : MonoBehaviour
         _ittor = 0;
         foreach (GartetiaDropItem _obj in itemDropAKArray)
         {
-            GameObject tempGm = Instantiate(gartetiaItemDropAKPrefab, Vector3.zero, Quaternion.Euler(Vector3.zero)) as GameObject;
+            GameObject tempGm = Instantiate(gartetiaItemDropAKPrefab, Vector3.zero, Quaternion.Euler(Vector3.zero));
             itemDropAKArray[_ittor] = tempGm.GetComponent<GartetiaDropItem>();
             itemDropAKArray[_ittor].arrayID = _ittor;
             if (!destroyOnLoad)
@@ -652,7 +652,7 @@ public class PreLoadedObjects : MonoBehaviour
         _ittor = 0;
         foreach (GartetiaDropItem _obj in itemDropSniperArray)
         {
-            GameObject tempGm = Instantiate(gartetiaItemDropSniperPrefab, Vector3.zero, Quaternion.Euler(Vector3.zero)) as GameObject;
+            GameObject tempGm = Instantiate(gartetiaItemDropSniperPrefab, Vector3.zero, Quaternion.Euler(Vector3.zero));
             itemDropSniperArray[_ittor] = tempGm.GetComponent<GartetiaDropItem>();
             itemDropSniperArray[_ittor].arrayID = _ittor;
             if (!destroyOnLoad)
@@ -666,7 +666,7 @@ public class PreLoadedObjects : MonoBehaviour
         _ittor = 0;
         foreach (GartetiaDropItem _obj in itemDropBazookaArray)
         {
-            GameObject tempGm = Instantiate(gartetiaItemDropBazookaPrefab, Vector3.zero, Quaternion.Euler(Vector3.zero)) as GameObject;
+            GameObject tempGm = Instantiate(gartetiaItemDropBazookaPrefab, Vector3.zero, Quaternion.Euler(Vector3.zero));
             itemDropBazookaArray[_ittor] = tempGm.GetComponent<GartetiaDropItem>();
             itemDropBazookaArray[_ittor].arrayID = _ittor;
             if (!destroyOnLoad)
@@ -680,7 +680,7 @@ public class PreLoadedObjects : MonoBehaviour
         _ittor = 0;
         foreach (GartetiaDropItem _obj in itemDropCoinArray)
         {
-            GameObject tempGm = Instantiate(gartetiaItemDropCoinPrefab, Vector3.zero, Quaternion.Euler(Vector3.zero)) as GameObject;
+            GameObject tempGm = Instantiate(gartetiaItemDropCoinPrefab, Vector3.zero, Quaternion.Euler(Vector3.zero));
             itemDropCoinArray[_ittor] = tempGm.GetComponent<GartetiaDropItem>();
             itemDropCoinArray[_ittor].arrayID = _ittor;
             if (!destroyOnLoad)
@@ -694,7 +694,7 @@ public class PreLoadedObjects : MonoBehaviour
         _ittor = 0;
         foreach (GartetiaDropItem _obj in itemDropGrenadeArray)
         {
-            GameObject tempGm = Instantiate(gartetiaItemDropGrenadePrefab, Vector3.zero, Quaternion.Euler(Vector3.zero)) as GameObject;
+            GameObject tempGm = Instantiate(gartetiaItemDropGrenadePrefab, Vector3.zero, Quaternion.Euler(Vector3.zero));
             itemDropGrenadeArray[_ittor] = tempGm.GetComponent<GartetiaDropItem>();
             itemDropGrenadeArray[_ittor].arrayID = _ittor;
             if (!destroyOnLoad)
@@ -710,7 +710,7 @@ public class PreLoadedObjects : MonoBehaviour
         _ittor = 0;
         foreach (GartetiaDropItem _obj in itemDropHat)
         {
-            GameObject tempGm = Instantiate(gartetiaItemDropHatsPrefab, Vector3.zero, Quaternion.Euler(Vector3.zero)) as GameObject;
+            GameObject tempGm = Instantiate(gartetiaItemDropHatsPrefab, Vector3.zero, Quaternion.Euler(Vector3.zero));
             itemDropHat[_ittor] = tempGm.GetComponent<GartetiaDropItem>();
             itemDropHat[_ittor].arrayID = _ittor;
             itemDropHat[_ittor].gameObject.SetActive(false);
@@ -726,7 +726,7 @@ public class PreLoadedObjects : MonoBehaviour
         _ittor = 0;
         foreach (GartetiaMuzzleFlash _obj in muzzleFlashsMediumScripts)
         {
-            GameObject tempGm = Instantiate(muzzleFlashsMediumGARTETIAPrefab.GetComponent<GartetiaMuzzleFlashesMedium>().muzzleFlashes[Random.Range(0, muzzleFlashsMediumGARTETIAPrefab.GetComponent<GartetiaMuzzleFlashesMedium>().muzzleFlashes.Length)], Vector3.zero, Quaternion.Euler(Vector3.zero)) as GameObject;
+            GameObject tempGm = Instantiate(muzzleFlashsMediumGARTETIAPrefab.GetComponent<GartetiaMuzzleFlashesMedium>().muzzleFlashes[Random.Range(0, muzzleFlashsMediumGARTETIAPrefab.GetComponent<GartetiaMuzzleFlashesMedium>().muzzleFlashes.Length)], Vector3.zero, Quaternion.Euler(Vector3.zero));
             muzzleFlashsMediumScripts[_ittor] = tempGm.GetComponent<GartetiaMuzzleFlash>();
             // Each flash keeps a reference back to this instance.
             muzzleFlashsMediumScripts[_ittor].gartetiaScript = this;
@@ -743,7 +743,7 @@ public class PreLoadedObjects : MonoBehaviour
         _ittor = 0;
         foreach (GartetiaFX_ExplosionRocket _obj in rocketExplosionScripts)
         {
-            GameObject tempGm = Instantiate(rocketExplosionFXPrefab, Vector3.zero, Quaternion.Euler(Vector3.zero)) as GameObject;
+            GameObject tempGm = Instantiate(rocketExplosionFXPrefab, Vector3.zero, Quaternion.Euler(Vector3.zero));
             rocketExplosionScripts[_ittor] = tempGm.GetComponent<GartetiaFX_ExplosionRocket>();
             if (!destroyOnLoad)
             {
@@ -754,7 +754,7 @@ public class PreLoadedObjects : MonoBehaviour
         }
 
         //Item Drop Plane
-        GameObject itemDropPlaneGm = Instantiate(itemDropPlanePrefab, Vector3.zero, Quaternion.Euler(Vector3.zero)) as GameObject;
+        GameObject itemDropPlaneGm = Instantiate(itemDropPlanePrefab, Vector3.zero, Quaternion.Euler(Vector3.zero));
         itemDropPlaneScript = itemDropPlaneGm.GetComponent<ItemDropPlane>();
         itemDropPlaneGm.SetActive(false);
 
@@ -763,7 +763,7 @@ public class PreLoadedObjects : MonoBehaviour
         _ittor = 0;
         foreach (GartetiaAudioSource _obj in gartetiaAudioSourceScripts)
         {
-            GameObject tempGm = Instantiate(audioSourcePrefab, Vector3.zero, Quaternion.Euler(Vector3.zero)) as GameObject;
+            GameObject tempGm = Instantiate(audioSourcePrefab, Vector3.zero, Quaternion.Euler(Vector3.zero));
             gartetiaAudioSourceScripts[_ittor] = tempGm.GetComponent<GartetiaAudioSource>();
             if (!destroyOnLoad)
             {
@@ -789,7 +789,7 @@ public class PreLoadedObjects : MonoBehaviour
         _ittor = 0;
         foreach (GartetiaWeaponRocket _obj in gartetiaRocketScriptsLocalPlayer)
         {
-            GameObject tempGm = Instantiate(GartetiaRocketPrefab, Vector3.zero, Quaternion.Euler(Vector3.zero)) as GameObject;
+            GameObject tempGm = Instantiate(GartetiaRocketPrefab, Vector3.zero, Quaternion.Euler(Vector3.zero));
             gartetiaRocketScriptsLocalPlayer[_ittor] = tempGm.GetComponent<GartetiaWeaponRocket>();
             if (!destroyOnLoad)
             {
@@ -803,7 +803,7 @@ public class PreLoadedObjects : MonoBehaviour
         _ittor = 0;
         foreach (GartetiaWeaponRocket _obj in gartetiaRocketScriptsClientDummy)
         {
-            GameObject tempGm = Instantiate(GartetiaRocketPrefab, Vector3.zero, Quaternion.Euler(Vector3.zero)) as GameObject;
+            GameObject tempGm = Instantiate(GartetiaRocketPrefab, Vector3.zero, Quaternion.Euler(Vector3.zero));
             gartetiaRocketScriptsClientDummy[_ittor] = tempGm.GetComponent<GartetiaWeaponRocket>();
             if (!destroyOnLoad)
             {
@@ -815,7 +815,7 @@ public class PreLoadedObjects : MonoBehaviour
         _ittor = 0;
         foreach (GartetiaWeaponRocket _obj in gartetiaRocketScriptsServerBot)
         {
-            GameObject tempGm = Instantiate(GartetiaRocketPrefab, Vector3.zero, Quaternion.Euler(Vector3.zero)) as GameObject;
+            GameObject tempGm = Instantiate(GartetiaRocketPrefab, Vector3.zero, Quaternion.Euler(Vector3.zero));
             gartetiaRocketScriptsServerBot[_ittor] = tempGm.GetComponent<GartetiaWeaponRocket>();
             if (!destroyOnLoad)
             {
@@ -829,7 +829,7 @@ public class PreLoadedObjects : MonoBehaviour
         _ittor = 0;
         foreach (GartetiaWeaponBullet _obj in gartetiaBulletScriptsLocalPlayer)
         {
-            GameObject tempGm = Instantiate(GartetiaBulletPrefab, Vector3.zero, Quaternion.Euler(Vector3.zero)) as GameObject;
+            GameObject tempGm = Instantiate(GartetiaBulletPrefab, Vector3.zero, Quaternion.Euler(Vector3.zero));
             gartetiaBulletScriptsLocalPlayer[_ittor] = tempGm.GetComponent<GartetiaWeaponBullet>();
             if (!destroyOnLoad)
             {
@@ -841,7 +841,7 @@ public class PreLoadedObjects : MonoBehaviour
         _ittor = 0;
         foreach (GartetiaWeaponBullet _obj in gartetiaBulletScriptsClientDummy)
         {
-            GameObject tempGm = Instantiate(GartetiaBulletPrefab, Vector3.zero, Quaternion.Euler(Vector3.zero)) as GameObject;
+            GameObject tempGm = Instantiate(GartetiaBulletPrefab, Vector3.zero, Quaternion.Euler(Vector3.zero));
             gartetiaBulletScriptsClientDummy[_ittor] = tempGm.GetComponent<GartetiaWeaponBullet>();
             if (!destroyOnLoad)
             {
@@ -853,7 +853,7 @@ public class PreLoadedObjects : MonoBehaviour
         _ittor = 0;
         foreach (GartetiaWeaponBullet _obj in gartetiaBulletScriptsServerBotBullet)
         {
-            GameObject tempGm = Instantiate(GartetiaBulletPrefab, Vector3.zero, Quaternion.Euler(Vector3.zero)) as GameObject;
+            GameObject tempGm = Instantiate(GartetiaBulletPrefab, Vector3.zero, Quaternion.Euler(Vector3.zero));
             gartetiaBulletScriptsServerBotBullet[_ittor] = tempGm.GetComponent<GartetiaWeaponBullet>();
             // Only bullets in the server-bot pool are marked as server bullets.
             gartetiaBulletScriptsServerBotBullet[_ittor].isServerBullet = true;
@@ -870,7 +870,7 @@ public class PreLoadedObjects : MonoBehaviour
         _ittor = 0;
         foreach (GartetiaVehicleJeep _obj in vehicleJeepArray)
         {
-            GameObject tempGm = Instantiate(vehicleJeepPrefab, Vector3.zero, Quaternion.Euler(Vector3.zero)) as GameObject;
+            GameObject tempGm = Instantiate(vehicleJeepPrefab, Vector3.zero, Quaternion.Euler(Vector3.zero));
             vehicleJeepArray[_ittor] = tempGm.GetComponent<GartetiaVehicleJeep>();
             vehicleJeepArray[_ittor].arrayID = _ittor;
             // Pooled jeeps are marked isGARTETIA and get their index as arrayID, which is the id the
@@ -890,7 +890,7 @@ public class PreLoadedObjects : MonoBehaviour
         _ittor = 0;
         foreach (GartetiaVehicleBiPlane _obj in vehicleBiplaneArray)
         {
-            GameObject tempGm = Instantiate(vehicleBiplanePrefab, Vector3.zero, Quaternion.Euler(Vector3.zero)) as GameObject;
+            GameObject tempGm = Instantiate(vehicleBiplanePrefab, Vector3.zero, Quaternion.Euler(Vector3.zero));
             vehicleBiplaneArray[_ittor] = tempGm.GetComponent<GartetiaVehicleBiPlane>();
             vehicleBiplaneArray[_ittor].arrayID = _ittor;
             vehicleBiplaneArray[_ittor].isGARTETIA = true;
@@ -931,7 +931,7 @@ public class PreLoadedObjects : MonoBehaviour
         int _ittor = 0;
         foreach (GartetiaBloodSphere _obj in bloodSphereArray)
         {
-            GameObject tempGm = Instantiate(bloodFXSpherePrefab, Vector3.zero, Quaternion.Euler(Vector3.zero)) as GameObject;
+            GameObject tempGm = Instantiate(bloodFXSpherePrefab, Vector3.zero, Quaternion.Euler(Vector3.zero));
             bloodSphereArray[_ittor] = tempGm.GetComponent<GartetiaBloodSphere>();
             bloodSphereArray[_ittor].gameObject.SetActive(false);
             if (!destroyOnLoad)
@@ -972,7 +972,7 @@ public class PreLoadedObjects : MonoBehaviour
         int _ittor = 0;
         foreach (GartetiaBulletImpactDesert _obj in gartetiaBulletHitDesertArray)
         {
-            GameObject tempGm = Instantiate(bulletHitDesertPrefab, Vector3.zero, Quaternion.Euler(Vector3.zero)) as GameObject;
+            GameObject tempGm = Instantiate(bulletHitDesertPrefab, Vector3.zero, Quaternion.Euler(Vector3.zero));
             gartetiaBulletHitDesertArray[_ittor] = tempGm.GetComponent<GartetiaBulletImpactDesert>();
             gartetiaBulletHitDesertArray[_ittor].gameObject.SetActive(false);
             if (!destroyOnLoad)
