@@ -316,9 +316,9 @@ public class GartetiaWeaponBullet : MonoBehaviour {
                 // server once. The victim decides whether the shooter's array ID may damage it.
                 if (isLocalPlayerBullet && hitScript.pipScript.CanAcceptDamageFrom(npAttackScript.npMasterScript.PIPScript.playerArrayID.ToString()))
                 {
-                    int localPlayerArrayID = hitScript.pipScript.playerArrayID;
+                    int hitPlayerArrayID = hitScript.pipScript.playerArrayID;
                     int localDamage = Mathf.RoundToInt(damage * hitScript.DamageMultiplier);
-                    npAttackScript.CallCmdDamagePlayerAndCalForce(localPlayerArrayID, npAttackScript.npMasterScript.PIPScript.playerArrayID, localDamage, damgeID, hitScript.hitBoxArrayID);
+                    npAttackScript.CallCmdDamagePlayerAndCalForce(hitPlayerArrayID, npAttackScript.npMasterScript.PIPScript.playerArrayID, localDamage, damgeID, hitScript.hitBoxArrayID);
 
                     //calculate local hit pos and rotation offset from ragdoll moving in different ways
                     localPosAndRotCalTrans.position = hit.point;
@@ -329,10 +329,10 @@ public class GartetiaWeaponBullet : MonoBehaviour {
 
                     //do a blood spurt to local player
                     int bloodAmount = Mathf.RoundToInt(localDamage / 10);
-                    PreLoadedObjects.instance.UseBulletHitBlood(localPlayerArrayID, hitScript.hitBoxArrayID, bloodAmount, bloodAmount, localPosCal, localRotCal, this.scale);
+                    PreLoadedObjects.instance.UseBulletHitBlood(hitPlayerArrayID, hitScript.hitBoxArrayID, bloodAmount, bloodAmount, localPosCal, localRotCal, this.scale);
 
                     //tell the sever to do a blood spurt to whole server using same settings
-                    npAttackScript.CallCmdBloodEffect(localPlayerArrayID, hitScript.hitBoxArrayID, localPosCal, localRotCal, bloodAmount, this.scale);
+                    npAttackScript.CallCmdBloodEffect(hitPlayerArrayID, hitScript.hitBoxArrayID, localPosCal, localRotCal, bloodAmount, this.scale);
 
                     localPosAndRotCalTrans.parent = null;
                 }
@@ -563,7 +563,7 @@ public class GartetiaWeaponBullet : MonoBehaviour {
                 {
 
                     //calculate local hit pos and rotation offset from ragdoll moving in different ways
-                    int localPlayerArrayID = hitScript.pipScript.playerArrayID;
+                    int hitPlayerArrayID = hitScript.pipScript.playerArrayID;
                     int localHitBoxArrayID = hitScript.hitBoxArrayID;
                     int localDamage = Mathf.RoundToInt(damage * hitScript.DamageMultiplier);
 
@@ -575,10 +575,10 @@ public class GartetiaWeaponBullet : MonoBehaviour {
 
                     //do a blood spurt to local player
                     int bloodAmount = Mathf.RoundToInt(localDamage / 10);
-                    PreLoadedObjects.instance.UseBulletHitBlood(localPlayerArrayID, localHitBoxArrayID, bloodAmount, bloodAmount, localPosCal, localRotCal, this.scale);
+                    PreLoadedObjects.instance.UseBulletHitBlood(hitPlayerArrayID, localHitBoxArrayID, bloodAmount, bloodAmount, localPosCal, localRotCal, this.scale);
 
                     //tell the sever to do a blood spurt to whole server using same settings
-                    npAttackScript.CallCmdBloodEffect(localPlayerArrayID, localHitBoxArrayID, localPosCal, localRotCal, bloodAmount, this.scale);
+                    npAttackScript.CallCmdBloodEffect(hitPlayerArrayID, localHitBoxArrayID, localPosCal, localRotCal, bloodAmount, this.scale);
 
                     localPosAndRotCalTrans.parent = null;
                 }
