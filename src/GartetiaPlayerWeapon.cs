@@ -7,7 +7,7 @@ using System.Linq;
 
 public class GartetiaPlayerWeapon : MonoBehaviour
 {
-    public UnityEngine.GameObject weaponGM;
+    public GameObject weaponGM;
     public Transform handTargetL;
     public Transform handTargetR;
     public Transform bulletSpawnTrans;
