@@ -7,7 +7,7 @@ using System.Linq;
 
 public class GartetiaPlayerWeapon : MonoBehaviour
 {
-    public UnityEngine.GameObject weaponGM;
+    public GameObject weaponGM;
     public Transform handTargetL;
     public Transform handTargetR;
     public Transform bulletSpawnTrans;
@@ -561,9 +561,9 @@ public class GartetiaPlayerWeapon : MonoBehaviour
         if (ammo >= clipSize)
         {
             //Enough Bullets
-            int _FillStack2 = clipSize - ammoInClip;
+            int _FillStack = clipSize - ammoInClip;
             ammoInClip = clipSize;
-            ammo -= _FillStack2;
+            ammo -= _FillStack;
         }
         else if (ammo > 0)
         {
@@ -653,7 +653,7 @@ public class GartetiaPlayerWeapon : MonoBehaviour
 
         // The death counter type is 1 for M4, 2 for AK, 3 for sniper and 4 for biplane.
         int _deathCounterIDType = 1;//M4 or AK
-        float _gunSoundMaxDist = 0.5f;
+        float _gunSoundVolume = 0.5f;
         // The player-count threshold that decides between full and _Opt attack commands.
         int _bulletTransKey = 4;
 
@@ -700,7 +700,7 @@ public class GartetiaPlayerWeapon : MonoBehaviour
                     PIPScript.trans,
                     muzzleFlashTrans.position,
                     100f,
-                    _gunSoundMaxDist,
+                    _gunSoundVolume,
                     1f,
                     0.2f,
                     true,
@@ -716,7 +716,7 @@ public class GartetiaPlayerWeapon : MonoBehaviour
                     PIPScript.trans,
                     muzzleFlashTrans.position,
                     100f,
-                    _gunSoundMaxDist,
+                    _gunSoundVolume,
                     1f,
                     0.2f,
                     true,
@@ -879,7 +879,7 @@ public class GartetiaPlayerWeapon : MonoBehaviour
                 PIPScript.trans,
                 muzzleFlashTrans.position,
                 100f,
-                _gunSoundMaxDist,
+                _gunSoundVolume,
                 1f,
                 0.2f,
                 true,
@@ -1059,7 +1059,7 @@ public class GartetiaPlayerWeapon : MonoBehaviour
                 PIPScript.trans,
                 _bulletSpawnTrans.position,
                 100f,
-                _gunSoundMaxDist,
+                _gunSoundVolume,
                 1f,
                 0.2f,
                 true,
@@ -1178,7 +1178,7 @@ public class GartetiaPlayerWeapon : MonoBehaviour
                 PIPScript.trans,
                 _bulletSpawnTrans.position,
                 100f,
-                _gunSoundMaxDist,
+                _gunSoundVolume,
                 1f,
                 0.2f,
                 true,
@@ -1255,9 +1255,8 @@ public class GartetiaPlayerWeapon : MonoBehaviour
         }
 
 
-        // Every call lowers the clip by one, even for client and bot replays and even when a
-        // biplane gun returns early without firing. A biplane gun that returns early skips this
-        // decrement.
+        // Every call lowers the clip by one, even for client and bot replays. A biplane gun that
+        // returns early skips this decrement.
         ammoInClip--;
 
         // Only the local shooter updates the HUD. The second-gun weapons write to their own
