@@ -70,16 +70,16 @@ public class GartetiaPlayerMelee : MonoBehaviour {
             if (NetPlayerMaster.instance != null) {
                 // Volume and pitch scale with charge. For example power 1.6 gives volume 0.8 and
                 // pitch 0.8; any power under 1.4 gives the minimum pitch 0.7.
-                float num = Mathf.Clamp(this.punchPower / 2f, 0.2f, 1f);
-                float num2 = Mathf.Clamp(this.punchPower / 2f, 0.7f, 0.9f);
-                PIPScript.gartetiaPlayerAudioScript.AudioSourceAttack(PreLoadedObjects.instance.audioClips_playerPunchWoosh, true, num, num2, 15f, false);
-                NetPlayerMaster.instance.npAttackScript.CallCmdPunchWoosh(num, num2);
+                float wooshVolume = Mathf.Clamp(this.punchPower / 2f, 0.2f, 1f);
+                float wooshPitch = Mathf.Clamp(this.punchPower / 2f, 0.7f, 0.9f);
+                PIPScript.gartetiaPlayerAudioScript.AudioSourceAttack(PreLoadedObjects.instance.audioClips_playerPunchWoosh, true, wooshVolume, wooshPitch, 15f, false);
+                NetPlayerMaster.instance.npAttackScript.CallCmdPunchWoosh(wooshVolume, wooshPitch);
             }
             // Weak punches show a charge hint about one time in ten, since Random.Range with ints
             // excludes the upper bound 10.
             if (this.punchPower < 1.2f) {
-                int num3 = Random.Range(0, 10);
-                if (num3 == 5) {
+                int hintRoll = Random.Range(0, 10);
+                if (hintRoll == 5) {
                     CanvasToolTip.instance.Use("Hold Down The Punch Button Before Releasing To Charge Punch And Do More Damage", 3, 5f);
                 }
             }
@@ -138,60 +138,60 @@ public class GartetiaPlayerMelee : MonoBehaviour {
         if (PIPScript.gartetiaPlayerHealthScript.isDead) {
             return;
         }
-        RaycastHit[] array = Physics.BoxCastAll(PIPScript.gartetiaPlayerHealthScript.gartetiaHitboxHandR.transform.position, new Vector3(0.1f, 0.1f, 0.1f), PIPScript.gartetiaPlayerMoveScript.RotateX_Trans.forward, base.transform.rotation, 0.7f * this.PIPScript.scale, (int)PreLoadedObjects.instance.meleeMask);
-        bool flag = false;
-        for (int i = 0; i < array.Length; i++) {
-            RaycastHit raycastHit = array[i];
+        RaycastHit[] hits = Physics.BoxCastAll(PIPScript.gartetiaPlayerHealthScript.gartetiaHitboxHandR.transform.position, new Vector3(0.1f, 0.1f, 0.1f), PIPScript.gartetiaPlayerMoveScript.RotateX_Trans.forward, base.transform.rotation, 0.7f * this.PIPScript.scale, (int)PreLoadedObjects.instance.meleeMask);
+        bool isHitSoundHandled = false;
+        for (int i = 0; i < hits.Length; i++) {
+            RaycastHit raycastHit = hits[i];
             if (raycastHit.collider.tag == "PlayerHitboxes") {
-                GartetiaPlayerHitbox component = raycastHit.collider.GetComponent<GartetiaPlayerHitbox>();
+                GartetiaPlayerHitbox hitbox = raycastHit.collider.GetComponent<GartetiaPlayerHitbox>();
                 // Self hits are skipped, and the target decides through CanAcceptDamageFrom
                 // whether this attacker may damage it.
-                if (component.pipScript.playerArrayID != this.PIPScript.playerArrayID && component.pipScript.CanAcceptDamageFrom(this.PIPScript.playerArrayID.ToString())) {
+                if (hitbox.pipScript.playerArrayID != this.PIPScript.playerArrayID && hitbox.pipScript.CanAcceptDamageFrom(this.PIPScript.playerArrayID.ToString())) {
                     // Damage is 20 times power. For example power 2 gives 40 damage and a force of
                     // 40 times 12, or 480 along the weapon holder's forward.
                     int damage = Mathf.RoundToInt(20f * PIPScript.gartetiaPlayerMeleeScript.punchPower);
                     Vector3 force = PIPScript.gartetiaPlayerAttackScript.WeaponHolder.forward * (float)damage * 12f;
                     // This offset points from the hit point to the target's origin and is sent as
                     // the position at which the force is applied.
-                    Vector3 forceAtPos = component.pipScript.trans.position - raycastHit.point;
+                    Vector3 forceAtPos = hitbox.pipScript.trans.position - raycastHit.point;
                     if (_1localPlayer_2bot == 1) {
-                        this.PIPScript.playerWhoIsControllingMeMasterScript.npAttackScript.CallCmdDamagePlayerKnockOverAddForceAtPos(component.pipScript.playerArrayID, this.PIPScript.playerArrayID, damage, 1, component.hitBoxArrayID, force, forceAtPos);
+                        this.PIPScript.playerWhoIsControllingMeMasterScript.npAttackScript.CallCmdDamagePlayerKnockOverAddForceAtPos(hitbox.pipScript.playerArrayID, this.PIPScript.playerArrayID, damage, 1, hitbox.hitBoxArrayID, force, forceAtPos);
                     }
                     if (_1localPlayer_2bot == 2) {
-                        BotsNetMast.instance.ServerBotUseNetMasterScript().npAttackScript.CallCmdDamagePlayerKnockOverAddForceAtPos(component.pipScript.playerArrayID, this.PIPScript.playerArrayID, damage, 1, component.hitBoxArrayID, force, forceAtPos);
+                        BotsNetMast.instance.ServerBotUseNetMasterScript().npAttackScript.CallCmdDamagePlayerKnockOverAddForceAtPos(hitbox.pipScript.playerArrayID, this.PIPScript.playerArrayID, damage, 1, hitbox.hitBoxArrayID, force, forceAtPos);
                     }
                     if (_1localPlayer_2bot == 1 && NetPlayerMaster.instance != null) {
-                        float num2 = Mathf.Clamp(this.PIPScript.gartetiaPlayerMeleeScript.punchPower / 2f, 0.2f, 1f);
-                        float num3 = Mathf.Clamp(this.PIPScript.gartetiaPlayerMeleeScript.punchPower / 1.5f, 0.7f, 1.5f);
-                        PIPScript.gartetiaPlayerAudioScript.AudioSourceAttack(PreLoadedObjects.instance.audioClips_playerPunchHit, true, num2, num3, 15f, false);
-                        NetPlayerMaster.instance.npAttackScript.CallCmdPunchHit(num2, num3);
+                        float hitVolume = Mathf.Clamp(this.PIPScript.gartetiaPlayerMeleeScript.punchPower / 2f, 0.2f, 1f);
+                        float hitPitch = Mathf.Clamp(this.PIPScript.gartetiaPlayerMeleeScript.punchPower / 1.5f, 0.7f, 1.5f);
+                        PIPScript.gartetiaPlayerAudioScript.AudioSourceAttack(PreLoadedObjects.instance.audioClips_playerPunchHit, true, hitVolume, hitPitch, 15f, false);
+                        NetPlayerMaster.instance.npAttackScript.CallCmdPunchHit(hitVolume, hitPitch);
                     }
                     if (_1localPlayer_2bot == 2) {
-                        float num4 = Mathf.Clamp(this.PIPScript.gartetiaPlayerMeleeScript.punchPower / 2f, 0.2f, 1f);
-                        float num5 = Mathf.Clamp(this.PIPScript.gartetiaPlayerMeleeScript.punchPower / 1.5f, 0.7f, 1.5f);
-                        PIPScript.gartetiaPlayerAudioScript.AudioSourceAttack(PreLoadedObjects.instance.audioClips_playerPunchHit, true, num4, num5, 15f, false);
-                        BotsNetMast.instance.ServerBotUseNetMasterScript().npAttackScript.CallCmdPunchHit(num4, num5);
+                        float hitVolume = Mathf.Clamp(this.PIPScript.gartetiaPlayerMeleeScript.punchPower / 2f, 0.2f, 1f);
+                        float hitPitch = Mathf.Clamp(this.PIPScript.gartetiaPlayerMeleeScript.punchPower / 1.5f, 0.7f, 1.5f);
+                        PIPScript.gartetiaPlayerAudioScript.AudioSourceAttack(PreLoadedObjects.instance.audioClips_playerPunchHit, true, hitVolume, hitPitch, 15f, false);
+                        BotsNetMast.instance.ServerBotUseNetMasterScript().npAttackScript.CallCmdPunchHit(hitVolume, hitPitch);
                     }
                 }
-                // The flag is set for any player hitbox, even one that was skipped or refused
+                // isHitSoundHandled is set for any player hitbox, even one that was skipped or refused
                 // damage, and is never reset inside the loop. The sound below therefore plays once,
                 // for the first non-player hit, and not after a player hitbox has been seen.
-                flag = true;
+                isHitSoundHandled = true;
             }
-            if (!flag) {
+            if (!isHitSoundHandled) {
                 if (_1localPlayer_2bot == 1 && NetPlayerMaster.instance != null) {
-                    float num6 = Mathf.Clamp(this.PIPScript.gartetiaPlayerMeleeScript.punchPower / 2f, 0.2f, 1f);
-                    float num7 = Mathf.Clamp(this.PIPScript.gartetiaPlayerMeleeScript.punchPower / 1.5f, 0.7f, 1.5f);
-                    PIPScript.gartetiaPlayerAudioScript.AudioSourceAttack(PreLoadedObjects.instance.audioClips_playerPunchHit, true, num6, num7, 15f, false);
-                    NetPlayerMaster.instance.npAttackScript.CallCmdPunchHit(num6, num7);
+                    float hitVolume = Mathf.Clamp(this.PIPScript.gartetiaPlayerMeleeScript.punchPower / 2f, 0.2f, 1f);
+                    float hitPitch = Mathf.Clamp(this.PIPScript.gartetiaPlayerMeleeScript.punchPower / 1.5f, 0.7f, 1.5f);
+                    PIPScript.gartetiaPlayerAudioScript.AudioSourceAttack(PreLoadedObjects.instance.audioClips_playerPunchHit, true, hitVolume, hitPitch, 15f, false);
+                    NetPlayerMaster.instance.npAttackScript.CallCmdPunchHit(hitVolume, hitPitch);
                 }
                 if (_1localPlayer_2bot == 2) {
-                    float num8 = Mathf.Clamp(this.PIPScript.gartetiaPlayerMeleeScript.punchPower / 2f, 0.2f, 1f);
-                    float num9 = Mathf.Clamp(this.PIPScript.gartetiaPlayerMeleeScript.punchPower / 1.5f, 0.7f, 1.5f);
-                    PIPScript.gartetiaPlayerAudioScript.AudioSourceAttack(PreLoadedObjects.instance.audioClips_playerPunchHit, true, num8, num9, 15f, false);
-                    BotsNetMast.instance.ServerBotUseNetMasterScript().npAttackScript.CallCmdPunchHit(num8, num9);
+                    float hitVolume = Mathf.Clamp(this.PIPScript.gartetiaPlayerMeleeScript.punchPower / 2f, 0.2f, 1f);
+                    float hitPitch = Mathf.Clamp(this.PIPScript.gartetiaPlayerMeleeScript.punchPower / 1.5f, 0.7f, 1.5f);
+                    PIPScript.gartetiaPlayerAudioScript.AudioSourceAttack(PreLoadedObjects.instance.audioClips_playerPunchHit, true, hitVolume, hitPitch, 15f, false);
+                    BotsNetMast.instance.ServerBotUseNetMasterScript().npAttackScript.CallCmdPunchHit(hitVolume, hitPitch);
                 }
-                flag = true;
+                isHitSoundHandled = true;
             }
             // Ball kick force is 5 times power along the weapon holder, so at most 10 at full
             // charge.
@@ -206,63 +206,63 @@ public class GartetiaPlayerMelee : MonoBehaviour {
             // A weapon collider carries a GartetiaPlayerHitbox; its flags pick the weapon code sent to
             // the server. Later checks win if several flags are set, and 0 is sent if none is.
             if (raycastHit.collider.CompareTag("ShootPlayerItem")) {
-                GartetiaPlayerHitbox component2 = raycastHit.collider.GetComponent<GartetiaPlayerHitbox>();
-                if (component2.pipScript.CanAcceptDamageFrom(this.PIPScript.playerArrayID.ToString())) {
-                    int num10 = 0;
-                    if (component2.isM4) {
-                        num10 = 1;
+                GartetiaPlayerHitbox itemHitbox = raycastHit.collider.GetComponent<GartetiaPlayerHitbox>();
+                if (itemHitbox.pipScript.CanAcceptDamageFrom(this.PIPScript.playerArrayID.ToString())) {
+                    int weaponCode = 0;
+                    if (itemHitbox.isM4) {
+                        weaponCode = 1;
                     }
-                    if (component2.isAK) {
-                        num10 = 2;
+                    if (itemHitbox.isAK) {
+                        weaponCode = 2;
                     }
-                    if (component2.isSniper) {
-                        num10 = 3;
+                    if (itemHitbox.isSniper) {
+                        weaponCode = 3;
                     }
-                    if (component2.isBazooka) {
-                        num10 = 4;
+                    if (itemHitbox.isBazooka) {
+                        weaponCode = 4;
                     }
-                    if (component2.isM42Left) {
-                        num10 = 7;
+                    if (itemHitbox.isM42Left) {
+                        weaponCode = 7;
                     }
-                    if (component2.isAK2Left) {
-                        num10 = 8;
+                    if (itemHitbox.isAK2Left) {
+                        weaponCode = 8;
                     }
                     // The knockback vector is rounded to whole units before it is sent. For
                     // example power 0.2 gives 0.6, which rounds to 1 on the forward axis, and
                     // anything below 0.5 rounds to 0.
-                    Vector3 vector = base.transform.forward * (3f * PIPScript.gartetiaPlayerMeleeScript.punchPower);
+                    Vector3 knockVel = base.transform.forward * (3f * PIPScript.gartetiaPlayerMeleeScript.punchPower);
                     // Codes 7 and 8 are left-hand weapons. Hitting one also knocks out the
                     // target's M4 (code 1) and AK (code 2) if the target has them.
-                    if (num10 == 7 || num10 == 8) {
+                    if (weaponCode == 7 || weaponCode == 8) {
                         if (_1localPlayer_2bot == 1) {
-                            NetPlayerMaster.instance.npInventoryScript.CallCmdKnockWeaponOutOfHands(component2.pipScript.playerArrayID, num10, Mathf.RoundToInt(vector.x), Mathf.RoundToInt(vector.y), Mathf.RoundToInt(vector.z), Random.Range(0, 10), NetPlayerMaster.instance.PIPScript.playerArrayID, Vector3.zero, Vector3.zero);
+                            NetPlayerMaster.instance.npInventoryScript.CallCmdKnockWeaponOutOfHands(itemHitbox.pipScript.playerArrayID, weaponCode, Mathf.RoundToInt(knockVel.x), Mathf.RoundToInt(knockVel.y), Mathf.RoundToInt(knockVel.z), Random.Range(0, 10), NetPlayerMaster.instance.PIPScript.playerArrayID, Vector3.zero, Vector3.zero);
                         }
                         if (_1localPlayer_2bot == 2) {
-                            BotsNetMast.instance.ServerBotUseNetMasterScript().npInventoryScript.CallCmdKnockWeaponOutOfHands(component2.pipScript.playerArrayID, num10, Mathf.RoundToInt(vector.x), Mathf.RoundToInt(vector.y), Mathf.RoundToInt(vector.z), Random.Range(0, 10), this.PIPScript.playerArrayID, Vector3.zero, Vector3.zero);
+                            BotsNetMast.instance.ServerBotUseNetMasterScript().npInventoryScript.CallCmdKnockWeaponOutOfHands(itemHitbox.pipScript.playerArrayID, weaponCode, Mathf.RoundToInt(knockVel.x), Mathf.RoundToInt(knockVel.y), Mathf.RoundToInt(knockVel.z), Random.Range(0, 10), this.PIPScript.playerArrayID, Vector3.zero, Vector3.zero);
                         }
-                        if (component2.pipScript.gartetiaPlayerInventoryScript.hasM4) {
+                        if (itemHitbox.pipScript.gartetiaPlayerInventoryScript.hasM4) {
                             if (_1localPlayer_2bot == 1) {
-                                NetPlayerMaster.instance.npInventoryScript.CallCmdKnockWeaponOutOfHands(component2.pipScript.playerArrayID, 1, Mathf.RoundToInt(vector.x), Mathf.RoundToInt(vector.y), Mathf.RoundToInt(vector.z), Random.Range(0, 10), NetPlayerMaster.instance.PIPScript.playerArrayID, Vector3.zero, Vector3.zero);
+                                NetPlayerMaster.instance.npInventoryScript.CallCmdKnockWeaponOutOfHands(itemHitbox.pipScript.playerArrayID, 1, Mathf.RoundToInt(knockVel.x), Mathf.RoundToInt(knockVel.y), Mathf.RoundToInt(knockVel.z), Random.Range(0, 10), NetPlayerMaster.instance.PIPScript.playerArrayID, Vector3.zero, Vector3.zero);
                             }
                             if (_1localPlayer_2bot == 2) {
-                                BotsNetMast.instance.ServerBotUseNetMasterScript().npInventoryScript.CallCmdKnockWeaponOutOfHands(component2.pipScript.playerArrayID, 1, Mathf.RoundToInt(vector.x), Mathf.RoundToInt(vector.y), Mathf.RoundToInt(vector.z), Random.Range(0, 10), this.PIPScript.playerArrayID, Vector3.zero, Vector3.zero);
+                                BotsNetMast.instance.ServerBotUseNetMasterScript().npInventoryScript.CallCmdKnockWeaponOutOfHands(itemHitbox.pipScript.playerArrayID, 1, Mathf.RoundToInt(knockVel.x), Mathf.RoundToInt(knockVel.y), Mathf.RoundToInt(knockVel.z), Random.Range(0, 10), this.PIPScript.playerArrayID, Vector3.zero, Vector3.zero);
                             }
                         }
-                        if (component2.pipScript.gartetiaPlayerInventoryScript.hasAK) {
+                        if (itemHitbox.pipScript.gartetiaPlayerInventoryScript.hasAK) {
                             if (_1localPlayer_2bot == 1) {
-                                NetPlayerMaster.instance.npInventoryScript.CallCmdKnockWeaponOutOfHands(component2.pipScript.playerArrayID, 2, Mathf.RoundToInt(vector.x), Mathf.RoundToInt(vector.y), Mathf.RoundToInt(vector.z), Random.Range(0, 10), NetPlayerMaster.instance.PIPScript.playerArrayID, Vector3.zero, Vector3.zero);
+                                NetPlayerMaster.instance.npInventoryScript.CallCmdKnockWeaponOutOfHands(itemHitbox.pipScript.playerArrayID, 2, Mathf.RoundToInt(knockVel.x), Mathf.RoundToInt(knockVel.y), Mathf.RoundToInt(knockVel.z), Random.Range(0, 10), NetPlayerMaster.instance.PIPScript.playerArrayID, Vector3.zero, Vector3.zero);
                             }
                             if (_1localPlayer_2bot == 2) {
-                                BotsNetMast.instance.ServerBotUseNetMasterScript().npInventoryScript.CallCmdKnockWeaponOutOfHands(component2.pipScript.playerArrayID, 2, Mathf.RoundToInt(vector.x), Mathf.RoundToInt(vector.y), Mathf.RoundToInt(vector.z), Random.Range(0, 10), this.PIPScript.playerArrayID, Vector3.zero, Vector3.zero);
+                                BotsNetMast.instance.ServerBotUseNetMasterScript().npInventoryScript.CallCmdKnockWeaponOutOfHands(itemHitbox.pipScript.playerArrayID, 2, Mathf.RoundToInt(knockVel.x), Mathf.RoundToInt(knockVel.y), Mathf.RoundToInt(knockVel.z), Random.Range(0, 10), this.PIPScript.playerArrayID, Vector3.zero, Vector3.zero);
                             }
                         }
                     }
                     else {
                         if (_1localPlayer_2bot == 1) {
-                            NetPlayerMaster.instance.npInventoryScript.CallCmdKnockWeaponOutOfHands(component2.pipScript.playerArrayID, num10, Mathf.RoundToInt(vector.x), Mathf.RoundToInt(vector.y), Mathf.RoundToInt(vector.z), Random.Range(0, 10), NetPlayerMaster.instance.PIPScript.playerArrayID, Vector3.zero, Vector3.zero);
+                            NetPlayerMaster.instance.npInventoryScript.CallCmdKnockWeaponOutOfHands(itemHitbox.pipScript.playerArrayID, weaponCode, Mathf.RoundToInt(knockVel.x), Mathf.RoundToInt(knockVel.y), Mathf.RoundToInt(knockVel.z), Random.Range(0, 10), NetPlayerMaster.instance.PIPScript.playerArrayID, Vector3.zero, Vector3.zero);
                         }
                         if (_1localPlayer_2bot == 2) {
-                            BotsNetMast.instance.ServerBotUseNetMasterScript().npInventoryScript.CallCmdKnockWeaponOutOfHands(component2.pipScript.playerArrayID, num10, Mathf.RoundToInt(vector.x), Mathf.RoundToInt(vector.y), Mathf.RoundToInt(vector.z), Random.Range(0, 10), this.PIPScript.playerArrayID, Vector3.zero, Vector3.zero);
+                            BotsNetMast.instance.ServerBotUseNetMasterScript().npInventoryScript.CallCmdKnockWeaponOutOfHands(itemHitbox.pipScript.playerArrayID, weaponCode, Mathf.RoundToInt(knockVel.x), Mathf.RoundToInt(knockVel.y), Mathf.RoundToInt(knockVel.z), Random.Range(0, 10), this.PIPScript.playerArrayID, Vector3.zero, Vector3.zero);
                         }
                     }
                 }
