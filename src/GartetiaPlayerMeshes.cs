@@ -74,67 +74,67 @@ public class GartetiaPlayerMeshes : MonoBehaviour
             {
                 LogToTextFile.instance.WriteToServerRPCDebugLogIfDed("Destroy Called In - gartetiaPlayerMesh ChangeMesh");
             }
-            Transform[] pIM_BoneTransArray = this.PIMScript.PIM_BoneTransArray;
-            for (int i = 0; i < pIM_BoneTransArray.Length; i++)
+            Transform[] boneTransArray = this.PIMScript.PIM_BoneTransArray;
+            for (int i = 0; i < boneTransArray.Length; i++)
             {
-                Transform transform = pIM_BoneTransArray[i];
-                Object.Destroy(transform.gameObject);
+                Transform boneTrans = boneTransArray[i];
+                Object.Destroy(boneTrans.gameObject);
             }
-            foreach (GameObject obj in this.PIMScript.headGMs)
+            foreach (GameObject headGM in this.PIMScript.headGMs)
             {
-                Object.Destroy(obj);
+                Object.Destroy(headGM);
             }
             Object.Destroy(this.PIMScript.gameObject);
         }
         // Hitbox renderers are hidden for every mesh choice and shown again only for ID 0.
-        foreach (Collider collider in this.pipScript.gartetiaPlayerHealthScript.hitboxCols)
+        foreach (Collider hitboxCol in this.pipScript.gartetiaPlayerHealthScript.hitboxCols)
         {
-            collider.GetComponent<MeshRenderer>().enabled = false;
+            hitboxCol.GetComponent<MeshRenderer>().enabled = false;
         }
         if (_meshID == 0)
         {
-            foreach (Collider collider2 in this.pipScript.gartetiaPlayerHealthScript.hitboxCols)
+            foreach (Collider hitboxCol in this.pipScript.gartetiaPlayerHealthScript.hitboxCols)
             {
-                collider2.GetComponent<MeshRenderer>().enabled = true;
+                hitboxCol.GetComponent<MeshRenderer>().enabled = true;
             }
         }
         if (_meshID == 1)
         {
             if (PreLoadedObjects.instance != null)
             {
-                GameObject gameObject = Object.Instantiate<GameObject>(PreLoadedObjects.instance.playerMeshClassicUS, base.transform.position, base.transform.rotation);
-                gameObject.GetComponent<PlugInCharacterMesh>().Use(this.pipScript);
+                GameObject meshGM = Object.Instantiate<GameObject>(PreLoadedObjects.instance.playerMeshClassicUS, base.transform.position, base.transform.rotation);
+                meshGM.GetComponent<PlugInCharacterMesh>().Use(this.pipScript);
             }
             else
             {
-                GameObject gameObject2 = Object.Instantiate<GameObject>(CustomizeCharacter.instance.mesh1PIM, base.transform.position, base.transform.rotation);
-                gameObject2.GetComponent<PlugInCharacterMesh>().Use(this.pipScript);
+                GameObject meshGM = Object.Instantiate<GameObject>(CustomizeCharacter.instance.mesh1PIM, base.transform.position, base.transform.rotation);
+                meshGM.GetComponent<PlugInCharacterMesh>().Use(this.pipScript);
             }
             // Head meshes are parented to the head hitbox so they follow it, and their local
             // offset is stored. This loop reads PIMScript, so it depends on Use having already set
             // it to the new mesh.
-            foreach (var gameObject3 in this.PIMScript.headGMs)
+            foreach (var headGM in this.PIMScript.headGMs)
             {
-                gameObject3.transform.parent = this.pipScript.gartetiaPlayerHealthScript.gartetiaHitboxHead.transform;
-                this.PIM_headMeshLocalPos = gameObject3.transform.localPosition;
+                headGM.transform.parent = this.pipScript.gartetiaPlayerHealthScript.gartetiaHitboxHead.transform;
+                this.PIM_headMeshLocalPos = headGM.transform.localPosition;
             }
         }
         if (_meshID == 2)
         {
             if (PreLoadedObjects.instance != null)
             {
-                GameObject gameObject4 = Object.Instantiate<GameObject>(PreLoadedObjects.instance.playerMeshClassicRebel, base.transform.position, base.transform.rotation);
-                gameObject4.GetComponent<PlugInCharacterMesh>().Use(this.pipScript);
+                GameObject meshGM = Object.Instantiate<GameObject>(PreLoadedObjects.instance.playerMeshClassicRebel, base.transform.position, base.transform.rotation);
+                meshGM.GetComponent<PlugInCharacterMesh>().Use(this.pipScript);
             }
             else
             {
-                GameObject gameObject5 = Object.Instantiate<GameObject>(CustomizeCharacter.instance.mesh2PIM, base.transform.position, base.transform.rotation);
-                gameObject5.GetComponent<PlugInCharacterMesh>().Use(this.pipScript);
+                GameObject meshGM = Object.Instantiate<GameObject>(CustomizeCharacter.instance.mesh2PIM, base.transform.position, base.transform.rotation);
+                meshGM.GetComponent<PlugInCharacterMesh>().Use(this.pipScript);
             }
-            foreach (var gameObject6 in this.PIMScript.headGMs)
+            foreach (var headGM in this.PIMScript.headGMs)
             {
-                gameObject6.transform.parent = this.pipScript.gartetiaPlayerHealthScript.gartetiaHitboxHead.transform;
-                this.PIM_headMeshLocalPos = gameObject6.transform.localPosition;
+                headGM.transform.parent = this.pipScript.gartetiaPlayerHealthScript.gartetiaHitboxHead.transform;
+                this.PIM_headMeshLocalPos = headGM.transform.localPosition;
             }
         }
         // The cell-shaded meshes also hide their dead-eye objects at spawn.
@@ -142,22 +142,22 @@ public class GartetiaPlayerMeshes : MonoBehaviour
         {
             if (PreLoadedObjects.instance != null)
             {
-                GameObject gameObject7 = Object.Instantiate<GameObject>(PreLoadedObjects.instance.playerMeshCellShadedUS, base.transform.position, base.transform.rotation);
-                gameObject7.GetComponent<PlugInCharacterMesh>().Use(this.pipScript);
+                GameObject meshGM = Object.Instantiate<GameObject>(PreLoadedObjects.instance.playerMeshCellShadedUS, base.transform.position, base.transform.rotation);
+                meshGM.GetComponent<PlugInCharacterMesh>().Use(this.pipScript);
             }
             else
             {
-                GameObject gameObject8 = Object.Instantiate<GameObject>(CustomizeCharacter.instance.mesh1PIM, base.transform.position, base.transform.rotation);
-                gameObject8.GetComponent<PlugInCharacterMesh>().Use(this.pipScript);
+                GameObject meshGM = Object.Instantiate<GameObject>(CustomizeCharacter.instance.mesh1PIM, base.transform.position, base.transform.rotation);
+                meshGM.GetComponent<PlugInCharacterMesh>().Use(this.pipScript);
             }
-            foreach (var gameObject9 in this.PIMScript.headGMs)
+            foreach (var headGM in this.PIMScript.headGMs)
             {
-                gameObject9.transform.parent = this.pipScript.gartetiaPlayerHealthScript.gartetiaHitboxHead.transform;
-                this.PIM_headMeshLocalPos = gameObject9.transform.localPosition;
+                headGM.transform.parent = this.pipScript.gartetiaPlayerHealthScript.gartetiaHitboxHead.transform;
+                this.PIM_headMeshLocalPos = headGM.transform.localPosition;
             }
-            foreach (var gameObject10 in this.PIMScript.eyesDead)
+            foreach (var eyeGM in this.PIMScript.eyesDead)
             {
-                gameObject10.SetActive(false);
+                eyeGM.SetActive(false);
             }
         }
         // Unlike IDs 1 to 3, ID 4 has no CustomizeCharacter fallback, so without PreLoadedObjects
@@ -166,17 +166,17 @@ public class GartetiaPlayerMeshes : MonoBehaviour
         {
             if (PreLoadedObjects.instance != null)
             {
-                GameObject gameObject11 = Object.Instantiate<GameObject>(PreLoadedObjects.instance.playerMeshCellShadedRebel, base.transform.position, base.transform.rotation);
-                gameObject11.GetComponent<PlugInCharacterMesh>().Use(this.pipScript);
+                GameObject meshGM = Object.Instantiate<GameObject>(PreLoadedObjects.instance.playerMeshCellShadedRebel, base.transform.position, base.transform.rotation);
+                meshGM.GetComponent<PlugInCharacterMesh>().Use(this.pipScript);
             }
-            foreach (var gameObject12 in this.PIMScript.headGMs)
+            foreach (var headGM in this.PIMScript.headGMs)
             {
-                gameObject12.transform.parent = this.pipScript.gartetiaPlayerHealthScript.gartetiaHitboxHead.transform;
-                this.PIM_headMeshLocalPos = gameObject12.transform.localPosition;
+                headGM.transform.parent = this.pipScript.gartetiaPlayerHealthScript.gartetiaHitboxHead.transform;
+                this.PIM_headMeshLocalPos = headGM.transform.localPosition;
             }
-            foreach (var gameObject13 in this.PIMScript.eyesDead)
+            foreach (var eyeGM in this.PIMScript.eyesDead)
             {
-                gameObject13.SetActive(false);
+                eyeGM.SetActive(false);
             }
         }
         this.selectedMeshID = _meshID;
@@ -302,22 +302,22 @@ public class GartetiaPlayerMeshes : MonoBehaviour
             {
                 renderer.shadowCastingMode = ShadowCastingMode.Off;
             }
-            foreach (Collider collider in this.pipScript.gartetiaPlayerHealthScript.hitboxCols)
+            foreach (Collider hitboxCol in this.pipScript.gartetiaPlayerHealthScript.hitboxCols)
             {
-                collider.GetComponent<Renderer>().shadowCastingMode = ShadowCastingMode.ShadowsOnly;
-                collider.GetComponent<Renderer>().enabled = true;
+                hitboxCol.GetComponent<Renderer>().shadowCastingMode = ShadowCastingMode.ShadowsOnly;
+                hitboxCol.GetComponent<Renderer>().enabled = true;
             }
         }
         else
         {
-            foreach (Renderer renderer2 in this.PIMScript.gameObject.GetComponentsInChildren<Renderer>())
+            foreach (Renderer renderer in this.PIMScript.gameObject.GetComponentsInChildren<Renderer>())
             {
-                renderer2.shadowCastingMode = ShadowCastingMode.On;
+                renderer.shadowCastingMode = ShadowCastingMode.On;
             }
-            foreach (Collider collider2 in this.pipScript.gartetiaPlayerHealthScript.hitboxCols)
+            foreach (Collider hitboxCol in this.pipScript.gartetiaPlayerHealthScript.hitboxCols)
             {
-                collider2.GetComponent<Renderer>().shadowCastingMode = ShadowCastingMode.On;
-                collider2.GetComponent<Renderer>().enabled = false;
+                hitboxCol.GetComponent<Renderer>().shadowCastingMode = ShadowCastingMode.On;
+                hitboxCol.GetComponent<Renderer>().enabled = false;
             }
         }
     }
