@@ -39,8 +39,8 @@ public class gartetiaPlayerAttack : MonoBehaviour {
         float radius = 0f;
         int damage = 0;
 
-        LayerMask playerMask = PreLoadedObjects.instance.maskRocketExplosion;
-        LayerMask rocketMask = PreLoadedObjects.instance.maskLineCheckForPlayer;
+        LayerMask explosionMask = PreLoadedObjects.instance.maskRocketExplosion;
+        LayerMask lineCheckMask = PreLoadedObjects.instance.maskLineCheckForPlayer;
 
         //grenade
         if (_explosionID == 0)
@@ -75,7 +75,7 @@ public class gartetiaPlayerAttack : MonoBehaviour {
         }
 
         //apply damage
-        Collider[] cols = Physics.OverlapSphere(_pos, radius, playerMask);
+        Collider[] cols = Physics.OverlapSphere(_pos, radius, explosionMask);
         foreach (var item in cols)
         {
             //players
@@ -86,12 +86,12 @@ public class gartetiaPlayerAttack : MonoBehaviour {
                 if (hitBox.pipScript.CanAcceptDamageFrom(_npAttackScript.npMasterScript.PIPScript.name))
                 {
                     //check if behind a wall, if hidden dont take damage
-                    bool behindWall = false;
-                    if (!Physics.Linecast(_pos + new Vector3(0f, 0.15f, 0f), hitBox.transform.position, rocketMask))
+                    bool inLineOfSight = false;
+                    if (!Physics.Linecast(_pos + new Vector3(0f, 0.15f, 0f), hitBox.transform.position, lineCheckMask))
                     {
-                        behindWall = true;
+                        inLineOfSight = true;
                     }
-                    if (behindWall)
+                    if (inLineOfSight)
                     {
                         float distance = Vector3.Distance(item.transform.position, _pos);
                         int damageToThisPlayer = Mathf.RoundToInt(damage / distance);
