@@ -24,7 +24,7 @@ public class SimulatedVelocityToNonSimulatedVelTest : MonoBehaviour {
         simVelToNonSimVel_nonSim.transform.Translate (simVelToNonSimVel_sim.GetComponent<Rigidbody> ().velocity * Time.deltaTime);
     }
 
-    void weaponGM () {
+    void SetSimVelocityUp () {
         Vector3 vel = new Vector3(0, 1, 0);
         simVelToNonSimVel_sim.GetComponent<Rigidbody> ().velocity = vel;
     }
