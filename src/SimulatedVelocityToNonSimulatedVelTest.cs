@@ -38,7 +38,6 @@ public class SimulatedVelocityToNonSimulatedVelTest : MonoBehaviour {
         float dist = Vector3.Distance (lastPos, newPos);
         float speed = time * dist;
 
-        Vector3 vec = newPos - lastPos;
         lastVel = dir * speed;
 
         lastPos = lastPosVsNewPos_OverObjVel_obj2.transform.position;
