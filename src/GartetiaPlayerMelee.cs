@@ -138,7 +138,7 @@ public class GartetiaPlayerMelee : MonoBehaviour {
         if (PIPScript.gartetiaPlayerHealthScript.isDead) {
             return;
         }
-        RaycastHit[] hits = Physics.BoxCastAll(PIPScript.gartetiaPlayerHealthScript.gartetiaHitboxHandR.transform.position, new Vector3(0.1f, 0.1f, 0.1f), PIPScript.gartetiaPlayerMoveScript.RotateX_Trans.forward, base.transform.rotation, 0.7f * this.PIPScript.scale, (int)PreLoadedObjects.instance.meleeMask);
+        RaycastHit[] hits = Physics.BoxCastAll(PIPScript.gartetiaPlayerHealthScript.gartetiaHitboxHandR.transform.position, new Vector3(0.1f, 0.1f, 0.1f), PIPScript.gartetiaPlayerMoveScript.RotateX_Trans.forward, base.transform.rotation, 0.7f * this.PIPScript.scale, PreLoadedObjects.instance.meleeMask);
         bool isHitSoundHandled = false;
         for (int i = 0; i < hits.Length; i++) {
             RaycastHit raycastHit = hits[i];
@@ -150,7 +150,7 @@ public class GartetiaPlayerMelee : MonoBehaviour {
                     // Damage is 20 times power. For example power 2 gives 40 damage and a force of
                     // 40 times 12, or 480 along the weapon holder's forward.
                     int damage = Mathf.RoundToInt(20f * PIPScript.gartetiaPlayerMeleeScript.punchPower);
-                    Vector3 force = PIPScript.gartetiaPlayerAttackScript.WeaponHolder.forward * (float)damage * 12f;
+                    Vector3 force = PIPScript.gartetiaPlayerAttackScript.WeaponHolder.forward * damage * 12f;
                     // This offset points from the hit point to the target's origin and is sent as
                     // the position at which the force is applied.
                     Vector3 forceAtPos = hitbox.pipScript.trans.position - raycastHit.point;

@@ -86,7 +86,7 @@ public class gartetiaPlayerAnimations : MonoBehaviour {
             faceSkinnedMeshRenderer.SetBlendShapeWeight (0, 100);
         }
 
-        Invoke ("ResetExpression", (float)_duration);
+        Invoke ("ResetExpression", _duration);
     }
 
     void ResetExpression () {
