@@ -675,7 +675,7 @@ public class gartetiaPlayerMove : MonoBehaviour
             }
 
             RaycastHit hit3;
-            if (_diveDirection == "Left" && Physics.Raycast(groundedRayPointTrans.position, transform.right, out hit3, 0.5f, PreLoadedObjects.instance.groundedMask))
+            if (_diveDirection == "Left" && Physics.Raycast(groundedRayPointTrans.position, transform.right, out hit3, _rayLength, PreLoadedObjects.instance.groundedMask))
             {
                 SetDiveProperties();
                 PIPScript.rb.AddRelativeForce(new Vector3(-200, 260, 0) * moveSpeedMultiplyer * PIPScript.scale, ForceMode.Impulse);
