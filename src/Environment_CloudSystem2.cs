@@ -52,7 +52,7 @@ public class Environment_CloudSystem2 : MonoBehaviour
 
         // Random.Range with ints excludes the max, so x is -500..499, height 50..79, and z is
         // always -500.
-        GameObject cloudGo = (GameObject)Instantiate(clouds_Prefab[Random.Range(0, clouds_Prefab.Length)], new Vector3((float)Random.Range(-500, 500), (float)Random.Range(50, 80), (float)Random.Range(-500, -500)), transform.rotation);
+        GameObject cloudGo = Instantiate(clouds_Prefab[Random.Range(0, clouds_Prefab.Length)], new Vector3(Random.Range(-500, 500), Random.Range(50, 80), Random.Range(-500, -500)), transform.rotation);
         // Integer overload, so scale is a whole number from 1 to 5 stored as a float.
         float cloudScale = Random.Range(1, 6);
         cloudGo.transform.localScale = new Vector3(cloudScale, cloudScale, cloudScale);
@@ -72,7 +72,7 @@ public class Environment_CloudSystem2 : MonoBehaviour
         int numOfLights = Random.Range(1, 3);
         for (int i = 0; i < numOfLights; i++)
         {
-            GameObject lightRayGo = (GameObject)Instantiate(
+            GameObject lightRayGo = Instantiate(
                 cloudLightRays[Random.Range(0, cloudLightRays.Length)],
                 cloudGo.transform.position,
                 SunDirection.rotation);
@@ -156,7 +156,7 @@ public class Environment_CloudSystem2 : MonoBehaviour
         for (int i = 0; i < newCloudCount; i++)
         {
 
-            GameObject cloudGo = (GameObject)Instantiate(clouds_Prefab[Random.Range(0, clouds_Prefab.Length)], new Vector3((float)Random.Range(-500, 500), (float)Random.Range(50, 80), (float)Random.Range(-500, 500)), transform.rotation);
+            GameObject cloudGo = Instantiate(clouds_Prefab[Random.Range(0, clouds_Prefab.Length)], new Vector3(Random.Range(-500, 500), Random.Range(50, 80), Random.Range(-500, 500)), transform.rotation);
             float cloudScale = Random.Range(1, 6);
             cloudGo.transform.localScale = new Vector3(cloudScale, cloudScale, cloudScale);
 
@@ -174,7 +174,7 @@ public class Environment_CloudSystem2 : MonoBehaviour
             int numOfLights = Random.Range(1, 3);
             for (int j = 0; j < numOfLights; j++)
             {
-                GameObject lightRayGo = (GameObject)Instantiate(
+                GameObject lightRayGo = Instantiate(
                     cloudLightRays[Random.Range(0, cloudLightRays.Length)],
                     cloudGo.transform.position,
                     SunDirection.rotation);

@@ -84,7 +84,7 @@ public class GartetiaParaCrate : MonoBehaviour {
 	public void Off () {
 		// Off replaces itself: a fresh, inactive chute fills the same pool slot before this object
 		// is destroyed.
-		GameObject go = ((GameObject)Instantiate (PreLoadedObjects.instance.paraCrateChuteSmallPrefab, Vector3.zero, Quaternion.Euler (Vector3.zero)));
+		GameObject go = Instantiate (PreLoadedObjects.instance.paraCrateChuteSmallPrefab, Vector3.zero, Quaternion.Euler (Vector3.zero));
 		PreLoadedObjects.instance.paraCrateChuteSmallArray [arrayID] = go.GetComponent<GartetiaParaCrate> ();
 		PreLoadedObjects.instance.paraCrateChuteSmallArray [arrayID].gameObject.SetActive (false);
 		PreLoadedObjects.instance.paraCrateChuteSmallArray [arrayID].arrayID = arrayID;

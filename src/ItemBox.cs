@@ -88,7 +88,7 @@ public class ItemBox : MonoBehaviour
     public void Use(Vector3 pos, Vector3 _eular, Vector3 _vel, int secondsUntilChuteOpens, int _itemID, int _dropItemArrayID)
     {
         // Chute opens after the given seconds; OpenChute returns early if it already ran.
-        Invoke("OpenChute", (float)secondsUntilChuteOpens);
+        Invoke("OpenChute", secondsUntilChuteOpens);
         dropItemArrayID = _dropItemArrayID;
 
         itemID = _itemID;
@@ -226,7 +226,7 @@ public class ItemBox : MonoBehaviour
         {
             // A fresh inactive small crate takes this crate's slot in the pool with the same
             // arrayID.
-            GameObject newGO = (GameObject)Instantiate(PreLoadedObjects.instance.itemBoxSmallPrefab, Vector3.zero, Quaternion.Euler(Vector3.zero));
+            GameObject newGO = Instantiate(PreLoadedObjects.instance.itemBoxSmallPrefab, Vector3.zero, Quaternion.Euler(Vector3.zero));
             PreLoadedObjects.instance.itemBoxSmallArray[arrayID] = newGO.GetComponent<ItemBox>();
             PreLoadedObjects.instance.itemBoxSmallArray[arrayID].gameObject.SetActive(false);
             PreLoadedObjects.instance.itemBoxSmallArray[arrayID].arrayID = arrayID;
