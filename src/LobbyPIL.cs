@@ -599,8 +599,7 @@ public class LobbyPIL : NetworkBehaviour {
 
 	public override bool OnSerialize(NetworkWriter writer, bool forceAll)
 	{
-		bool flag = default(bool);
-		return flag;
+		return false;
 	}
 
 	public override void OnDeserialize(NetworkReader reader, bool initialState)
