@@ -108,11 +108,11 @@ public class PlugInLevel : MonoBehaviour
         int  d = 0;
         // Each drop gold gets its index in the array as arrayID so the same piece can be referred
         // to on every machine. All start inactive until dropped.
-        foreach(GoldRushGold x in goldRushDropGoldArray)
+        foreach(GoldRushGold dropGold in goldRushDropGoldArray)
         {
-            x.arrayID = d;
-            x.isDropGold = true;
-            x.gameObject.SetActive(false);
+            dropGold.arrayID = d;
+            dropGold.isDropGold = true;
+            dropGold.gameObject.SetActive(false);
             d++;
         }
 
@@ -583,12 +583,12 @@ public class PlugInLevel : MonoBehaviour
             }
         }
         itt = 0;
-        foreach (GartetiaVehicleBiPlane jeep in PreLoadedObjects.instance.vehicleBiplaneArray)
+        foreach (GartetiaVehicleBiPlane biplane in PreLoadedObjects.instance.vehicleBiplaneArray)
         {
-            if (jeep.gameObject.activeSelf)
+            if (biplane.gameObject.activeSelf)
             {
                 numOfBiplanes++;
-                biplanePositions[itt] = jeep.transform.position;
+                biplanePositions[itt] = biplane.transform.position;
                 itt++;
             }
         }
