@@ -306,10 +306,10 @@ public class LobbyPIL : NetworkBehaviour {
 			Camera scopeCam = NetPlayerMaster.instance.PIPScript.gartetiaPlayerInventoryScript.gartetiaPlayerWeaponSniperScript.sniperScopeCamGM.GetComponent<Camera> ();
 			scopeCam.clearFlags = CameraClearFlags.Skybox;
 		}
-		PlugInLevel[] plugInLevel = FindObjectsOfType<PlugInLevel> ();
-		foreach (PlugInLevel PlugInLevel in plugInLevel) {
+		PlugInLevel[] plugInLevels = FindObjectsOfType<PlugInLevel> ();
+		foreach (PlugInLevel plugInLevel in plugInLevels) {
 			if (NetworkSceneMaster.instance.isDedicatedServer) {LogToTextFile.instance.WriteToServerRPCDebugLogIfDed ("Destroy Called In - lobbyPIL UnloadLevel");}
-			Destroy (PlugInLevel.gmToDeleteOnUndload);
+			Destroy (plugInLevel.gmToDeleteOnUndload);
 		}
 		Invoke ("UnHideLevelLoadingTriggers", 2.0f);
 		if (NetworkSceneMaster.instance.isDedicatedServer == false) {
