@@ -15,13 +15,13 @@ public class Vehicle_Jeep : MonoBehaviour {
     void SpinWheels () {
 
         //https://docs.unity3d.com/ScriptReference/HingeJoint.html
-        HingeJoint hx = backAxle.GetComponent<HingeJoint> ();
+        HingeJoint axleHinge = backAxle.GetComponent<HingeJoint> ();
 
-        JointMotor x = hx.motor;
-        x.force = 2000;
-        x.targetVelocity = 5000;
-        x.freeSpin = false;
-        hx.motor = x;
-        hx.useMotor = true;
+        JointMotor motor = axleHinge.motor;
+        motor.force = 2000;
+        motor.targetVelocity = 5000;
+        motor.freeSpin = false;
+        axleHinge.motor = motor;
+        axleHinge.useMotor = true;
     }
 }
