@@ -26,13 +26,13 @@ public class LobbyLevelPad : MonoBehaviour
                 // after firing until this object is recreated by the scene load.
                 if (!isLoading)
                 {
-                    foreach (playerPlugInScript localScript in PreLoadedObjects.instance.playerGARTETIA_PIPScripts)
+                    foreach (playerPlugInScript playerScript in PreLoadedObjects.instance.playerGARTETIA_PIPScripts)
                     {
                         // Player slots with no controlling player are skipped, so idle pooled
                         // characters standing on the pad do not count.
-                        if (localScript.playerWhoIsControllingMeMasterScript != null)
+                        if (playerScript.playerWhoIsControllingMeMasterScript != null)
                         {
-                            if (Vector3.Distance(localScript.trans.position, this.transform.position) < 1)
+                            if (Vector3.Distance(playerScript.trans.position, this.transform.position) < 1)
                             {
                                 // The flags are not exclusive; if several are set, each triggers
                                 // its own ServerChangeScene call in turn.
